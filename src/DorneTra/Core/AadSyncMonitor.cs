@@ -1,0 +1,286 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Pririza.DorneTra.Utils;
+using Ui = Pririza.DorneTra.Properties;
+
+namespace DorneTra.Core
+{
+    public class AadSyncMonitor : INotifyPropertyChanged
+    {
+        private static AadSyncMonitor instance = null;
+        private static readonly object instanceLock = new object();
+        public static AadSyncMonitor Default
+        {
+            get
+            {
+                lock (instanceLock) return instance ?? (instance = new AadSyncMonitor());
+            }
+        }
+
+        public event EventHandler StatusChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        internal bool IsVerified { get; private set; }
+        internal bool IsSyncRunning { get; private set; }
+        private bool stopping = false;
+
+        private Task syncTask;
+        private static Task monitorTask;
+
+        public bool Ready => !((IsVerified == false) || (IsSyncRunning == true));
+
+        [Bindable(true)]
+        public string Error { get; private set; } = null;
+
+        [Bindable(true)]
+        public bool Erroneous => !String.IsNullOrEmpty(Error);
+
+        private AadSyncMonitor() => StartMonitoring();
+
+        internal void StartMonitoring()
+        {
+            monitorTask?.Wait();
+
+            monitorTask = Task.Run(MonitorAsync);
+        }
+
+        public async Task<bool> VerifyAADSync()
+        {
+            IsVerified = await Verify();
+            RaiseStatusChanged();
+
+            return IsVerified;
+        }
+
+        public void UpdateGui() => RaiseStatusChanged();
+
+        public async Task<bool> Verify()
+        {
+            try
+            {
+                Error = null;
+
+                var serverName = Ui.Settings.Default.SyncServer;
+                if (String.IsNullOrEmpty(serverName))
+                {
+                    Error = "Connector server name not specified";
+                    ResetVerified();
+
+                    return false;
+                }
+
+                IPAddress serverIp;
+                if (IPAddress.TryParse(serverName, out serverIp))
+                {
+                    Error = "Connector server name must be specified, not IP";
+                    ResetVerified();
+
+                    return false;
+                }
+
+                if (!IsLocalServer(serverName) && !CanConnect(serverName))
+                {
+                    Error = "Connector server name can not be resolved";
+                    ResetVerified();
+
+                    return false;
+                }
+
+                var error = await AdSyncConnector.Available();
+                if (error != null)
+                {
+                    Error = error + " for " + Ui.Settings.Default.SyncServer;
+                    return false;
+                }
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Error = "Can't verify connector settings";
+
+                var win32 = (ex as Win32Exception) ?? ex.InnerException as Win32Exception;
+                if (win32 != null)
+                    switch (win32.ErrorCode)
+                    {
+                        case 10061:
+                        case 10060:
+                            Error = "Connector server did not respond";
+                            break;
+
+                        case 11001:
+                            Error = "Connector server name could not be resolved";
+                            break;
+                    }
+
+                return false;
+            }
+            finally
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Ready"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Error"));
+            }
+        }
+
+        private void ResetVerified()
+        {
+            IsVerified = false;
+            RaiseStatusChanged();
+        }
+
+        public void StartAADCSync()
+        {
+            if (!IsVerified || IsSyncRunning) return;
+
+            Error = null;
+
+            IsSyncRunning = true;
+            RaiseStatusChanged();
+
+            Task task = syncTask;
+            task?.Wait();
+
+            syncTask = Task.Run(RunSyncAsync);
+        }
+
+        public void FinalSync()
+        {
+            try
+            {
+                AdSyncConnector.StartADSyncSyncCycle().Wait();
+            }
+            catch (Exception ex)
+            {
+                Logger.Warning(ex.Message);
+            }
+        }
+
+        async private Task<bool> IsConnectorRunning()
+        {
+            var runState = await AdSyncConnector.GetADSyncConnectorRunStatus();
+            return runState == UiText.connectorRunning;
+        }
+
+        private void RaiseStatusChanged() => StatusChanged?.Invoke(null, EventArgs.Empty);
+
+        private bool CanConnect(string serverName)
+        {
+            int serverPort = 5985;
+            int connectionTimeoutMs = 2500;
+            var connectTask = new TcpClient();  // here TcpClient(string, Int32) constructor is blocking!
+            var speculativeConnectTask = connectTask.ConnectAsync(serverName, serverPort).ContinueWith(t => t.IsFaulted ? null : connectTask, TaskContinuationOptions.ExecuteSynchronously);
+            var cancelOnTimeoutTask = Task.Delay(connectionTimeoutMs).ContinueWith<TcpClient>(_ => null, TaskContinuationOptions.ExecuteSynchronously);
+            var connectWithTimeoutTask = Task.WhenAny(speculativeConnectTask, cancelOnTimeoutTask).Unwrap();
+
+            connectWithTimeoutTask.Wait();
+            return connectWithTimeoutTask.Result != null;
+        }
+
+        private bool IsLocalServer(string serverName)
+        {
+            if (serverName.ToLower() == "localhost" || serverName == Environment.MachineName || serverName == Environment.MachineName + "."+Environment.UserDomainName) { return true; }
+
+            var ipAddress = Dns.GetHostEntry(Dns.GetHostName());
+
+            IPAddress answer;
+            if (IPAddress.TryParse(serverName, out answer))  return ipAddress.AddressList.Any(x => x.Equals(answer));
+
+            var syncServer = Dns.GetHostEntry(serverName);
+            
+            return ipAddress.AddressList.Any(x =>
+                syncServer.AddressList.Any(y => x.Equals( y)));
+        }
+
+        ~AadSyncMonitor()
+        {
+            stopping = true;
+            Task task = monitorTask;
+            task?.Wait(2000);
+
+            Task task1 = syncTask;
+            task1?.Wait(2000);
+        }
+
+        private async Task MonitorAsync()
+        {
+            try
+            {
+                Error = null;
+                await VerifyAADSync();
+
+                if (IsVerified)
+                {
+                    var ss = await IsConnectorRunning();
+                    bool aadSyncRunning = ss;
+
+                    IsSyncRunning = aadSyncRunning;
+                   
+                    if (IsSyncRunning)
+                    {
+                        RaiseStatusChanged();
+                    }
+
+                    while (!stopping && IsSyncRunning)
+                    {
+                        await Task.Delay(1000);
+
+                        ss = await IsConnectorRunning();
+                        aadSyncRunning = ss;
+                        
+                        IsSyncRunning = aadSyncRunning;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                IsVerified = false;
+                Error = ex.Message;
+            }
+        }
+
+        private async Task RunSyncAsync()
+        {
+            try
+            {
+                while (!stopping && await IsConnectorRunning())
+                {
+                    await Task.Delay(1000);
+                }
+
+                await AdSyncConnector.StartADSyncSyncCycle();
+
+                for (int i = 0; !stopping && i < 10; i++)
+                {
+                    await Task.Delay(1000);
+                }
+
+                while (!stopping && await IsConnectorRunning())
+                {
+                    await Task.Delay(1000);
+                }
+
+                IsSyncRunning = false;
+                if (!stopping)
+                {
+                    RaiseStatusChanged();
+                }
+            }
+
+            catch (Exception ex)
+            {
+                if (ex is OperationCanceledException) 
+                {
+                    Logger.Warning(ex.Message);
+                }
+                else
+                {
+                    Logger.Error(ex, true);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,709 @@
+using Pririza.DorneTra.Properties;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.DirectoryServices;
+using System.Linq;
+using System.Management.Automation;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace Pririza.DorneTra.Directory
+{
+    public class ExchangeRecipient : MailEnabledRecipient, IDisposable
+    {
+        #region class properties
+
+        private SynchronizationContext synchronizationContext;
+
+        internal bool mailboxExists
+        {
+            get { return _mailboxExists; }
+            private set { _mailboxExists = value; }
+        }
+        private bool _mailboxExists;
+
+        internal string extensionAttribute14
+        {
+            get { return _extensionAttribute14; }
+            private set { _extensionAttribute14 = value; }
+        }
+        private string _extensionAttribute14;
+
+        internal bool hasExtensionAttribute
+        {
+            get { return mailboxExists && (extensionAttribute14 != null || extensionAttribute15 != null); }
+        }
+
+        /// <summary>
+        /// Indicates whether a mailbox exists in Exchange but its mail attributes are missing in the directory
+        /// </summary>
+        internal bool mailAttributesMissing
+        {
+            get { return _mailAttributesMissing; }
+            private set { _mailAttributesMissing = value; }
+        }
+        private bool _mailAttributesMissing;
+
+        internal string userWorkingHours
+        {
+            get { return _userWorkingHours; }
+            private set { _userWorkingHours = value; }
+        }
+        private string _userWorkingHours;
+
+        internal bool isRoomMailbox
+        {
+            get { return _isRoomMailbox; }
+            private set { _isRoomMailbox = value; }
+        }
+        private bool _isRoomMailbox;
+
+        /// <summary>
+        /// Indicates whether mailbox exists for user or contact
+        /// </summary>
+        public bool ExchangeEnabled
+        {
+            get { return _exchangeEnabled; }
+            private set { _exchangeEnabled = value; }
+        }
+        private bool _exchangeEnabled = false;
+
+        public string Type
+        {
+            get { return _type; }
+            private set { _type = value; }
+        }
+        private string _type;
+
+        /// <summary>
+        /// Provides access to thumbnail photo properties and methods
+        /// </summary>
+        public ThumbnailPhoto Photo
+        {
+            get { return _photo; }
+            private set { _photo = value; }
+        }
+        private ThumbnailPhoto _photo;
+
+        public string ObjectId
+        {
+            get { return _objectId; }
+            private set { _objectId = value; }
+        }
+        private string _objectId;
+
+        /// <summary>
+        /// Provides access to archive properties and methods
+        /// </summary>
+        internal Archive archive
+        {
+            get { return _archive; }
+            private set { _archive = value; }
+        }
+        private Archive _archive;
+
+        /// <summary>
+        /// Provides access to litigation hold properties and methods
+        /// </summary>
+        internal LitigationHold litigationHold
+        {
+            get { return _litigationHold; }
+            private set { _litigationHold = value; }
+        }
+        private LitigationHold _litigationHold;
+
+        /// <summary>
+        /// Stores original Exchange properties of existing Mailbox or Recipient
+        /// </summary>
+        internal PSObject psObject
+        {
+            get { return _psObject; }
+            private set { _psObject = value; }
+        }
+        private PSObject _psObject;
+
+        /// <summary>
+        /// Indicates whether the mailbox is being created
+        /// </summary>
+        public bool Creating
+        {
+            get { return UserPrincipalName != null && creationRequests.Keys.Contains(UserPrincipalName); }
+        }
+
+        /// <summary>
+        /// Indicates whether the archive needs to be created
+        /// </summary>
+        public bool? ConfigureArchive
+        {
+            get { return _configureArchive; }
+            set { _configureArchive = value; }
+        }
+        private bool? _configureArchive;
+
+        /// <summary>
+        /// Indicates whether the user's userPrincipalName contains a verified domain
+        /// </summary>
+        public bool userPrincipalNameAligned
+        {
+            get { return _userPrincipalNameAligned; }
+            set { _userPrincipalNameAligned = value; }
+        }
+        private bool _userPrincipalNameAligned;
+
+        // Dictionary of users for which mailbox creation is currently in progress
+        private static Dictionary<string, Task> creationRequests = new Dictionary<string, Task>();
+
+        private Dictionary<string, object> cachedRecipientTypeDetails = new Dictionary<string, object>();
+
+        private Task createMailboxTask;
+        private Task getExchangeData;
+        private Task getADAttributes;
+        private Task configureArchiveTask;
+        private bool disposed;
+
+        #endregion
+
+        #region constructors
+
+        internal ExchangeRecipient(DirectoryEntry entry, SynchronizationContext synchronizationContext, bool hasPhotoModule, bool pro) : base(entry)
+        {
+            this.synchronizationContext = synchronizationContext;
+
+            if (hasPhotoModule)
+                Photo = new ThumbnailPhoto(UserPrincipalName, synchronizationContext);
+
+            archive = new Archive(UserPrincipalName, synchronizationContext);
+
+            litigationHold = new LitigationHold(UserPrincipalName, synchronizationContext, pro);
+            litigationHold.DataLoaded += LitigationHold_DataLoaded;
+            archive.DataLoaded += LitigationHold_DataLoaded;
+
+            if (Photo != null)
+                Photo.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
+
+            litigationHold.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
+            archive.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
+
+            RefreshData();
+
+            // Detects whether token has been refreshed
+            Settings.Default.TokenChanged += Default_PropertyChanged;
+        }
+
+        private void LitigationHold_DataLoaded(object sender, EventArgs e)
+        {
+            if (archive.IsLoaded && litigationHold.IsLoaded && archive.HasExchange && !litigationHold.Enabled)
+                configureArchive();
+        }
+
+        #endregion
+
+        internal void RefreshData()
+        {
+            psObject = Online.GetMailbox(UserPrincipalName, objectGUID).Result;
+
+            getExchangeData = Task.Run(() => loadExchangeData());
+            getADAttributes = Task.Run(() => loadRecipient());
+        }
+
+        private void Default_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            RefreshData();
+        }
+
+        /// <summary>
+        /// Creates a mailbox of the given type for the user
+        /// </summary>
+        internal void CreateMailbox(string mailboxType, bool updateProxyAddresses)
+        {
+            psObject = null;
+
+            createMailboxTask = Task.Run(async () =>
+            {
+                try
+                {
+                    try
+                    {
+                        if (mailboxExists)
+                            return;
+
+                        if (Online.GetMailbox(UserPrincipalName, objectGUID).Result != null)
+                            return;
+
+                        lock (creationRequests)
+                        {
+                            creationRequests.Add(UserPrincipalName, createMailboxTask);
+                        }
+
+                        string immutableId = Convert.ToBase64String(objectGUID);
+
+                        if (mailboxType == MailObject.user)
+                        {
+                            PSObject result = await Online.NewMailbox(UserPrincipalName, FullName, immutableId, extensionAttribute15);
+
+                            if (string.IsNullOrEmpty(targetAddress) || Alias == null)
+                            {
+                                mailAttributesMissing = true;
+                                OnPropertyChanged(Property.mailAttributesMissing);
+                            }
+
+                            creationRequests.Remove(UserPrincipalName);
+
+                            psObject = Online.GetMailboxByIdentity(result?.Members[globalData._identity]?.Value.ToString()).Result;
+                            getMailbox(psObject);
+                        }
+                        else if (mailboxType == MailObject.room || mailboxType == MailObject.equipment || mailboxType == MailObject.shared)
+                        {
+                            mailAttributesMissing = false;
+                            OnPropertyChanged(Property.mailAttributesMissing);
+
+                            PSObject result = await Recipients.NewMailbox(FullName, immutableId, UserPrincipalName, mailboxType);
+                            await litigationHold.Refresh(result);
+                            await SetMailEnabled(true, updateProxyAddresses);
+                            await CommitChanges(updateProxyAddresses);
+
+                            lock (creationRequests)
+                            {
+                                creationRequests.Remove(UserPrincipalName);
+                            }
+
+                            ExchangeEnabled = true;
+                            OnPropertyChanged(Property.Exchange);
+
+                            // Wait until the new mailbox is visible in Exchange Online
+                            while (result != null && psObject == null && !disposed)
+                            {
+                                psObject = Online.GetMailboxByIdentity(result.Members[globalData._externalDirectoryObjectId].Value.ToString()).Result;
+                                await Task.Delay(500);
+                            }
+
+                            getMailbox(psObject);
+
+                            for (int i = 0; i < 20; i++)
+                            {
+                                if (disposed)
+                                    return;
+
+                                await Task.Delay(500);
+                            }
+
+                            if (Photo != null)
+                                Photo.SetObjectId(ObjectId);
+
+                            litigationHold.Reset();
+                            await ((ExchangeObject)litigationHold).Load(result);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Logging.Error(ex.Message);
+                    }
+                }
+                finally
+                {
+                    if (UserPrincipalName != null && creationRequests.Keys.Contains(UserPrincipalName))
+                    {
+                        lock (creationRequests)
+                        {
+                            creationRequests.Remove(UserPrincipalName);
+                        }
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Fills Exchange-specific properties if the user or contact has a mailbox
+        /// </summary>
+        private async Task<bool> getMailbox(PSObject exchangeData = null)
+        {
+            try
+            {
+                Tenant.Verify(globalData.GetTenant().Result, true);
+
+                // Wait for creation requests to be completed before returning any data
+                if (UserPrincipalName != null && creationRequests.Keys.Contains(UserPrincipalName))
+                    await creationRequests[UserPrincipalName];
+
+                mailboxExists = psObject != null;
+
+                userPrincipalNameAligned = UserPrincipalName != null && UserPrincipalName.Split('@').Length == 2 ? globalData.GetVerifiedDomainNames().Result.Any(checkEmailDomain) : false;
+
+                extensionAttribute14 = (string)psObject?.Members[globalData._attribute14]?.Value;
+                ObjectId = exchangeData == null ? null : psObject?.Members[globalData._objectGUIDInvariant].Value.ToString();
+
+                IList<object> repairDisabled = (IList<object>)psObject?.Members["CalendarRepairDisabled"].Value;
+                IList<object> folderNames = (IList<object>)psObject?.Members["DefaultFolderNames"].Value;
+                await archive.Get(repairDisabled, folderNames, ObjectId);
+
+                if (mailboxExists && litigationHold.IsLoaded && !litigationHold.Enabled)
+                {
+                    if (String.IsNullOrEmpty(targetAddress) || Alias == null)
+                    {
+                        mailAttributesMissing = true;
+                        OnPropertyChanged(Property.mailAttributesMissing);
+                    }
+                }
+
+                return mailboxExists;
+            }
+            catch (Exception ex)
+            {
+                Logging.Error(ex, false);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Writes the mail attributes of an existing mailbox to the directory
+        /// </summary>
+        internal void SetMailAttributes()
+        {
+            if (mailAttributesMissing)
+            {
+                Alias = Alias ?? GetAlias();
+
+                if (string.IsNullOrEmpty(targetAddress))
+                    targetAddress = mail != null ? mail : UserPrincipalName;
+
+                MailObjectAddressCollection addresses = proxyAddresses;
+
+                if (mail == null)
+                {
+                    if (addresses.FirstOrDefault(getExchangeTempDomain) == null)
+                        addresses.Add(new MailObjectAddress() { Email = UserPrincipalName, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = addresses.Count == 0 });
+                }
+                else if (mail != null && addresses.FirstOrDefault(getExternalSMTPAddressPrimary) == null)
+                {
+                    addresses.Add(new MailObjectAddress() { Email = mail, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = addresses.Count == 0 });
+                }
+
+                proxyAddresses = addresses;
+
+                ExchangeEnabled = true;
+                OnPropertyChanged(Property.Exchange);
+                Type = MailObject.mailUserType;
+                OnPropertyChanged(Property.Type);
+                mailAttributesMissing = false;
+                OnPropertyChanged(Property.mailAttributesMissing);
+            }
+        }
+
+        /// <summary>
+        /// Indicates whether any ADSI attributes are pending for being committed, including the thumbnail photo
+        /// </summary>
+        internal override bool HasChanged
+        {
+            get { return base.HasChanged || Photo != null && Photo.HasChanged || archive.Any(g => g.Any(f => f.HasChanged)) || litigationHold.HasChanged; }
+        }
+
+        internal bool ADAttributesHaveChanged
+        {
+            get { return base.HasChanged; }
+        }
+
+        public async Task CommitChanges(bool updateProxyAddresses)
+        {
+            try
+            {
+                bool provisionFeatures = archive.Any(g => g.Any(f => f.Enabled && !f.EnabledOnServer && f.RequiresMailbox));
+                await SetMailEnabled(provisionFeatures, updateProxyAddresses);
+
+                base.CommitDirectoryChanges();
+                if (Photo != null)
+                    await Photo.CommitChanges();
+
+                await litigationHold.CommitChanges();
+                await archive.CommitChanges(extensionAttribute14 == null ? extensionAttribute15 : null);
+
+                if (archive.HasExchange)
+                {
+                    mailAttributesMissing = false;
+                    OnPropertyChanged(Property.mailAttributesMissing);
+
+                    if (!litigationHold.Enabled)
+                        configureArchive();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logging.Error(ex, true);
+                MessageBox.Show(Language.error_committing_changes + ex.Message, Language.error_committing_changes_caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public async Task CommitChanges(ExchangeRecipient source, bool updateProxyAddresses)
+        {
+            if (source.litigationHold.HasChanged)
+                litigationHold.SetState(source.litigationHold);
+
+            if (source.archive.HasChanged)
+                archive.SetState(source.archive);
+
+            ConfigureArchive = source.ConfigureArchive;
+
+            await CommitChanges(updateProxyAddresses);
+        }
+
+        private void setArchiveAttributes()
+        {
+            if (litigationHold.ArchiveEnabled && !provisionArchive && !deprovisionArchive)
+            {
+                msExchArchiveGUID = litigationHold.ArchiveGuid.ToByteArray();
+                msExchDisabledArchiveGUID = null;
+                msExchArchiveName = litigationHold.ArchiveName;
+            }
+        }
+
+        internal void configureArchive()
+        {
+            configureArchiveTask = Task.Run(() => mailboxConfigureArchive());
+        }
+
+        /// <summary>
+        /// Waits about half a second, aborting if the form has been closed or no Exchange data is pending
+        /// </summary>
+        private async Task<bool> waitForArchive()
+        {
+            for (int i = 1; i <= 10; i++)
+            {
+                // You'll receive a NetworkStream error if using values lower than 50 ms.
+                await Task.Delay(50);
+
+                // Abort if the form has been closed
+                if (disposed || !archive.HasExchange && !archive.HasChanged)
+                    return false;
+            }
+
+            return true;
+        }
+
+        private async Task mailboxConfigureArchive()
+        {
+            while (waitForArchive().Result)
+            {
+                try
+                {
+                    PSObject mailbox = await Recipients.GetMailboxByObjectId(ObjectId);
+                    if (mailbox == null)
+                        continue;
+
+                    for (int i = 1; i <= 6; i++)
+                    {
+                        if (!waitForArchive().Result)
+                            return;
+                    }
+
+                    mailAttributesMissing = false;
+                    await ((ExchangeObject)litigationHold).Load(mailbox);
+
+                    ExchangeEnabled = true;
+                    OnPropertyChanged(Property.Exchange);
+                    OnPropertyChanged(Property.mailAttributesMissing);
+                    return;
+                }
+                catch (Exception ex)
+                {
+                    Logging.Error(ex, false);
+                    return;
+                }
+            }
+        }
+
+        protected override void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // Ensure to strictly call OnPropertyChanged on UI thread
+            synchronizationContext.Post(
+                new SendOrPostCallback(o =>
+                {
+                    base.OnPropertyChanged(sender, e);
+                }),
+                null);
+        }
+
+        private async Task loadExchangeData()
+        {
+            if (Photo != null)
+                Photo.SetObjectId(psObject?.Members[globalData._objectGUIDInvariant]?.Value.ToString());
+
+            await getMailbox(psObject);
+        }
+
+        private async Task loadRecipient()
+        {
+            PSObject recipient = await Recipients.GetRecipient(psObject?.Members[globalData._objectGUIDInvariant].Value.ToString());
+            PSObject mailbox = null;
+
+            if (recipient != null && (string)recipient.Members[globalData._recipientType].Value != MailObject.user)
+            {
+                ExchangeEnabled = true;
+                OnPropertyChanged(Property.Exchange);
+
+                if ((string)recipient.Members[globalData._recipientType].Value == MailObject.userMailbox)
+                {
+                    if ((string)recipient.Members[globalData._recipientTypeDetails].Value == MailObject.roomMailbox)
+                    {
+                        isRoomMailbox = true;
+                        OnPropertyChanged(Property.isRoomMailbox);
+                    }
+
+                    Guid exchangeGuid = (Guid)recipient.Members[globalData._exchangeGuid].Value;
+                    mailbox = await Recipients.GetMailbox(exchangeGuid.ToString());
+                }
+                else if ((string)recipient.Members[globalData._recipientType].Value == MailObject.mailUser)
+                {
+                    Type = MailObject.mailUserType;
+                    OnPropertyChanged(Property.Type);
+                }
+            }
+
+            await ((ExchangeObject)litigationHold).Load(mailbox);
+
+            if (archive.IsLoaded && mailboxExists && !litigationHold.Enabled)
+            {
+                if (string.IsNullOrEmpty(targetAddress) || Alias == null)
+                {
+                    mailAttributesMissing = true;
+                    OnPropertyChanged(Property.mailAttributesMissing);
+                }
+            }
+        }
+
+        #region SMTP address checking
+
+        private bool checkEmailDomain(string emailAddress)
+        {
+            return emailAddress.ToLower() == UserPrincipalName?.Split('@')[1].ToLower();
+        }
+
+        private bool getExchangeTempDomain(MailObjectAddress address)
+        {
+            return address.Type == MailObjectAddress.addressTypeSMTP && address.Email.ToLower() == UserPrincipalName.ToLower();
+        }
+
+        private bool getExternalSMTPAddressPrimary(MailObjectAddress address)
+        {
+            return address.Type == MailObjectAddress.addressTypeSMTP && address.Email.ToLower() == mail.ToLower();
+        }
+
+        #endregion
+
+        public void SetMailboxTypeInAD(bool mailboxCreated)
+        {
+            if (mailboxCreated || litigationHold.RecipientTypeDetails == MailObject.userMailbox)
+            {
+                msExchRecipientDisplayType = -2147483642;
+                msExchRecipientTypeDetails = 2147483648;
+                msExchRemoteRecipientType = (provisionArchive ? 6 : deprovisionArchive ? 20 : 4);
+            }
+            else if (litigationHold.RecipientTypeDetails == MailObject.roomMailbox)
+            {
+                msExchRecipientDisplayType = -2147481850;
+                msExchRecipientTypeDetails = 8589934592;
+                msExchRemoteRecipientType = (provisionArchive ? 38 : deprovisionArchive ? 52 : 36);
+            }
+            else if (litigationHold.RecipientTypeDetails == MailObject.equipmentMailbox)
+            {
+                msExchRecipientDisplayType = -2147481594;
+                msExchRecipientTypeDetails = 17179869184;
+                msExchRemoteRecipientType = (provisionArchive ? 70 : deprovisionArchive ? 84 : 68);
+            }
+            else if (litigationHold.RecipientTypeDetails == MailObject.sharedMailbox)
+            {
+                msExchRecipientDisplayType = -2147483642;
+                msExchRecipientTypeDetails = 34359738368;
+                msExchRemoteRecipientType = (provisionArchive ? 102 : deprovisionArchive ? 116 : 100);
+            }
+        }
+
+        #region Threaded operations
+
+        /// <summary>
+        /// Calculates e-mail addresses for the user's alias in the verified domains
+        /// </summary>
+        internal static async Task<Tuple<MailObjectAddressCollection, string>> GetEmailAddresses(MailObjectAddressCollection addresses, bool allDomains, ExchangeRecipient user)
+        {
+            List<string> domainNames = globalData.GetVerifiedDomainNames().Result;
+
+            MailObjectAddressCollection result = addresses;
+            string primary = null;
+
+            string alias = string.IsNullOrEmpty(user.Alias) ? user.GetAlias() : user.Alias;
+
+            if (domainNames?.Count > 0)
+            {
+                var domains = domainNames.Select(t => (alias + MailObject._SMTP + t).ToLower()).ToArray();
+                for (int i = 0; i < domains.Length; i++)
+                {
+                    string domain = domains[i];
+
+                    if (!(allDomains || domain.EndsWith(MailObject._onMicrosoft) || domain == user.UserPrincipalName.ToLower()))
+                        continue;
+
+                    if (result.FirstOrDefault(t => t.Email.ToLower() == domain && t.Type == MailObjectAddress.addressTypeSMTP) == null)
+                        result.Add(new MailObjectAddress() { Email = domain, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = (domain == user.UserPrincipalName.ToLower() && result.FirstOrDefault(t => t.Type == MailObjectAddress.addressTypeSMTP && t.IsPrimary) == null) });
+                }
+
+                primary = result.FirstOrDefault(t => t.Email.ToLower().EndsWith(MailObject._onMicrosoft))?.ToString();
+            }
+
+            return Tuple.Create(result, primary);
+        }
+
+        /// <summary>
+        /// Sets the directory attributes of a mailbox or clears them when no mailbox is needed
+        /// </summary>
+        private async Task SetMailEnabled(bool enabled = false, bool updateProxyAddresses = false)
+        {
+            if (enabled)
+                setArchiveAttributes();
+
+            if ((!litigationHold.Enabled || litigationHold.RecipientTypeDetails == MailObject.userMailbox) && !archive.HasExchange)
+            {
+                msExchVersion = null;
+                msExchRecipientDisplayType = null;
+                msExchRecipientTypeDetails = null;
+                msExchRemoteRecipientType = null;
+                return;
+            }
+
+            Alias = Alias ?? UserPrincipalName.Split('@')[0].ToLower();
+            mail = mail ?? UserPrincipalName;
+            msExchVersion = 44220983382016;
+
+            if (enabled)
+            {
+                var addresses = await GetEmailAddresses(proxyAddresses, updateProxyAddresses, this);
+
+                proxyAddresses = addresses.Item1;
+                if (string.IsNullOrEmpty(targetAddress))
+                    targetAddress = addresses.Item2;
+            }
+
+            SetMailboxTypeInAD(enabled);
+        }
+
+        #endregion
+
+        public void Dispose()
+        {
+            try
+            {
+                litigationHold.Dispose();
+                disposed = true;
+
+                if (createMailboxTask != null) createMailboxTask.Wait();
+                if (getExchangeData != null) getExchangeData.Wait();
+                if (getADAttributes != null) getADAttributes.Wait();
+                if (configureArchiveTask != null) configureArchiveTask.Wait();
+            }
+            catch (Exception ex)
+            {
+                Logging.Error(ex, false);
+            }
+        }
+    }
+}

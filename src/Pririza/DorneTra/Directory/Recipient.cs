@@ -1,0 +1,622 @@
+using Pririza.DorneTra;
+using Pririza.DorneTra.Properties;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.DirectoryServices;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace Pririza.DorneTra.Directory
+{
+    public class Recipient : INotifyPropertyChanged
+    {
+        internal Recipient(ADObjectSelection selection)
+        {
+            Status = Resources.Loading;
+
+            SetMailboxStatus(Resources.Loading);
+
+            API.CheckTLS();
+
+            Settings.Default.TokenChanged += GraphToken_Changed;
+
+            DirectoryEntry[] adObjects = selection.GetADObjects();
+
+            DirectoryHelper.Initialize(adObjects[0]);
+
+            bool isFirstPrincipal = adObjects.Length == 1;
+
+            int number = 0;
+
+            recipients = new ReadOnlyCollection<RecipientProfile>((from r in adObjects select new RecipientProfile(r, synchronizationContext, isFirstPrincipal, number++ == 0)).ToList());
+            recipients.First().PropertyChanged += Recipients_PropertyChanged;
+            CloudUser = recipients.First().CloudUser;
+            Mailbox = recipients.First().Mailbox;
+
+            foreach (RecipientProfile recipient in recipients)
+            {
+                recipient.CloudUser.DataLoaded += CloudUser_DataLoaded;
+                recipient.Mailbox.DataLoading += Mailbox_DataLoading;
+                recipient.Mailbox.DataLoaded += Mailbox_DataLoaded;
+            }
+
+            Microsoft365.Default.StatusChanged += Microsoft365_StatusChanged;
+
+        }
+
+
+        internal void Execute(string command)
+        {
+            SetStatus(Resources.Processing);
+            bool startSync = GetStartSyncOnCommit(command != Resources.DefaultCommand);
+            foreach (RecipientProfile recipient in recipients)
+            {
+                recipient.Execute(command, startSync);
+            }
+        }
+
+        internal void Refresh()
+        {
+            foreach (RecipientProfile recipient in recipients)
+            {
+                if (recipient.IsNew)
+                    return;
+                recipient.ApplyChanges(!recipient.HasCountry);
+            }
+            CloudUser_DataLoaded(this, EventArgs.Empty);
+        }
+
+        internal void Reload()
+        {
+            foreach (RecipientProfile recipient in recipients)
+            {
+                recipient.Reload();
+            }
+            OnPropertyChanged(Resources.RecipientProperty);
+        }
+
+        internal int GetRecipientCount(string license)
+        {
+            return (from r in recipients
+                    where r.CloudUser.Get(license) != null
+                    && !r.CloudUser.Get(license).IsRemoved
+                    select r).Count();
+        }
+
+        private void Microsoft365_StatusChanged(object _, EventArgs __)
+        {
+            synchronizationContext.Post(OnStatus, null);
+            synchronizationContext.Post(OnStartSyncOnCommit, null);
+            synchronizationContext.Post(OnDirSyncText, null);
+        }
+
+        private void SetStatus(string status, bool erroneous = false, string message = null, string detail = null)
+        {
+            Status = status;
+            StatusMessage = message ?? status;
+
+            Erroneous = erroneous;
+
+            OnPropertyChanged(Resources.StatusProperty);
+            OnPropertyChanged(Resources.StatusMessageProperty);
+            OnPropertyChanged(Resources.ErroneousProperty);
+        }
+
+        private void SetMailboxStatus(string mailboxStatus, bool erroneous = false)
+        {
+            MailboxErroneous = erroneous;
+            MailboxStatus = mailboxStatus;
+            OnPropertyChanged(Resources.MailboxStatusProperty);
+        }
+
+        private void CloudUser_DataLoaded(object sender, EventArgs e)
+        {
+            if (CloudUsersLoaded && Edition<Enterprise>.IsActive())
+            {
+                if (recipients.Any(r => r.Creating))
+                {
+                    SetStatus(Resources.Processing);
+                    SetMailboxStatus(Resources.MailboxUnavailable, true);
+                }
+                else if (!UserPrincipalNamesAligned && !Synchronized)
+                {
+                    SetStatus(Resources.UpnNotAligned, true, Resources.UpnNotAlignedMessage);
+                    SetMailboxStatus(Resources.MailboxUnavailable, true);
+                }
+                else if (!Synchronized)
+                {
+                    SetStatus(Resources.NotSynchronized, true, Resources.NotSynchronizedMessage);
+                    SetMailboxStatus(Resources.MailboxNotSynchronized, true);
+                    OnPropertyChanged(Resources.SynchronizedProperty);
+                }
+                else if (!HasCountry)
+                {
+                    SetStatus(Resources.NoCountry, true, Resources.NoCountryMessage);
+                }
+                else
+                {
+                    SetStatus(string.Empty);
+                    OnPropertyChanged(Resources.CanCreateProperty);
+                }
+            }
+            Mailbox_DataLoaded(sender, e);
+        }
+
+        private void Mailbox_DataLoaded(object _, EventArgs __)
+        {
+            if (Synchronized && recipients.All(r => r.Mailbox.IsLoaded))
+            {
+                MailboxErroneous = false;
+                if (Mailbox.IsPublicFolder)
+                {
+                    SetMailboxStatus(string.Empty);
+                }
+                else if (CloudUser.HasExchange)
+                {
+                    SetMailboxStatus(Resources.CloudMailbox);
+                }
+                else if (Mailbox.RecipientTypeDetails == Resources.RemoteUserMailbox || Mailbox.RecipientTypeDetails == Resources.RemoteSharedMailbox || Mailbox.RecipientTypeDetails == Resources.RemoteRoomMailbox)
+                {
+                    SetMailboxStatus(Resources.Loading);
+                }
+                else
+                {
+                    SetMailboxStatus(Resources.MailboxUnavailable, true);
+                }
+            }
+        }
+
+        private void Mailbox_DataLoading(object _, EventArgs __)
+        {
+            SetMailboxStatus(Resources.Loading);
+        }
+
+        private void GraphToken_Changed(object _, PropertyChangedEventArgs __)
+        {
+            SetStatus(Resources.Loading);
+        }
+
+        private string GetValue(Func<RecipientProfile, string> get)
+        {
+            string value = get.Invoke(recipients.First());
+            return recipients.Count == 1 || recipients.All(r => get.Invoke(r) == value) ? value : null;
+        }
+
+        private string[] GetValues(Func<RecipientProfile, string[]> get)
+        {
+            string[] values = get.Invoke(recipients.First());
+            return recipients.Count == 1 || recipients.All(r => get(r).SequenceEqual(values)) ? values : null;
+        }
+
+        private void SetValues(Action<RecipientProfile> set)
+        {
+            foreach (RecipientProfile recipient in recipients)
+            {
+                set.Invoke(recipient);
+            }
+        }
+
+
+        internal void NotifyDataChanged()
+        {
+            synchronizationContext.Post(OnDataChanged, null);
+        }
+
+        private event PropertyChangedEventHandler propertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add
+            {
+                propertyChanged += value;
+            }
+            remove
+            {
+                propertyChanged -= value;
+            }
+        }
+
+        private event EventHandler dataChanged;
+        public event EventHandler DataChanged
+        {
+            add
+            {
+                dataChanged += value;
+            }
+            remove
+            {
+                dataChanged -= value;
+            }
+        }
+
+        internal bool CloudUsersLoaded => recipients.All(r => r.CloudUser.IsLoaded);
+
+        /// <summary>
+        /// Find out whether all profiles in the set have been synchronized.
+        /// </summary>
+        public bool Synchronized => recipients.All(r => r.IsSynchronized);
+
+        internal bool UserPrincipalNamesAligned => recipients.All(r => r.userPrincipalNameAligned);
+
+        public bool CanCreate
+        {
+            get
+            {
+                return Edition<Enterprise>.IsActive()
+                    && CloudUsersLoaded
+                    && recipients.Any(r => !r.IsSynchronized)
+                    && recipients.All(r => !r.IsReadOnly)
+                    && UserPrincipalNamesAligned;
+            }
+        }
+
+        public bool HasCountry => recipients.All(r => r.HasCountry);
+
+        public bool Erroneous
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Gets the current status information of the profile instance.
+        /// </summary>
+        public string Status
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Gets the current status message of the profile instance.
+        /// </summary>
+        public string StatusMessage
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Gets the current mailbox status information of the profile instance.
+        /// </summary>
+        public string MailboxStatus
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Gets whether the current mailbox status is an error.
+        /// </summary>
+        public bool MailboxErroneous
+        {
+            get;
+            private set;
+        }
+
+        public string PreferredLanguage
+        {
+            get
+            {
+                return GetValue(r => r.PreferredLanguage) ?? string.Empty;
+            }
+            set
+            {
+                SetValues(r => r.PreferredLanguage = value);
+            }
+        }
+
+        internal CloudUser CloudUser
+        {
+            get;
+            private set;
+        }
+
+        internal string[] ExtensionAttributes
+        {
+            get
+            {
+                return GetValues(r => r.ExtensionAttributes) ?? new string[15];
+            }
+            set
+            {
+                SetValues(r => r.ExtensionAttributes = value);
+            }
+        }
+
+        internal bool HasExchange => recipients.All(r => r.CloudUser.HasExchange);
+
+        public bool HideFromAddressLists
+        {
+            get
+            {
+                var hideFromAddressLists = recipients.First().HideFromAddressLists;
+                return recipients.Count == 1 || recipients.All(r => r.HideFromAddressLists == hideFromAddressLists) ? hideFromAddressLists : false;
+            }
+            set
+            {
+                SetValues(r => r.HideFromAddressLists = value);
+            }
+        }
+
+        internal ExchangeMailbox Mailbox
+        {
+            get;
+            private set;
+        }
+
+        internal MailboxPermission[] FullAccessPermissions
+        {
+            get
+            {
+                return recipients[0].Mailbox.FullAccessPermissions;
+            }
+            set
+            {
+                recipients[0].Mailbox.FullAccessPermissions = value;
+            }
+        }
+
+        internal MailboxPermission[] SendAsPermissions
+        {
+            get
+            {
+                return recipients[0].Mailbox.SendAsPermissions;
+            }
+            set
+            {
+                recipients[0].Mailbox.SendAsPermissions = value;
+            }
+        }
+
+        internal MailboxPermission[] SendOnBehalfPermissions
+        {
+            get
+            {
+                return recipients[0].Mailbox.SendOnBehalfPermissions;
+            }
+            set
+            {
+                recipients[0].Mailbox.SendOnBehalfPermissions = value;
+            }
+        }
+
+        internal MailboxPermission[] CalendarPermissions
+        {
+            get
+            {
+                return recipients[0].Mailbox.CalendarPermissions;
+            }
+            set
+            {
+                recipients[0].Mailbox.CalendarPermissions = value;
+            }
+        }
+
+        internal MailboxPermission[] ContactsPermissions
+        {
+            get
+            {
+                return recipients[0].Mailbox.ContactsPermissions;
+            }
+            set
+            {
+                recipients[0].Mailbox.ContactsPermissions = value;
+            }
+        }
+
+        internal string MailboxDump
+        {
+            get
+            {
+                return Mailbox.Dump();
+            }
+        }
+
+        public bool CanMailEnable
+        {
+            get
+            {
+                return recipients.Any(r => r.CanMailEnable);
+            }
+        }
+
+        public bool IsRoomMailbox
+        {
+            get
+            {
+                return recipients.All(r => r.IsRoomMailbox);
+            }
+        }
+
+        public bool ExchangeEnabled
+        {
+            get
+            {
+                return recipients.Any(r => r.ExchangeEnabled);
+            }
+        }
+
+        public bool IsDirSyncEnabled => Microsoft365.Default.Ready;
+
+        public bool StartSyncOnCommit
+        {
+            get
+            {
+                return IsDirSyncEnabled && startSyncOnCommit;
+            }
+            set
+            {
+                if (IsDirSyncEnabled)
+                {
+                    startSyncOnCommit = value;
+                    propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.StartSyncOnCommitProperty));
+                    synchronizationContext.Post(OnAADMainSyncCommit, null);
+                }
+            }
+        }
+
+        public string DirSyncText => Microsoft365.Default.Syncing == true ? Resources.MicrosoftSyncing : Resources.MicrosoftSynchronize;
+
+        public RecipientProfile this[int index] => recipients[index];
+
+        internal int Count => recipients.Count;
+
+        internal bool HasUserProperties => recipients.All(r => DirectoryHelper.IsUser(r.DirectoryObject));
+
+        internal bool AnyUserProperties => recipients.Any(r => DirectoryHelper.IsUser(r.DirectoryObject));
+
+        private readonly SynchronizationContext synchronizationContext = SynchronizationContext.Current;
+        private readonly ReadOnlyCollection<RecipientProfile> recipients;
+        private bool startSyncOnCommit = false;
+
+
+        private bool GetStartSyncOnCommit(bool force = false)
+        {
+            force = force || recipients.Any(r => r.CloudUser.Any(license => license.Any(plan => plan.Enabled && !plan.EnabledOnServer && plan.RequiresSync)));
+
+            bool startSyncOnCommit;
+
+            if (force)
+            {
+                string ignoreChangesSyncOnCommit = (Settings.Default.AutoUpdateProxyAddresses ?? Resources.Ask).ToLower();
+
+                if (ignoreChangesSyncOnCommit != Resources.AlwaysValue && ignoreChangesSyncOnCommit != Resources.NeverValue)
+                {
+                    ChangedUsersDialog changedUsersDialog = new ChangedUsersDialog();
+                    startSyncOnCommit = changedUsersDialog.ShowDialog() == DialogResult.Yes;
+                    if (changedUsersDialog.SynchronizeNextTime())
+                    {
+                        Settings.Default.AutoUpdateProxyAddresses = startSyncOnCommit ? Resources.Always : Resources.Never;
+                        Settings.Default.Save();
+                    }
+                }
+                else
+                {
+                    startSyncOnCommit = ignoreChangesSyncOnCommit == Resources.AlwaysValue;
+                }
+            }
+            else
+            {
+                startSyncOnCommit = false;
+            }
+
+            return startSyncOnCommit;
+        }
+
+
+
+        internal async Task CommitChanges(bool finalSync = false)
+        {
+            bool startSync = GetStartSyncOnCommit();
+            RecipientProfile firstRecipient = recipients[0];
+            if (recipients.Count > 1)
+            {
+                List<Task> commitTasks = new List<Task>();
+                for (int i = 1; i < recipients.Count; i++)
+                {
+                    commitTasks.Add(recipients[i].CommitChanges(firstRecipient, startSync));
+                }
+                await Task.WhenAll(commitTasks);
+            }
+
+            await firstRecipient.CommitChanges(startSync);
+
+            if (startSyncOnCommit && Microsoft365.Default.Ready)
+            {
+                startSyncOnCommit = false;
+                if (finalSync)
+                {
+                    Microsoft365.Default.FinalSync();
+                }
+                else
+                {
+                    Microsoft365.Default.StartAADCSync();
+                }
+            }
+
+            CloudUser_DataLoaded(this, EventArgs.Empty);
+        }
+
+        internal void SetPhoto(Stream data)
+        {
+            if (data.Length < 102400)
+            {
+                recipients[0].Photo?.Update(data);
+                SetStatus(string.Empty);
+            }
+            else
+            {
+                SetStatus(Resources.PhotoTooLarge, true);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            synchronizationContext.Post(delegate
+            {
+                propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            }, null);
+        }
+
+        internal void DisposeRecipients()
+        {
+            foreach (RecipientProfile recipient in recipients)
+            {
+                recipient.Dispose();
+            }
+        }
+
+        private void OnDataChanged(object _)
+        {
+            dataChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void Recipients_PropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
+        {
+            RecipientProfile firstRecipient = recipients.First();
+            if (firstRecipient.HasChanges)
+            {
+                synchronizationContext.Post(delegate
+                {
+                    dataChanged?.Invoke(sender, EventArgs.Empty);
+                }, null);
+            }
+            synchronizationContext.Post(delegate
+            {
+                propertyChanged?.Invoke(this, propertyChangedEventArgs);
+            }, null);
+            if (firstRecipient.IsNew)
+            {
+                synchronizationContext.Post(delegate
+                {
+                    propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.CommitProperty));
+                }, null);
+            }
+        }
+
+        private void OnStatus(object _)
+        {
+            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.CommitProperty));
+        }
+
+        private void OnStartSyncOnCommit(object _)
+        {
+            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.StartSyncOnCommitProperty));
+        }
+
+        private void OnDirSyncText(object _)
+        {
+            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.DirSyncTextProperty));
+        }
+
+        private void OnAADMainSyncCommit(object _)
+        {
+            dataChanged?.Invoke(new object(), EventArgs.Empty);
+        }
+    }
+}

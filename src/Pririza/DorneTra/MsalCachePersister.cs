@@ -1,0 +1,48 @@
+using Microsoft.Identity.Client;
+
+namespace Pririza.DorneTra
+{
+    internal class MsalCachePersister
+    {
+        //
+        // Methods
+        //
+
+        public void Initialize(ITokenCache cache)
+        {
+            cache.SetBeforeAccess(BeforeAccessNotification);
+            cache.SetAfterAccess(AfterAccessNotification);
+        }
+
+
+        void BeforeAccessNotification(TokenCacheNotificationArgs args)
+        {
+            switch (args.ClientId)
+            {
+                case Constants._ApplicationName:
+                    args.TokenCache.DeserializeMsalV3(Common.MsalCacheGetProtectedData(Common.MsalCacheType.Graph), false);
+                    break;
+                case Constants._ApplicationExoName:
+                    args.TokenCache.DeserializeMsalV3(Common.MsalCacheGetProtectedData(Common.MsalCacheType.Exo), false);
+                    break;
+            }
+        }
+
+
+        void AfterAccessNotification(TokenCacheNotificationArgs args)
+        {
+            if (args.HasStateChanged)
+            {
+                switch (args.ClientId)
+                {
+                    case Constants._ApplicationName:
+                        Common.MsalCacheSetProtectedData(args.HasTokens ? args.TokenCache.SerializeMsalV3() : null, Common.MsalCacheType.Graph);
+                        break;
+                    case Constants._ApplicationExoName:
+                        Common.MsalCacheSetProtectedData(args.HasTokens ? args.TokenCache.SerializeMsalV3() : null, Common.MsalCacheType.Exo);
+                        break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,483 @@
+using Pririza.DorneTra.Office365;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System.Diagnostics;
+using Pririza.DorneTra.Properties;
+
+namespace Pririza.DorneTra.Operation_Pages
+{
+    public partial class frmSettings : Form
+    {
+        private string _o365Account;
+        private string _verifyAccount;
+        private string _pnCacheMSGraph;
+        private string _pnCache;
+        private string _syncServer;
+        private string _officeLocation;
+        private CloudVersion? _cloudVersion;
+
+        private SysSupport _support = new SysSupport();
+        private bool _isValidSyncSrv = true;
+
+        internal CloudVersion? SelectedCloudVersion
+        {
+            get { return _cloudVersion; }
+            set { _cloudVersion = value; }
+        }
+
+        internal static DialogResult Execute()
+        {
+            return new frmSettings().ShowDialog();
+        }
+
+        public frmSettings()
+        {
+            SetupOfflineProgramRegistry();
+            InitializeComponent();
+
+            try
+            {
+                _pnCacheMSGraph = Settings.Default.TokenCacheGraph;
+                _pnCache = Settings.Default.TokenCacheExo;
+                _syncServer = Settings.Default.SyncServer;
+                _officeLocation = Settings.Default.CloudVersion;
+
+                UIAppearance.SetDefaultBackColor(this);
+
+                // Set databinding controls
+                txtLogLocation.DataBindings.Add("Text", Settings.Default, "LogFile", false, DataSourceUpdateMode.OnPropertyChanged);
+
+                linklbl_SyncSrv_Connection.DataBindings.Add("Text", AADSyncVerification.Default, "UpdateSettingNotification");
+                linklbl_SyncSrv_Connection.DataBindings.Add("Visible", AADSyncVerification.Default, "UpdateSettingNotificationVisible");
+                linklbl_O365_Connection.DataBindings.Add("Text", O365Authentication.Default, "UpdateSettingNotification");
+                linklbl_O365_Connection.DataBindings.Add("Visible", O365Authentication.Default, "UpdateSettingNotificationVisible");
+
+                SetBinding(LinkMicrosoftAuthN, Settings.Default, "VersionSkip");
+
+                txtVersionSkip.DataBindings.Add("Text", Settings.Default, "VersionSkip");
+                txtSiteUrl.DataBindings.Add("Text", Settings.Default, "SiteUrl");
+
+                txtVersion.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                txtLicensingDetails.DataBindings.Add("Text", Settings.Default, "ExpirationNotification");
+
+                // Sync service; preset if needed
+                if (String.IsNullOrEmpty(Settings.Default.SyncServer))
+                    Settings.Default.SyncServer = ProxySupport.GetDefaultHostName();
+
+                // Office version selection
+                cboOfficeVersion.Items.Clear();
+                cboOfficeVersion.DataSource = new BindingSource(_support.CloudVersions, null);
+                cboOfficeVersion.DisplayMember = "Key";
+                cboOfficeVersion.ValueMember = "Value";
+                switch (_support.CloudVersion)
+                {
+                    case CloudVersion.gcc:
+                        cboOfficeVersion.SelectedIndex = 1;
+                        break;
+                    case CloudVersion.gccHigh:
+                        cboOfficeVersion.SelectedIndex = 2;
+                        break;
+                    default:
+                        cboOfficeVersion.SelectedIndex = 0;
+                        break;
+                }
+
+                cboOfficeVersion_DropDownClosed(this, null);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.ErrorAlert(ex,false);
+            }  
+        }
+
+        private void SetBinding(Control control, object data, string dataMember)
+        {
+            Binding b = new Binding("Checked", data, dataMember);
+            b.Format += new ConvertEventHandler((_, ev) =>
+            {
+                ev.Value = ev.Value != null && ev.Value.ToString() != Messages.WindowSettings_VersionSkipNone;
+            });
+            control.DataBindings.Add(b);
+        }
+
+        private void frmSettings_Shown(object sender, EventArgs e)
+        {
+            LoadO365Account(sender, e);
+            LoadVerifyAccount(sender, e);
+            VerifySyncServer(sender, e);
+        }
+
+        // verification of the sync server
+        private async void VerifySyncServer(object sender, EventArgs e)
+        {
+            if (ActiveControl.Name == "linklbl_O365_Connection" || ActiveControl.Name == "cmdrefresh_O365" || ActiveControl.Name == "cmdrefresh_Verify" || ActiveControl.Name == "linklbl_SyncSrv_Connection")
+            {
+                return;
+            }
+
+            txtLogLocation.CausesValidation = false;
+            if (ActiveControl.Name != "btnOk" && ActiveControl.Name != "btnCancel")
+            {
+                ActiveControl = linklbl_SyncSrv_Connection;
+            }
+            txtLogLocation.CausesValidation = true;
+
+            img_valid_SyncSrv.Enabled = false;
+            img_valid_verify.Enabled = false;
+            img_valid_graph.Enabled = false;
+            txtO365_account.Enabled = false;
+            txtverify_account.Enabled = false;
+            img_valid_SyncSrv.Update();
+            Cursor = Cursors.WaitCursor;
+            linklbl_SyncSrv_Connection.Links.Clear();
+            linklbl_SyncSrv_Connection.Text = "linkLabel1";
+            linklbl_SyncSrv_Connection.ForeColor = System.Drawing.Color.Black;
+            linklbl_SyncSrv_Connection.Visible = true;
+            linklbl_SyncSrv_Connection.Update();
+            Refresh();
+
+            _isValidSyncSrv = await AADSyncVerification.Default.VerifyAADSync();
+            if (_isValidSyncSrv)
+            {
+                img_valid_SyncSrv.Image = Resources.Icon_Symbol_Valid;
+                linklbl_SyncSrv_Connection.Links.Clear();
+                linklbl_SyncSrv_Connection.Text = Messages.WindowSettings_VersionSkipNone;
+            }
+            else
+            {
+                img_valid_SyncSrv.Image = Resources.Icon_Symbol_NotValid;
+                linklbl_SyncSrv_Connection.ForeColor = System.Drawing.Color.DarkRed;
+                SetLinkLabelSyncSrvError();
+            }
+            Cursor = Cursors.Default;
+            EndAccountVerification();
+        }
+
+        private void txtLogLocation_TextChanged(object sender, EventArgs e)
+        {
+            img_valid_SyncSrv.Image = Resources.Icon_Symbol_Unknown;
+            if (linklbl_SyncSrv_Connection.Links.Count > 0)
+            {
+                linklbl_SyncSrv_Connection.Links.Clear();
+                linklbl_SyncSrv_Connection.Text = Messages.WindowSettings_VersionSkipNone;
+            }
+        }
+
+        // refresh of office account
+        private async void cmdrefresh_O365_Click(object sender, EventArgs e)
+        {
+            StartAccountVerification();
+            TokenResult oAuthResult = await O365Authentication.Default.GetGraphTokenAsync(true);
+            txtO365_account.Text = oAuthResult.UserName == null ? Messages.WindowSettings_LoginPrompt : oAuthResult.UserName;
+            img_valid_graph.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            EndAccountVerification();
+        }
+
+        // refresh of verify account
+        private async void cmdrefresh_Veify_Click(object sender, EventArgs e)
+        {
+            StartAccountVerification();
+            TokenResult oAuthResult = await O365Authentication.Default.GetExoTokenAsync(true);
+            txtverify_account.Text = oAuthResult.UserName == null ? "<select to attach>" : oAuthResult.UserName;
+            img_valid_verify.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            EndAccountVerification();
+        }
+
+        // silent load of office account
+        private async void LoadO365Account(object sender, EventArgs e)
+        {
+            StartAccountVerification();
+            TokenResult oAuthResult = await O365Authentication.Default.GetGraphTokenAsync(false);
+            txtO365_account.Text = oAuthResult.UserName == null ? Messages.WindowSettings_LoginPrompt : oAuthResult.UserName;
+            img_valid_graph.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            _o365Account = txtO365_account.Text;
+            EndAccountVerification();
+        }
+
+        // silent load of verify account
+        private async void LoadVerifyAccount(object sender, EventArgs e)
+        {
+            StartAccountVerification();
+            TokenResult oAuthResult = await O365Authentication.Default.GetExoTokenAsync(false);
+            txtverify_account.Text = oAuthResult.UserName == null ? "<select to attach>" : oAuthResult.UserName;
+            img_valid_verify.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            _verifyAccount = txtverify_account.Text;
+            EndAccountVerification();
+        }
+
+        private void StartAccountVerification()
+        {
+            img_valid_SyncSrv.Enabled = false;
+            img_valid_graph.Enabled = false;
+            img_valid_verify.Enabled = false;
+            txtO365_account.Enabled = false;
+            txtverify_account.Enabled = false;
+            img_valid_graph.Update();
+            img_valid_verify.Update();
+            Cursor = Cursors.WaitCursor;
+            linklbl_O365_Connection.Links.Clear();
+            linklbl_O365_Connection.ForeColor = System.Drawing.Color.Black;
+            linklbl_O365_Connection.Text = Messages.WindowSettings_VerificationNotVerified;
+            linklbl_O365_Connection.Visible = true;
+            Refresh();
+        }
+
+        private void EndAccountVerification()
+        {
+            Cursor = Cursors.Default;
+            if (!img_valid_verify.IsDisposed)
+            {
+                img_valid_graph.Enabled = true;
+                img_valid_verify.Enabled = true;
+                txtO365_account.Enabled = true;
+                txtverify_account.Enabled = true;
+                img_valid_SyncSrv.Enabled = true;
+            }
+            if (!string.IsNullOrEmpty(linklbl_O365_Connection.Text))
+            {
+                SetLinkLabelOfficeUserError();
+            }
+        }
+
+        private void LinkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            Process.Start((string)e.Link.LinkData);
+        }
+
+        private void frmSettings_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK)
+            {
+                if (_isValidSyncSrv == true)
+                {
+                    AADSyncVerification.Default.UpdateSyncServer();
+                }
+                else
+                {
+                    AADSyncVerification.Default.VerifyAADSync();
+                }
+
+                // Save settings
+                Settings.Default.Save();
+
+                // Refresh the token cache if the accounts changed
+                if (_o365Account != null && _verifyAccount != null)
+                {
+                    if (_o365Account != txtO365_account.Text || _verifyAccount != txtverify_account.Text)
+                    {
+                        Settings.Default.UpdateTokenCache();
+                    }
+                }
+
+            }
+            else
+            {
+                Settings.Default.TokenCacheGraph = _pnCacheMSGraph;
+                Settings.Default.TokenCacheExo = _pnCache;
+                Settings.Default.SyncServer = _syncServer;
+                Settings.Default.CloudVersion = _officeLocation;
+
+                // Save settings
+                Settings.Default.Save();
+                AADSyncVerification.Default.VerifyAADSync();
+            }
+        }
+
+        public void SetLinkLabelSyncSrvError()
+        {
+            linklbl_SyncSrv_Connection.Links.Clear();
+            switch (linklbl_SyncSrv_Connection.Text)
+            {
+                case Messages.LinkLabel_OetNotVerified:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NotVerified);
+                    break;
+                case Messages.LinkLabel_OetNoAccount:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoAccount);
+                    break;
+                case Messages.LinkLabel_OetSourceNoCopy:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoMatch);
+                    break;
+                case Messages.LinkLabel_OetSourceNotFound:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoFound);
+                    break;
+                case Messages.LinkLabel_OetSourceNoModule: 
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoModule);
+                    break;
+                case Messages.LinkLabel_OetConnectFailed:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoConnection);
+                    break;
+                case Messages.LinkLabel_OetNoScope:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoScope);
+                    break;
+                case Messages.LinkLabel_OetSourceWinRm:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_Syntax);
+                    break;
+                case Messages.LinkLabel_OetWinRm:
+                    linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_WinRm);
+                    break;
+
+            }
+            linklbl_SyncSrv_Connection.Update();
+        }
+
+        public void SetLinkLabelOfficeUserError()
+        {
+            if (linklbl_O365_Connection.Text == Messages.WindowSettings_VerificationNotVerified)
+            {
+                return;
+            }
+            linklbl_O365_Connection.Links.Clear();
+            linklbl_O365_Connection.ForeColor = System.Drawing.Color.DarkRed;
+            string reply = linklbl_O365_Connection.Text;
+
+            // Trim the information to 38 chars
+            if (reply.Length > 39)
+            {
+                reply = reply.Substring(0, Math.Min(reply.Length, 38)) + "...";
+            }
+            if (reply.IndexOf(Messages.Button_CancelAuthentication) < 0)
+            {
+                reply += Messages.WindowSettings_MonitorGitHub;
+            }
+            linklbl_O365_Connection.Text = reply;
+            switch (reply)
+            {
+                case Messages.hlnk_WindowSettings_Insufficient_licensing:
+                    linklbl_O365_Connection.Links.Add(linklbl_O365_Connection.Text.Length - 3, 3, Messages.hlnk_IkbKB4583460);
+                    break;
+                case Messages.hlnk_WindowSettings_NotValidUser:
+                    linklbl_O365_Connection.Links.Add(linklbl_O365_Connection.Text.Length - 3, 3, Messages.hlnk_IkbNotValidUser);
+                    break; 
+                case Messages.hlnk_WindowSettings_NoMailbox:
+                    linklbl_O365_Connection.Links.Add(linklbl_O365_Connection.Text.Length - 3, 3, Messages.hlnk_IkbNoMailbox);
+                    break;
+                case Messages.hlnk_WindowSettings_GitHub:
+                    linklbl_O365_Connection.Links.Add(linklbl_O365_Connection.Text.Length - 3, 3, Messages.hlnk_IkbGitHub); 
+                    break; 
+                case Messages.hlnk_WindowSettings_Consent:
+                    linklbl_O365_Connection.Links.Add(linklbl_O365_Connection.Text.Length - 3, 3, Messages.hlnk_IkbConsent);
+                    break;
+                default:
+                    linklbl_O365_Connection.Links.Add(linklbl_O365_Connection.Text.Length - 3, 3, Messages.hlnk_IkbKB4462015);
+                    break;
+            }
+            linklbl_O365_Connection.Update();
+        }
+
+        #region Registry Functions
+
+        private void SetupOfflineProgramRegistry()
+        {
+            try
+            {
+                RegistryKey oWow6432Node = Registry.CurrentUser.OpenSubKey(Constants.UIBASEKEY, true);
+                if (oWow6432Node?.SubKeyCount > 0)
+                {
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYENABLEDCHECKEXTENSIONS);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYHARDENED);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYSHAREPOINTKNOWNEXTENSIONS);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYSPDNLOADDISABLED);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYSHAREPOINTINFORMATION);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYTEAMSINSTALLED);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYTEAMINCEPTIONWINDOWSIZE);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYLICENSING);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYDEVELOPERKEYSDK);
+                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYDEVELOPERKEY);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.LogMessage("Set up of offline program registry keys: " + ex.Message);
+            }
+        }
+
+        private void AddSharePointRegistryKey(RegistryKey baseKey, string keyPath)
+        {
+            string[] parts = keyPath.Split('\\');
+
+            // Create each key part seperate
+            string subKeyPath = parts[0];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                subKeyPath = (i == 0 ? parts[i] : subKeyPath + "\\" + parts[i]);
+                if (baseKey.OpenSubKey(subKeyPath) == null) baseKey.CreateSubKey(subKeyPath);
+            }
+
+            //Add the correct value
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(Constants.UIKEYTENANTSELECTIONBASE + keyPath, true);
+            key.SetValue(Constants.UIKEYTENANTSELECTIONREGISTRY, 2);
+        }
+
+        #endregion
+
+        private void frmSettings_Load(object sender, EventArgs e)
+        {
+        }
+
+        private void LinkMicrosoftAuthN_Click(object sender, EventArgs e)
+        {
+            // guarded
+            try
+            {
+                AboutManager aboutWindow = new AboutManager(true);
+                if (aboutWindow.ShowDialog() == DialogResult.OK)
+                {
+                    if (aboutWindow.action.ToString() == UpdateSetting.DisabledThisUpdate.ToString())
+                    {
+                        Settings.Default.VersionSkip = Settings.Default.VersionLatest;
+                    }
+                    else if (aboutWindow.action.ToString() == UpdateSetting.DisabledAnyUpdate.ToString())
+                    {
+                        Settings.Default.VersionSkip = Constants.UPDATEREVISION;
+                    }
+                    else if (aboutWindow.action.ToString() == UpdateSetting.Enabled.ToString())
+                    {
+                        Settings.Default.VersionSkip = Messages.WindowSettings_VersionSkipNone;
+                        Settings.Default.UpdateNotification = Messages.WindowSettings_VersionSkipNone;
+                    }
+                    Settings.Default.Save();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.ErrorAlert(ex, false);
+            }
+        }
+
+        private void CmdLicensingDetails_Click(object sender, EventArgs e)
+        {
+            // guarded
+            try
+            {
+                frmLicenseNotification frmNotice = new frmLicenseNotification(true);
+                if (frmNotice.ShowDialog() == DialogResult.OK)
+                {
+                    if (frmNotice.action.ToString() == ExpirationSetting.Enabled.ToString())
+                        Settings.Default.ExpirationNotification = Messages.WindowSettings_VersionSkipNone;
+                    else if (frmNotice.action.ToString() == ExpirationSetting.Disabled.ToString())
+                        Settings.Default.ExpirationNotification = DateSupport.GetDate(Constants.EXPIRATIONDAYSNOTIFYSKIP, true).ToString("F");
+                    Settings.Default.Save();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.ErrorAlert(ex, false);
+            }
+        }
+
+        private void cboOfficeVersion_DropDownClosed(object sender, EventArgs e)
+        {
+            try
+            {
+                SelectedCloudVersion = new CloudVersion?(((KeyValuePair<string, CloudVersion>)cboOfficeVersion.SelectedItem).Value);
+                Settings.Default.CloudVersion = SelectedCloudVersion.ToString();
+            }
+            catch(Exception)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.DirectoryServices;
+using System.Linq;
+using System.Management.Automation;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace 틝
+{
+    public class ActiveDirectoryContact : 틳.튫, IDisposable
+    {
+        private SynchronizationContext syncContext;
+        private System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
+        #region MailEnabled Definition and Constructor
+
+        public bool MailEnabled
+        {
+            get
+            {
+                if (!isO365Contact)
+                {
+                    if (base.팁().Count > 0) return msExchRecipientDisplayType.HasValue;
+                    else return false;
+                }
+                else return true;
+            }
+        }
+        public bool CanMailEnable 
+        { 
+            get 
+            {
+                return !MailEnabled;
+            } 
+        }
+
+        internal ActiveDirectoryContact(DirectoryEntry entry, SynchronizationContext context, bool unusedFlag, bool dataFlag) : base(entry)
+        {
+            syncContext = context;
+            MailContactData = new 튿(base.팄(), context, dataFlag);
+            MailContactData.DataLoaded += this.OnDataLoaded;
+            MailContactData.PropertyChanged += OnPropertyChanged;
+            Load();
+            Pririza.DorneTra.Properties.Settings.Default.TokenChanged += this.OnTokenChanged;
+        }
+        private 튿 mailContactData;
+        internal 튿 MailContactData
+        {
+            get { return mailContactData; }
+            private set { mailContactData = value; }
+        }
+        private void OnDataLoaded(object sender, EventArgs e)
+        {
+        }
+        internal void Load() 
+        { 
+            loadTask = Task.Run(LoadAsync);
+        }
+        internal bool IsDirSynced
+        {
+            get { return base.틳(); }
+        }
+        private System.Threading.Tasks.Task loadTask;
+        private System.Threading.Tasks.Task mailEnableTask;
+        #endregion
+
+        #region properties
+        #region O365
+
+        public bool isO365Contact { get => isO365ContactValue; private set => isO365ContactValue = value; }
+        private bool isO365ContactValue;
+        public bool ContactLoaded { get => contactLoaded; private set => contactLoaded = value; }
+        private bool contactLoaded;
+
+        private async System.Threading.Tasks.Task UpdateMailSettings(bool enable = false, bool forceReissue = false)
+        {
+            if (enable)
+            {
+                Alias = Alias ?? CN.Replace(a.hz.틯틢(), a.hz.틷틈()).ToLower();
+                Alias = Regex.Replace(Alias, a.hz.틷튚(), a.hz.틝튼(), RegexOptions.None);
+                DisplayName = DisplayName ?? CN;
+                msExchVersion = 44220983382016L;
+                msExchRecipientDisplayType = 6;
+                var proxies = await BuildProxyAddresses(base.팁(), forceReissue, this);
+                this.틳(proxies);
+            }
+            else
+            {
+                msExchVersion = null;
+                msExchRecipientDisplayType = null;
+            }
+        }
+        public async Task CommitChanges(bool updateProxyAddresses)
+        {
+            try
+            {
+                base.CommitChanges();
+                await MailContactData.틳(); //Commit Mobile Changes
+            }
+            catch (Exception x)
+            {
+                global::틳.튧.틳(x, false);
+            }
+        }
+
+        public async Task CommitChanges(ActiveDirectoryContact source,bool updateProxyAddresses)
+        {
+            if (source.MailContactData.HasChanged) MailContactData.틳(source.MailContactData);
+            await CommitChanges(updateProxyAddresses);
+        }
+        #region O365 Overrides
+        private async System.Threading.Tasks.Task LoadAsync()
+        {
+            PSObject u365 = null;
+            if (!string.IsNullOrEmpty(base.팄()))
+            {
+                u365 = await global::틳.튉.튟(base.팄());
+                if (u365 != null)
+                {
+                    isO365Contact = true;
+                    OnPropertyChanged(a.hz.틷틘());
+                }
+            }
+            await MailContactData.틳(u365);
+            OnPropertyChanged(a.hz.트틃());
+            OnPropertyChanged(a.hz.트튒());
+
+            await global::틳.튱.Verify(global::틳.틗.GetTenant().Result, true);
+    
+        }
+        #endregion
+        #endregion
+        #region DirSync
+        private void OnTokenChanged(object e, PropertyChangedEventArgs x)
+        {
+            Load();
+        }
+        #region Mobile
+        #region Grant Mobile
+
+        internal void EnableMail(bool proactive)
+        {
+            if (!MailEnabled)
+            {
+                mailEnableTask = Task.Run(() => UpdateMailSettings(true, proactive));
+                OnPropertyChanged(a.hz.트틃());
+            }
+        }
+        #endregion
+        #endregion
+
+        #endregion
+        #endregion
+
+        #region Events
+        #region NotifyPropertyChanged
+
+        protected override void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            syncContext.Post(state => base.OnPropertyChanged(sender, e), null);
+        }
+
+        #endregion
+        #endregion
+
+        #region Disposable
+
+        public void Dispose()
+        {
+            try
+            {
+                mailEnableTask?.Wait();
+                loadTask?.Wait();
+            }
+            catch (Exception x) 
+            { 
+                global::틳.튧.틳(x, false);
+            }
+        }
+        #endregion
+        #region GrantMobileAccess
+        internal static async Task<틳.틶> BuildProxyAddresses(틳.틶 proxies, bool forceReissue, ActiveDirectoryContact contact)
+        {
+            System.Collections.Generic.List<string> verifiedDomains = global::틳.틗.GetVerifiedDomainNames().Result;
+            contact.틳(contact.Alias.ToLower() + a.hz.튟튖() + global::틳.틗.GetDefaultDomain().Result);
+            틳.틶 newProxies = proxies;
+            if (verifiedDomains?.Count > 0)
+            {
+                string[] oldProxies = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
+                foreach (string proxy in oldProxies)
+                {
+                    if (forceReissue || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.튫)contact).틝().ToLower())
+                    {
+                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new 틳.튞() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.튫)contact).틝().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
+                    }
+                }
+            }
+            return newProxies;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,467 @@
+using Microsoft.ManagementConsole;
+using System;
+using System.Management.Automation;
+using System.Windows.Forms;
+using System.Threading.Tasks;
+
+using Pririza.DorneTra.Properties;
+
+namespace 틳
+{
+    internal class PageLicenseGuard
+    {
+        
+        private Control control;
+
+        public PageLicenseGuard(Control control)
+        {
+            this.control = control;
+        }
+
+        internal void ApplyExpiration()
+        {
+            try
+            {
+                if ((튟.틳(Settings.Default.Tenant + a.hz.튊틂() + Settings.Default.GracePeriod, Settings.Default.GracePeriodSignature) || (Settings.Default.Expires == a.hz.튊튭())) || (DateTime.ParseExact(Settings.Default.Expires, a.hz.튒(), System.Globalization.CultureInfo.InvariantCulture).CompareTo(DateTime.Now) >= 0))
+                {
+                    this.control.Enabled = true;
+                }
+                else
+                {
+                    this.control.Enabled = false;
+                }
+
+            }
+            catch (Exception)
+            {
+                this.control.Enabled = false;
+            }
+        }
+
+        internal void ApplyValidity()
+        {
+            if (튱.IsInvalid)
+            {
+                this.control.Enabled = false;
+                return;
+            }
+            this.control.Enabled = true;
+        }
+
+        internal Boolean CheckValid()
+        {
+            if (튱.IsInvalid)
+            {
+                if (this.control != null)
+                {
+                    this.control.Enabled = false;
+                }
+                튐.틳(true);
+                return false;
+            }
+            return true;
+        }
+     }
+    
+
+    internal class ContactPropertyPage<T> : PropertyPage where T : UserControl, 팁, new()
+    {
+        private T PageControl
+        {
+            get { return (T)this.Control; }
+        }
+        
+        private 튏 contacts;
+
+        private bool isActive;
+
+        protected bool IsActive
+        {
+            get { return isActive; }
+            private set { isActive = value; }
+        }
+
+        
+        private PageLicenseGuard guard;
+
+        public ContactPropertyPage(string title, 튏 contacts)
+        {
+            this.Title = title;
+            this.contacts = contacts;
+
+            this.Control = new T();
+            this.guard = new PageLicenseGuard(this.PageControl);
+            튤.SetDefaultBackColor(this.PageControl);
+
+            튱.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
+            튱.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
+            this.guard.ApplyExpiration();
+        }
+
+        protected override void OnInitialize()
+        {
+            try
+            {
+
+                this.PageControl.Dock = DockStyle.Fill;
+                this.PageControl.Contacts = this.contacts;
+                this.contacts.DataChanged += new System.EventHandler(this.OnDataChanged);
+                this.PageControl.DataBind();            
+            }
+            catch (Exception e)
+            {
+                튧.틳(e, false);
+            }
+        }
+
+        private void OnShowExpirationNotice(object sender, EventArgs args)
+        {
+            this.CheckLicense();
+        }
+
+        private void OnDisablePropertyPage(object sender, EventArgs args)
+        {
+            guard.ApplyValidity();
+        }
+
+        protected override void OnSetActive()
+        {
+            this.IsActive = true;
+            if (String.IsNullOrEmpty(Settings.Default.TokenCacheExo) || String.IsNullOrEmpty(Settings.Default.TokenCacheGraph))
+            {
+                if (팇.틝() != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+            if (!this.CheckLicense())
+            {
+                return;
+            }
+            튡.틳();
+            튐.틳(false);
+        }
+
+        protected override bool OnKillActive()
+        {
+            this.IsActive = false;
+            return base.OnKillActive();
+        }
+
+        protected override bool OnApply()
+        {
+            return this.SaveChanges(false);
+        }
+
+        protected override Boolean OnOK()
+        {
+            return this.SaveChanges(true);
+        }
+
+        private Boolean SaveChanges(Boolean closing = false)
+        {
+            try
+            {
+                if (this.Dirty)
+                {
+                    this.Dirty = false;
+                    if (this.CheckLicense())
+                    {
+                        Task.Run(async () =>
+                        {
+                            await this.contacts.틳(ContactSheetExtension.InstanceCount == 1 && closing);
+                        }).Wait();
+                    }
+                }
+            }
+            catch (Exception x)
+            {
+                튧.틳(x, false);
+                this.Dirty = true;
+                return false;
+            }
+            return true;
+        }
+
+        private void OnDataChanged(object sender, EventArgs args)
+        {
+            if (!this.Destroyed)
+            {
+                this.Dirty = true;
+            }
+        }
+
+        private Boolean CheckLicense()
+        {
+            return this.guard.CheckValid();
+        }
+    }
+    internal class GroupPropertyPage<T> : PropertyPage where T : UserControl, 팄, new()
+    {
+
+        
+        private T PageControl
+        {
+            get { return (T)this.Control; }
+        }
+        
+        private 튺 groups;
+
+        private bool isActive;
+
+        protected bool IsActive
+        {
+            get { return isActive; }
+            private set { isActive = value; }
+        }
+
+        
+        private PageLicenseGuard guard;
+
+        public GroupPropertyPage(string title, 튺 groups)
+        {
+            this.Title = title;
+            this.groups = groups;
+
+            this.Control = new T();
+            this.guard = new PageLicenseGuard(this.PageControl);
+            튤.SetDefaultBackColor(this.PageControl);
+
+            튱.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
+            튱.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
+            this.guard.ApplyExpiration();
+        }
+
+        protected override void OnInitialize()
+        {
+            try
+            {
+
+                this.PageControl.Dock = DockStyle.Fill;
+                this.PageControl.Groups = this.groups;
+                this.groups.DataChanged += new System.EventHandler(this.OnDataChanged);
+                this.PageControl.DataBind();            
+            }
+            catch (Exception e)
+            {
+                튧.틳(e, false);
+            }
+        }
+
+        private void OnShowExpirationNotice(object sender, EventArgs args)
+        {
+            this.CheckLicense();
+        }
+
+        private void OnDisablePropertyPage(object sender, EventArgs args)
+        {
+            guard.ApplyValidity();
+        }
+
+        protected override void OnSetActive()
+        {
+            this.IsActive = true;
+            if (String.IsNullOrEmpty(Settings.Default.TokenCacheExo) || String.IsNullOrEmpty(Settings.Default.TokenCacheGraph))
+            {
+                if (팇.틝() != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+            if (!this.CheckLicense())
+            {
+                return;
+            }
+            튡.틳();
+            튐.틳(false);
+        }
+
+        protected override bool OnKillActive()
+        {
+            this.IsActive = false;
+            return base.OnKillActive();
+        }
+
+        protected override bool OnApply()
+        {
+            return this.SaveChanges(false);
+        }
+
+        protected override Boolean OnOK()
+        {
+            return this.SaveChanges(true);
+        }
+
+        private Boolean SaveChanges(Boolean closing = false)
+        {
+            try
+            {
+                if (this.Dirty)
+                {
+                    this.Dirty = false;
+                    if (this.CheckLicense())
+                    {
+                        Task.Run(async () =>
+                        {
+                            await this.groups.팁(GroupSheetExtension.InstanceCount == 1 && closing);
+                        }).Wait();
+                    }
+                }
+            }
+            catch (Exception x)
+            {
+                튧.틳(x, false);
+                this.Dirty = true;
+                return false;
+            }
+            return true;
+        }
+
+        private void OnDataChanged(object sender, EventArgs args)
+        {
+            if (!this.Destroyed)
+            {
+                this.Dirty = true;
+            }
+        }
+
+        private Boolean CheckLicense()
+        {
+            return this.guard.CheckValid();
+        }
+    }
+    internal class UserPropertyPage<T> : PropertyPage where T : UserControl, 트, new()
+    {
+        
+        private T PageControl
+        {
+            get { return (T)this.Control; }
+        }
+        
+        private 튭 users;
+
+        private bool isActive;
+
+        protected bool IsActive
+        {
+            get { return isActive; }
+            private set { isActive = value; }
+        }
+
+        
+        private PageLicenseGuard guard;
+
+        internal UserPropertyPage(string title, 튭 users)
+        {
+            this.Title = title;
+            this.users = users;
+
+            this.Control = new T();
+            this.guard = new PageLicenseGuard(this.PageControl);
+            튤.SetDefaultBackColor(this.PageControl);
+
+            튱.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
+            튱.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
+            this.guard.ApplyExpiration();
+        }
+
+        protected override void OnInitialize()
+        {
+            try
+            {
+
+                this.PageControl.Dock = DockStyle.Fill;
+                this.PageControl.Users = this.users;
+                this.users.DataChanged += new System.EventHandler(this.OnDataChanged);
+                this.PageControl.DataBind();            
+            }
+            catch (Exception e)
+            {
+                튧.틳(e, false);
+            }
+        }
+
+        private void OnShowExpirationNotice(object sender, EventArgs args)
+        {
+            this.CheckLicense();
+        }
+
+        private void OnDisablePropertyPage(object sender, EventArgs args)
+        {
+            guard.ApplyValidity();
+        }
+
+        protected override void OnSetActive()
+        {
+            this.IsActive = true;
+            if (String.IsNullOrEmpty(Settings.Default.TokenCacheExo) || String.IsNullOrEmpty(Settings.Default.TokenCacheGraph))
+            {
+                if (팇.틝() != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+            if (!this.CheckLicense())
+            {
+                return;
+            }
+            this.users.틷();
+            튡.틳();
+            튐.틳(false);
+        }
+
+        protected override bool OnKillActive()
+        {
+            this.IsActive = false;
+            return base.OnKillActive();
+        }
+
+        protected override bool OnApply()
+        {
+            return this.SaveChanges(false);
+        }
+
+        protected override Boolean OnOK()
+        {
+            return this.SaveChanges(true);
+        }
+
+        private Boolean SaveChanges(Boolean closing = false)
+        {
+            try
+            {
+                if (this.Dirty)
+                {
+                    this.Dirty = false;
+                    if (this.CheckLicense())
+                    {
+                        Task.Run(async () =>
+                        {
+                            await this.users.틝(UserSheetExtension.InstanceCount == 1 && closing);
+                        }).Wait();
+                    }
+                }
+            }
+            catch (Exception x)
+            {
+                튧.틳(x, false);
+                this.Dirty = true;
+                return false;
+            }
+            return true;
+        }
+
+        private void OnDataChanged(object sender, EventArgs args)
+        {
+            if (!this.Destroyed)
+            {
+                this.Dirty = true;
+            }
+        }
+
+        private Boolean CheckLicense()
+        {
+            return this.guard.CheckValid();
+        }
+    }
+}
