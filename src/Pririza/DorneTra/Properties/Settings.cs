@@ -1,0 +1,142 @@
+using System.ComponentModel;
+
+namespace Pririza.DorneTra.Properties
+{
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+    {
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+        public static Settings Default
+        {
+            get { return defaultInstance; }
+        }
+
+        // Raised when a signed-in account's token cache has been replaced.
+        public event PropertyChangedEventHandler TokenChanged;
+
+        public void UpdateTokenCache()
+        {
+            this.TokenChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TokenCacheGraph)));
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string TokenCacheGraph
+        {
+            get { return ((string)(this["TokenCacheGraph"])); }
+            set { this["TokenCacheGraph"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string TokenCacheExo
+        {
+            get { return ((string)(this["TokenCacheExo"])); }
+            set { this["TokenCacheExo"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("standard")]
+        public string CloudVersion
+        {
+            get { return ((string)(this["CloudVersion"])); }
+            set { this["CloudVersion"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string SyncServer
+        {
+            get { return ((string)(this["SyncServer"])); }
+            set { this["SyncServer"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Tenant
+        {
+            get { return ((string)(this["Tenant"])); }
+            set { this["Tenant"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Registrant
+        {
+            get { return ((string)(this["Registrant"])); }
+            set { this["Registrant"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Expires
+        {
+            get { return ((string)(this["Expires"])); }
+            set { this["Expires"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string GracePeriod
+        {
+            get { return ((string)(this["GracePeriod"])); }
+            set { this["GracePeriod"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string GracePeriodSignature
+        {
+            get { return ((string)(this["GracePeriodSignature"])); }
+            set { this["GracePeriodSignature"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string ExpirationNotification
+        {
+            get { return ((string)(this["ExpirationNotification"])); }
+            set { this["ExpirationNotification"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string UpdateNotification
+        {
+            get { return ((string)(this["UpdateNotification"])); }
+            set { this["UpdateNotification"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Version
+        {
+            get { return ((string)(this["Version"])); }
+            set { this["Version"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string VersionLatest
+        {
+            get { return ((string)(this["VersionLatest"])); }
+            set { this["VersionLatest"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string VersionSkip
+        {
+            get { return ((string)(this["VersionSkip"])); }
+            set { this["VersionSkip"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string AutoUpdateProxyAddresses
+        {
+            get { return ((string)(this["AutoUpdateProxyAddresses"])); }
+            set { this["AutoUpdateProxyAddresses"] = value; }
+        }
+    }
+}

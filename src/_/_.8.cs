@@ -1,0 +1,66 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace 틳
+{
+    #region class 튧
+    // The snap-in's one error reporter and log: every message is logged; unless silent it is also shown.
+    public static class 튧
+    {
+        private static readonly object logLock = new object();
+
+        public static void 틳(Exception e, bool silent)
+        {
+            튧.틳(e?.InnerException?.Message ?? e?.Message, silent);
+        }
+
+        public static void 틳(string message, bool silent)
+        {
+            튧.틝(message);
+            if (!silent)
+            {
+                MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public static void 틝(string message)
+        {
+            try
+            {
+                string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Pririza");
+                Directory.CreateDirectory(folder);
+                lock (logLock)
+                {
+                    File.AppendAllText(Path.Combine(folder, "DorneTra.log"), DateTime.Now.ToString("s") + " " + message + Environment.NewLine);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+    #endregion
+
+    #region class 튤
+    // The pages' shared look and input checks.
+    public static class 튤
+    {
+        public static void SetDefaultBackColor(Control control)
+        {
+            control.BackColor = SystemColors.Window;
+        }
+
+        public static bool CheckForValidInt(string value, int maximum, int minimum, bool silent)
+        {
+            if (int.TryParse(value, out int number) && number >= minimum && number <= maximum)
+            {
+                return true;
+            }
+            튧.틳(string.Format("Enter a whole number from {0} to {1}.", minimum, maximum), silent);
+            return false;
+        }
+    }
+    #endregion
+}
