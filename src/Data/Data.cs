@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Management.Automation.Runspaces;
 using System.Management.Automation;
-using Pririza.DorneTra.Office365;
+using 틳;
 using Pririza.DorneTra.Properties;
 using System.Globalization;
 
@@ -67,7 +67,7 @@ namespace Data
                 //  Handle all exceptions and log error
                 //
 
-                Log.Write(
+                튧.틳(
                     "Generic class of type '" +
                     this.GetType().ToString() +
                     "' could not be instantiated. Exception message: " +
@@ -205,7 +205,7 @@ namespace Data
                     }
                     catch (Exception e)
                     {
-                        Log.Write("A disconnect-command invoked an exception: " + e.Message);
+                        튧.틝("A disconnect-command invoked an exception: " + e.Message);
                     }
                 }
             }

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace 틳
 {
-    public class 튲 : 튌<튲>
+    public class 튲 : Data.Data<튲>
     {
         public 튲()
         {
@@ -30,8 +30,8 @@ namespace 틳
                 return null;
             }
 
-            튌<튲>.틳(a.hz.튊틐());
-            튌<튲>.틳(DateTime.ParseExact(a.hz.튊튽(), a.hz.튊틛(), CultureInfo.InvariantCulture));
+            Data.Data<튲>.AccessToken = a.hz.튊틐();
+            Data.Data<튲>.ExpiresOn = DateTime.ParseExact(a.hz.튊튽(), a.hz.튊틛(), CultureInfo.InvariantCulture);
 
             var connectionInfo = new WSManConnectionInfo(new Uri(a.hz.튊튏() + syncServer + a.hz.튊튺()));
 

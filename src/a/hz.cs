@@ -3,76 +3,76 @@ namespace a
     /// <summary>The snap-in's string table: one method per string that the code names.</summary>
     public static class hz
     {
-        public static string 튉() { return ""; }
-        public static string 튊() { return ""; }
+        public static string 튉() { return "Tomorrow"; }
+        public static string 튊() { return "Remind me:"; }
         public static string 튊튈() { return ""; }
         public static string 튊튋() { return ""; }
-        public static string 튊튏() { return ""; }
-        public static string 튊튔() { return ""; }
-        public static string 튊튖() { return ""; }
-        public static string 튊튘() { return ""; }
+        public static string 튊튏() { return "http://"; }
+        public static string 튊튔() { return "Delegate"; }
+        public static string 튊튖() { return "PublishingAuthor"; }
+        public static string 튊튘() { return ","; }
         public static string 튊튚() { return ""; }
-        public static string 튊튝() { return ""; }
+        public static string 튊튝() { return "Contributor"; }
         public static string 튊튠() { return ""; }
-        public static string 튊튢() { return ""; }
+        public static string 튊튢() { return "IsWheelChairAccessible"; }
         public static string 튊튥() { return ""; }
         public static string 튊튪() { return ""; }
-        public static string 튊튫() { return ""; }
-        public static string 튊튭() { return ""; }
+        public static string 튊튫() { return "AudioDeviceName"; }
+        public static string 튊튭() { return "Never"; }
         public static string 튊튮() { return ""; }
-        public static string 튊튯() { return ""; }
+        public static string 튊튯() { return "Tags"; }
         public static string 튊튱() { return ""; }
-        public static string 튊튴() { return ""; }
-        public static string 튊튶() { return ""; }
-        public static string 튊튷() { return ""; }
-        public static string 튊튺() { return ""; }
-        public static string 튊튽() { return ""; }
-        public static string 튊튾() { return ""; }
+        public static string 튊튴() { return "Publishing Author"; }
+        public static string 튊튶() { return "NonEditingAuthor"; }
+        public static string 튊튷() { return "Delegate, CanViewPrivateItems"; }
+        public static string 튊튺() { return ":5985/wsman"; }
+        public static string 튊튽() { return "99991231"; }
+        public static string 튊튾() { return "Floor"; }
         public static string 튊튿() { return ""; }
         public static string 튊틁() { return ""; }
-        public static string 튊틂() { return ""; }
-        public static string 튊틉() { return ""; }
-        public static string 튊틌() { return ""; }
-        public static string 튊틐() { return ""; }
+        public static string 튊틂() { return "|"; }
+        public static string 튊틉() { return "Delegate, can view private items"; }
+        public static string 튊틌() { return "VideoDeviceName"; }
+        public static string 튊틐() { return "ADSync"; }
         public static string 튊틑() { return ""; }
         public static string 튊틔() { return ""; }
-        public static string 튊틖() { return ""; }
+        public static string 튊틖() { return "Owner"; }
         public static string 튊틗() { return ""; }
         public static string 튊틘() { return ""; }
-        public static string 튊틛() { return ""; }
+        public static string 튊틛() { return "yyyyMMdd"; }
         public static string 튊틞() { return ""; }
-        public static string 튊틣() { return ""; }
+        public static string 튊틣() { return "Author"; }
         public static string 튊틧() { return ""; }
-        public static string 튊틨() { return ""; }
+        public static string 튊틨() { return "DisplayDeviceName"; }
         public static string 튊틫() { return ""; }
         public static string 튊틭() { return ""; }
-        public static string 튊티() { return ""; }
-        public static string 튊틱() { return ""; }
-        public static string 튊틲() { return ""; }
-        public static string 튊틸() { return ""; }
+        public static string 튊티() { return "None"; }
+        public static string 튊틱() { return "SyncServer"; }
+        public static string 튊틲() { return "Nonediting Author"; }
+        public static string 튊틸() { return "Capacity"; }
         public static string 튊틽() { return ""; }
         public static string 튊틿() { return ""; }
-        public static string 튊팀() { return ""; }
-        public static string 튊팅() { return ""; }
-        public static string 튊팇() { return ""; }
-        public static string 튏() { return ""; }
-        public static string 튑() { return ""; }
-        public static string 튒() { return ""; }
-        public static string 튒튈() { return ""; }
-        public static string 튒튛() { return ""; }
+        public static string 튊팀() { return "Editor"; }
+        public static string 튊팅() { return "Building"; }
+        public static string 튊팇() { return "None"; }
+        public static string 튏() { return "labelLatestVersionValue"; }
+        public static string 튑() { return "Installed version:"; }
+        public static string 튒() { return "yyyyMMdd"; }
+        public static string 튒튈() { return "Connector server could not be reached"; }
+        public static string 튒튛() { return "PolicyType"; }
         public static string 튒튢() { return ""; }
-        public static string 튒튣() { return ""; }
-        public static string 튒튱() { return ""; }
-        public static string 튒틔() { return ""; }
-        public static string 튒틕() { return ""; }
-        public static string 튒틞() { return ""; }
-        public static string 튒틧() { return ""; }
-        public static string 튒틱() { return ""; }
-        public static string 튒틿() { return ""; }
+        public static string 튒튣() { return "AD Sync could not be verified: "; }
+        public static string 튒튱() { return "Get-ADSyncConnectorRunStatus"; }
+        public static string 튒틔() { return "AD Sync is not installed"; }
+        public static string 튒틕() { return "Delta"; }
+        public static string 튒틞() { return "AD Sync could not be queried"; }
+        public static string 튒틧() { return "Get-ADSyncScheduler"; }
+        public static string 튒틱() { return "Start-ADSyncSyncCycle"; }
+        public static string 튒틿() { return "RunState"; }
         public static string 튒팇() { return ""; }
-        public static string 튗() { return ""; }
-        public static string 튛() { return ""; }
-        public static string 튟() { return ""; }
+        public static string 튗() { return "Never"; }
+        public static string 튛() { return "You are running the latest version."; }
+        public static string 튟() { return "Value"; }
         public static string 튟튉() { return ""; }
         public static string 튟튊() { return ""; }
         public static string 튟튋() { return ""; }
@@ -153,49 +153,49 @@ namespace a
         public static string 튟팆() { return ""; }
         public static string 튟팇() { return ""; }
         public static string 튠() { return ""; }
-        public static string 튣() { return ""; }
-        public static string 튩() { return ""; }
-        public static string 튰() { return ""; }
-        public static string 튲() { return ""; }
-        public static string 튳() { return ""; }
-        public static string 트() { return ""; }
+        public static string 튣() { return "Update notification"; }
+        public static string 튩() { return "OK"; }
+        public static string 튰() { return "In a week"; }
+        public static string 튲() { return "groupBox"; }
+        public static string 튳() { return "https://www.pririza.com/dornetra/download?tenant="; }
+        public static string 트() { return "Update notification:"; }
         public static string 트튉() { return ""; }
         public static string 트튊() { return ""; }
         public static string 트튐() { return ""; }
         public static string 트튒() { return ""; }
         public static string 트튙() { return ""; }
-        public static string 트튧() { return ""; }
+        public static string 트튧() { return "Free/Busy time, subject, location"; }
         public static string 트튭() { return ""; }
         public static string 트튰() { return ""; }
         public static string 트트() { return ""; }
         public static string 트특() { return ""; }
         public static string 트틃() { return ""; }
         public static string 트틄() { return ""; }
-        public static string 트틆() { return ""; }
+        public static string 트틆() { return "LimitedDetails"; }
         public static string 트틓() { return ""; }
         public static string 트틜() { return ""; }
-        public static string 트틝() { return ""; }
+        public static string 트틝() { return "Publishing Editor"; }
         public static string 트틪() { return ""; }
         public static string 트틮() { return ""; }
         public static string 트틯() { return ""; }
-        public static string 트틳() { return ""; }
+        public static string 트틳() { return "PublishingEditor"; }
         public static string 트틷() { return ""; }
-        public static string 트틹() { return ""; }
-        public static string 트팁() { return ""; }
+        public static string 트틹() { return "Free/Busy time"; }
+        public static string 트팁() { return "Reviewer"; }
         public static string 트팃() { return ""; }
-        public static string 트팄() { return ""; }
-        public static string 튺() { return ""; }
-        public static string 튼() { return ""; }
-        public static string 튽() { return ""; }
+        public static string 트팄() { return "AvailabilityOnly"; }
+        public static string 튺() { return "0.0.0.0"; }
+        public static string 튼() { return "labelStatus"; }
+        public static string 튽() { return "Download the latest version"; }
         public static string 튿() { return ""; }
         public static string 틃튖() { return ""; }
         public static string 틃튴() { return ""; }
         public static string 틃틖() { return ""; }
         public static string 틃틲() { return ""; }
-        public static string 틅() { return ""; }
-        public static string 틋() { return ""; }
-        public static string 틍() { return ""; }
-        public static string 틎() { return ""; }
+        public static string 틅() { return "labelLatestVersion"; }
+        public static string 틋() { return "labelUpdateSetting"; }
+        public static string 틍() { return "Release notes are on the web site:"; }
+        public static string 틎() { return "Key"; }
         public static string 틎튉() { return ""; }
         public static string 틎튊() { return ""; }
         public static string 틎튋() { return ""; }
@@ -265,29 +265,29 @@ namespace a
         public static string 틎팃() { return ""; }
         public static string 틎팄() { return ""; }
         public static string 틎팆() { return ""; }
-        public static string 틏() { return ""; }
-        public static string 틐() { return ""; }
-        public static string 틒() { return ""; }
-        public static string 틓() { return ""; }
-        public static string 틕() { return ""; }
-        public static string 틗() { return ""; }
-        public static string 틙() { return ""; }
+        public static string 틏() { return "2.0.0.0"; }
+        public static string 틐() { return "linkLabelDownload"; }
+        public static string 틒() { return "Cancel"; }
+        public static string 틓() { return "Skip this version"; }
+        public static string 틕() { return "A new version is available."; }
+        public static string 틗() { return "labelCurrentVersionValue"; }
+        public static string 틙() { return "Version"; }
         public static string 틚() { return ""; }
-        public static string 틛() { return ""; }
-        public static string 틜() { return ""; }
+        public static string 틛() { return "labelDownloadInfo"; }
+        public static string 틜() { return "FormUpdateSettingsPopup"; }
         public static string 틝() { return ""; }
         public static string 틝튈() { return ""; }
         public static string 틝튋() { return ""; }
         public static string 틝튍() { return ""; }
-        public static string 틝튎() { return ""; }
+        public static string 틝튎() { return "innererror"; }
         public static string 틝튑() { return ""; }
-        public static string 틝튓() { return ""; }
+        public static string 틝튓() { return "The Exchange Online service returned no response."; }
         public static string 틝튘() { return ""; }
         public static string 틝튛() { return ""; }
         public static string 틝튜() { return ""; }
         public static string 틝튞() { return ""; }
         public static string 틝튢() { return ""; }
-        public static string 틝튦() { return ""; }
+        public static string 틝튦() { return "internalexception"; }
         public static string 틝튪() { return ""; }
         public static string 틝튫() { return ""; }
         public static string 틝튬() { return ""; }
@@ -297,33 +297,33 @@ namespace a
         public static string 틝튵() { return ""; }
         public static string 틝튼() { return ""; }
         public static string 틝튾() { return ""; }
-        public static string 틝틀() { return ""; }
+        public static string 틝틀() { return "message"; }
         public static string 틝틁() { return ""; }
         public static string 틝틂() { return ""; }
         public static string 틝틄() { return ""; }
         public static string 틝틅() { return ""; }
-        public static string 틝틊() { return ""; }
+        public static string 틝틊() { return " "; }
         public static string 틝틋() { return ""; }
         public static string 틝틌() { return ""; }
         public static string 틝틔() { return ""; }
-        public static string 틝틘() { return ""; }
+        public static string 틝틘() { return "The details of the error could not be read."; }
         public static string 틝틜() { return ""; }
-        public static string 틝틤() { return ""; }
+        public static string 틝틤() { return "The Exchange Online service returned a response that could not be read."; }
         public static string 틝틧() { return ""; }
         public static string 틝틨() { return ""; }
         public static string 틝틶() { return ""; }
         public static string 틝틸() { return ""; }
         public static string 틝틺() { return ""; }
         public static string 틝틻() { return ""; }
-        public static string 틝틼() { return ""; }
-        public static string 틝팂() { return ""; }
+        public static string 틝틼() { return "error"; }
+        public static string 틝팂() { return "details"; }
         public static string 틝팃() { return ""; }
         public static string 틝팅() { return ""; }
         public static string 틝팇() { return ""; }
-        public static string 틠() { return ""; }
-        public static string 틦() { return ""; }
-        public static string 틪() { return ""; }
-        public static string 틮() { return ""; }
+        public static string 틠() { return "buttonCancel"; }
+        public static string 틦() { return "The update settings could not be shown: "; }
+        public static string 틪() { return "buttonOk"; }
+        public static string 틮() { return "In a month"; }
         public static string 틯튖() { return ""; }
         public static string 틯튴() { return ""; }
         public static string 틯튾() { return ""; }
@@ -333,10 +333,10 @@ namespace a
         public static string 틯틦() { return ""; }
         public static string 틯틲() { return ""; }
         public static string 틯틽() { return ""; }
-        public static string 틱() { return ""; }
+        public static string 틱() { return "Update settings"; }
         public static string 틳() { return ""; }
-        public static string 틵() { return ""; }
-        public static string 틷() { return ""; }
+        public static string 틵() { return "Download the new version from the web site:"; }
+        public static string 틷() { return "Enabled"; }
         public static string 틷튈() { return ""; }
         public static string 틷튉() { return ""; }
         public static string 틷튊() { return ""; }
@@ -401,10 +401,10 @@ namespace a
         public static string 틷팂() { return ""; }
         public static string 틷팄() { return ""; }
         public static string 틷팇() { return ""; }
-        public static string 틺() { return ""; }
-        public static string 틻() { return ""; }
+        public static string 틺() { return "comboBoxUpdateSetting"; }
+        public static string 틻() { return "labelCurrentVersion"; }
         public static string 팁() { return ""; }
-        public static string 팃() { return ""; }
-        public static string 팆() { return ""; }
+        public static string 팃() { return "Latest version:"; }
+        public static string 팆() { return "A new version is available."; }
     }
 }

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Pririza.DorneTra.Utils;
+using 틳;
 using Ui = Pririza.DorneTra.Properties;
 
 namespace DorneTra.Core
@@ -90,7 +91,7 @@ namespace DorneTra.Core
                     return false;
                 }
 
-                var error = await AdSyncConnector.Available();
+                var error = await 튲.Available();
                 if (error != null)
                 {
                     Error = error + " for " + Ui.Settings.Default.SyncServer;
@@ -151,17 +152,17 @@ namespace DorneTra.Core
         {
             try
             {
-                AdSyncConnector.StartADSyncSyncCycle().Wait();
+                튲.StartADSyncSyncCycle().Wait();
             }
             catch (Exception ex)
             {
-                Logger.Warning(ex.Message);
+                튧.틝(ex.Message);
             }
         }
 
         async private Task<bool> IsConnectorRunning()
         {
-            var runState = await AdSyncConnector.GetADSyncConnectorRunStatus();
+            var runState = await 튲.GetADSyncConnectorRunStatus();
             return runState == UiText.connectorRunning;
         }
 
@@ -251,7 +252,7 @@ namespace DorneTra.Core
                     await Task.Delay(1000);
                 }
 
-                await AdSyncConnector.StartADSyncSyncCycle();
+                await 튲.StartADSyncSyncCycle();
 
                 for (int i = 0; !stopping && i < 10; i++)
                 {
@@ -274,11 +275,11 @@ namespace DorneTra.Core
             {
                 if (ex is OperationCanceledException) 
                 {
-                    Logger.Warning(ex.Message);
+                    튧.틝(ex.Message);
                 }
                 else
                 {
-                    Logger.Error(ex, true);
+                    튧.틳(ex, true);
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace DorneTra.Core
             set {
                 accessRights = accessRightsFriendlyName = value;
                 string friendly;
-                if (CalendarRightNames.FriendlyNames.TryGetValue(accessRights, out friendly)) accessRightsFriendlyName = friendly;
+                if (global::틳.AccessRightList.values.TryGetValue(accessRights, out friendly)) accessRightsFriendlyName = friendly;
                 
             }
         }
@@ -46,7 +46,7 @@ namespace DorneTra.Core
             set {
                 sharingPermissionFlags = sharingPermissionFlagsName = value;
                 string friendly;
-                if (sharingPermissionFlags != null && SharingPermissionNames.settings.TryGetValue(sharingPermissionFlags, out friendly)) sharingPermissionFlagsName = friendly;
+                if (sharingPermissionFlags != null && global::틳.SharingPermissionFlagList.settings.TryGetValue(sharingPermissionFlags, out friendly)) sharingPermissionFlagsName = friendly;
             }
         }
 

@@ -19,11 +19,11 @@ namespace Pririza.DorneTra
                 (DateTime.Now >= Utility.ParseDate(Settings.Default.ExpirationNotification))) |
                 force)
             {
-                frmExpirationNotification frmExpirationNotification = new frmExpirationNotification(false);
+                UI.Office365ExpirationForm frmExpirationNotification = new UI.Office365ExpirationForm(false);
 
                 if (frmExpirationNotification.ShowDialog() == DialogResult.OK)
                 {
-                    switch (frmExpirationNotification.GetSelection)
+                    switch (frmExpirationNotification.SelectedSetting)
                     {
                         case ExpirationSetting.Tomorrow:
                             Settings.Default.ExpirationNotification = System.DateTime.Now.AddDays(1).ToString("yyyyMMdd");
@@ -93,11 +93,11 @@ namespace Pririza.DorneTra
                 (Utility.ParseVersion(Settings.Default.VersionLatest) > Utility.ParseVersion(Settings.Default.VersionSkip)) &&
                 ((DateTime.Now.Date).CompareTo(Utility.ParseDate(Settings.Default.UpdateNotification, false)) >= 0))
             {
-                frmUpdateNotification frmUpdateNotification = new frmUpdateNotification(false);
+                Forms.FormUpdateSettingsPopup frmUpdateNotification = new Forms.FormUpdateSettingsPopup(false);
 
                 if (frmUpdateNotification.ShowDialog() == DialogResult.OK)
                 {
-                    switch (frmUpdateNotification.GetSelection)
+                    switch (frmUpdateNotification.SelectedUpdateSetting)
                     {
                         case UpdateSetting.Tomorrow:
                             Settings.Default.UpdateNotification = DateTime.Now.Date.AddDays(1).ToString("yyyyMMdd");

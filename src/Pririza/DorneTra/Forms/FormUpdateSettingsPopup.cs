@@ -48,7 +48,7 @@ namespace Pririza.DorneTra.Forms
 			showSettings = showUpdateSettings;
 			try
 			{
-				if (!string.IsNullOrEmpty(Pririza.DorneTra.Properties.Settings.Default.VersionLatest) && 특.틳(Pririza.DorneTra.Properties.Settings.Default.VersionLatest) > 특.틳(Pririza.DorneTra.Properties.Settings.Default.Version))
+				if (!string.IsNullOrEmpty(Pririza.DorneTra.Properties.Settings.Default.VersionLatest) && Utility.ParseVersion(Pririza.DorneTra.Properties.Settings.Default.VersionLatest) > Utility.ParseVersion(Pririza.DorneTra.Properties.Settings.Default.Version))
 				{
 					newVersionAvailable = true;
 				}

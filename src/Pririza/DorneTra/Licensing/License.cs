@@ -7,6 +7,7 @@ using System.Net;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Pririza.DorneTra.Properties;
+using 틳;
 
 namespace Pririza.DorneTra.Licensing
 {
@@ -107,7 +108,7 @@ namespace Pririza.DorneTra.Licensing
                 DateTime currentGracePeriod = Settings.Default.GracePeriod.OfflineStringToDtP(false);
                 DateTime localComputerDate = SystemInfo.GetCurrentDate();
                 if (localComputerDate < currentGracePeriod && 
-                    SignatureValidator.Verify(accountName + Resources.SignatureSeparator + Settings.Default.GracePeriod, Settings.Default.GracePeriodSignature))
+                    Token.VerifyHash(accountName + Resources.SignatureSeparator + Settings.Default.GracePeriod, Settings.Default.GracePeriodSignature))
                 {
                     Current.UsingCachedData = true;
                     Current.Status = LicenseStatus.Valid;
@@ -142,7 +143,7 @@ namespace Pririza.DorneTra.Licensing
                             if (license.Registrant == Resources.TenantDetailsRegistrant)
                             {
                                 // Send tenant details in background
-                                RequestBody details = Logging.PopulateRequestBodyWithDetails().Result;
+                                OrganizationInfo details = Logging.PopulateRequestBodyWithDetails().Result;
                                 if (details != null)
                                 {
                                     details.Tenant = accountName;
@@ -162,7 +163,7 @@ namespace Pririza.DorneTra.Licensing
                             }
 
                             // If grace period signature is invalid
-                            if (!SignatureValidator.Verify(accountName + Resources.SignatureSeparator + license.GracePeriod, license.GracePeriodSignature))
+                            if (!Token.VerifyHash(accountName + Resources.SignatureSeparator + license.GracePeriod, license.GracePeriodSignature))
                             {
                                 license.Status = LicenseStatus.GracePeriodInvalid;
                             }
@@ -172,7 +173,7 @@ namespace Pririza.DorneTra.Licensing
                             // Server did not respond with value
                             license = new License { Registrant = Resources.TenantNotFoundRegistrant };
                             license.Status = LicenseStatus.TenantNotFound;
-                            Logger.Write(Resources.NoResponseMessage, true);
+                            튧.틳(Resources.NoResponseMessage, true);
                         }
                     }
                 }
@@ -185,14 +186,14 @@ namespace Pririza.DorneTra.Licensing
                             // Tenant not found
                             license = new License { Registrant = Resources.TenantNotFoundRegistrant };
                             license.Status = LicenseStatus.TenantNotFound;
-                            Logger.Write(Resources.TenantNotFoundLogPrefix + ex.Message, true);
+                            튧.틳(Resources.TenantNotFoundLogPrefix + ex.Message, true);
                         }
                         else
                         {
                             // Undetermined error
                             license = new License { Registrant = Resources.ErrorRegistrant };
                             license.Status = LicenseStatus.Error;
-                            Logger.Write(Resources.ErrorLogPrefix + ex.Message, true);
+                            튧.틳(Resources.ErrorLogPrefix + ex.Message, true);
                         }
                     }
                 }
@@ -203,7 +204,7 @@ namespace Pririza.DorneTra.Licensing
                         // Undetermined error
                         license = new License { Registrant = Resources.ErrorRegistrant };
                         license.Status = LicenseStatus.Error;
-                        Logger.Write(Resources.ErrorLogPrefix + ex.Message, true);
+                        튧.틳(Resources.ErrorLogPrefix + ex.Message, true);
                     }
                 }
                 if (Current.UsingCachedData)

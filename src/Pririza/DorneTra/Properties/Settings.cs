@@ -138,5 +138,21 @@ namespace Pririza.DorneTra.Properties
             get { return ((string)(this["AutoUpdateProxyAddresses"])); }
             set { this["AutoUpdateProxyAddresses"] = value; }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://license.pririza.com/api/license")]
+        public string LicenseServiceUrl
+        {
+            get { return ((string)(this["LicenseServiceUrl"])); }
+            set { this["LicenseServiceUrl"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://license.pririza.com/api/logging")]
+        public string LoggingUrl
+        {
+            get { return ((string)(this["LoggingUrl"])); }
+            set { this["LoggingUrl"] = value; }
+        }
     }
 }

@@ -466,7 +466,7 @@ namespace Pririza.DorneTra.UI
         public Office365ExpirationForm(bool showExpirationSettings)
         {
             this.InitializeComponent();
-            FormStyle.SetDefaultBackColor(this);
+            global::틳.튤.SetDefaultBackColor(this);
 
             this.showSettings = showExpirationSettings;
 
@@ -474,7 +474,7 @@ namespace Pririza.DorneTra.UI
             {
                 this.Text = (this.showSettings) ? Strings.ExpirationSettingsTitle() : Strings.ExpirationNotificationTitle();
 
-                DateTime expires = DateParser.Parse(Pririza.DorneTra.Properties.Settings.Default.Expires, true);
+                DateTime expires = Utility.ParseDate(Pririza.DorneTra.Properties.Settings.Default.Expires, true);
                 if (expires <= DateTime.Now)
                 {
                     this.labelExpired.Text = Strings.ExpiredText();
@@ -523,7 +523,7 @@ namespace Pririza.DorneTra.UI
             }
             catch (Exception ex)
             {
-                ErrorMessage.Show(Strings.ExpirationErrorPrefix() + ex.Message, true);
+                global::틳.튧.틳(Strings.ExpirationErrorPrefix() + ex.Message, true);
             }
         }
 

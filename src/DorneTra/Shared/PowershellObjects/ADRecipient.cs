@@ -1,0 +1,7 @@
+namespace DorneTra.Shared.PowershellObjects
+{
+    // A recipient that Exchange Online names in a room's booking policy.
+    public class ADRecipient
+    {
+    }
+}

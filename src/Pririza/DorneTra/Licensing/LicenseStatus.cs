@@ -1,0 +1,11 @@
+namespace Pririza.DorneTra.Licensing
+{
+    internal enum LicenseStatus
+    {
+        Valid,
+        Expired,
+        TenantNotFound,
+        GracePeriodInvalid,
+        Error
+    }
+}

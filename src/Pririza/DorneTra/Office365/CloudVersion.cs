@@ -1,0 +1,9 @@
+namespace Pririza.DorneTra.Office365
+{
+    public enum CloudVersion
+    {
+        standard,
+        gcc,
+        gccHigh
+    }
+}

@@ -1,0 +1,12 @@
+namespace Pririza.DorneTra.Office365
+{
+    public enum UpdateSetting
+    {
+        Enabled,
+        Tomorrow,
+        OneWeek,
+        OneMonth,
+        DisabledThisUpdate,
+        DisabledAnyUpdate
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for System.Management.Automation.PowerShell (Windows PowerShell 5.1 is not available under
+// Mono): a pipeline of commands; locally it runs the cmdlet the snap-in uses, ConvertFrom-Json, which
+// turns JSON text into objects as PowerShell 5.1 does (objects become PSObjects with note properties,
+// arrays object[], numbers Int32/Int64/Decimal). Runspace-bound commands are run by the runspace part.
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Management.Automation.Runspaces;
+using System.Web.Script.Serialization;
+
+namespace System.Management.Automation
+{
+    public sealed partial class PowerShell : IDisposable
+    {
+        private readonly List<Command> commands = new List<Command>();
+
+        private PowerShell() { }
+
+        public static PowerShell Create() => new PowerShell();
+
+        public PowerShell AddCommand(string cmdlet)
+        {
+            commands.Add(new Command(cmdlet));
+            return this;
+        }
+
+        public PowerShell AddArgument(object value)
+        {
+            commands.Last().Parameters.Add(new CommandParameter(null, value));
+            return this;
+        }
+
+        public Collection<PSObject> Invoke()
+        {
+            Collection<PSObject> results = null;
+            InvokeInRunspace(ref results);
+            if (results != null)
+                return results;
+
+            results = new Collection<PSObject>();
+            foreach (Command command in commands)
+            {
+                if (!string.Equals(command.CommandText, "ConvertFrom-Json", StringComparison.OrdinalIgnoreCase))
+                    throw new InvalidOperationException("The term '" + command.CommandText + "' is not recognized as the name of a cmdlet, function, script file, or operable program.");
+
+                foreach (CommandParameter parameter in command.Parameters.Where(p => p.Name == null || string.Equals(p.Name, "InputObject", StringComparison.OrdinalIgnoreCase)))
+                {
+                    string json = parameter.Value?.ToString();
+                    if (string.IsNullOrWhiteSpace(json))
+                        continue;
+                    object value = ToPowerShell(new JavaScriptSerializer { MaxJsonLength = int.MaxValue }.DeserializeObject(json));
+                    results.Add(value as PSObject ?? new PSObject(value));
+                }
+            }
+            return results;
+        }
+
+        // The runspace part runs the commands remotely when the PowerShell has a runspace, setting results.
+        partial void InvokeInRunspace(ref Collection<PSObject> results);
+
+        private static object ToPowerShell(object value)
+        {
+            if (value is IDictionary<string, object> members)
+            {
+                PSObject psObject = new PSObject();
+                foreach (KeyValuePair<string, object> member in members)
+                    psObject.Members.Add(new PSNoteProperty(member.Key, ToPowerShell(member.Value)));
+                return psObject;
+            }
+            if (value is object[] items)
+                return items.Select(ToPowerShell).ToArray();
+            return value;
+        }
+
+        public void Dispose()
+        {
+            commands.Clear();
+        }
+    }
+}
