@@ -147,5 +147,12 @@ namespace DorneTra.Tests
             Assert.StartsWith("The Exchange Online service returned no response.", new MMMResult("").ToString());
             Assert.StartsWith("The Exchange Online service returned a response that could not be read.", new MMMResult("<html>").ToString());
         }
+    
+        [Fact]
+        public void SidIsWrittenInItsStringForm()
+        {
+            byte[] sid = { 1, 5, 0, 0, 0, 0, 0, 5, 21, 0, 0, 0, 0x39, 0x30, 0, 0, 0x31, 0xD4, 0, 0, 0x15, 0xCD, 0x5B, 0x07, 0xF4, 0x01, 0, 0 };
+            Assert.Equal("S-1-5-21-12345-54321-123456789-500", SystemHelper.GetSidString(sid));
+        }
     }
 }
