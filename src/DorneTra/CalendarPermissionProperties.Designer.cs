@@ -2,6 +2,7 @@ namespace DorneTra
 {
     using System.Windows.Forms;
     using Helpers;
+    using MailboxPermissionCollection = global::DorneTra.Core.CalendarAceCollection;
 
     internal partial class CalendarPermissionProperties
     {
@@ -11,7 +12,7 @@ namespace DorneTra
         private System.ComponentModel.IContainer components = null;
 
         // Mailbox settings being edited
-        private Exchange365.MailboxDetails mailbox;
+        private global::틳.팂 mailbox;
 
         #region Windows Form Designer generated code
         #region Bound DataGridView
@@ -39,7 +40,7 @@ namespace DorneTra
                 dataGridView1.DataSource = value;
             }
         }
-        AddPersonFromADForm addPersonFromADFormX = new AddPersonFromADForm(true);
+        global::틳.튪 addPersonFromADFormX = new global::틳.튪(true);
         #endregion Bound DataGridView
 
         /// <summary>

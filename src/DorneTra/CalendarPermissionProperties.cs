@@ -6,6 +6,11 @@ namespace DorneTra
     using System.Windows.Forms;
     using Exchange365;
     using Helpers;
+    using ICustomFormActions = global::틳.튾;
+    using MailboxPermission = global::DorneTra.Core.CalendarAce;
+    using MailboxPermissionCollection = global::DorneTra.Core.CalendarAceCollection;
+    using CalendarPermissionType = global::틳.AccessRightList;
+    using SharingPermissionFlagsType = global::틳.SharingPermissionFlagList;
 
     /// <summary>
     /// This form allows a user to set the Calendar permissions for selected mailboxes.
@@ -21,12 +26,13 @@ namespace DorneTra
             this.InitializeComponent();
             this.dataGridView1.AutoGenerateColumns = false;
 
-            global::DorneTra.DefaultBackColor.SetDefaultBackColor(this);
+            global::틳.튤.SetDefaultBackColor(this);
 
             this.Text = selectedMailboxX.Count() == 1 ? (Globalization.mbxCalendarPermissions + selectedMailboxX[0].FullName) : Globalization.mbxCalendarPermissionsMultiple;
 
             this.mailbox = selectedMailboxX.GetMailboxDetails();
-            this.calPermCollectionX = new MailboxPermissionCollection(this.mailbox.CalendarPermissions);
+            this.calPermCollectionX = new MailboxPermissionCollection();
+            foreach (MailboxPermission ace in this.mailbox.CalendarPermissions ?? new MailboxPermission[0]) this.calPermCollectionX.Add(new MailboxPermission(ace));
 
             // edit combobox
             cmbCalendarPermissionType.DataSource = new CalendarPermissionType(true);
@@ -121,7 +127,7 @@ namespace DorneTra
 
             foreach (DataGridViewRow row in dataGridView1.SelectedRows)
             {
-                this.calPermCollectionX[row.Index].AccessRights = CalendarPermissionType.Items.First(item => item.Value.ToLower() == selectedX).Key;
+                this.calPermCollectionX[row.Index].AccessRights = CalendarPermissionType.values.First(item => item.Value.ToLower() == selectedX).Key;
                 calPermCollectionX.ResetItem(row.Index);
             }
 
@@ -162,7 +168,7 @@ namespace DorneTra
         {
             if (addPersonFromADFormX.ShowDialog() == DialogResult.OK)
             {
-                foreach (var item in addPersonFromADFormX.GetSelectedMailboxes())
+                foreach (var item in addPersonFromADFormX.틳())
                 {
                     // check if already in collection
                     var match = from match1X in this.calPermCollectionX where match1X.DisplayName.ToLower() == item.DisplayName.ToLower() select match1X;
@@ -197,14 +203,14 @@ namespace DorneTra
         /// </summary>
         public void UpdateDataSource()
         {
-            this.mailbox.CalendarPermissions = (MailboxPermissionCollection)dataGridView1.DataSource;
+            this.mailbox.CalendarPermissions = ((MailboxPermissionCollection)dataGridView1.DataSource).ToArray();
         }
 
         /// <summary>
         /// Shows the form as a modal dialog.
         /// </summary>
         /// <returns>The dialog result.</returns>
-        DialogResult ICustomFormActions.ShowCustomDialog()
+        DialogResult ICustomFormActions.틳()
         {
             return this.ShowDialog();
         }

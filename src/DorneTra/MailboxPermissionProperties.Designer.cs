@@ -13,7 +13,7 @@ namespace DorneTra
         private System.Windows.Forms.TextBox[] textboxes;
 
         // Mailbox settings being edited
-        private Exchange365.MailboxDetails mailbox;
+        private global::틳.팂 mailbox;
 
         // Indicates whether exactly one mailbox is selected
         private bool singleMailbox;

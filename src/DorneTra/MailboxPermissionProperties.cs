@@ -5,6 +5,7 @@ namespace DorneTra
     using System.Windows.Forms;
     using Exchange365;
     using Helpers;
+    using ICustomFormActions = global::틳.튾;
 
     /// <summary>
     /// This form allows the user to configure the size limits or quotas
@@ -20,7 +21,7 @@ namespace DorneTra
         {
             this.InitializeComponent();
 
-            global::DorneTra.DefaultBackColor.SetDefaultBackColor(this);
+            global::틳.튤.SetDefaultBackColor(this);
 
             // collect all textboxes into an array
             this.textboxes = (from control in this.Controls.OfType<TextBox>() orderby control.TabIndex select control).ToArray();
@@ -122,7 +123,7 @@ namespace DorneTra
                 }
                 catch (Exception)
                 {
-                    Messages.Message(Globalization.om029, true);
+                    global::틳.튧.틳(Globalization.om029, false);
                 }
             }
         }
@@ -131,7 +132,7 @@ namespace DorneTra
         /// Shows the form as a modal dialog.
         /// </summary>
         /// <returns>The dialog result.</returns>
-        DialogResult ICustomFormActions.ShowCustomDialog()
+        DialogResult ICustomFormActions.틳()
         {
             return this.ShowDialog();
         }

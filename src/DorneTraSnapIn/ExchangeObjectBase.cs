@@ -200,13 +200,13 @@ namespace DorneTraSnapIn
 
     }
 
-    private T GetValue<T>([CallerMemberName]string propertyName = null)
+    protected T GetValue<T>([CallerMemberName]string propertyName = null)
     {
       var value = GetValue(propertyName);
       return value == null ? default(T) : (T)value;
     }
 
-    private string[] GetStringArrayValue([CallerMemberName]string propertyName = null)
+    protected string[] GetStringArrayValue([CallerMemberName]string propertyName = null)
     {
       var value = GetValue(propertyName);
       if (value?.GetType().Name.ToString().ToLower() == "string") value = new string[] { value.ToString() };
@@ -219,7 +219,7 @@ namespace DorneTraSnapIn
       return value?.Value;
     }
 
-    private void SetValue(object data, [CallerMemberName]string propertyName = null)
+    protected void SetValue(object data, [CallerMemberName]string propertyName = null)
     {
       if (propertyName != null)
       {
@@ -234,9 +234,9 @@ namespace DorneTraSnapIn
       }
     }
 
-    private string GetStringSid(string sid)
+    protected string GetStringSid(string sid)
     {
-      return SecurityIdentifiers.GetSidString(GetValue<byte[]>(sid));
+      return 틳.SystemHelper.GetSidString(GetValue<byte[]>(sid));
     }
 
     protected virtual void OnPropertyChanged(string propertyName)

@@ -7,11 +7,11 @@ using System.Management.Automation;
 using System.Threading;
 using System.Threading.Tasks;
 using Model;
-using Protection;
+using DorneTra.Mailbox;
 
 namespace Licensing
 {
-    public class LicenseCollection : ObservableData, IEnumerable<License>, IEnumerable
+    public class LicenseCollection : ViewModelBase, IEnumerable<License>, IEnumerable
     {
         public bool HasExchange
         {

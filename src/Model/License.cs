@@ -4,7 +4,7 @@ using Licensing;
 
 namespace Model
 {
-    public class License : List<ServicePlan>
+    public class License : List<ServicePlan>, Pririza.DorneTra.IModule
     {
         internal License(string skuId, string partNumber, int prepaidUnits, int additionalUnits, int consumedUnits, IEnumerable<ServicePlan> plans)
         {
@@ -118,6 +118,20 @@ namespace Model
         {
             get { return this.SingleOrDefault(p => p.Name == name); }
         }
+
+        string Pririza.DorneTra.IModule.GetName() { return this.PartNumber; }
+
+        string Pririza.DorneTra.IModule.GetDisplayName() { return this.DisplayName; }
+
+        int Pririza.DorneTra.IModule.GetVersion() { return this.AvailableUnits; }
+
+        string Pririza.DorneTra.IModule.GetStatus() { return this.AssignedByGroup ? ", assigned by a group" : string.Empty; }
+
+        bool Pririza.DorneTra.IModule.IsEnabled() { return this.Enabled; }
+
+        bool Pririza.DorneTra.IModule.IsBlocked() { return this.AssignedByGroup; }
+
+        void Pririza.DorneTra.IModule.SetEnabled(bool enabled) { this.Enabled = enabled; }
 
         private string skuId;
         private string partNumber;

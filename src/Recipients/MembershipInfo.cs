@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Recipients
 {
-    public class MembershipInfo : 틳.튑
+    public class MembershipInfo : DorneTra.Mailbox.ViewModelBase
     {
         public new string PrimarySmtpAddress
         {
@@ -26,18 +26,18 @@ namespace Recipients
             this.SetValue(value, true, a.hz.튒팇());
         }
 
-        internal 틳.틜[] GetExchangeItems()
+        internal DorneTra.Mailbox.RecipientItem[] GetExchangeItems()
         {
-            return this.GetValue<틳.틜[]>(a.hz.튒튢());
+            return this.GetValue<DorneTra.Mailbox.RecipientItem[]>(a.hz.튒튢());
         }
 
 
-        internal void SetExchangeItems(틳.틜[] value)
+        internal void SetExchangeItems(DorneTra.Mailbox.RecipientItem[] value)
         {
             this.SetValue(value, true, a.hz.튒튢());
         }
 
-        private 틳.틜[] originalExchangeItems;
+        private DorneTra.Mailbox.RecipientItem[] originalExchangeItems;
 
         internal Dictionary<string, object> data = new Dictionary<string, object>();
 
@@ -160,10 +160,10 @@ namespace Recipients
                 return new string[0];
         }
 
-        private bool IsNotInOriginal(틳.틜 item) => originalExchangeItems.FirstOrDefault(existing => existing.PrimarySmtpAddress == item.PrimarySmtpAddress) == null &&
+        private bool IsNotInOriginal(DorneTra.Mailbox.RecipientItem item) => originalExchangeItems.FirstOrDefault(existing => existing.PrimarySmtpAddress == item.PrimarySmtpAddress) == null &&
             originalExchangeItems.FirstOrDefault(existing => existing.Id == item.Id) == null;
 
-        private bool IsNotInCurrent(틳.틜 item) => GetExchangeItems().FirstOrDefault(existing => existing.PrimarySmtpAddress == item.PrimarySmtpAddress) == null &&
+        private bool IsNotInCurrent(DorneTra.Mailbox.RecipientItem item) => GetExchangeItems().FirstOrDefault(existing => existing.PrimarySmtpAddress == item.PrimarySmtpAddress) == null &&
             GetExchangeItems().FirstOrDefault(existing => existing.Id == item.Id) == null;
 
         internal async Task CommitAsync()

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Recipients
 {
-    public class RecipientInfo : 틳.튑
+    public class RecipientInfo : DorneTra.Mailbox.ViewModelBase
     {
 
         

@@ -39,14 +39,14 @@ namespace 틝
         internal ActiveDirectoryContact(DirectoryEntry entry, SynchronizationContext context, bool unusedFlag, bool dataFlag) : base(entry)
         {
             syncContext = context;
-            MailContactData = new 튿(base.팄(), context, dataFlag);
+            MailContactData = new Recipients.RecipientInfo(base.팄(), context, dataFlag);
             MailContactData.DataLoaded += this.OnDataLoaded;
             MailContactData.PropertyChanged += OnPropertyChanged;
             Load();
             Pririza.DorneTra.Properties.Settings.Default.TokenChanged += this.OnTokenChanged;
         }
-        private 튿 mailContactData;
-        internal 튿 MailContactData
+        private Recipients.RecipientInfo mailContactData;
+        internal Recipients.RecipientInfo MailContactData
         {
             get { return mailContactData; }
             private set { mailContactData = value; }
@@ -97,7 +97,7 @@ namespace 틝
             try
             {
                 base.CommitChanges();
-                await MailContactData.틳(); //Commit Mobile Changes
+                await MailContactData.CommitAsync(); //Commit Mobile Changes
             }
             catch (Exception x)
             {
@@ -107,7 +107,7 @@ namespace 틝
 
         public async Task CommitChanges(ActiveDirectoryContact source,bool updateProxyAddresses)
         {
-            if (source.MailContactData.HasChanged) MailContactData.틳(source.MailContactData);
+            if (source.MailContactData.HasChanged) MailContactData.Merge(source.MailContactData);
             await CommitChanges(updateProxyAddresses);
         }
         #region O365 Overrides
@@ -123,11 +123,11 @@ namespace 틝
                     OnPropertyChanged(a.hz.틷틘());
                 }
             }
-            await MailContactData.틳(u365);
+            await MailContactData.LoadAsync(u365);
             OnPropertyChanged(a.hz.트틃());
             OnPropertyChanged(a.hz.트튒());
 
-            await global::틳.튱.Verify(global::틳.틗.GetTenant().Result, true);
+            await Pririza.DorneTra.Licensing.License.Verify(global::DorneTra.MicrosoftGraph.Organization.GetTenant().Result, true);
     
         }
         #endregion
@@ -181,11 +181,11 @@ namespace 틝
         }
         #endregion
         #region GrantMobileAccess
-        internal static async Task<틳.틶> BuildProxyAddresses(틳.틶 proxies, bool forceReissue, ActiveDirectoryContact contact)
+        internal static async Task<DorneTraSnapIn.ProxyAddressCollection> BuildProxyAddresses(DorneTraSnapIn.ProxyAddressCollection proxies, bool forceReissue, ActiveDirectoryContact contact)
         {
-            System.Collections.Generic.List<string> verifiedDomains = global::틳.틗.GetVerifiedDomainNames().Result;
-            contact.틳(contact.Alias.ToLower() + a.hz.튟튖() + global::틳.틗.GetDefaultDomain().Result);
-            틳.틶 newProxies = proxies;
+            System.Collections.Generic.List<string> verifiedDomains = global::DorneTra.MicrosoftGraph.Organization.GetVerifiedDomainNames().Result;
+            contact.틳(contact.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
+            DorneTraSnapIn.ProxyAddressCollection newProxies = proxies;
             if (verifiedDomains?.Count > 0)
             {
                 string[] oldProxies = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
@@ -193,7 +193,7 @@ namespace 틝
                 {
                     if (forceReissue || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.튫)contact).틝().ToLower())
                     {
-                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new 틳.튞() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.튫)contact).틝().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
+                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new DorneTraSnapIn.MailObjectAddress() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.튫)contact).틝().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
                     }
                 }
             }

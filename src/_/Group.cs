@@ -16,7 +16,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using 틳;
-using 틳.튝;
+using DorneTraSnapIn;
 
 namespace 틝
 {
@@ -29,7 +29,7 @@ namespace 틝
         bool o365DistGroup;
         bool securityEnabled;
         bool groupLoaded;
-        틑 groupDetails;
+        Recipients.MembershipInfo groupDetails;
         PSObject onlineObject;
         #endregion
         #region Public properties
@@ -105,11 +105,11 @@ namespace 틝
             }
         }
 
-        internal 틑 틳()
+        internal Recipients.MembershipInfo 틳()
         {
             return groupDetails;
         }
-        void SetGroupDetails(틑 details)
+        void SetGroupDetails(Recipients.MembershipInfo details)
         {
             groupDetails = details;
         }
@@ -131,7 +131,7 @@ namespace 틝
         internal 튙(DirectoryEntry entry, SynchronizationContext context, bool reserved, bool extendedLoad) : base(entry)
         {
             syncContext = context;
-            SetGroupDetails(new 틑(틒(), context, extendedLoad));
+            SetGroupDetails(new Recipients.MembershipInfo(틒(), context, extendedLoad));
             틳().DataLoaded += OnDataLoaded;
             틳().PropertyChanged += OnPropertyChanged;
             팄();
@@ -174,11 +174,11 @@ namespace 틝
                 isO365DistGroup = true;
                 OnPropertyChanged(a.hz.틷튨());
             }
-            await 틳().틳(onlineGroup);
+            await 틳().LoadAsync(onlineGroup);
 
             OnPropertyChanged(a.hz.트틃());
             OnPropertyChanged(a.hz.트튒());
-            await 튱.Verify(틗.GetTenant().Result, true);
+            await Pririza.DorneTra.Licensing.License.Verify(global::DorneTra.MicrosoftGraph.Organization.GetTenant().Result, true);
 
         }
 
@@ -187,7 +187,7 @@ namespace 틝
             try
             {
                 base.CommitChanges();
-                await 틳().튤();
+                await 틳().CommitAsync();
             }
             catch (Exception e)
             {
@@ -197,9 +197,9 @@ namespace 틝
 
         async public Task CommitChanges(튙 source, bool updateProxyAddresses)
         {
-            if (source.틳().틹())
+            if (source.틳().HasChanges())
             {
-                틳().틳(source.틳());
+                틳().Merge(source.틳());
             }
 
             await CommitChanges(updateProxyAddresses);
@@ -210,13 +210,13 @@ namespace 틝
             syncContext.Post(state => base.OnPropertyChanged(sender, e), null);
         }
 
-        async internal static Task<틶> 틳(틶 proxyAddresses, bool allDomains, 튙 group)
+        async internal static Task<ProxyAddressCollection> 틳(ProxyAddressCollection proxyAddresses, bool allDomains, 튙 group)
         {
 
-            List<string> domains = 틗.GetVerifiedDomainNames().Result;
-            group.틳(group.Alias.ToLower() + a.hz.튟튖() + 틗.GetDefaultDomain().Result);
+            List<string> domains = global::DorneTra.MicrosoftGraph.Organization.GetVerifiedDomainNames().Result;
+            group.틳(group.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
 
-            틶 result = proxyAddresses;
+            ProxyAddressCollection result = proxyAddresses;
 
             if (domains?.Count > 0)
             {
@@ -228,7 +228,7 @@ namespace 틝
                     {
                         if (result.FirstOrDefault(k => k.Email.ToLower() == address && k.Type == a.hz.틝튲()) == null)
                         {
-                            result.Add(new 틳.튞
+                            result.Add(new MailObjectAddress
                             {
                                 Email = address,
                                 Type = a.hz.틝튲(),

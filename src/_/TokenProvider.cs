@@ -151,7 +151,7 @@ public class TokenProvider : INotifyPropertyChanged
             .WithAuthority(GraphAuthority, true)
             .WithRedirectUri(GraphRedirectUri)
             .Build();
-        new 튒().틳(app.UserTokenCache);
+        new Pririza.DorneTra.MsalCachePersister().Initialize(app.UserTokenCache);
         return app;
     }
 
@@ -161,7 +161,7 @@ public class TokenProvider : INotifyPropertyChanged
             .WithAuthority(ExoAuthority, true)
             .WithRedirectUri(ExoRedirectUri)
             .Build();
-        new 튒().틳(app.UserTokenCache);
+        new Pririza.DorneTra.MsalCachePersister().Initialize(app.UserTokenCache);
         return app;
     }
 

@@ -4,6 +4,8 @@ using System;
 using System.Windows.Forms;
 using System.Management.Automation;
 using Pririza.DorneTra.Properties;
+using 튬 = Pririza.DorneTra.UI.Panel_Groups;
+using 튎 = Pririza.DorneTra.UserSetupControl;
 
 namespace 틳
 {
@@ -54,7 +56,7 @@ namespace 틳
                 instanceCount--;
                 if (GroupSheetExtension.instanceCount == 0)
                 {
-                    튌<튲>.Release(true);
+                    Data.Data<튲>.Release(true);
                 }
             }
         }
@@ -107,7 +109,7 @@ namespace 틳
                 instanceCount--;
                 if (ContactSheetExtension.instanceCount == 0)
                 {
-                    튌<튲>.Release(true);
+                    Data.Data<튲>.Release(true);
                 }
             }
         }
@@ -161,7 +163,7 @@ namespace 틳
                 instanceCount--;
                 if (UserSheetExtension.instanceCount == 0)
                 {
-                    튌<튲>.Release(true);
+                    Data.Data<튲>.Release(true);
                 }
             }
         }

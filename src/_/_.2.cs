@@ -515,7 +515,7 @@ namespace 틳
 
         private 튾 CreateMaxRecipientsPerMessageDialog()
         {
-            return new global::팁.틒(Users);
+            return new global::DorneTra.MailboxPermissionProperties(Users);
         }
 
         private 튾 CreateHideFromAddressListsDialog()
@@ -530,12 +530,12 @@ namespace 틳
 
         private 튾 CreateAutoExpandMailboxDialog()
         {
-            return new 튜(Users);
+            return new global::DorneTra.CalendarPermissionProperties(Users);
         }
 
         private 튾 CreateEnableArchiveDialog()
         {
-            return new 튍(Users);
+            return new Pririza.DorneTra.Forms.FormSetMsoUserPasswordPopup(Users);
         }
 
         private 튾 CreateChangeTypeDialog()

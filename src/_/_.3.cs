@@ -19,22 +19,22 @@ namespace 틳
                 틺<튉>.틝((string)null);
                 return false;
             }
-            var res = await 틃.Default.틝(false);
-            if (res.팄() != null)
+            var res = await TokenProvider.Default.GetExoToken(false);
+            if (res.ErrorMessage != null)
             {
                 틺<튉>.틝((string)null);
                 return false;
             }
 
-            틺<튉>.틝(res.팁());
+            틺<튉>.틝(res.AccessToken);
 
-            틺<튉>.틳(res.틹());
+            틺<튉>.틳(res.ExpiresOn);
             if (틺<튉>.튧() == null)
             {
-                틺<튉>.팁(res.틝());
+                틺<튉>.팁(res.TenantId);
             }
 
-            base.틳(Settings.Default.CloudVersion?.ToLower() == a.hz.틝튑() ? $"{a.hz.튟튕()}{틺<튉>.튧()}{a.hz.튟튞()}" : $"{a.hz.튟틶()}{틺<튉>.튧()}{a.hz.튟튞()}");
+            base.틳(Settings.Default.CloudVersion?.ToLower() == a.hz.틝튑() ? $"{Settings.Default.ExchangeGovernmentEndpoint}{틺<튉>.튧()}{a.hz.튟튞()}" : $"{Settings.Default.ExchangeEndpoint}{틺<튉>.튧()}{a.hz.튟튞()}");
             return true;
         }
 

@@ -4,6 +4,9 @@ using System.Management.Automation;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 
+using Pririza.DorneTra;
+using Pririza.DorneTra.Licensing;
+using Pririza.DorneTra.Operation_Pages;
 using Pririza.DorneTra.Properties;
 
 namespace 틳
@@ -22,7 +25,7 @@ namespace 틳
         {
             try
             {
-                if ((튟.틳(Settings.Default.Tenant + a.hz.튊틂() + Settings.Default.GracePeriod, Settings.Default.GracePeriodSignature) || (Settings.Default.Expires == a.hz.튊튭())) || (DateTime.ParseExact(Settings.Default.Expires, a.hz.튒(), System.Globalization.CultureInfo.InvariantCulture).CompareTo(DateTime.Now) >= 0))
+                if ((Token.VerifyHash(Settings.Default.Tenant + a.hz.튊틂() + Settings.Default.GracePeriod, Settings.Default.GracePeriodSignature) || (Settings.Default.Expires == a.hz.튊튭())) || (DateTime.ParseExact(Settings.Default.Expires, a.hz.튒(), System.Globalization.CultureInfo.InvariantCulture).CompareTo(DateTime.Now) >= 0))
                 {
                     this.control.Enabled = true;
                 }
@@ -40,7 +43,7 @@ namespace 틳
 
         internal void ApplyValidity()
         {
-            if (튱.IsInvalid)
+            if (License.IsInvalid)
             {
                 this.control.Enabled = false;
                 return;
@@ -50,13 +53,13 @@ namespace 틳
 
         internal Boolean CheckValid()
         {
-            if (튱.IsInvalid)
+            if (License.IsInvalid)
             {
                 if (this.control != null)
                 {
                     this.control.Enabled = false;
                 }
-                튐.틳(true);
+                Expiration.Check(true);
                 return false;
             }
             return true;
@@ -93,8 +96,8 @@ namespace 틳
             this.guard = new PageLicenseGuard(this.PageControl);
             튤.SetDefaultBackColor(this.PageControl);
 
-            튱.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
-            튱.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
+            License.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
+            License.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
             this.guard.ApplyExpiration();
         }
 
@@ -129,7 +132,7 @@ namespace 틳
             this.IsActive = true;
             if (String.IsNullOrEmpty(Settings.Default.TokenCacheExo) || String.IsNullOrEmpty(Settings.Default.TokenCacheGraph))
             {
-                if (팇.틝() != DialogResult.OK)
+                if (frmSettings.Execute() != DialogResult.OK)
                 {
                     return;
                 }
@@ -138,8 +141,8 @@ namespace 틳
             {
                 return;
             }
-            튡.틳();
-            튐.틳(false);
+            Update.Check();
+            Expiration.Check(false);
         }
 
         protected override bool OnKillActive()
@@ -227,8 +230,8 @@ namespace 틳
             this.guard = new PageLicenseGuard(this.PageControl);
             튤.SetDefaultBackColor(this.PageControl);
 
-            튱.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
-            튱.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
+            License.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
+            License.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
             this.guard.ApplyExpiration();
         }
 
@@ -263,7 +266,7 @@ namespace 틳
             this.IsActive = true;
             if (String.IsNullOrEmpty(Settings.Default.TokenCacheExo) || String.IsNullOrEmpty(Settings.Default.TokenCacheGraph))
             {
-                if (팇.틝() != DialogResult.OK)
+                if (frmSettings.Execute() != DialogResult.OK)
                 {
                     return;
                 }
@@ -272,8 +275,8 @@ namespace 틳
             {
                 return;
             }
-            튡.틳();
-            튐.틳(false);
+            Update.Check();
+            Expiration.Check(false);
         }
 
         protected override bool OnKillActive()
@@ -360,8 +363,8 @@ namespace 틳
             this.guard = new PageLicenseGuard(this.PageControl);
             튤.SetDefaultBackColor(this.PageControl);
 
-            튱.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
-            튱.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
+            License.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
+            License.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
             this.guard.ApplyExpiration();
         }
 
@@ -396,7 +399,7 @@ namespace 틳
             this.IsActive = true;
             if (String.IsNullOrEmpty(Settings.Default.TokenCacheExo) || String.IsNullOrEmpty(Settings.Default.TokenCacheGraph))
             {
-                if (팇.틝() != DialogResult.OK)
+                if (frmSettings.Execute() != DialogResult.OK)
                 {
                     return;
                 }
@@ -406,8 +409,8 @@ namespace 틳
                 return;
             }
             this.users.틷();
-            튡.틳();
-            튐.틳(false);
+            Update.Check();
+            Expiration.Check(false);
         }
 
         protected override bool OnKillActive()

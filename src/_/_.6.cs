@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Management.Automation;
+using 틳;
 namespace 팁
 {
 	public class 틠: Form, 틳.튾

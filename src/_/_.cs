@@ -14,13 +14,14 @@ namespace 틳 {
     using Microsoft.ManagementConsole;
     using Pririza;
     using Pririza.DorneTra;
+    using Office365 = Pririza.DorneTra.Office365;
     #endregion
 
     #region class DsObjectNames
     /// <summary>
 	/// Reads the directory objects passed in the DSOBJECTNAMES clipboard format.
 	/// </summary>
-	public class DsObjectNames
+	public class 틳
     {
 		static readonly int ObjectsOffset = Marshal.SizeOf(typeof(Guid))+Marshal.SizeOf(typeof(UInt32));  // offset of aObjects in DSOBJECTNAMES
 		static readonly int ObjectSize = Marshal.SizeOf(typeof(DSOBJECT)); // size of DSOBJECT
@@ -31,7 +32,7 @@ namespace 틳 {
 		/// Initialize a new instance of this class using the specified data object.
 		/// </summary>
 		/// <param name="dataItem">The data object passed to the OnSelectionDataChanged event handler.</param>
-		public DsObjectNames(SharedDataItem dataItem)
+		public 틳(SharedDataItem dataItem)
         {
 			this.dataItem = dataItem;
 		}
@@ -57,7 +58,7 @@ namespace 틳 {
 
 				for (int ii=0; ii<cItems; ii++) {
 					DSOBJECT bi = (DSOBJECT)Marshal.PtrToStructure(new IntPtr(p.ToInt64()+ObjectsOffset + ii * ObjectSize), typeof(DSOBJECT));
-					string bs = Marshal.PtrToStringAuto(new IntPtr(p.ToInt64()+bi.offsetName));
+					string bs = Marshal.PtrToStringUni(new IntPtr(p.ToInt64()+bi.offsetName));
 					result[ii] = new DirectoryEntry(bs);
 				}
 				return result;
@@ -174,7 +175,7 @@ namespace 틳 {
 		private void pictureBoxHelp_Click(object sender, EventArgs e)
 		{
 			try {
-				팇.틝();
+				Pririza.DorneTra.Operation_Pages.frmSettings.Execute();
 			} catch (Exception ex) {
 				global::틳.튧.틳(ex, false);
 			}

@@ -1,13 +1,14 @@
 // Stand-in for System.Management.Automation.PowerShell (Windows PowerShell 5.1 is not available under
 // Mono): a pipeline of commands; locally it runs the cmdlet the snap-in uses, ConvertFrom-Json, which
 // turns JSON text into objects as PowerShell 5.1 does (objects become PSObjects with note properties,
-// arrays object[], numbers Int32/Int64/Decimal). Runspace-bound commands are run by the runspace part.
+// arrays object[], numbers Int32/Int64/Decimal, dates left as text). Runspace-bound commands are run by the runspace part.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Management.Automation.Runspaces;
-using System.Web.Script.Serialization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace System.Management.Automation
 {
@@ -49,7 +50,10 @@ namespace System.Management.Automation
                     string json = parameter.Value?.ToString();
                     if (string.IsNullOrWhiteSpace(json))
                         continue;
-                    object value = ToPowerShell(new JavaScriptSerializer { MaxJsonLength = int.MaxValue }.DeserializeObject(json));
+                    JToken token;
+                    using (JsonTextReader reader = new JsonTextReader(new System.IO.StringReader(json)) { DateParseHandling = DateParseHandling.None, FloatParseHandling = FloatParseHandling.Decimal })
+                        token = JToken.ReadFrom(reader);
+                    object value = ToPowerShell(token);
                     results.Add(value as PSObject ?? new PSObject(value));
                 }
             }
@@ -59,18 +63,23 @@ namespace System.Management.Automation
         // The runspace part runs the commands remotely when the PowerShell has a runspace, setting results.
         partial void InvokeInRunspace(ref Collection<PSObject> results);
 
-        private static object ToPowerShell(object value)
+        private static object ToPowerShell(JToken value)
         {
-            if (value is IDictionary<string, object> members)
+            if (value is JObject members)
             {
                 PSObject psObject = new PSObject();
-                foreach (KeyValuePair<string, object> member in members)
-                    psObject.Members.Add(new PSNoteProperty(member.Key, ToPowerShell(member.Value)));
+                foreach (JProperty member in members.Properties())
+                    psObject.Members.Add(new PSNoteProperty(member.Name, ToPowerShell(member.Value)));
                 return psObject;
             }
-            if (value is object[] items)
+            if (value is JArray items)
                 return items.Select(ToPowerShell).ToArray();
-            return value;
+            if (value.Type == JTokenType.Integer)
+            {
+                long number = (long)value;
+                return number >= int.MinValue && number <= int.MaxValue ? (object)(int)number : number;
+            }
+            return ((JValue)value).Value;
         }
 
         public void Dispose()

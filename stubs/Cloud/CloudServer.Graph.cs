@@ -7,7 +7,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using System.Web;
 using Newtonsoft.Json.Linq;
 
 namespace DorneTra.Stubs.Cloud
@@ -30,13 +29,12 @@ namespace DorneTra.Stubs.Cloud
                 return;
             }
             segments = segments.Skip(1).ToArray();
-            NameValueCollection query = HttpUtility.ParseQueryString(context.Request.Url.Query);
+            NameValueCollection query = ParseQuery(context.Request.Url.Query);
             string method = context.Request.HttpMethod;
             string resource = segments[0];
 
             if (resource == "me")
             {
-                segments[0] = "users";
                 segments = new[] { "users", user }.Concat(segments.Skip(1)).ToArray();
                 resource = "users";
             }
@@ -52,6 +50,12 @@ namespace DorneTra.Stubs.Cloud
             {
                 JObject found = directoryCollections.Select(c => FindObject(c, segments[1])).FirstOrDefault(o => o != null);
                 WriteObject(context, found, segments[1], query);
+                return;
+            }
+
+            if (resource == "forwardingRules" && segments.Length == 1 && method == "POST")
+            {
+                AddForwardingRule(context, JObject.Parse(ReadBody(context)));
                 return;
             }
 
@@ -169,7 +173,7 @@ namespace DorneTra.Stubs.Cloud
         }
 
         private static readonly Regex clausePattern = new Regex(
-            @"^\s*(?:startswith\((?<p>\w+),\s*'(?<v>(?:[^']|'')*)'\)|(?<p>\w+)\s+eq\s+(?:'(?<v>(?:[^']|'')*)'|(?<b>true|false|null))|(?<p>\w+)\s+in\s+\((?<l>(?:\s*'(?:[^']|'')*'\s*,?)*)\))\s*$",
+            @"^\s*(?:(?<s>startswith)\((?<p>\w+),\s*'(?<v>(?:[^']|'')*)'\)|(?<p>\w+)\s+eq\s+(?:'(?<v>(?:[^']|'')*)'|(?<b>true|false|null))|(?<p>\w+)\s+in\s+\((?<l>(?:\s*'(?:[^']|'')*'\s*,?)*)\))\s*$",
             RegexOptions.IgnoreCase);
 
         // Evaluates an OData filter of clauses (startswith, eq, in) joined by "or" and "and"; null if unsupported.
@@ -181,9 +185,10 @@ namespace DorneTra.Stubs.Cloud
                 bool all = true;
                 foreach (string clause in SplitOutsideQuotes(alternative, " and "))
                 {
-                    Match match = clausePattern.Match(clause.Trim().TrimStart('(').TrimEnd(')') + (clause.Trim().EndsWith("')") && clause.Contains("(") && !clause.Trim().StartsWith("(") ? ")" : ""));
-                    if (!match.Success)
-                        match = clausePattern.Match(clause);
+                    string text = clause.Trim();
+                    Match match = clausePattern.Match(text);
+                    if (!match.Success && text.StartsWith("(") && text.EndsWith(")"))
+                        match = clausePattern.Match(text.Substring(1, text.Length - 2));
                     if (!match.Success)
                         return null;
                     string actual = item[match.Groups["p"].Value]?.Type == JTokenType.Null ? null : item[match.Groups["p"].Value]?.ToString();
@@ -193,7 +198,7 @@ namespace DorneTra.Stubs.Cloud
                             .Any(m => string.Equals(m.Groups[1].Value.Replace("''", "'"), actual, StringComparison.OrdinalIgnoreCase));
                     else if (match.Groups["b"].Success)
                         result = string.Equals(match.Groups["b"].Value == "null" ? null : match.Groups["b"].Value, actual, StringComparison.OrdinalIgnoreCase);
-                    else if (clause.TrimStart().StartsWith("startswith", StringComparison.OrdinalIgnoreCase))
+                    else if (match.Groups["s"].Success)
                         result = actual != null && actual.StartsWith(match.Groups["v"].Value.Replace("''", "'"), StringComparison.OrdinalIgnoreCase);
                     else
                         result = string.Equals(match.Groups["v"].Value.Replace("''", "'"), actual, StringComparison.OrdinalIgnoreCase);
@@ -220,6 +225,31 @@ namespace DorneTra.Stubs.Cloud
                 }
             }
             yield return text.Substring(start);
+        }
+
+        // A forwarding rule of the mailbox whose alias is the rule's target; kept in the tenant.
+        private void AddForwardingRule(HttpListenerContext context, JObject rule)
+        {
+            string target = (string)rule["target"];
+            if (!((JArray)Tenant["users"]).Any(u => string.Equals((string)u["mailNickname"], target, StringComparison.OrdinalIgnoreCase)))
+            {
+                WriteError(context, 404, "Request_ResourceNotFound", "Mailbox '" + target + "' does not exist.");
+                return;
+            }
+            JObject stored = new JObject
+            {
+                ["id"] = Guid.NewGuid().ToString(),
+                ["command"] = rule["command"],
+                ["result"] = rule["result"],
+                ["target"] = target,
+                ["attributes"] = rule["attributes"],
+                ["options"] = rule["options"],
+                ["blindCopyTo"] = rule["value"]
+            };
+            if (!(Tenant["forwardingRules"] is JArray rules))
+                Tenant["forwardingRules"] = rules = new JArray();
+            rules.Add(stored);
+            WriteJson(context, 201, (bool?)rule["returnProperties"] == true ? stored : new JObject { ["id"] = stored["id"] });
         }
 
         private void HandlePhoto(HttpListenerContext context, JObject user, string method)

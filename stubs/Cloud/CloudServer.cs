@@ -3,6 +3,7 @@
 // (graph, exo, sync, licence) lives in its own file of this partial class and registers its route.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -53,11 +54,12 @@ namespace DorneTra.Stubs.Cloud
                 anonymousAreas.Add(area);
         }
 
-        public void Start()
+        // Listens on the given port of 127.0.0.1, or on a free one.
+        public void Start(int fixedPort = 0)
         {
             for (int attempt = 0; ; attempt++)
             {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                TcpListener probe = new TcpListener(IPAddress.Loopback, fixedPort);
                 probe.Start();
                 int port = ((IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
@@ -158,6 +160,21 @@ namespace DorneTra.Stubs.Cloud
                 string.Equals((string)u["userPrincipalName"], idOrUpn, StringComparison.OrdinalIgnoreCase));
         }
 
+        // The name/value pairs of a query string or form body. System.Web's HttpUtility is not used: under
+        // Mono it starts System.Web's configuration, after which the process's appSettings read as empty.
+        protected static NameValueCollection ParseQuery(string query)
+        {
+            NameValueCollection values = new NameValueCollection();
+            foreach (string pair in (query ?? "").TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int equals = pair.IndexOf('=');
+                string name = equals < 0 ? pair : pair.Substring(0, equals);
+                string value = equals < 0 ? "" : pair.Substring(equals + 1);
+                values.Add(Uri.UnescapeDataString(name.Replace('+', ' ')), Uri.UnescapeDataString(value.Replace('+', ' ')));
+            }
+            return values;
+        }
+
         protected static string ReadBody(HttpListenerContext context)
         {
             using (StreamReader reader = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding ?? Encoding.UTF8))
@@ -220,7 +237,7 @@ namespace DorneTra.Stubs.Cloud
             string seed = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json");
             using (CloudServer server = new CloudServer(seed))
             {
-                server.Start();
+                server.Start(args.Length > 1 ? int.Parse(args[1]) : 0);
                 Console.WriteLine(server.BaseUrl);
                 Thread.Sleep(Timeout.Infinite);
             }

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Security;
 using System.Text;
-using System.Web;
 using Newtonsoft.Json.Linq;
 
 namespace DorneTra.Stubs.Cloud
@@ -19,6 +18,9 @@ namespace DorneTra.Stubs.Cloud
     {
         // How long a started sync cycle runs.
         public TimeSpan SyncCycleDuration { get; set; } = TimeSpan.FromSeconds(3);
+
+        // Whether the server has Azure AD Connect (its ADSync cmdlets) installed.
+        public bool AdSyncInstalled { get; set; } = true;
 
         private DateTime syncCycleEnd = DateTime.MinValue;
         private string syncPolicyType = "Delta";
@@ -32,10 +34,10 @@ namespace DorneTra.Stubs.Cloud
 
         private void HandleSync(HttpListenerContext context, string path, string user)
         {
-            NameValueCollection parameters = HttpUtility.ParseQueryString(ReadBody(context));
+            NameValueCollection parameters = ParseQuery(ReadBody(context));
             var output = new List<Dictionary<string, object>>();
 
-            switch (path.ToLowerInvariant())
+            switch (AdSyncInstalled ? path.ToLowerInvariant() : null)
             {
                 case "get-adsyncscheduler":
                     output.Add(new Dictionary<string, object>

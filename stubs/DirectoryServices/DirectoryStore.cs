@@ -91,6 +91,17 @@ namespace System.DirectoryServices
 			}
 		}
 
+		// The distinguished names of the objects whose attributes (in their text form) satisfy the match
+		internal static List<string> Search(Func<Dictionary<string, List<object>>, bool> match)
+		{
+			lock (fileLock)
+			{
+				return Load()["objects"].Children<JObject>()
+					.Where(o => match(o.Properties().ToDictionary(p => p.Name, p => (p.Value.Type == JTokenType.Array ? p.Value.Children().ToArray() : new[] { p.Value }).Select(v => (object)(string)v).ToList(), StringComparer.OrdinalIgnoreCase)))
+					.Select(o => (string)o["distinguishedName"]).ToList();
+			}
+		}
+
 		internal static string FindAccount(string samAccountName)
 		{
 			lock (fileLock)

@@ -53,7 +53,7 @@ namespace Microsoft.Identity.Client
         }
     }
 
-    public abstract class AbstractAcquireTokenParameterBuilder<T>
+    public abstract class AbstractAcquireTokenParameterBuilder
     {
         private readonly Func<AuthenticationResult> acquire;
 
@@ -68,12 +68,12 @@ namespace Microsoft.Identity.Client
         }
     }
 
-    public sealed class AcquireTokenSilentParameterBuilder : AbstractAcquireTokenParameterBuilder<AcquireTokenSilentParameterBuilder>
+    public sealed class AcquireTokenSilentParameterBuilder : AbstractAcquireTokenParameterBuilder
     {
         internal AcquireTokenSilentParameterBuilder(Func<AuthenticationResult> acquire) : base(acquire) { }
     }
 
-    public sealed class AcquireTokenInteractiveParameterBuilder : AbstractAcquireTokenParameterBuilder<AcquireTokenInteractiveParameterBuilder>
+    public sealed class AcquireTokenInteractiveParameterBuilder : AbstractAcquireTokenParameterBuilder
     {
         internal AcquireTokenInteractiveParameterBuilder(Func<AuthenticationResult> acquire) : base(acquire) { }
     }

@@ -65,6 +65,14 @@ namespace Microsoft.ManagementConsole.Advanced
             FormClosed += (s, e) => Shutdown();
         }
 
+        // Opens the sheet of the extension that the snap-in assembly registers for the node type.
+        public static PropertySheet Open(System.Reflection.Assembly snapIn, Guid nodeType, string title, IDictionary<string, byte[]> data)
+        {
+            Type extension = snapIn.GetTypes().First(t => typeof(PropertySheetExtension).IsAssignableFrom(t)
+                && t.GetCustomAttributes(typeof(ExtendsNodeTypeAttribute), false).Cast<ExtendsNodeTypeAttribute>().Any(a => a.NodeType == nodeType));
+            return new PropertySheet(title, (PropertySheetExtension)Activator.CreateInstance(extension), data);
+        }
+
         private void Activate(int index)
         {
             if (index < 0 || index >= pages.Count)

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DorneTra.Localization;
+using 틳;
+using DirectoryMember = 틳.튯;
+using GroupSelection = 틳.튺;
+using MemberListEditor = 틳.틸;
 
 namespace DorneTra.Groups
 {
@@ -33,7 +37,7 @@ namespace DorneTra.Groups
         public DeliveryManagementDialog(GroupSelection groupList)
         {
             this.InitializeComponent();
-            UiHelper.SetDefaultBackColor(this);
+            튤.SetDefaultBackColor(this);
             this.Text = ((groupList.Count() == 1) ? (UiText.DeliveryTitlePrefix() + groupList.GetGroup(0).DisplayName) : UiText.DeliveryTitleMultiple());
             this.groupSelection = groupList;
             this.acceptSendersEditor.DataSourceChanged += new EventHandler((sender, e) => this.UpdateSenderOption(this.allSendersRadioButton, this.onlySendersRadioButton, groupList.GetGroup(0).AcceptOnlySenders));
@@ -140,7 +144,7 @@ namespace DorneTra.Groups
                 base.Close();
                 return;
             }
-            MessageHelper.ShowMessage(UiText.SenderConflictMessage() + String.Join(UiText.ListSeparator(), conflicts.Select(member => UiText.Quote() + member.DisplayName + UiText.Quote()).ToArray<String>()), false);
+            튧.틳(UiText.SenderConflictMessage() + String.Join(UiText.ListSeparator(), conflicts.Select(member => UiText.Quote() + member.DisplayName + UiText.Quote()).ToArray<String>()), false);
         }
 
         protected override void Dispose(bool disposing)

@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using DorneTra.Localization;
+using 틳;
+using GroupSelection = 틳.튺;
+using MemberListEditor = 틳.틸;
 
 namespace DorneTra.Groups
 {
@@ -19,7 +22,7 @@ namespace DorneTra.Groups
         public GroupManagersDialog(GroupSelection groupList)
         {
             this.InitializeComponent();
-            UiHelper.SetDefaultBackColor(this);
+            튤.SetDefaultBackColor(this);
             this.Text = ((groupList.Count() == 1) ? UiText.ManagersTitlePrefix() + groupList.GetGroup(0).DisplayName : UiText.ManagersTitleMultiple());
             this.groupSelection = groupList;
             this.managedByPicker.Members = this.groupSelection.GetManagedBy();

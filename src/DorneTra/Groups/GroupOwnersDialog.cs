@@ -1,6 +1,9 @@
 using System;
 using System.Windows.Forms;
 using DorneTra.Localization;
+using 틳;
+using GroupSelection = 틳.튺;
+using MemberListEditor = 틳.틸;
 
 namespace DorneTra.Groups
 {
@@ -16,7 +19,7 @@ namespace DorneTra.Groups
         public GroupOwnersDialog(GroupSelection groupList)
         {
             this.InitializeComponent();
-            UiHelper.SetDefaultBackColor(this);
+            튤.SetDefaultBackColor(this);
             this.Text = ((groupList.Count() == 1) ? UiText.OwnersTitlePrefix() + groupList.GetGroup(0).DisplayName : UiText.OwnersTitleMultiple());
             this.groupSelection = groupList;
             this.ownersEditor.Members = this.groupSelection.GetOwners();
@@ -31,7 +34,7 @@ namespace DorneTra.Groups
         {
             if (this.ownersEditor.Members.Length == 0)
             {
-                MessageHelper.ShowMessage(UiText.OwnerRequiredMessage(), false);
+                튧.틳(UiText.OwnerRequiredMessage(), false);
                 return;
             }
             base.DialogResult = DialogResult.OK;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Management.Automation;
-using System.Management.Automation.Remoting;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;

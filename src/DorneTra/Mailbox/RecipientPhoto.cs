@@ -43,7 +43,7 @@ namespace DorneTra.Mailbox
                 }
                 catch (Exception ex)
                 {
-                    Notifications.ShowError(AppResources.PhotoNotFound + ex.Message);
+                    global::틳.튧.틳(AppResources.PhotoNotFound + ex.Message, false);
                 }
             }
 

@@ -17,6 +17,14 @@ namespace DorneTra.MicrosoftGraph
         private static string CompanyAddress;
         private static List<string> VerifiedDomainNames;
 
+        internal const string _objectGUIDInvariant = "id";
+        internal const string _attribute14 = "usageLocation";
+        internal const string _identity = "UserPrincipalName";
+        internal const string _externalDirectoryObjectId = "ExternalDirectoryObjectId";
+        internal const string _recipientType = "RecipientType";
+        internal const string _recipientTypeDetails = "RecipientTypeDetails";
+        internal const string _exchangeGuid = "ExchangeGuid";
+
         public static async Task<string> GetTenant()
         {
             if (string.IsNullOrEmpty(Name))

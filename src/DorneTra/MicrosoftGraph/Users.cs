@@ -7,6 +7,7 @@ using System.Management.Automation.Runspaces;
 using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using 틳;
 
 namespace DorneTra.MicrosoftGraph
 {
@@ -40,7 +41,7 @@ namespace DorneTra.MicrosoftGraph
 
             catch (Exception ex)
             {
-                ExceptionHandler.ConveyError(ex, true);
+                튧.틳(ex, true);
             }
             return users.OrderBy(u => u.DisplayName).ToArray();
         }
@@ -80,7 +81,7 @@ namespace DorneTra.MicrosoftGraph
 
             catch (Exception ex)
             {
-                ExceptionHandler.ConveyError(ex, true);
+                튧.틳(ex, true);
             }
 
             return users.OrderBy(u => u.DisplayName).ToArray();
@@ -109,7 +110,7 @@ namespace DorneTra.MicrosoftGraph
 
             catch (Exception ex)
             {
-                ExceptionHandler.ConveyError(ex, true);
+                튧.틳(ex, true);
             }
 
             return users.OrderBy(u => u.DisplayName).ToArray();

@@ -5,16 +5,19 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
+using Pririza.DorneTra.Directory;
+using Pririza.DorneTra.Operation_Pages;
+using 틳;
 
 namespace Pririza.DorneTra
 {
-    public class UserSetupControl : UserControl, IExplorerPaneControl
+    public class UserSetupControl : UserControl, 트
     {
         //
         // Members
         //
 
-        private UserCollection _users = null;
+        private 튭 _users = null;
 
 
 
@@ -49,7 +52,7 @@ namespace Pririza.DorneTra
         // Properties
         //
 
-        public UserCollection Users
+        public 튭 Users
         {
             get { return _users; }
             set { _users = value; }
@@ -189,7 +192,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                Error.OperationException(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -251,7 +254,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                Error.OperationException(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -264,13 +267,13 @@ namespace Pririza.DorneTra
 
                 if (NewLicenseDialog.ShowDialog() == DialogResult.OK)
                 {
-                    ((UserData)Users[0]).AssignLicense = NewLicenseDialog.AssignLicense;
-                    ((UserData)Users[0]).AssignFeatureCount = NewLicenseDialog.FeatureCount;
+                    ((RecipientProfile)Users[0]).AssignLicense = NewLicenseDialog.AssignLicense;
+                    ((RecipientProfile)Users[0]).AssignFeatureCount = NewLicenseDialog.FeatureCount;
                 }
             }
             catch (Exception ex)
             {
-                Error.OperationException(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -288,7 +291,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                Error.OperationException(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -345,7 +348,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                Error.OperationException(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -354,11 +357,11 @@ namespace Pririza.DorneTra
         {
             try
             {
-                Setup.MsolService.Connect();
+                frmSettings.Execute();
             }
             catch (Exception ex)
             {
-                Error.OperationException(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -595,7 +598,7 @@ namespace Pririza.DorneTra
             // pictureBoxPhoto
             // 
             pictureBoxPhoto.ErrorImage = null;
-            pictureBoxPhoto.Image = Icons.BlockSymbol();
+            pictureBoxPhoto.Image = Properties.Resources.Icon_Symbol_NotValid;
             pictureBoxPhoto.InitialImage = null;
             pictureBoxPhoto.Location = new Point(11, 15);
             pictureBoxPhoto.Name = "pictureBoxPhoto";

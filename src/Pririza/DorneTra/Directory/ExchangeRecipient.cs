@@ -8,6 +8,12 @@ using System.Management.Automation;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using DorneTraSnapIn;
+using ThumbnailPhoto = DorneTra.Mailbox.RecipientPhoto;
+using Archive = Licensing.LicenseCollection;
+using LitigationHold = 틳.팂;
+using globalData = DorneTra.MicrosoftGraph.Organization;
+using Tenant = Pririza.DorneTra.Licensing.License;
 
 namespace Pririza.DorneTra.Directory
 {
@@ -290,7 +296,7 @@ namespace Pririza.DorneTra.Directory
                             }
 
                             if (Photo != null)
-                                Photo.SetObjectId(ObjectId);
+                                Photo.InitializePhoto(ObjectId);
 
                             litigationHold.Reset();
                             await ((ExchangeObject)litigationHold).Load(result);
@@ -298,7 +304,7 @@ namespace Pririza.DorneTra.Directory
                     }
                     catch (Exception ex)
                     {
-                        Logging.Error(ex.Message);
+                        global::틳.튧.틝(ex.Message);
                     }
                 }
                 finally
@@ -334,9 +340,9 @@ namespace Pririza.DorneTra.Directory
                 extensionAttribute14 = (string)psObject?.Members[globalData._attribute14]?.Value;
                 ObjectId = exchangeData == null ? null : psObject?.Members[globalData._objectGUIDInvariant].Value.ToString();
 
-                IList<object> repairDisabled = (IList<object>)psObject?.Members["CalendarRepairDisabled"].Value;
-                IList<object> folderNames = (IList<object>)psObject?.Members["DefaultFolderNames"].Value;
-                await archive.Get(repairDisabled, folderNames, ObjectId);
+                IList<object> repairDisabled = (IList<object>)psObject?.Members["assignedLicenses"].Value;
+                IList<object> folderNames = (IList<object>)psObject?.Members["licenseAssignmentStates"].Value;
+                await archive.LoadAsync(repairDisabled, folderNames, ObjectId);
 
                 if (mailboxExists && litigationHold.IsLoaded && !litigationHold.Enabled)
                 {
@@ -351,7 +357,7 @@ namespace Pririza.DorneTra.Directory
             }
             catch (Exception ex)
             {
-                Logging.Error(ex, false);
+                global::틳.튧.틳(ex, false);
             }
 
             return false;
@@ -369,7 +375,7 @@ namespace Pririza.DorneTra.Directory
                 if (string.IsNullOrEmpty(targetAddress))
                     targetAddress = mail != null ? mail : UserPrincipalName;
 
-                MailObjectAddressCollection addresses = proxyAddresses;
+                ProxyAddressCollection addresses = proxyAddresses;
 
                 if (mail == null)
                 {
@@ -397,7 +403,7 @@ namespace Pririza.DorneTra.Directory
         /// </summary>
         internal override bool HasChanged
         {
-            get { return base.HasChanged || Photo != null && Photo.HasChanged || archive.Any(g => g.Any(f => f.HasChanged)) || litigationHold.HasChanged; }
+            get { return base.HasChanged || Photo != null && Photo.HasChanged || archive.Any(g => g.Any(f => f.IsChanged)) || litigationHold.HasChanged; }
         }
 
         internal bool ADAttributesHaveChanged
@@ -409,7 +415,7 @@ namespace Pririza.DorneTra.Directory
         {
             try
             {
-                bool provisionFeatures = archive.Any(g => g.Any(f => f.Enabled && !f.EnabledOnServer && f.RequiresMailbox));
+                bool provisionFeatures = archive.Any(g => g.Any(f => f.Enabled && !f.EnabledOnServer && f.IsExchange));
                 await SetMailEnabled(provisionFeatures, updateProxyAddresses);
 
                 base.CommitDirectoryChanges();
@@ -417,7 +423,7 @@ namespace Pririza.DorneTra.Directory
                     await Photo.CommitChanges();
 
                 await litigationHold.CommitChanges();
-                await archive.CommitChanges(extensionAttribute14 == null ? extensionAttribute15 : null);
+                await archive.SaveAsync(extensionAttribute14 == null ? extensionAttribute15 : null);
 
                 if (archive.HasExchange)
                 {
@@ -430,7 +436,7 @@ namespace Pririza.DorneTra.Directory
             }
             catch (Exception ex)
             {
-                Logging.Error(ex, true);
+                global::틳.튧.틳(ex, true);
                 MessageBox.Show(Language.error_committing_changes + ex.Message, Language.error_committing_changes_caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -440,8 +446,8 @@ namespace Pririza.DorneTra.Directory
             if (source.litigationHold.HasChanged)
                 litigationHold.SetState(source.litigationHold);
 
-            if (source.archive.HasChanged)
-                archive.SetState(source.archive);
+            if (source.archive.HasChanges)
+                archive.CopyFrom(source.archive);
 
             ConfigureArchive = source.ConfigureArchive;
 
@@ -474,7 +480,7 @@ namespace Pririza.DorneTra.Directory
                 await Task.Delay(50);
 
                 // Abort if the form has been closed
-                if (disposed || !archive.HasExchange && !archive.HasChanged)
+                if (disposed || !archive.HasExchange && !archive.HasChanges)
                     return false;
             }
 
@@ -507,7 +513,7 @@ namespace Pririza.DorneTra.Directory
                 }
                 catch (Exception ex)
                 {
-                    Logging.Error(ex, false);
+                    global::틳.튧.틳(ex, false);
                     return;
                 }
             }
@@ -527,7 +533,7 @@ namespace Pririza.DorneTra.Directory
         private async Task loadExchangeData()
         {
             if (Photo != null)
-                Photo.SetObjectId(psObject?.Members[globalData._objectGUIDInvariant]?.Value.ToString());
+                Photo.InitializePhoto(psObject?.Members[globalData._objectGUIDInvariant]?.Value.ToString());
 
             await getMailbox(psObject);
         }
@@ -550,7 +556,7 @@ namespace Pririza.DorneTra.Directory
                         OnPropertyChanged(Property.isRoomMailbox);
                     }
 
-                    Guid exchangeGuid = (Guid)recipient.Members[globalData._exchangeGuid].Value;
+                    Guid exchangeGuid = new Guid(recipient.Members[globalData._exchangeGuid].Value.ToString());
                     mailbox = await Recipients.GetMailbox(exchangeGuid.ToString());
                 }
                 else if ((string)recipient.Members[globalData._recipientType].Value == MailObject.mailUser)
@@ -624,11 +630,11 @@ namespace Pririza.DorneTra.Directory
         /// <summary>
         /// Calculates e-mail addresses for the user's alias in the verified domains
         /// </summary>
-        internal static async Task<Tuple<MailObjectAddressCollection, string>> GetEmailAddresses(MailObjectAddressCollection addresses, bool allDomains, ExchangeRecipient user)
+        internal static async Task<Tuple<ProxyAddressCollection, string>> GetEmailAddresses(ProxyAddressCollection addresses, bool allDomains, ExchangeRecipient user)
         {
             List<string> domainNames = globalData.GetVerifiedDomainNames().Result;
 
-            MailObjectAddressCollection result = addresses;
+            ProxyAddressCollection result = addresses;
             string primary = null;
 
             string alias = string.IsNullOrEmpty(user.Alias) ? user.GetAlias() : user.Alias;
@@ -702,7 +708,7 @@ namespace Pririza.DorneTra.Directory
             }
             catch (Exception ex)
             {
-                Logging.Error(ex, false);
+                global::틳.튧.틳(ex, false);
             }
         }
     }

@@ -10,18 +10,24 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Pririza.DorneTra.Directory;
+using CloudUser = Licensing.LicenseCollection;
+using ExchangeMailbox = 틳.팂;
+using MailboxPermission = DorneTra.Core.CalendarAce;
+using Microsoft365 = DorneTra.Core.AadSyncMonitor;
+using ChangedUsersDialog = DorneTra.ConfirmPrompt;
 
-namespace Pririza.DorneTra.Directory
+namespace 틳
 {
-    public class Recipient : INotifyPropertyChanged
+    public partial class 튭 : INotifyPropertyChanged
     {
-        internal Recipient(ADObjectSelection selection)
+        internal 튭(틳 selection)
         {
             Status = Resources.Loading;
 
             SetMailboxStatus(Resources.Loading);
 
-            API.CheckTLS();
+            SystemHelper.CheckTLS();
 
             Settings.Default.TokenChanged += GraphToken_Changed;
 
@@ -56,17 +62,17 @@ namespace Pririza.DorneTra.Directory
             bool startSync = GetStartSyncOnCommit(command != Resources.DefaultCommand);
             foreach (RecipientProfile recipient in recipients)
             {
-                recipient.Execute(command, startSync);
+                recipient.CreateMailbox(command, startSync);
             }
         }
 
-        internal void Refresh()
+        internal void 틷()
         {
             foreach (RecipientProfile recipient in recipients)
             {
                 if (recipient.IsNew)
                     return;
-                recipient.ApplyChanges(!recipient.HasCountry);
+                recipient.SetMailAttributes();
             }
             CloudUser_DataLoaded(this, EventArgs.Empty);
         }
@@ -83,8 +89,8 @@ namespace Pririza.DorneTra.Directory
         internal int GetRecipientCount(string license)
         {
             return (from r in recipients
-                    where r.CloudUser.Get(license) != null
-                    && !r.CloudUser.Get(license).IsRemoved
+                    where r.CloudUser[license] != null
+                    && r.CloudUser[license].Enabled
                     select r).Count();
         }
 
@@ -460,7 +466,7 @@ namespace Pririza.DorneTra.Directory
             }
         }
 
-        public string DirSyncText => Microsoft365.Default.Syncing == true ? Resources.MicrosoftSyncing : Resources.MicrosoftSynchronize;
+        public string DirSyncText => Microsoft365.Default.IsSyncRunning == true ? Resources.MicrosoftSyncing : Resources.MicrosoftSynchronize;
 
         public RecipientProfile this[int index] => recipients[index];
 
@@ -477,7 +483,7 @@ namespace Pririza.DorneTra.Directory
 
         private bool GetStartSyncOnCommit(bool force = false)
         {
-            force = force || recipients.Any(r => r.CloudUser.Any(license => license.Any(plan => plan.Enabled && !plan.EnabledOnServer && plan.RequiresSync)));
+            force = force || recipients.Any(r => r.CloudUser.Any(license => license.Any(plan => plan.Enabled && !plan.EnabledOnServer && plan.IsExchange)));
 
             bool startSyncOnCommit;
 
@@ -489,7 +495,7 @@ namespace Pririza.DorneTra.Directory
                 {
                     ChangedUsersDialog changedUsersDialog = new ChangedUsersDialog();
                     startSyncOnCommit = changedUsersDialog.ShowDialog() == DialogResult.Yes;
-                    if (changedUsersDialog.SynchronizeNextTime())
+                    if (changedUsersDialog.IsOptionChecked())
                     {
                         Settings.Default.AutoUpdateProxyAddresses = startSyncOnCommit ? Resources.Always : Resources.Never;
                         Settings.Default.Save();
@@ -510,7 +516,7 @@ namespace Pririza.DorneTra.Directory
 
 
 
-        internal async Task CommitChanges(bool finalSync = false)
+        internal async Task 틝(bool finalSync = false)
         {
             bool startSync = GetStartSyncOnCommit();
             RecipientProfile firstRecipient = recipients[0];
@@ -563,7 +569,7 @@ namespace Pririza.DorneTra.Directory
             }, null);
         }
 
-        internal void DisposeRecipients()
+        internal void 튰()
         {
             foreach (RecipientProfile recipient in recipients)
             {
@@ -579,7 +585,7 @@ namespace Pririza.DorneTra.Directory
         private void Recipients_PropertyChanged(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
             RecipientProfile firstRecipient = recipients.First();
-            if (firstRecipient.HasChanges)
+            if (firstRecipient.HasChanged)
             {
                 synchronizationContext.Post(delegate
                 {

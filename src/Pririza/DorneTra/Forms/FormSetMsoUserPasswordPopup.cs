@@ -9,9 +9,9 @@ namespace Pririza.DorneTra.Forms
 	{
 		private 튭 users;
 
-		private global::팁.팂 syncStatus;
+		private 팂 syncStatus;
 
-		private global::팁.ft firstUser;
+		private global::Pririza.DorneTra.Directory.RecipientProfile firstUser;
 
 		private global::System.ComponentModel.IContainer components;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Pririza.DorneTra.Properties;
 
 namespace Pririza.DorneTra.Licensing
 {
@@ -8,7 +9,12 @@ namespace Pririza.DorneTra.Licensing
         // A date kept in the settings; one that cannot be read is the latest or the earliest date.
         internal static DateTime OfflineStringToDtP(this string value, bool possibleMax)
         {
-            return Utility.ParseDate(value, possibleMax);
+            DateTime date;
+            if (DateTime.TryParseExact(value, Resources.DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+            {
+                return date;
+            }
+            return possibleMax ? DateTime.MaxValue : DateTime.MinValue;
         }
 
         // A date the licence service sends in UTC; none is the earliest date.

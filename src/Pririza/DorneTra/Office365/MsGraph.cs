@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Dynamic;
 using System.IO;
+using 틳;
 
 namespace Pririza.DorneTra.Office365
 {
@@ -31,17 +32,16 @@ namespace Pririza.DorneTra.Office365
 				return false; // no valid token was found so force another authentication
 			}
 
-			TokenCacheEntry tokenCache = await TokenCacheStore.Default.RefreshAsync(false);
+			TokenResult tokenCache = await TokenProvider.Default.GetGraphToken(false);
 
-			if (tokenCache.GetError() != null)
+			if (tokenCache.ErrorMessage != null)
 			{
 				SetToken(null);
 				return false; // no valid token was found so force another authentication
 			}
 			else
 			{
-				SetToken(tokenCache.GetAccessToken()); // save the new token
-				SetRefreshToken(tokenCache.GetRefreshToken());
+				SetToken(tokenCache.AccessToken); // save the new token
 				return true;
 			}
 		}
@@ -84,7 +84,7 @@ namespace Pririza.DorneTra.Office365
 						{
 							PSObject error = (PSObject)psObjects[0].Members[Encoded.Strings.ErrorMember()].Value;
 
-							Logger.WriteDetail(Encoded.Strings.ErrorPrefix() + error.Members[Encoded.Strings.CodeMember()]?.Value?.ToString() + Encoded.Strings.MessageSeparator() + error.Members[Encoded.Strings.MessageMember()]?.Value?.ToString());
+							튧.틝(Encoded.Strings.ErrorPrefix() + error.Members[Encoded.Strings.CodeMember()]?.Value?.ToString() + Encoded.Strings.MessageSeparator() + error.Members[Encoded.Strings.MessageMember()]?.Value?.ToString());
 							return new Collection<PSObject>();
 						}
 						else
@@ -92,17 +92,17 @@ namespace Pririza.DorneTra.Office365
 					}
 				}
 			}
-			catch (WebException webException)
+			catch (AggregateException aggregate) when (aggregate.InnerException is WebException webException && webException.Response != null)
 			{
 				if (webException.Response?.GetResponseStream() != null) // this may include additional detail not provided from a PS failure
 				{
 					StreamReader stream = new StreamReader(webException.Response.GetResponseStream());
 					JToken item = (JToken)JsonConvert.DeserializeObject(stream.ReadToEnd());
 					string message = item?[Encoded.Strings.ErrorMember()]?[Encoded.Strings.MessageMember()]?.ToString() + Encoded.Strings.Separator() + item?[Encoded.Strings.ErrorMember()]?[Encoded.Strings.InnerErrorMember()]?[Encoded.Strings.DetailMember()]?[Encoded.Strings.MessageMember()]?.ToString();
-					Logger.Write(Encoded.Strings.RequestFailedPrefix() + command + Encoded.Strings.ResponseSeparator() + message, false);
+					튧.틳(Encoded.Strings.RequestFailedPrefix() + command + Encoded.Strings.ResponseSeparator() + message, false);
 				}
 				else
-					Logger.Write(Encoded.Strings.ExceptionPrefix() + webException.Message.ToString() + Encoded.Strings.MessageSeparator() + webException.InnerException.Message.ToString(), false);
+					튧.틳(Encoded.Strings.ExceptionPrefix() + webException.Message.ToString() + Encoded.Strings.MessageSeparator() + webException.InnerException.Message.ToString(), false);
 			}
 			catch (Exception exception)
 			{
@@ -111,9 +111,9 @@ namespace Pririza.DorneTra.Office365
 				if (
 					coreException != null && coreException.ToString().ToLower()?.IndexOf(Encoded.Strings.ConnectivityErrorText()) >= 0
 					)
-					Logger.Write(Encoded.Strings.ConnectivityErrorMessage(), false);
+					튧.틳(Encoded.Strings.ConnectivityErrorMessage(), false);
 				else
-					Logger.Write(Encoded.Strings.ExceptionPrefix() + exception.Message, false);
+					튧.틳(Encoded.Strings.ExceptionPrefix() + exception.Message, false);
 			}
 
 			return new Collection<PSObject>(); // request failed
@@ -134,7 +134,7 @@ namespace Pririza.DorneTra.Office365
 			catch (Exception exception)
 			{
 				if (command.IndexOf(Encoded.Strings.VersionCommandText()) <= 0 || exception.InnerException.Message.IndexOf(Encoded.Strings.VersionErrorText()) <= 0)
-					Logger.Write(Encoded.Strings.RequestErrorPrefix() + exception.Message, false);
+					튧.틳(Encoded.Strings.RequestErrorPrefix() + exception.Message, false);
 			}
 
 			return null;

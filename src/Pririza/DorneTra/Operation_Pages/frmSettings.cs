@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Diagnostics;
 using Pririza.DorneTra.Properties;
+using DorneTra.Core;
+using 틳;
 
 namespace Pririza.DorneTra.Operation_Pages
 {
@@ -19,7 +21,7 @@ namespace Pririza.DorneTra.Operation_Pages
         private string _officeLocation;
         private CloudVersion? _cloudVersion;
 
-        private SysSupport _support = new SysSupport();
+        private CloudVersionSettings _support = new CloudVersionSettings();
         private bool _isValidSyncSrv = true;
 
         internal CloudVersion? SelectedCloudVersion
@@ -45,17 +47,15 @@ namespace Pririza.DorneTra.Operation_Pages
                 _syncServer = Settings.Default.SyncServer;
                 _officeLocation = Settings.Default.CloudVersion;
 
-                UIAppearance.SetDefaultBackColor(this);
+                튤.SetDefaultBackColor(this);
 
                 // Set databinding controls
-                txtLogLocation.DataBindings.Add("Text", Settings.Default, "LogFile", false, DataSourceUpdateMode.OnPropertyChanged);
+                txtLogLocation.DataBindings.Add("Text", Settings.Default, "SyncServer", false, DataSourceUpdateMode.OnPropertyChanged);
 
-                linklbl_SyncSrv_Connection.DataBindings.Add("Text", AADSyncVerification.Default, "UpdateSettingNotification");
-                linklbl_SyncSrv_Connection.DataBindings.Add("Visible", AADSyncVerification.Default, "UpdateSettingNotificationVisible");
-                linklbl_O365_Connection.DataBindings.Add("Text", O365Authentication.Default, "UpdateSettingNotification");
-                linklbl_O365_Connection.DataBindings.Add("Visible", O365Authentication.Default, "UpdateSettingNotificationVisible");
-
-                SetBinding(LinkMicrosoftAuthN, Settings.Default, "VersionSkip");
+                linklbl_SyncSrv_Connection.DataBindings.Add("Text", AadSyncMonitor.Default, "Error");
+                linklbl_SyncSrv_Connection.DataBindings.Add("Visible", AadSyncMonitor.Default, "Erroneous");
+                linklbl_O365_Connection.DataBindings.Add("Text", TokenProvider.Default, "Error");
+                linklbl_O365_Connection.DataBindings.Add("Visible", TokenProvider.Default, "Erroneous");
 
                 txtVersionSkip.DataBindings.Add("Text", Settings.Default, "VersionSkip");
                 txtSiteUrl.DataBindings.Add("Text", Settings.Default, "SiteUrl");
@@ -69,10 +69,10 @@ namespace Pririza.DorneTra.Operation_Pages
 
                 // Office version selection
                 cboOfficeVersion.Items.Clear();
-                cboOfficeVersion.DataSource = new BindingSource(_support.CloudVersions, null);
+                cboOfficeVersion.DataSource = new BindingSource(_support.CloudVersionNames, null);
                 cboOfficeVersion.DisplayMember = "Key";
                 cboOfficeVersion.ValueMember = "Value";
-                switch (_support.CloudVersion)
+                switch (_support.CurrentCloudVersion)
                 {
                     case CloudVersion.gcc:
                         cboOfficeVersion.SelectedIndex = 1;
@@ -89,7 +89,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                MessageHandler.ErrorAlert(ex,false);
+                튧.틳(ex, false);
             }  
         }
 
@@ -139,7 +139,7 @@ namespace Pririza.DorneTra.Operation_Pages
             linklbl_SyncSrv_Connection.Update();
             Refresh();
 
-            _isValidSyncSrv = await AADSyncVerification.Default.VerifyAADSync();
+            _isValidSyncSrv = await AadSyncMonitor.Default.VerifyAADSync();
             if (_isValidSyncSrv)
             {
                 img_valid_SyncSrv.Image = Resources.Icon_Symbol_Valid;
@@ -170,9 +170,9 @@ namespace Pririza.DorneTra.Operation_Pages
         private async void cmdrefresh_O365_Click(object sender, EventArgs e)
         {
             StartAccountVerification();
-            TokenResult oAuthResult = await O365Authentication.Default.GetGraphTokenAsync(true);
-            txtO365_account.Text = oAuthResult.UserName == null ? Messages.WindowSettings_LoginPrompt : oAuthResult.UserName;
-            img_valid_graph.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            TokenResult oAuthResult = await TokenProvider.Default.GetGraphToken(true);
+            txtO365_account.Text = oAuthResult.Username == null ? Messages.WindowSettings_LoginPrompt : oAuthResult.Username;
+            img_valid_graph.Image = oAuthResult.Username == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
             EndAccountVerification();
         }
 
@@ -180,9 +180,9 @@ namespace Pririza.DorneTra.Operation_Pages
         private async void cmdrefresh_Veify_Click(object sender, EventArgs e)
         {
             StartAccountVerification();
-            TokenResult oAuthResult = await O365Authentication.Default.GetExoTokenAsync(true);
-            txtverify_account.Text = oAuthResult.UserName == null ? "<select to attach>" : oAuthResult.UserName;
-            img_valid_verify.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            TokenResult oAuthResult = await TokenProvider.Default.GetExoToken(true);
+            txtverify_account.Text = oAuthResult.Username == null ? "<select to attach>" : oAuthResult.Username;
+            img_valid_verify.Image = oAuthResult.Username == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
             EndAccountVerification();
         }
 
@@ -190,9 +190,9 @@ namespace Pririza.DorneTra.Operation_Pages
         private async void LoadO365Account(object sender, EventArgs e)
         {
             StartAccountVerification();
-            TokenResult oAuthResult = await O365Authentication.Default.GetGraphTokenAsync(false);
-            txtO365_account.Text = oAuthResult.UserName == null ? Messages.WindowSettings_LoginPrompt : oAuthResult.UserName;
-            img_valid_graph.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            TokenResult oAuthResult = await TokenProvider.Default.GetGraphToken(false);
+            txtO365_account.Text = oAuthResult.Username == null ? Messages.WindowSettings_LoginPrompt : oAuthResult.Username;
+            img_valid_graph.Image = oAuthResult.Username == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
             _o365Account = txtO365_account.Text;
             EndAccountVerification();
         }
@@ -201,9 +201,9 @@ namespace Pririza.DorneTra.Operation_Pages
         private async void LoadVerifyAccount(object sender, EventArgs e)
         {
             StartAccountVerification();
-            TokenResult oAuthResult = await O365Authentication.Default.GetExoTokenAsync(false);
-            txtverify_account.Text = oAuthResult.UserName == null ? "<select to attach>" : oAuthResult.UserName;
-            img_valid_verify.Image = oAuthResult.UserName == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
+            TokenResult oAuthResult = await TokenProvider.Default.GetExoToken(false);
+            txtverify_account.Text = oAuthResult.Username == null ? "<select to attach>" : oAuthResult.Username;
+            img_valid_verify.Image = oAuthResult.Username == null ? Resources.Icon_Symbol_Warning : Resources.Icon_Symbol_Valid;
             _verifyAccount = txtverify_account.Text;
             EndAccountVerification();
         }
@@ -253,11 +253,11 @@ namespace Pririza.DorneTra.Operation_Pages
             {
                 if (_isValidSyncSrv == true)
                 {
-                    AADSyncVerification.Default.UpdateSyncServer();
+                    AadSyncMonitor.Default.StartMonitoring();
                 }
                 else
                 {
-                    AADSyncVerification.Default.VerifyAADSync();
+                    AadSyncMonitor.Default.VerifyAADSync();
                 }
 
                 // Save settings
@@ -282,7 +282,7 @@ namespace Pririza.DorneTra.Operation_Pages
 
                 // Save settings
                 Settings.Default.Save();
-                AADSyncVerification.Default.VerifyAADSync();
+                AadSyncMonitor.Default.VerifyAADSync();
             }
         }
 
@@ -390,7 +390,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                MessageHandler.LogMessage("Set up of offline program registry keys: " + ex.Message);
+                튧.틝("Set up of offline program registry keys: " + ex.Message);
             }
         }
 
@@ -422,18 +422,18 @@ namespace Pririza.DorneTra.Operation_Pages
             // guarded
             try
             {
-                AboutManager aboutWindow = new AboutManager(true);
+                Forms.FormUpdateSettingsPopup aboutWindow = new Forms.FormUpdateSettingsPopup(true);
                 if (aboutWindow.ShowDialog() == DialogResult.OK)
                 {
-                    if (aboutWindow.action.ToString() == UpdateSetting.DisabledThisUpdate.ToString())
+                    if (aboutWindow.SelectedUpdateSetting.ToString() == UpdateSetting.DisabledThisUpdate.ToString())
                     {
                         Settings.Default.VersionSkip = Settings.Default.VersionLatest;
                     }
-                    else if (aboutWindow.action.ToString() == UpdateSetting.DisabledAnyUpdate.ToString())
+                    else if (aboutWindow.SelectedUpdateSetting.ToString() == UpdateSetting.DisabledAnyUpdate.ToString())
                     {
                         Settings.Default.VersionSkip = Constants.UPDATEREVISION;
                     }
-                    else if (aboutWindow.action.ToString() == UpdateSetting.Enabled.ToString())
+                    else if (aboutWindow.SelectedUpdateSetting.ToString() == UpdateSetting.Enabled.ToString())
                     {
                         Settings.Default.VersionSkip = Messages.WindowSettings_VersionSkipNone;
                         Settings.Default.UpdateNotification = Messages.WindowSettings_VersionSkipNone;
@@ -443,7 +443,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                MessageHandler.ErrorAlert(ex, false);
+                튧.틳(ex, false);
             }
         }
 
@@ -452,19 +452,19 @@ namespace Pririza.DorneTra.Operation_Pages
             // guarded
             try
             {
-                frmLicenseNotification frmNotice = new frmLicenseNotification(true);
+                UI.Office365ExpirationForm frmNotice = new UI.Office365ExpirationForm(true);
                 if (frmNotice.ShowDialog() == DialogResult.OK)
                 {
-                    if (frmNotice.action.ToString() == ExpirationSetting.Enabled.ToString())
+                    if (frmNotice.SelectedSetting.ToString() == ExpirationSetting.Enabled.ToString())
                         Settings.Default.ExpirationNotification = Messages.WindowSettings_VersionSkipNone;
-                    else if (frmNotice.action.ToString() == ExpirationSetting.Disabled.ToString())
-                        Settings.Default.ExpirationNotification = DateSupport.GetDate(Constants.EXPIRATIONDAYSNOTIFYSKIP, true).ToString("F");
+                    else if (frmNotice.SelectedSetting.ToString() == ExpirationSetting.Disabled.ToString())
+                        Settings.Default.ExpirationNotification = Utility.ParseDate(Constants.EXPIRATIONDAYSNOTIFYSKIP, true).ToString("yyyyMMdd");
                     Settings.Default.Save();
                 }
             }
             catch (Exception ex)
             {
-                MessageHandler.ErrorAlert(ex, false);
+                튧.틳(ex, false);
             }
         }
 

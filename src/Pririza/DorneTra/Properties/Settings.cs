@@ -19,6 +19,15 @@ namespace Pririza.DorneTra.Properties
             this.TokenChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TokenCacheGraph)));
         }
 
+        // Mono writes a setting that still has its default value as an empty value, which then hides the
+        // default at the next start: every setting is saved with the value it has.
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsProperty property in this.Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string TokenCacheGraph
@@ -33,6 +42,14 @@ namespace Pririza.DorneTra.Properties
         {
             get { return ((string)(this["TokenCacheExo"])); }
             set { this["TokenCacheExo"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.pririza.com")]
+        public string SiteUrl
+        {
+            get { return ((string)(this["SiteUrl"])); }
+            set { this["SiteUrl"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
@@ -153,6 +170,38 @@ namespace Pririza.DorneTra.Properties
         {
             get { return ((string)(this["LoggingUrl"])); }
             set { this["LoggingUrl"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://graph.microsoft.com/")]
+        public string GraphEndpoint
+        {
+            get { return ((string)(this["GraphEndpoint"])); }
+            set { this["GraphEndpoint"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://graph.microsoft.us/")]
+        public string GraphGovernmentEndpoint
+        {
+            get { return ((string)(this["GraphGovernmentEndpoint"])); }
+            set { this["GraphGovernmentEndpoint"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://outlook.office365.com/adminapi/beta/")]
+        public string ExchangeEndpoint
+        {
+            get { return ((string)(this["ExchangeEndpoint"])); }
+            set { this["ExchangeEndpoint"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://outlook.office365.us/adminapi/beta/")]
+        public string ExchangeGovernmentEndpoint
+        {
+            get { return ((string)(this["ExchangeGovernmentEndpoint"])); }
+            set { this["ExchangeGovernmentEndpoint"] = value; }
         }
     }
 }

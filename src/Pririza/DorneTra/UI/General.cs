@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using GroupList = 틳.튺;
+using IDataPanel = 틳.팄;
+using IGroupEditor = DorneTra.Groups.IGroupDialog;
+using EntriesDialog = 틳.튊;
+using ItemEditDialog = 틳.틯;
 
 namespace Pririza.DorneTra.UI
 {
@@ -49,7 +54,7 @@ namespace Pririza.DorneTra.UI
         {
             if (Groups.GetCount() == 1)
             {
-                labelName.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0).GetDataObject(), Strings.DisplayNameMember());
+                labelName.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0).틳(), Strings.DisplayNameMember());
                 textPrimary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.PrimaryFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
                 textSecondary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.SecondaryFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
                 buttonEditItem.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
@@ -97,11 +102,11 @@ namespace Pririza.DorneTra.UI
         {
             try
             {
-                StatusMonitor.Refresh();
+                Operation_Pages.frmSettings.Execute();
             }
             catch (System.Exception ex)
             {
-                ErrorMessage.Show(ex, false);
+                global::틳.튧.틳(ex, false);
             }
         }
 
@@ -110,15 +115,15 @@ namespace Pririza.DorneTra.UI
             try
             {
                 EntriesDialog dialog = new EntriesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1);
-                dialog.SetEntries(Groups.GetEntries());
+                dialog.틳(Groups.GetEntries());
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    Groups.SetEntries(dialog.GetEntries());
+                    Groups.SetEntries(dialog.틳());
                 }
             }
             catch (System.Exception ex)
             {
-                ErrorMessage.Show(ex, false);
+                global::틳.튧.틳(ex, false);
             }
         }
 
@@ -129,13 +134,13 @@ namespace Pririza.DorneTra.UI
                 ItemEditDialog dialog = new ItemEditDialog(Groups.GetItem(0));
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    ((IEditableItem)Groups.GetItem(0)).SetPrimaryValue(dialog.GetPrimaryValue());
-                    Groups.GetItem(0).SetSecondaryValue(dialog.GetSecondaryValue());
+                    Groups.GetItem(0).틳(dialog.틳());
+                    Groups.GetItem(0).TargetAddress = dialog.틝();
                 }
             }
             catch (System.Exception ex)
             {
-                ErrorMessage.Show(ex, false);
+                global::틳.튧.틳(ex, false);
             }
         }
 
@@ -166,14 +171,14 @@ namespace Pririza.DorneTra.UI
             try
             {
                 IGroupEditor editor = createEditor.Invoke();
-                if (editor.RunDialog() == DialogResult.OK)
+                if (editor.ShowModal() == DialogResult.OK)
                 {
                     editor.UpdateDataSource();
                 }
             }
             catch (System.Exception ex)
             {
-                ErrorMessage.Show(ex, false);
+                global::틳.튧.틳(ex, false);
             }
         }
 
@@ -427,17 +432,17 @@ namespace Pririza.DorneTra.UI
 
         private IGroupEditor CreateFirstEditor()
         {
-            return new GroupEditors.FirstGroupEditor(Groups);
+            return new global::DorneTra.Groups.DeliveryManagementDialog(Groups);
         }
 
         private IGroupEditor CreateSecondEditor()
         {
-            return new GroupEditors.SecondGroupEditor(Groups);
+            return new global::DorneTra.Groups.GroupManagersDialog(Groups);
         }
 
         private IGroupEditor CreateThirdEditor()
         {
-            return new GroupEditors.ThirdGroupEditor(Groups);
+            return new global::DorneTra.Groups.GroupOwnersDialog(Groups);
         }
     }
 

@@ -99,6 +99,6 @@ namespace Pririza.DorneTra.UI
         internal static string ThirdEditorLabelName() { return "labelThirdEditor"; }
         internal static string ThirdEditorLabelText() { return "Owners of the group in Office 365"; }
         internal static string TomorrowOptionText() { return "Tomorrow"; }
-        internal static string ValidText() { return "The licence is valid."; }
+        internal static string ValidText() { return "No expiry within the next 30 days."; }
     }
 }

@@ -1,0 +1,14 @@
+using System.Windows.Forms;
+
+namespace 틳
+{
+    /// <summary>
+    /// A dialog of a page: shown modally, then on OK it writes its values to the selected objects.
+    /// </summary>
+    public interface 튾
+    {
+        DialogResult 틳();
+
+        void UpdateDataSource();
+    }
+}

@@ -1,0 +1,416 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.DirectoryServices;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using DorneTra.Core;
+using 틝;
+
+namespace 틳
+{
+    #region interface 팄
+    // A page control that shows the selected groups.
+    public interface 팄
+    {
+        튺 Groups { get; set; }
+
+        void DataBind();
+    }
+    #endregion
+
+    #region class 튺
+    // The AD groups selected in Active Directory Users and Computers, as the group page and its dialogs edit them.
+    public class 튺 : INotifyPropertyChanged
+    {
+        private const string authOrig = "authOrig";
+        private const string dLMemSubmitPerms = "dLMemSubmitPerms";
+        private const string unauthOrig = "unauthOrig";
+        private const string dLMemRejectPerms = "dLMemRejectPerms";
+        private const string msExchRequireAuthToSendTo = "msExchRequireAuthToSendTo";
+        private const string msExchEnableModeration = "msExchEnableModeration";
+        private const string msExchModeratedByLink = "msExchModeratedByLink";
+        private const string msExchBypassModerationLink = "msExchBypassModerationLink";
+        private const string msExchModerationFlags = "msExchModerationFlags";
+        private const string managedBy = "managedBy";
+        private const string msExchCoManagedByLink = "msExchCoManagedByLink";
+
+        private readonly SynchronizationContext synchronizationContext = SynchronizationContext.Current;
+        private readonly ReadOnlyCollection<튙> groups;
+        private readonly ReadOnlyCollection<DirectoryEntry> entries;
+        private bool startSyncOnCommit;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public event EventHandler DataChanged;
+
+        static 튺()
+        {
+            PropertyChangedEvents.Register(typeof(튺), typeof(튙), typeof(Recipients.MembershipInfo));
+        }
+
+        internal 튺(틳 selection)
+        {
+            DirectoryEntry[] adObjects = selection.GetADObjects();
+            entries = new ReadOnlyCollection<DirectoryEntry>(adObjects);
+            groups = new ReadOnlyCollection<튙>(adObjects.Select((entry, i) => new 튙(entry, synchronizationContext, adObjects.Length == 1, i == 0)).ToList());
+            foreach (튙 group in groups)
+            {
+                group.PropertyChanged += OnGroupPropertyChanged;
+            }
+            AadSyncMonitor.Default.StatusChanged += OnSyncStatusChanged;
+        }
+
+        #region Selection
+
+        internal int GetCount()
+        {
+            return groups.Count;
+        }
+
+        internal int Count()
+        {
+            return groups.Count;
+        }
+
+        internal 튙 GetItem(int index)
+        {
+            return groups[index];
+        }
+
+        internal 튙 GetGroup(int index)
+        {
+            return groups[index];
+        }
+
+        #endregion
+
+        #region Page
+
+        public bool MailEnabled => groups.All(g => g.MailEnabled);
+
+        public bool CanMailEnable => groups.Any(g => g.CanMailEnable);
+
+        public bool isO365DistGroup => groups.All(g => g.isO365DistGroup);
+
+        public bool SecurityEnabled => groups.All(g => g.SecurityEnabled);
+
+        public bool HideFromAddressLists
+        {
+            get { return groups.All(g => g.HideFromAddressLists); }
+            set { SetValues(g => g.HideFromAddressLists = value); }
+        }
+
+        internal bool Loaded => groups.All(g => g.틳().IsLoaded);
+
+        public string Status
+        {
+            get
+            {
+                if (!Loaded)
+                    return "Loading...";
+                if (!MailEnabled)
+                    return "Not mail-enabled";
+                if (!isO365DistGroup)
+                    return "Not in Exchange Online";
+                return string.Empty;
+            }
+        }
+
+        public bool Erroneous => Loaded && MailEnabled && !isO365DistGroup;
+
+        public string StatusMessage
+        {
+            get
+            {
+                if (Erroneous)
+                    return "The group is mail-enabled in Active Directory but Exchange Online does not have it yet. Synchronize the directory to Office 365.";
+                return Status;
+            }
+        }
+
+        public bool IsDirSyncEnabled => AadSyncMonitor.Default.Ready;
+
+        public bool StartSyncOnCommit
+        {
+            get
+            {
+                return IsDirSyncEnabled && startSyncOnCommit;
+            }
+            set
+            {
+                if (IsDirSyncEnabled)
+                {
+                    startSyncOnCommit = value;
+                    OnPropertyChanged(nameof(StartSyncOnCommit));
+                    OnDataChanged();
+                }
+            }
+        }
+
+        public string DirSyncText => AadSyncMonitor.Default.IsSyncRunning ? "Synchronizing with Office 365..." : "Synchronize with Office 365 after saving";
+
+        internal string[] GetEntries()
+        {
+            string[] first = groups[0].CustomAttributes;
+            return groups.All(g => g.CustomAttributes.SequenceEqual(first, StringComparer.Ordinal)) ? first : new string[15];
+        }
+
+        internal void SetEntries(string[] entries)
+        {
+            SetValues(g => g.CustomAttributes = entries);
+        }
+
+        // Mail-enables the groups that are not mail-enabled yet.
+        internal void Reload()
+        {
+            SetValues(g => g.틳(false));
+            OnPropertyChanged(nameof(CanMailEnable));
+            OnPropertyChanged(nameof(MailEnabled));
+        }
+
+        // Saves the changes of every group; the first one last, as the others copy its Exchange Online changes.
+        internal async Task 팁(bool finalSync)
+        {
+            튙 first = groups[0];
+            List<Task> commits = new List<Task>();
+            for (int i = 1; i < groups.Count; i++)
+            {
+                commits.Add(groups[i].CommitChanges(first, false));
+            }
+            await Task.WhenAll(commits);
+            await first.CommitChanges(false);
+
+            if (startSyncOnCommit && AadSyncMonitor.Default.Ready)
+            {
+                startSyncOnCommit = false;
+                if (finalSync)
+                    AadSyncMonitor.Default.FinalSync();
+                else
+                    AadSyncMonitor.Default.StartAADCSync();
+            }
+            OnPropertyChanged(nameof(StartSyncOnCommit));
+        }
+
+        // Releases the groups when the property sheet closes.
+        internal void 틚()
+        {
+            AadSyncMonitor.Default.StatusChanged -= OnSyncStatusChanged;
+            foreach (튙 group in groups)
+            {
+                group.PropertyChanged -= OnGroupPropertyChanged;
+                group.Dispose();
+            }
+        }
+
+        #endregion
+
+        #region Delivery management
+
+        internal 튯[] GetAcceptOnlySenders()
+        {
+            return GetMembers(authOrig, dLMemSubmitPerms);
+        }
+
+        internal void SetAcceptOnlySenders(튯[] members)
+        {
+            SetMembers(members, authOrig, dLMemSubmitPerms);
+        }
+
+        internal 튯[] GetRejectSenders()
+        {
+            return GetMembers(unauthOrig, dLMemRejectPerms);
+        }
+
+        internal void SetRejectSenders(튯[] members)
+        {
+            SetMembers(members, unauthOrig, dLMemRejectPerms);
+        }
+
+        internal bool GetRequireSenderAuthentication()
+        {
+            return entries.All(e => (bool?)e.Properties[msExchRequireAuthToSendTo].Value == true);
+        }
+
+        internal void SetRequireSenderAuthentication(bool value)
+        {
+            SetValue(msExchRequireAuthToSendTo, value);
+        }
+
+        internal bool GetModerationEnabled()
+        {
+            return entries.All(e => (bool?)e.Properties[msExchEnableModeration].Value == true);
+        }
+
+        internal void SetModerationEnabled(bool value)
+        {
+            SetValue(msExchEnableModeration, value);
+        }
+
+        internal 튯[] GetModerators()
+        {
+            return GetMembers(msExchModeratedByLink);
+        }
+
+        internal void SetModerators(튯[] members)
+        {
+            SetMembers(members, msExchModeratedByLink);
+        }
+
+        internal 튯[] GetBypassModerationSenders()
+        {
+            return GetMembers(msExchBypassModerationLink);
+        }
+
+        internal void SetBypassModerationSenders(튯[] members)
+        {
+            SetMembers(members, msExchBypassModerationLink);
+        }
+
+        // 6: notify all senders, 2: notify senders in the organization, 0: notify nobody.
+        internal int GetModerationNotifications()
+        {
+            int? first = (int?)entries[0].Properties[msExchModerationFlags].Value;
+            return entries.All(e => (int?)e.Properties[msExchModerationFlags].Value == first) ? first ?? 6 : 6;
+        }
+
+        internal void SetModerationNotifications(int value)
+        {
+            SetValue(msExchModerationFlags, value);
+        }
+
+        #endregion
+
+        #region Managers and owners
+
+        internal 튯[] GetManagedBy()
+        {
+            return GetMembers(managedBy);
+        }
+
+        internal void SetManagedBy(튯[] members)
+        {
+            SetValue(managedBy, members.FirstOrDefault()?.DistinguishedName);
+        }
+
+        internal 튯[] GetManagers()
+        {
+            return GetMembers(msExchCoManagedByLink);
+        }
+
+        internal void SetManagers(튯[] members)
+        {
+            SetMembers(members, msExchCoManagedByLink);
+        }
+
+        // The owners in Exchange Online: the manager and the co-managers.
+        internal 튯[] GetOwners()
+        {
+            return GetMembers(managedBy, msExchCoManagedByLink);
+        }
+
+        internal void SetOwners(튯[] members)
+        {
+            SetValue(managedBy, members.FirstOrDefault()?.DistinguishedName);
+            SetMembers(members.Skip(1).ToArray(), msExchCoManagedByLink);
+        }
+
+        #endregion
+
+        #region Private
+
+        private static string[] GetNames(DirectoryEntry entry, string attribute)
+        {
+            object value = entry.Properties[attribute].Value;
+            if (value == null)
+                return new string[0];
+            if (value is string)
+                return new[] { (string)value };
+            return ((object[])value).Where(v => v != null).Select(v => v.ToString()).ToArray();
+        }
+
+        // The members the attributes of every group name alike; none when the groups differ.
+        private 튯[] GetMembers(params string[] attributes)
+        {
+            string[] first = attributes.SelectMany(a => GetNames(entries[0], a)).ToArray();
+            if (entries.Any(e => !attributes.SelectMany(a => GetNames(e, a)).OrderBy(n => n).SequenceEqual(first.OrderBy(n => n))))
+                return new 튯[0];
+            return first.Select(name => new 튯(name)).OrderBy(m => m.DisplayName).ToArray();
+        }
+
+        // Writes the members to the attributes: groups to the second attribute where there is one, the others to the first.
+        private void SetMembers(튯[] members, string attribute, string groupAttribute = null)
+        {
+            if (groupAttribute == null)
+            {
+                SetValue(attribute, members.Select(m => m.DistinguishedName).ToArray());
+                return;
+            }
+            SetValue(attribute, members.Where(m => !m.IsGroup).Select(m => m.DistinguishedName).ToArray());
+            SetValue(groupAttribute, members.Where(m => m.IsGroup).Select(m => m.DistinguishedName).ToArray());
+        }
+
+        private void SetValue(string attribute, object value)
+        {
+            if (value is string[] && ((string[])value).Length == 0)
+                value = null;
+            foreach (DirectoryEntry entry in entries)
+            {
+                object current = entry.Properties[attribute].Value;
+                bool same = value is string[] ? current != null && GetNames(entry, attribute).SequenceEqual((string[])value) : Equals(current, value);
+                if (!same)
+                {
+                    entry.Properties[attribute].Value = value;
+                    OnDataChanged();
+                }
+            }
+        }
+
+        private void SetValues(Action<튙> set)
+        {
+            foreach (튙 group in groups)
+            {
+                set.Invoke(group);
+            }
+        }
+
+        private void OnGroupPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (groups.Any(g => g.HasChanges))
+            {
+                OnDataChanged();
+            }
+            OnPropertyChanged(e.PropertyName);
+            OnPropertyChanged(nameof(MailEnabled));
+            OnPropertyChanged(nameof(CanMailEnable));
+            OnPropertyChanged(nameof(Status));
+            OnPropertyChanged(nameof(Erroneous));
+            OnPropertyChanged(nameof(StatusMessage));
+        }
+
+        private void OnSyncStatusChanged(object sender, EventArgs e)
+        {
+            synchronizationContext?.Post(state =>
+            {
+                OnPropertyChanged(nameof(IsDirSyncEnabled));
+                OnPropertyChanged(nameof(StartSyncOnCommit));
+                OnPropertyChanged(nameof(DirSyncText));
+            }, null);
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        private void OnDataChanged()
+        {
+            DataChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+    }
+    #endregion
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Management.Automation;
+using System.Threading;
+using System.Threading.Tasks;
+using Pririza.DorneTra.Directory;
+using MailboxPermission = DorneTra.Core.CalendarAce;
+
+namespace 틳
+{
+    /// <summary>
+    /// The Exchange Online mailbox of a selected user.
+    /// </summary>
+    public partial class 팂 : global::DorneTra.Mailbox.Recipient, ExchangeObject, IDisposable
+    {
+        private PSObject mailbox;
+        private bool disposed;
+
+        internal 팂(string userPrincipalName, SynchronizationContext context, bool pro) : base(userPrincipalName, context)
+        {
+            UserPrincipalName = userPrincipalName;
+            Pro = pro;
+        }
+
+        internal string UserPrincipalName { get; private set; }
+
+        internal bool Pro { get; private set; }
+
+        /// <summary>
+        /// Whether the user has a mailbox in Exchange Online.
+        /// </summary>
+        internal bool Enabled => mailbox != null;
+
+        internal bool IsPublicFolder => RecipientTypeDetails == "PublicFolderMailbox";
+
+        internal bool ArchiveEnabled => mailbox != null && (string)mailbox.Members["ArchiveStatus"]?.Value == "Active";
+
+        internal Guid ArchiveGuid => Guid.TryParse(mailbox?.Members["ArchiveGuid"]?.Value?.ToString(), out Guid guid) ? guid : Guid.Empty;
+
+        internal string ArchiveName => (mailbox?.Members["ArchiveName"]?.Value as System.Collections.IList)?.Count > 0 ? ((System.Collections.IList)mailbox.Members["ArchiveName"].Value)[0].ToString() : mailbox?.Members["ArchiveName"]?.Value as string;
+
+        internal MailboxPermission[] FullAccessPermissions { get; set; }
+
+        internal MailboxPermission[] SendAsPermissions { get; set; }
+
+        internal MailboxPermission[] SendOnBehalfPermissions { get; set; }
+
+        internal MailboxPermission[] CalendarPermissions { get; set; }
+
+        internal MailboxPermission[] ContactsPermissions { get; set; }
+
+        async Task ExchangeObject.Load(PSObject data)
+        {
+            mailbox = data;
+            changes.Clear();
+            if (data != null)
+                await UpdateProperties(data);
+            else
+                this.data.Clear();
+            OnPropertyChanged(nameof(Enabled));
+            OnDataLoaded();
+        }
+
+        internal async Task Refresh(PSObject data)
+        {
+            await ((ExchangeObject)this).Load(data);
+        }
+
+        internal void Reset()
+        {
+            mailbox = null;
+            OnDataLoading();
+        }
+
+        /// <summary>
+        /// Takes over the changes made to the mailbox of the first selected user.
+        /// </summary>
+        internal void SetState(팂 source)
+        {
+            foreach (string key in source.changes)
+            {
+                data[key] = source.data[key];
+                if (!changes.Contains(key))
+                    changes.Add(key);
+            }
+        }
+
+        internal async Task CommitChanges()
+        {
+            if (!HasChanged || mailbox == null || disposed)
+                return;
+            string identity = mailbox.Members["ExternalDirectoryObjectId"]?.Value?.ToString();
+            await 튉.틳(identity, parameters =>
+            {
+                foreach (string key in changes)
+                    parameters.Add(key, data[key]);
+            });
+            changes.Clear();
+        }
+
+        internal string Dump()
+        {
+            return mailbox == null ? string.Empty : string.Join(Environment.NewLine, System.Linq.Enumerable.Select(mailbox.Members, m => m.Name + ": " + m.Value));
+        }
+
+        public void Dispose()
+        {
+            disposed = true;
+        }
+    }
+}

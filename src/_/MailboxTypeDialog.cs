@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using 틳;
+
+namespace 팁
+{
+    // Converts the selected mailboxes to another type (Set-Mailbox -Type).
+    public class 튒 : Form, 튾
+    {
+        private static readonly KeyValuePair<string, string>[] types =
+        {
+            new KeyValuePair<string, string>("User mailbox", "UserMailbox"),
+            new KeyValuePair<string, string>("Shared mailbox", "SharedMailbox"),
+            new KeyValuePair<string, string>("Room mailbox", "RoomMailbox"),
+            new KeyValuePair<string, string>("Equipment mailbox", "EquipmentMailbox")
+        };
+
+        private readonly 팂 mailbox;
+
+        private Label typeLabel;
+        private ComboBox typeComboBox;
+        private Button okButton;
+        private Button cancelButton;
+
+        public 튒(튭 users)
+        {
+            InitializeComponent();
+            튤.SetDefaultBackColor(this);
+            Text = users.튟() == 1 ? "Mailbox type - " + users[0].FullName : "Mailbox type - multiple users";
+            mailbox = users.틆();
+            typeComboBox.DisplayMember = "Key";
+            typeComboBox.ValueMember = "Value";
+            typeComboBox.DataSource = types.ToList();
+            typeComboBox.SelectedValue = mailbox.RecipientTypeDetails ?? types[0].Value;
+        }
+
+        public void UpdateDataSource()
+        {
+            mailbox.SetType((string)typeComboBox.SelectedValue);
+        }
+
+        DialogResult 튾.틳()
+        {
+            return ShowDialog();
+        }
+
+        private void InitializeComponent()
+        {
+            this.typeLabel = new Label { Name = "typeLabel", Text = "Type:", Location = new System.Drawing.Point(12, 15), Size = new System.Drawing.Size(50, 13) };
+            this.typeComboBox = new ComboBox { Name = "typeComboBox", DropDownStyle = ComboBoxStyle.DropDownList, Location = new System.Drawing.Point(68, 12), Size = new System.Drawing.Size(180, 21) };
+            this.okButton = new Button { Name = "okButton", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(92, 48), Size = new System.Drawing.Size(75, 23) };
+            this.cancelButton = new Button { Name = "cancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(173, 48), Size = new System.Drawing.Size(75, 23) };
+            this.SuspendLayout();
+            this.Controls.Add(this.typeLabel);
+            this.Controls.Add(this.typeComboBox);
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.cancelButton);
+            this.AcceptButton = this.okButton;
+            this.CancelButton = this.cancelButton;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(260, 83);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "MailboxType";
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.ResumeLayout(false);
+        }
+    }
+}

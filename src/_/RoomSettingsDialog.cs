@@ -1,0 +1,98 @@
+using System;
+using System.Windows.Forms;
+using DorneTra.Shared.PowershellObjects;
+
+namespace 틳
+{
+    // The booking settings of a room or equipment mailbox (Set-CalendarProcessing) and its place (Set-Place).
+    public class 튓 : Form, 튾
+    {
+        private readonly 팂 mailbox;
+        private readonly CalendarProcessing booking;
+        private readonly PlaceSettings place;
+
+        private CheckBox allowConflictsCheckBox;
+        private CheckBox allowRecurringCheckBox;
+        private CheckBox enforceCapacityCheckBox;
+        private TextBox bookingWindowTextBox;
+        private TextBox maximumDurationTextBox;
+        private TextBox buildingTextBox;
+        private TextBox floorTextBox;
+        private TextBox capacityTextBox;
+        private Button okButton;
+        private Button cancelButton;
+
+        public 튓(튭 users)
+        {
+            InitializeComponent();
+            튤.SetDefaultBackColor(this);
+            Text = users.튟() == 1 ? "Booking settings - " + users[0].FullName : "Booking settings - multiple users";
+            mailbox = users.틆();
+            booking = new CalendarProcessing(mailbox.BookingSettings);
+            place = new PlaceSettings(mailbox.Place);
+
+            allowConflictsCheckBox.DataBindings.Add("Checked", booking, "AllowConflicts", false, DataSourceUpdateMode.OnPropertyChanged);
+            allowRecurringCheckBox.DataBindings.Add("Checked", booking, "AllowRecurringMeetings", false, DataSourceUpdateMode.OnPropertyChanged);
+            enforceCapacityCheckBox.DataBindings.Add("Checked", booking, "EnforceCapacity", false, DataSourceUpdateMode.OnPropertyChanged);
+            bookingWindowTextBox.DataBindings.Add("Text", booking, "BookingWindowInDaysText", false, DataSourceUpdateMode.OnPropertyChanged);
+            maximumDurationTextBox.DataBindings.Add("Text", booking, "MaximumDurationInHoursText", false, DataSourceUpdateMode.OnPropertyChanged);
+            buildingTextBox.DataBindings.Add("Text", place, "Building", false, DataSourceUpdateMode.OnPropertyChanged);
+            floorTextBox.DataBindings.Add("Text", place, "FloorText", false, DataSourceUpdateMode.OnPropertyChanged);
+            capacityTextBox.DataBindings.Add("Text", place, "CapacityText", false, DataSourceUpdateMode.OnPropertyChanged);
+        }
+
+        public void UpdateDataSource()
+        {
+            if (booking._CalendarProcessingModifiedProperties.Count > 0)
+                mailbox.SetBookingSettings(booking);
+            if (place.changedKeys.Count > 0)
+                mailbox.SetPlace(place);
+        }
+
+        DialogResult 튾.틳()
+        {
+            return ShowDialog();
+        }
+
+        private static T Add<T>(Control parent, T control, string name, string text, int top) where T : Control
+        {
+            control.Name = name;
+            control.Location = new System.Drawing.Point(control is CheckBox ? 12 : 190, top);
+            control.Size = control is CheckBox ? new System.Drawing.Size(300, 17) : new System.Drawing.Size(120, 20);
+            if (control is CheckBox)
+                control.Text = text;
+            else
+                parent.Controls.Add(new Label { Text = text, Location = new System.Drawing.Point(12, top + 3), Size = new System.Drawing.Size(170, 13) });
+            parent.Controls.Add(control);
+            return control;
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.allowConflictsCheckBox = Add(this, new CheckBox(), "allowConflictsCheckBox", "Allow conflicting meetings", 12);
+            this.allowRecurringCheckBox = Add(this, new CheckBox(), "allowRecurringCheckBox", "Allow recurring meetings", 35);
+            this.enforceCapacityCheckBox = Add(this, new CheckBox(), "enforceCapacityCheckBox", "Reject meetings over the capacity", 58);
+            this.bookingWindowTextBox = Add(this, new TextBox(), "bookingWindowTextBox", "Booking window (days):", 84);
+            this.maximumDurationTextBox = Add(this, new TextBox(), "maximumDurationTextBox", "Maximum duration (hours):", 110);
+            this.buildingTextBox = Add(this, new TextBox(), "buildingTextBox", "Building:", 146);
+            this.floorTextBox = Add(this, new TextBox(), "floorTextBox", "Floor:", 172);
+            this.capacityTextBox = Add(this, new TextBox(), "capacityTextBox", "Capacity:", 198);
+            this.okButton = new Button { Name = "okButton", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(154, 236), Size = new System.Drawing.Size(75, 23) };
+            this.cancelButton = new Button { Name = "cancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 236), Size = new System.Drawing.Size(75, 23) };
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.cancelButton);
+            this.AcceptButton = this.okButton;
+            this.CancelButton = this.cancelButton;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(322, 271);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "BookingSettings";
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Concurrent;
+using System.DirectoryServices;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DorneTra.Stubs.Cloud;
+using Microsoft.ManagementConsole;
+using Pririza.DorneTra.Properties;
+using Xunit;
+using 틳;
+
+namespace DorneTra.Tests
+{
+    // The contact page: the contact selection built from the DSOBJECTNAMES data and its page control, over a
+    // temporary copy of the seed directory, with the Microsoft 365 stand-in, behind the licence check.
+    [Collection("Settings")]
+    public class ContactPageTests : IDisposable
+    {
+        private const string Path0 = "LDAP://dc01.contoso.com/CN=";
+        private const string OU = ",OU=Contoso,DC=contoso,DC=com";
+        private readonly string directory = Path.GetTempFileName();
+        private readonly string seed = Path.GetTempFileName();
+        private readonly CloudServer cloud;
+        private readonly Form host = new Form();
+        private readonly string savedGraph = Settings.Default.GraphEndpoint;
+        private readonly string savedExchange = Settings.Default.ExchangeEndpoint;
+        private readonly string savedCloudVersion = Settings.Default.CloudVersion;
+        private readonly PageThread pageThread = new PageThread();
+        private 튏 contacts;
+
+        // The page's thread: what the selection and its contacts post to it runs when the test pumps, as on MMC's message loop.
+        private sealed class PageThread : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => posted.Enqueue(() => d(state));
+
+            public void Run()
+            {
+                while (posted.TryDequeue(out Action action))
+                    action();
+            }
+        }
+
+        public ContactPageTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "directory.json"), directory, true);
+            DirectoryStore.FilePath = directory;
+            DirectoryStore.CurrentAccount = "admin";
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json"), seed, true);
+            cloud = new CloudServer(seed);
+            cloud.Start();
+            Settings.Default.CloudVersion = "standard";
+            Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
+            Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
+            Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
+            틺<튉>.틝((string)null);
+        }
+
+        public void Dispose()
+        {
+            using (new Dialogs())
+            {
+                contacts?.틹();
+            }
+            host.Dispose();
+            cloud.Dispose();
+            File.Delete(directory);
+            File.Delete(seed);
+            Settings.Default.GraphEndpoint = savedGraph;
+            Settings.Default.ExchangeEndpoint = savedExchange;
+            Settings.Default.CloudVersion = savedCloudVersion;
+            Settings.Default.TokenCacheGraph = null;
+            Settings.Default.TokenCacheExo = null;
+        }
+
+        // The DSOBJECTNAMES data that Active Directory Users and Computers hands the sheet for the selected contacts.
+        private static SharedDataItem Selection(params string[] names)
+        {
+            byte[] contact = Encoding.Unicode.GetBytes("contact\0");
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            writer.Write(new Guid("E355E538-1C2E-11D0-8C37-00C04FD8FE93").ToByteArray());
+            writer.Write(names.Length);
+            int offset = 20 + 16 * names.Length;
+            byte[][] paths = names.Select(n => Encoding.Unicode.GetBytes(Path0 + n + OU + "\0")).ToArray();
+            foreach (byte[] path in paths)
+            {
+                writer.Write(0);
+                writer.Write(0);
+                writer.Write(offset);
+                writer.Write(offset + path.Length);
+                offset += path.Length + contact.Length;
+            }
+            foreach (byte[] path in paths)
+            {
+                writer.Write(path);
+                writer.Write(contact);
+            }
+            var item = new SharedDataItem("DSOBJECTNAMES");
+            item.SetData(stream.ToArray());
+            return item;
+        }
+
+        // As MMC does on OnInitialize: the page control is bound to the selection once the contacts are loaded.
+        private 틄 Page(params string[] names)
+        {
+            SynchronizationContext outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(pageThread);
+            contacts = new 튏(new 틳.틳(Selection(names)));
+            SynchronizationContext.SetSynchronizationContext(outer);
+            Assert.True(WaitFor(() => Enumerable.Range(0, contacts.틳()).All(i => contacts.틳(i).MailContactData.IsLoaded)));
+            var page = new 틄 { Dock = DockStyle.Fill, Contacts = contacts };
+            page.DataBind();
+            host.Controls.Add(page);
+            host.Show();
+            return page;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        private bool WaitFor(Func<bool> condition)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(15); DateTime.Now < end; Thread.Sleep(50))
+            {
+                Application.DoEvents();
+                pageThread.Run();
+                if (condition())
+                    return true;
+            }
+            return false;
+        }
+
+        private void Commit() => Task.Run(() => contacts.틳(false)).Wait();
+
+        private static DirectoryEntry Entry(string name) => new DirectoryEntry(Path0 + name + OU);
+
+        private static string[] FirstAttributes(string name) => new[] { 1, 2, 3 }.Select(i => (string)Entry(name).Properties["extensionAttribute" + i].Value).ToArray();
+
+        [Fact]
+        public void SelectedContactsAreReadFromTheDsObjectNamesData()
+        {
+            DirectoryEntry[] entries = new 틳.틳(Selection("Patti Fernandez", "Nestor Wilke")).GetADObjects();
+            Assert.Equal(new[] { Path0 + "Patti Fernandez" + OU, Path0 + "Nestor Wilke" + OU }, entries.Select(e => e.Path).ToArray());
+        }
+
+        [Fact]
+        public void ContactIsShownWithItsExchangeOnlineRecipient()
+        {
+            var page = Page("Patti Fernandez");
+            Assert.Equal("patti@fabrikam.com", Find<Label>(page, "labelName").Text);
+            Assert.Equal("MailContact", Find<Label>(page, "labelType").Text);
+            Assert.Equal("patti.fabrikam", Find<TextBox>(page, "textBoxAlias").Text);
+            Assert.True(Find<CheckBox>(page, "checkBoxSetting").Enabled);
+            Assert.True(Find<Button>(page, "buttonEmailAddresses").Enabled);
+            Assert.False(Find<Button>(page, "buttonApply").Visible);
+            Assert.Equal(contacts.DirSyncText, Find<CheckBox>(page, "checkBoxSync").Text);
+        }
+
+        [Fact]
+        public void SeveralContactsShowTheMultipleSelectionText()
+        {
+            var page = Page("Patti Fernandez", "Nestor Wilke");
+            Assert.Equal(2, contacts.틳());
+            Assert.Equal("<multiple selection>", Find<Label>(page, "labelName").Text);
+            Assert.Equal("<multiple selection>", Find<TextBox>(page, "textBoxAlias").Text);
+            Assert.False(Find<TextBox>(page, "textBoxAlias").Enabled);
+            Assert.False(Find<Button>(page, "buttonEmailAddresses").Enabled);
+        }
+
+        [Fact]
+        public void AliasAndHideFromAddressListsAreCommittedToTheDirectory()
+        {
+            var page = Page("Patti Fernandez");
+            int changes = 0;
+            contacts.DataChanged += (s, e) => changes++;
+            Find<TextBox>(page, "textBoxAlias").Text = "patti.f";
+            Find<CheckBox>(page, "checkBoxSetting").Checked = true;
+            Assert.True(WaitFor(() => changes > 0));
+            Commit();
+
+            var entry = Entry("Patti Fernandez");
+            Assert.Equal("patti.f", entry.Properties["mailNickname"].Value);
+            Assert.Equal(true, entry.Properties["msExchHideFromAddressLists"].Value);
+        }
+
+        [Fact]
+        public void CustomAttributesOfSeveralContactsAreEditedInTheirDialog()
+        {
+            var page = Page("Patti Fernandez", "Nestor Wilke");
+            contacts.틳(0).CustomAttributes = new[] { "Partner", "Fabrikam" }.Concat(Enumerable.Repeat<string>(null, 13)).ToArray();
+            contacts.틳(1).CustomAttributes = new[] { "Partner", "Northwind" }.Concat(Enumerable.Repeat<string>(null, 13)).ToArray();
+            using (var dialogs = new Dialogs(DialogResult.OK, form =>
+            {
+                Assert.Equal("Partner", Find<TextBox>(form, "textBoxCustomAttribute1").Text);
+                Assert.Equal("", Find<TextBox>(form, "textBoxCustomAttribute2").Text);
+                Find<TextBox>(form, "textBoxCustomAttribute3").Text = "Europe";
+            }))
+            {
+                Find<Button>(page, "buttonCustomAttributes").PerformClick();
+                Assert.Single(dialogs.Shown);
+            }
+            Commit();
+
+            Assert.Equal(new[] { "Partner", "Fabrikam", "Europe" }, FirstAttributes("Patti Fernandez"));
+            Assert.Equal(new[] { "Partner", "Northwind", "Europe" }, FirstAttributes("Nestor Wilke"));
+        }
+
+        [Fact]
+        public void EmailAddressesAndTargetAddressAreEditedInTheirDialog()
+        {
+            var page = Page("Patti Fernandez");
+            using (new Dialogs(DialogResult.OK, form =>
+            {
+                Find<TextBox>(form, "textNewAddress").Text = "patti.fernandez@fabrikam.com";
+                Find<Button>(form, "buttonAdd").PerformClick();
+                Find<TextBox>(form, "textTargetAddress").Text = "SMTP:patti.fernandez@fabrikam.com";
+            }))
+            {
+                Find<Button>(page, "buttonEmailAddresses").PerformClick();
+            }
+            Commit();
+
+            var entry = Entry("Patti Fernandez");
+            Assert.Equal(new object[] { "SMTP:patti@fabrikam.com", "smtp:patti.fernandez@fabrikam.com" }, (object[])entry.Properties["proxyAddresses"].Value);
+            Assert.Equal("SMTP:patti.fernandez@fabrikam.com", entry.Properties["targetAddress"].Value);
+        }
+
+        [Fact]
+        public void BadEmailAddressIsRefusedWithItsMessage()
+        {
+            Page("Patti Fernandez");
+            var dialog = new 틯(contacts.틳(0));
+            using (var dialogs = new Dialogs())
+            {
+                Find<TextBox>(dialog, "textNewAddress").Text = "patti at fabrikam";
+                Assert.False(dialog.AddAddress());
+                Assert.Equal(new[] { "Office 365" }, dialogs.Shown);
+            }
+            Assert.Equal(new[] { "SMTP:patti@fabrikam.com" }, dialog.틳().ToArray());
+        }
+
+        [Fact]
+        public void ContactIsMailEnabledThenCommitted()
+        {
+            var page = Page("Nestor Wilke");
+            var apply = Find<Button>(page, "buttonApply");
+            Assert.True(apply.Visible);
+            apply.PerformClick();
+            Assert.True(WaitFor(() => contacts.MailEnabled && !contacts.CanMailEnable));
+            Commit();
+
+            var entry = Entry("Nestor Wilke");
+            Assert.Equal("nestor.wilke", entry.Properties["mailNickname"].Value);
+            Assert.Equal(6, entry.Properties["msExchRecipientDisplayType"].Value);
+            Assert.Contains("SMTP:nestor.wilke@contoso.com", (object[])entry.Properties["proxyAddresses"].Value);
+        }
+    }
+}

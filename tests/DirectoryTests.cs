@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.DirectoryServices;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Runtime.InteropServices;
+using System.Threading;
+using DorneTra.Mailbox;
+using DorneTra.Stubs.Cloud;
+using DorneTraSnapIn;
+using Microsoft.ManagementConsole;
+using Pririza.DorneTra.Directory;
+using Pririza.DorneTra.Properties;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using 틝;
+using 틳;
+
+namespace DorneTra.Tests
+{
+    // The Active Directory objects the pages edit, over a temporary copy of the seed directory, with
+    // Microsoft 365 (verified domains, Exchange Online, the licence service) from its stand-in.
+    [Collection("Settings")]
+    public class DirectoryTests : IDisposable
+    {
+        private const string OU = ",OU=Contoso,DC=contoso,DC=com";
+        private const string MarketingSid = "S-1-5-21-1004336348-1177238915-682003330-1111";
+        private static readonly string[] endpoints = { "GraphEndpoint", "ExchangeEndpoint", "LicenseServiceUrl", "LoggingUrl" };
+        private readonly object[] saved = endpoints.Select(name => Settings.Default[name]).ToArray();
+        private readonly string directory = Path.GetTempFileName();
+        private readonly string seed = Path.GetTempFileName();
+        private readonly CloudServer cloud;
+
+        public DirectoryTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "directory.json"), directory, true);
+            JObject tenant = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json")));
+            tenant["groups"].Single(g => (string)g["displayName"] == "Marketing")["onPremisesSecurityIdentifier"] = MarketingSid;
+            File.WriteAllText(seed, tenant.ToString());
+            DirectoryStore.FilePath = directory;
+            DirectoryStore.CurrentAccount = "admin";
+            cloud = new CloudServer(seed);
+            cloud.Start();
+            Settings.Default.CloudVersion = "standard";
+            Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
+            Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
+            Settings.Default.LicenseServiceUrl = cloud.BaseUrl + "licence/license";
+            Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
+            틺<튉>.틝((string)null);
+            TokenProvider.Default.GetGraphToken().Wait();
+            TokenProvider.Default.GetExoToken().Wait();
+        }
+
+        public void Dispose()
+        {
+            틺<튉>.틝((string)null);
+            cloud.Dispose();
+            for (int i = 0; i < endpoints.Length; i++)
+                Settings.Default[endpoints[i]] = saved[i];
+            File.Delete(directory);
+            File.Delete(seed);
+        }
+
+        private static DirectoryEntry Entry(string cn) => new DirectoryEntry("LDAP://dc01.contoso.com/CN=" + cn + OU);
+
+        private static object Read(string cn, string attribute) => Entry(cn).Properties[attribute].Value;
+
+        // Waits for the object's background work; an error it shows meanwhile fails the test instead of blocking it.
+        private static void Finish(IDisposable item)
+        {
+            using (var dialogs = new Dialogs())
+            {
+                item.Dispose();
+                Assert.Empty(dialogs.Shown);
+            }
+        }
+
+        // The DSOBJECTNAMES data that Active Directory Users and Computers hands the sheet for the selected objects.
+        private static SharedDataItem Selection(params string[] names)
+        {
+            var data = new List<byte>(new byte[16]);
+            data.AddRange(BitConverter.GetBytes((uint)names.Length));
+            var text = new List<byte>();
+            foreach (string name in names)
+            {
+                data.AddRange(BitConverter.GetBytes(0u));
+                data.AddRange(BitConverter.GetBytes(0u));
+                data.AddRange(BitConverter.GetBytes((uint)(20 + 16 * names.Length + text.Count)));
+                data.AddRange(BitConverter.GetBytes(0u));
+                text.AddRange(Encoding.Unicode.GetBytes("LDAP://dc01.contoso.com/CN=" + name + OU + "\0"));
+            }
+            data.AddRange(text);
+            var item = new SharedDataItem("DSOBJECTNAMES");
+            item.SetData(data.ToArray());
+            return item;
+        }
+
+        [Fact]
+        public void TheSelectedContactsAreReadFromTheDsObjectNamesData()
+        {
+            var contacts = new 튏(new 틳.틳(Selection("Patti Fernandez", "Nestor Wilke")));
+            Assert.Equal(2, contacts.틳());
+            using (new Dialogs())
+            {
+                // Each contact checks the licence as it loads; saving the settings side by side may fail and be shown.
+                contacts.틳(0).Dispose();
+                contacts.틳(1).Dispose();
+            }
+            Assert.Equal(new[] { "Patti Fernandez (Fabrikam)", null }, new[] { contacts.틳(0).DisplayName, contacts.틳(1).DisplayName });
+            Assert.Equal(new[] { true, false }, new[] { contacts.틳(0).MailEnabled, contacts.틳(1).MailEnabled });
+            Assert.Equal("patti@fabrikam.com", contacts.틳(0).PrimarySmtpAddress);
+        }
+
+        [Fact]
+        public void MailEnablingAContactWritesItsExchangeAttributes()
+        {
+            var contact = new ActiveDirectoryContact(Entry("Nestor Wilke"), new SynchronizationContext(), false, false);
+            Assert.False(contact.MailEnabled);
+            contact.EnableMail(false);
+            Finish(contact);
+            Assert.True(contact.MailEnabled);
+            contact.CommitChanges(false).Wait();
+
+            Assert.Equal("nestor.wilke", Read("Nestor Wilke", "mailNickname"));
+            Assert.Equal("Nestor Wilke", Read("Nestor Wilke", "displayName"));
+            Assert.Equal("nestor.wilke@contoso.com", Read("Nestor Wilke", "mail"));
+            Assert.Equal(6, Read("Nestor Wilke", "msExchRecipientDisplayType"));
+            Assert.Equal(44220983382016L, new ContactEntry(Entry("Nestor Wilke")).GetLongValue("msExchVersion"));
+            Assert.Equal(new object[] { "SMTP:nestor.wilke@contoso.com", "smtp:nestor.wilke@contoso.onmicrosoft.com" }, Read("Nestor Wilke", "proxyAddresses"));
+        }
+
+        [Fact]
+        public void AContactAlreadyMailEnabledIsLeftAsItIs()
+        {
+            var contact = new ActiveDirectoryContact(Entry("Patti Fernandez"), new SynchronizationContext(), false, false);
+            contact.EnableMail(true);
+            Finish(contact);
+            Assert.True(contact.MailEnabled);
+            Assert.False(contact.HasChanges);
+            Assert.Equal("patti.fabrikam", contact.Alias);
+        }
+
+        [Fact]
+        public void MailEnablingASecurityGroupMakesTheCurrentUserItsManager()
+        {
+            var group = new 튙(Entry("Retail Security"), new SynchronizationContext(), false, false);
+            Assert.False(group.MailEnabled);
+            group.틳(false);
+            Finish(group);
+            group.CommitChanges(false).Wait();
+
+            Assert.Equal("RetailSecurity", Read("Retail Security", "mailNickname"));
+            Assert.Equal("CN=MOD Administrator,CN=Users,DC=contoso,DC=com", Read("Retail Security", "managedBy"));
+            Assert.Equal(1073741833, Read("Retail Security", "msExchRecipientDisplayType"));
+            Assert.Equal(true, Read("Retail Security", "msExchRequireAuthToSendTo"));
+            Assert.Equal(true, Read("Retail Security", "reportToOriginator"));
+            Assert.Equal(new object[] { "SMTP:retailsecurity@contoso.com", "smtp:retailsecurity@contoso.onmicrosoft.com" }, Read("Retail Security", "proxyAddresses"));
+        }
+
+        [Fact]
+        public void AMailEnabledGroupCommitsItsSendAsChangesToExchange()
+        {
+            var group = new 튙(Entry("Marketing"), new SynchronizationContext(), true, true);
+            Finish(group);
+            Assert.True(group.isO365DistGroup);
+            Assert.Equal("Adele Vance <adele@contoso.com>", group.틳().GetExchangeItems().Single().NameWithMail);
+
+            group.틳().SetExchangeItems(new[] { new RecipientItem(튉.팄("alex@contoso.com").Result) });
+            group.CommitChanges(false).Wait();
+            Assert.Equal(new[] { "alex@contoso.com" }, 튉.튤("marketing").Result.Select(p => p.Members["Trustee"].Value));
+        }
+
+        [Fact]
+        public void AnUnreachableDirectoryFailsTheCommitAndSaysSo()
+        {
+            var contact = new ActiveDirectoryContact(Entry("Nestor Wilke"), new SynchronizationContext(), false, false);
+            contact.EnableMail(false);
+            Finish(contact);
+            DirectoryStore.FilePath = directory + ".moved";
+            using (var dialogs = new Dialogs())
+            {
+                contact.CommitChanges(false).Wait();
+                Assert.Equal(new[] { "Office 365" }, dialogs.Shown);
+            }
+            DirectoryStore.FilePath = directory;
+            Assert.Null(Read("Nestor Wilke", "mailNickname"));
+        }
+
+        [Fact]
+        public void AnObjectMissingFromTheDirectoryCannotBeSelected()
+        {
+            var error = Assert.Throws<COMException>(() => new ActiveDirectoryContact(Entry("Nobody"), new SynchronizationContext(), false, false));
+            Assert.Equal(unchecked((int)0x80072030), error.ErrorCode);
+        }
+
+        private class ContactEntry : 튫
+        {
+            public ContactEntry(DirectoryEntry entry) : base(entry) { }
+        }
+
+        private class User : MailEnabledRecipient
+        {
+            public User(DirectoryEntry entry) : base(entry) { }
+        }
+
+        [Fact]
+        public void UsersExchangeAttributesAreCommittedToTheDirectory()
+        {
+            var user = new User(Entry("Alex Wilber"));
+            var addresses = user.EmailAddresses;
+            addresses.Add(new MailObjectAddress { Type = MailObjectAddress.addressTypeSMTP, Email = "a.wilber@contoso.com" });
+            user.Alias = "awilber";
+            user.TargetAddress = "SMTP:awilber@contoso.mail.onmicrosoft.com";
+            user.EmailAddresses = addresses;
+            user.HideFromAddressLists = true;
+            user.CustomAttributes = Enumerable.Range(1, 15).Select(i => i == 3 ? "Sales" : null).ToArray();
+            Assert.True(user.HasChanged);
+            user.CommitDirectoryChanges();
+
+            var again = new User(Entry("Alex Wilber"));
+            Assert.Equal("awilber", again.Alias);
+            Assert.Equal("SMTP:awilber@contoso.mail.onmicrosoft.com", again.TargetAddress);
+            Assert.Equal(new[] { "SMTP:alex@contoso.com", "smtp:alex@contoso.onmicrosoft.com", "smtp:alex@contoso.mail.onmicrosoft.com", "smtp:a.wilber@contoso.com" }, again.EmailAddresses.ToArray());
+            Assert.Equal("alex@contoso.com", again.PrimarySmtpAddress);
+            Assert.True(again.HideFromAddressLists);
+            Assert.Equal("Sales", again.CustomAttributes[2]);
+            Assert.Null(again.CustomAttributes[0]);
+            Assert.Equal(44220983382016L, again.GetLongValue("msExchVersion"));
+        }
+
+        [Fact]
+        public void MailboxTypeAndArchiveAttributesAreCommittedWithTheirDirectoryTypes()
+        {
+            Assert.True(new User(Entry("Adele Vance")).provisionArchive);
+            var user = new User(Entry("Megan Bowen"));
+            Assert.False(user.provisionArchive);
+            Guid archive = Guid.NewGuid();
+            user.msExchRecipientTypeDetails = 34359738368;
+            user.msExchRemoteRecipientType = 102;
+            user.msExchArchiveGUID = archive.ToByteArray();
+            user.msExchArchiveName = "In-Place Archive - Megan Bowen";
+            user.CommitDirectoryChanges();
+
+            var again = new User(Entry("Megan Bowen"));
+            Assert.Equal(34359738368, again.msExchRecipientTypeDetails);
+            Assert.Equal(102, again.msExchRemoteRecipientType);
+            Assert.True(again.provisionArchive);
+            Assert.Equal(archive, new Guid(again.msExchArchiveGUID));
+            Assert.Equal("In-Place Archive - Megan Bowen", again.msExchArchiveName);
+        }
+    }
+}

@@ -1,0 +1,337 @@
+using System;
+using System.DirectoryServices;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DorneTra.Groups;
+using DorneTra.Stubs.Cloud;
+using Microsoft.ManagementConsole;
+using Pririza.DorneTra.Properties;
+using Pririza.DorneTra.UI;
+using Xunit;
+using 틳;
+
+namespace DorneTra.Tests
+{
+    // The group page and its three editors, bound to the selected groups of a temporary copy of the seed
+    // directory as the property page binds them, with the Microsoft 365 stand-in running.
+    [Collection("Settings")]
+    public class GroupPageTests : IDisposable
+    {
+        private const string OU = ",OU=Contoso,DC=contoso,DC=com";
+        private static readonly string[] touched = { "CloudVersion", "GraphEndpoint", "ExchangeEndpoint", "LicenseServiceUrl", "LoggingUrl", "TokenCacheGraph", "TokenCacheExo" };
+        private readonly object[] saved = touched.Select(name => Settings.Default[name]).ToArray();
+        private readonly string directory = Path.GetTempFileName();
+        private readonly string seed = Path.GetTempFileName();
+        private readonly CloudServer cloud;
+        private readonly Form host;
+        private 튺 groups;
+        private bool dirty;
+
+        public GroupPageTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "directory.json"), directory, true);
+            DirectoryStore.FilePath = directory;
+            DirectoryStore.CurrentAccount = "admin";
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json"), seed, true);
+            cloud = new CloudServer(seed);
+            cloud.Start();
+            Settings.Default.CloudVersion = "standard";
+            Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
+            Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
+            Settings.Default.LicenseServiceUrl = cloud.BaseUrl + "licence/license";
+            Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
+            TokenProvider.Default.GetGraphToken(true).Wait();
+            TokenProvider.Default.GetExoToken(true).Wait();
+            틺<튉>.틝((string)null);
+            host = new Form();
+        }
+
+        public void Dispose()
+        {
+            groups?.틚();
+            host.Dispose();
+            cloud.Dispose();
+            틺<튉>.틝((string)null);
+            File.Delete(directory);
+            File.Delete(seed);
+            for (int i = 0; i < touched.Length; i++)
+                Settings.Default[touched[i]] = saved[i];
+        }
+
+        // The page of the groups selected in Active Directory Users and Computers, as GroupPropertyPage sets it up.
+        private Panel_Groups Page(params string[] names)
+        {
+            string[] paths = names.Select(name => "LDAP://dc01.contoso.com/CN=" + name + OU).ToArray();
+            var data = new MemoryStream();
+            using (var writer = new BinaryWriter(data))
+            {
+                writer.Write(new byte[16]);
+                writer.Write(paths.Length);
+                int offset = 20 + 16 * paths.Length;
+                foreach (string path in paths)
+                {
+                    writer.Write(0);
+                    writer.Write(0);
+                    writer.Write(offset);
+                    writer.Write(0);
+                    offset += (path.Length + 1) * 2;
+                }
+                foreach (string path in paths)
+                    writer.Write(Encoding.Unicode.GetBytes(path + "\0"));
+            }
+            var item = new SharedDataItem("DSOBJECTNAMES");
+            item.SetData(data.ToArray());
+            var page = new Panel_Groups();
+            using (var messages = new Dialogs())
+            {
+                // The groups post their changes to the page's thread, as in MMC.
+                SynchronizationContext previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                groups = new 튺(new 틳.틳(item));
+                SynchronizationContext.SetSynchronizationContext(previous);
+
+                튤.SetDefaultBackColor(page);
+                page.Dock = DockStyle.Fill;
+                page.Groups = groups;
+                groups.DataChanged += (s, e) => dirty = true;
+                page.DataBind();
+                host.Controls.Add(page);
+                host.Show();
+                Assert.True(WaitFor(() => groups.Loaded && Find<Label>(page, "labelStatus").Text != "Loading..."));
+                Assert.Empty(messages.Shown);
+            }
+            return page;
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; Thread.Sleep(20))
+            {
+                Application.DoEvents();
+                if (condition())
+                    return true;
+            }
+            return false;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        private static 튯[] Members(params string[] names) => names.Select(name => new 튯("CN=" + name + OU)).ToArray();
+
+        private static PropertyValueCollection Saved(string group, string attribute) => new DirectoryEntry("LDAP://CN=" + group + OU).Properties[attribute];
+
+        private static readonly string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Pririza", "DorneTra.log");
+        private readonly long logStart = File.Exists(log) ? new FileInfo(log).Length : 0;
+
+        // What the error reporter logged during the test.
+        private string Logged()
+        {
+            using (var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                stream.Position = logStart;
+                return new StreamReader(stream).ReadToEnd();
+            }
+        }
+
+        private void Commit() => groups.팁(false).Wait();
+
+        [Fact]
+        public void PageShowsAGroupsNameMailStateSyncOptionAndStatus()
+        {
+            var page = Page("Marketing");
+            Assert.True(WaitFor(() => Find<Label>(page, "labelName").Text == "marketing@contoso.com"));
+            Assert.Equal("Marketing", Find<TextBox>(page, "textPrimary").Text);
+            Assert.Equal("marketing", Find<TextBox>(page, "textSecondary").Text);
+            Assert.False(Find<Button>(page, "buttonReload").Visible);
+            Assert.True(Find<Button>(page, "buttonFirstEditor").Enabled);
+            Assert.True(Find<Button>(page, "buttonThirdEditor").Enabled);
+            Assert.False(Find<CheckBox>(page, "checkOptionTwo").Checked);
+            Assert.False(Find<CheckBox>(page, "checkOptionThree").Enabled);
+            Assert.Equal("Synchronize with Office 365 after saving", Find<CheckBox>(page, "checkOptionThree").Text);
+            Assert.Equal("", Find<Label>(page, "labelStatus").Text);
+            Assert.False(dirty);
+        }
+
+        [Fact]
+        public void PageShowsSeveralGroupsTogether()
+        {
+            var page = Page("Marketing", "Sales Team");
+            Assert.Equal("<multiple values>", Find<TextBox>(page, "textPrimary").Text);
+            Assert.False(Find<TextBox>(page, "textPrimary").Enabled);
+            Assert.False(Find<Button>(page, "buttonEditItem").Enabled);
+            Assert.True(Find<Button>(page, "buttonReload").Visible);
+            Assert.Equal("Not mail-enabled", Find<Label>(page, "labelStatus").Text);
+        }
+
+        [Fact]
+        public void MailEnabledGroupIsSavedToTheDirectory()
+        {
+            var page = Page("Sales Team");
+            Assert.Equal("Not mail-enabled", Find<Label>(page, "labelStatus").Text);
+            Find<Button>(page, "buttonReload").PerformClick();
+            Assert.True(WaitFor(() => Find<Button>(page, "buttonFirstEditor").Enabled && !Find<Button>(page, "buttonReload").Visible));
+            groups.GetItem(0).Dispose();
+            Assert.True(dirty);
+            Commit();
+
+            Assert.Equal("SalesTeam", Saved("Sales Team", "mailNickname").Value);
+            Assert.Equal("salesteam@contoso.com", Saved("Sales Team", "mail").Value);
+            Assert.Contains("SMTP:salesteam@contoso.com", (object[])Saved("Sales Team", "proxyAddresses").Value);
+            Assert.Equal(1, Saved("Sales Team", "msExchRecipientDisplayType").Value);
+            Assert.Equal("CN=MOD Administrator,CN=Users,DC=contoso,DC=com", Saved("Sales Team", "managedBy").Value);
+        }
+
+        [Fact]
+        public void DeliveryManagementIsWrittenToTheGroupAndSaved()
+        {
+            var page = Page("Marketing");
+            using (new Dialogs(DialogResult.OK, form =>
+            {
+                Assert.Equal("Delivery management - Marketing", form.Text);
+                Assert.True(Find<RadioButton>(form, "onlySendersRadioButton").Checked);
+                Assert.Equal(new[] { "Adele Vance" }, Find<틸>(form, "acceptSendersEditor").Members.Select(m => m.DisplayName));
+                Find<틸>(form, "acceptSendersEditor").Members = Members("Adele Vance", "Sales Team");
+                Find<RadioButton>(form, "rejectListedRadioButton").Checked = true;
+                Find<틸>(form, "rejectSendersEditor").Members = Members("Alex Wilber");
+                Find<CheckBox>(form, "requireAuthenticationCheckBox").Checked = true;
+                Find<CheckBox>(form, "moderationCheckBox").Checked = true;
+                Find<틸>(form, "moderatorsEditor").Members = Members("Megan Bowen");
+                Find<틸>(form, "bypassModerationEditor").Members = Members("Alex Wilber");
+                Find<RadioButton>(form, "notifyInternalRadioButton").Checked = true;
+                Find<Button>(form, "acceptButton").PerformClick();
+            }))
+            {
+                Find<Button>(page, "buttonFirstEditor").PerformClick();
+            }
+            Assert.True(dirty);
+            Commit();
+
+            Assert.Equal("CN=Adele Vance" + OU, Saved("Marketing", "authOrig").Value);
+            Assert.Equal("CN=Sales Team" + OU, Saved("Marketing", "dLMemSubmitPerms").Value);
+            Assert.Equal("CN=Alex Wilber" + OU, Saved("Marketing", "unauthOrig").Value);
+            Assert.Equal(true, Saved("Marketing", "msExchRequireAuthToSendTo").Value);
+            Assert.Equal(true, Saved("Marketing", "msExchEnableModeration").Value);
+            Assert.Equal("CN=Megan Bowen" + OU, Saved("Marketing", "msExchModeratedByLink").Value);
+            Assert.Equal("CN=Alex Wilber" + OU, Saved("Marketing", "msExchBypassModerationLink").Value);
+            Assert.Equal(2, Saved("Marketing", "msExchModerationFlags").Value);
+        }
+
+        [Fact]
+        public void SenderBothAcceptedAndRejectedIsRefused()
+        {
+            Page("Marketing");
+            var dialog = new DeliveryManagementDialog(groups);
+            dialog.Show();
+            Find<RadioButton>(dialog, "rejectListedRadioButton").Checked = true;
+            Find<틸>(dialog, "rejectSendersEditor").Members = Members("Adele Vance");
+            using (new Dialogs())
+            {
+                Find<Button>(dialog, "acceptButton").PerformClick();
+            }
+            Assert.Contains(" A sender cannot be both accepted and rejected: \"Adele Vance\"" + Environment.NewLine, Logged());
+            Assert.Equal(DialogResult.None, dialog.DialogResult);
+            Assert.True(dialog.Visible);
+            dialog.Close();
+        }
+
+        [Fact]
+        public void ManagersAreWrittenToTheGroupAndSaved()
+        {
+            var page = Page("Marketing");
+            using (new Dialogs(DialogResult.OK, form =>
+            {
+                Assert.Equal("megan@contoso.com", Find<TextBox>(form, "managerTextBox").Text);
+                Find<ManagerPicker>(form, "managedByPicker").Members = Members("Alex Wilber");
+                Find<틸>(form, "managersEditor").Members = Members("Adele Vance", "Megan Bowen");
+                Find<Button>(form, "acceptButton").PerformClick();
+            }))
+            {
+                Find<Button>(page, "buttonSecondEditor").PerformClick();
+            }
+            Commit();
+
+            Assert.Equal("CN=Alex Wilber" + OU, Saved("Marketing", "managedBy").Value);
+            Assert.Equal(new object[] { "CN=Adele Vance" + OU, "CN=Megan Bowen" + OU }, Saved("Marketing", "msExchCoManagedByLink").Value);
+        }
+
+        [Fact]
+        public void OwnersAreSaved()
+        {
+            var page = Page("Marketing");
+            using (new Dialogs(DialogResult.OK, form =>
+            {
+                Assert.Equal(new[] { "Megan Bowen" }, Find<틸>(form, "ownersEditor").Members.Select(m => m.DisplayName));
+                Find<틸>(form, "ownersEditor").Members = Members("Alex Wilber", "Adele Vance");
+                Find<Button>(form, "acceptButton").PerformClick();
+            }))
+            {
+                Find<Button>(page, "buttonThirdEditor").PerformClick();
+            }
+            Commit();
+
+            Assert.Equal("CN=Alex Wilber" + OU, Saved("Marketing", "managedBy").Value);
+            Assert.Equal("CN=Adele Vance" + OU, Saved("Marketing", "msExchCoManagedByLink").Value);
+        }
+
+        [Fact]
+        public void EmptyOwnerListIsRefused()
+        {
+            Page("Marketing");
+            var dialog = new GroupOwnersDialog(groups);
+            dialog.Show();
+            Find<틸>(dialog, "ownersEditor").Members = new 튯[0];
+            using (new Dialogs())
+            {
+                Find<Button>(dialog, "acceptButton").PerformClick();
+            }
+            Assert.Contains(" A group must have at least one owner." + Environment.NewLine, Logged());
+            Assert.True(dialog.Visible);
+            dialog.Close();
+        }
+
+        [Fact]
+        public void CustomAttributesAndEmailAddressesAreSaved()
+        {
+            var page = Page("Marketing");
+            using (new Dialogs(DialogResult.OK, form => Find<TextBox>(form, "textBoxCustomAttribute3").Text = "Sales"))
+            {
+                Find<Button>(page, "buttonEntries").PerformClick();
+            }
+            using (new Dialogs(DialogResult.OK, form =>
+            {
+                Find<TextBox>(form, "textNewAddress").Text = "smtp:mkt@contoso.com";
+                Find<Button>(form, "buttonAdd").PerformClick();
+            }))
+            {
+                Find<Button>(page, "buttonEditItem").PerformClick();
+            }
+            Assert.True(dirty);
+            Commit();
+            Assert.Equal("Sales", Saved("Marketing", "extensionAttribute3").Value);
+            Assert.Equal(new object[] { "SMTP:marketing@contoso.com", "smtp:marketing@contoso.onmicrosoft.com", "smtp:mkt@contoso.com" }, Saved("Marketing", "proxyAddresses").Value);
+        }
+
+        [Fact]
+        public void MemberListEditorAddsRecipientsFoundInTheDirectory()
+        {
+            var editor = new 틸 { Members = Members("Megan Bowen") };
+            host.Controls.Add(editor);
+            host.Show();
+            using (new Dialogs(DialogResult.OK, form =>
+            {
+                ((팅)form).Search("a");
+                var results = Find<ListBox>(form, "resultListBox");
+                Assert.Equal(new[] { "adele@contoso.com", "alex@contoso.com" }, results.Items.Cast<튯>().Select(m => m.PrimarySmtpAddress));
+                results.SelectedIndex = 0;
+            }))
+            {
+                Find<Button>(editor, "addButton").PerformClick();
+            }
+            Assert.Equal(new[] { "Adele Vance", "Megan Bowen" }, editor.Members.Select(m => m.DisplayName));
+            Assert.Equal("CN=Adele Vance" + OU, editor.Members[0].DistinguishedName);
+        }
+    }
+}

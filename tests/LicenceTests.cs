@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DorneTra.Stubs.Cloud;
+using Pririza.DorneTra;
+using Pririza.DorneTra.Forms;
+using Pririza.DorneTra.Licensing;
+using Pririza.DorneTra.Office365;
+using Pririza.DorneTra.Properties;
+using Pririza.DorneTra.UI;
+using Xunit;
+
+namespace DorneTra.Tests
+{
+    // The product licence check against the licence service's stand-in, and the expiry and update notices.
+    public class LicenceTests : IDisposable
+    {
+        // A grace period signed once with the private key of the test certificate (the key was not kept),
+        // for a tenant name that no Microsoft 365 tenant can have.
+        private const string GraceTenant = "grace period test";
+        private const string GracePeriod = "29991231";
+        private const string GraceSignature = "CtVtG8O1n5E494d5auDNeA1XQMW3rVT1zm2kOTO8mIC8617mFfi+DeHJphKqH0HvYJ88nJOTS5LlvmavDUzV+9Fjivkh7CdgeQNYi4viFQfyxK7GwJ/eRPRz5kt5uXT3d/AKaafs+oE1/hyAd47jbcKA5YfQAappm0CBRFOQkFSmeL2pwEHfSkHkK0GgYYFnxf3fxvrXpcQLPj0IZ3STcANaluBgjwHAKx9CTf22y8qatfxhci7wXg+z3JiNFRbC/sxLeRzwR+k7WqGqwSXDE3LwUsuQIpjZ1d1XRnp55SJxOk7bC2PzOkE7cq0TIOL/f6B+XwaFRgJskVOYLGhkYw==";
+
+        private static readonly string[] touched = { "LicenseServiceUrl", "LoggingUrl", "Tenant", "Registrant", "Expires", "GracePeriod",
+            "GracePeriodSignature", "ExpirationNotification", "UpdateNotification", "Version", "VersionLatest", "VersionSkip" };
+
+        private readonly Dictionary<string, object> saved = new Dictionary<string, object>();
+        private readonly string seed = Path.GetTempFileName();
+        private readonly CloudServer cloud;
+
+        public LicenceTests()
+        {
+            foreach (string name in touched)
+                saved[name] = Settings.Default[name];
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json"), seed, true);
+            cloud = new CloudServer(seed);
+            cloud.Start();
+            Settings.Default.LicenseServiceUrl = cloud.BaseUrl + "licence/license";
+            Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
+        }
+
+        public void Dispose()
+        {
+            cloud.Dispose();
+            File.Delete(seed);
+            foreach (string name in touched)
+                Settings.Default[name] = saved[name];
+            Settings.Default.Save();
+        }
+
+        private static string Day(int days) => DateTime.Now.Date.AddDays(days).ToString("yyyyMMdd");
+
+        [Fact]
+        public async Task RefusedTenantLeavesTheLicenceInvalidAndDisablesThePages()
+        {
+            Settings.Default.Expires = Day(100);
+            int disabled = 0;
+            EventHandler onDisable = (s, e) => disabled++;
+            License.DisablePropertyPage += onDisable;
+            try
+            {
+                await License.Verify("contoso", true);
+            }
+            finally
+            {
+                License.DisablePropertyPage -= onDisable;
+            }
+
+            Assert.True(License.IsInvalid);
+            Assert.Contains("contoso", License.Current.SupportMessage);
+            Assert.Equal(string.Empty, Settings.Default.Expires);
+            Assert.Equal(1, disabled);
+        }
+
+        [Fact]
+        public async Task GracePeriodIsHonouredOnlyWithAVerifyingSignature()
+        {
+            Settings.Default.GracePeriod = GracePeriod;
+            Settings.Default.GracePeriodSignature = GraceSignature;
+            await License.Verify(GraceTenant, true);
+            Assert.False(License.IsInvalid);
+
+            Settings.Default.GracePeriod = "29991230";
+            await License.Verify(GraceTenant, true);
+            Assert.True(License.IsInvalid);
+            Assert.Null(Settings.Default.GracePeriodSignature);
+        }
+
+        [Fact]
+        public void ExpiryNoticeShowsWithinThirtyDaysAndTheReminderMovesIt()
+        {
+            Settings.Default.Expires = Day(10);
+            var expected = new Dictionary<ExpirationSetting, string> { [ExpirationSetting.Tomorrow] = Day(1), [ExpirationSetting.OneWeek] = Day(7), [ExpirationSetting.Disabled] = "29991231" };
+            foreach (var choice in expected)
+            {
+                Settings.Default.ExpirationNotification = string.Empty;
+                using (var dialogs = new Dialogs(DialogResult.OK, f => ((Office365ExpirationForm)f).SelectedSetting = choice.Key))
+                {
+                    Expiration.Check();
+                    Assert.Single(dialogs.Shown);
+                }
+                Assert.Equal(choice.Value, Settings.Default.ExpirationNotification);
+            }
+        }
+
+        [Fact]
+        public void ExpiryNoticeWaitsForTheReminderAndTheLastThirtyDays()
+        {
+            Settings.Default.Expires = Day(10);
+            Settings.Default.ExpirationNotification = Day(1);
+            using (var dialogs = new Dialogs(DialogResult.Cancel))
+            {
+                Expiration.Check();
+                Settings.Default.Expires = Day(40);
+                Settings.Default.ExpirationNotification = string.Empty;
+                Expiration.Check();
+                Assert.Empty(dialogs.Shown);
+            }
+        }
+
+        [Fact]
+        public void UpdateNoticeShowsForANewerVersionAndTheChoiceMovesIt()
+        {
+            Settings.Default.Version = "1.0.0.0";
+            Settings.Default.VersionLatest = "1.2.0.0";
+            var expected = new Dictionary<UpdateSetting, (string Notification, string Skip)>
+            {
+                [UpdateSetting.OneMonth] = (Day(30), string.Empty),
+                [UpdateSetting.DisabledThisUpdate] = ("20991231", "1.2.0.0"),
+                [UpdateSetting.DisabledAnyUpdate] = ("20991231", "2.0.0.0"),
+            };
+            foreach (var choice in expected)
+            {
+                Settings.Default.UpdateNotification = string.Empty;
+                Settings.Default.VersionSkip = string.Empty;
+                using (var dialogs = new Dialogs(DialogResult.OK, f => ((FormUpdateSettingsPopup)f).SelectedUpdateSetting = choice.Key))
+                {
+                    Update.Check();
+                    Assert.Single(dialogs.Shown);
+                }
+                Assert.Equal(choice.Value, (Settings.Default.UpdateNotification, Settings.Default.VersionSkip));
+            }
+        }
+
+        [Fact]
+        public void UpdateNoticeStaysQuietForASkippedVersion()
+        {
+            Settings.Default.Version = "1.0.0.0";
+            Settings.Default.VersionLatest = "1.2.0.0";
+            Settings.Default.VersionSkip = "1.2.0.0";
+            Settings.Default.UpdateNotification = string.Empty;
+            using (var dialogs = new Dialogs(DialogResult.Cancel))
+            {
+                Update.Check();
+                Assert.Empty(dialogs.Shown);
+            }
+        }
+    }
+}
