@@ -3,6 +3,7 @@
 // (the stand-in) opens the property sheet of the extension registered for that class.
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.DirectoryServices;
 using System.IO;
 using System.Linq;
@@ -33,6 +34,11 @@ namespace DorneTra.Example
                 Console.Error.WriteLine("Usage: DorneTra.Example.exe \"DISTINGUISHED NAME\" [...]");
                 return;
             }
+            // The snap-in's settings that name the stand-ins, from this start's configuration.
+            var settings = (ApplicationSettingsBase)typeof(틳.UserSheetExtension).Assembly.GetType("Pririza.DorneTra.Properties.Settings").GetProperty("Default").GetValue(null);
+            foreach (string key in ConfigurationManager.AppSettings.AllKeys.Where(k => k.StartsWith("Settings.")))
+                settings[key.Substring("Settings.".Length)] = ConfigurationManager.AppSettings[key];
+
             DirectoryEntry[] selection = args.Select(dn => new DirectoryEntry("LDAP://" + dn)).ToArray();
             string title = (selection.Length == 1 ? selection[0].Properties["name"].Value : "Multiple Objects") + " Properties";
             var data = new Dictionary<string, byte[]> { { "DsObjectNames", DsObjectNames(selection) } };

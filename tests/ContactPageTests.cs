@@ -25,7 +25,7 @@ namespace DorneTra.Tests
         private readonly string directory = Path.GetTempFileName();
         private readonly string seed = Path.GetTempFileName();
         private readonly CloudServer cloud;
-        private readonly Form host = new Form();
+        private readonly Form host = Ui.Run(() => new Form());
         private readonly string savedGraph = Settings.Default.GraphEndpoint;
         private readonly string savedExchange = Settings.Default.ExchangeEndpoint;
         private readonly string savedCloudVersion = Settings.Default.CloudVersion;
@@ -67,7 +67,7 @@ namespace DorneTra.Tests
             {
                 contacts?.틹();
             }
-            host.Dispose();
+            Ui.Run(host.Dispose);
             cloud.Dispose();
             File.Delete(directory);
             File.Delete(seed);
@@ -114,25 +114,25 @@ namespace DorneTra.Tests
             contacts = new 튏(new 틳.틳(Selection(names)));
             SynchronizationContext.SetSynchronizationContext(outer);
             Assert.True(WaitFor(() => Enumerable.Range(0, contacts.틳()).All(i => contacts.틳(i).MailContactData.IsLoaded)));
-            var page = new 틄 { Dock = DockStyle.Fill, Contacts = contacts };
-            page.DataBind();
-            host.Controls.Add(page);
-            host.Show();
-            return page;
+            return Ui.Run(() =>
+            {
+                var page = new 틄 { Dock = DockStyle.Fill, Contacts = contacts };
+                page.DataBind();
+                host.Controls.Add(page);
+                host.Show();
+                return page;
+            });
         }
 
         private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         private bool WaitFor(Func<bool> condition)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(15); DateTime.Now < end; Thread.Sleep(50))
+            return Ui.WaitFor(() =>
             {
-                Application.DoEvents();
                 pageThread.Run();
-                if (condition())
-                    return true;
-            }
-            return false;
+                return condition();
+            }, 15);
         }
 
         private void Commit() => Task.Run(() => contacts.틳(false)).Wait();
@@ -178,8 +178,11 @@ namespace DorneTra.Tests
             var page = Page("Patti Fernandez");
             int changes = 0;
             contacts.DataChanged += (s, e) => changes++;
-            Find<TextBox>(page, "textBoxAlias").Text = "patti.f";
-            Find<CheckBox>(page, "checkBoxSetting").Checked = true;
+            Ui.Run(() =>
+            {
+                Find<TextBox>(page, "textBoxAlias").Text = "patti.f";
+                Find<CheckBox>(page, "checkBoxSetting").Checked = true;
+            });
             Assert.True(WaitFor(() => changes > 0));
             Commit();
 
@@ -201,7 +204,7 @@ namespace DorneTra.Tests
                 Find<TextBox>(form, "textBoxCustomAttribute3").Text = "Europe";
             }))
             {
-                Find<Button>(page, "buttonCustomAttributes").PerformClick();
+                Ui.Run(() => Find<Button>(page, "buttonCustomAttributes").PerformClick());
                 Assert.Single(dialogs.Shown);
             }
             Commit();
@@ -221,7 +224,7 @@ namespace DorneTra.Tests
                 Find<TextBox>(form, "textTargetAddress").Text = "SMTP:patti.fernandez@fabrikam.com";
             }))
             {
-                Find<Button>(page, "buttonEmailAddresses").PerformClick();
+                Ui.Run(() => Find<Button>(page, "buttonEmailAddresses").PerformClick());
             }
             Commit();
 
@@ -234,11 +237,11 @@ namespace DorneTra.Tests
         public void BadEmailAddressIsRefusedWithItsMessage()
         {
             Page("Patti Fernandez");
-            var dialog = new 틯(contacts.틳(0));
+            var dialog = Ui.Run(() => new 틯(contacts.틳(0)));
             using (var dialogs = new Dialogs())
             {
-                Find<TextBox>(dialog, "textNewAddress").Text = "patti at fabrikam";
-                Assert.False(dialog.AddAddress());
+                Ui.Run(() => Find<TextBox>(dialog, "textNewAddress").Text = "patti at fabrikam");
+                Assert.False(Ui.Run(() => dialog.AddAddress()));
                 Assert.Equal(new[] { "Office 365" }, dialogs.Shown);
             }
             Assert.Equal(new[] { "SMTP:patti@fabrikam.com" }, dialog.틳().ToArray());
@@ -250,7 +253,7 @@ namespace DorneTra.Tests
             var page = Page("Nestor Wilke");
             var apply = Find<Button>(page, "buttonApply");
             Assert.True(apply.Visible);
-            apply.PerformClick();
+            Ui.Run(apply.PerformClick);
             Assert.True(WaitFor(() => contacts.MailEnabled && !contacts.CanMailEnable));
             Commit();
 

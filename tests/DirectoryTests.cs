@@ -1,15 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.DirectoryServices;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Runtime.InteropServices;
 using System.Threading;
 using DorneTra.Mailbox;
 using DorneTra.Stubs.Cloud;
 using DorneTraSnapIn;
-using Microsoft.ManagementConsole;
 using Pririza.DorneTra.Directory;
 using Pririza.DorneTra.Properties;
 using Newtonsoft.Json.Linq;
@@ -26,8 +23,7 @@ namespace DorneTra.Tests
     {
         private const string OU = ",OU=Contoso,DC=contoso,DC=com";
         private const string MarketingSid = "S-1-5-21-1004336348-1177238915-682003330-1111";
-        private static readonly string[] endpoints = { "GraphEndpoint", "ExchangeEndpoint", "LicenseServiceUrl", "LoggingUrl" };
-        private readonly object[] saved = endpoints.Select(name => Settings.Default[name]).ToArray();
+        private readonly SavedSettings saved = new SavedSettings("CloudVersion", "GraphEndpoint", "ExchangeEndpoint", "LicenseServiceUrl", "LoggingUrl");
         private readonly string directory = Path.GetTempFileName();
         private readonly string seed = Path.GetTempFileName();
         private readonly CloudServer cloud;
@@ -56,8 +52,7 @@ namespace DorneTra.Tests
         {
             틺<튉>.틝((string)null);
             cloud.Dispose();
-            for (int i = 0; i < endpoints.Length; i++)
-                Settings.Default[endpoints[i]] = saved[i];
+            saved.Dispose();
             File.Delete(directory);
             File.Delete(seed);
         }
@@ -76,30 +71,10 @@ namespace DorneTra.Tests
             }
         }
 
-        // The DSOBJECTNAMES data that Active Directory Users and Computers hands the sheet for the selected objects.
-        private static SharedDataItem Selection(params string[] names)
-        {
-            var data = new List<byte>(new byte[16]);
-            data.AddRange(BitConverter.GetBytes((uint)names.Length));
-            var text = new List<byte>();
-            foreach (string name in names)
-            {
-                data.AddRange(BitConverter.GetBytes(0u));
-                data.AddRange(BitConverter.GetBytes(0u));
-                data.AddRange(BitConverter.GetBytes((uint)(20 + 16 * names.Length + text.Count)));
-                data.AddRange(BitConverter.GetBytes(0u));
-                text.AddRange(Encoding.Unicode.GetBytes("LDAP://dc01.contoso.com/CN=" + name + OU + "\0"));
-            }
-            data.AddRange(text);
-            var item = new SharedDataItem("DSOBJECTNAMES");
-            item.SetData(data.ToArray());
-            return item;
-        }
-
         [Fact]
         public void TheSelectedContactsAreReadFromTheDsObjectNamesData()
         {
-            var contacts = new 튏(new 틳.틳(Selection("Patti Fernandez", "Nestor Wilke")));
+            var contacts = new 튏(new 틳.틳(DsObjectNames.Of("Patti Fernandez", "Nestor Wilke")));
             Assert.Equal(2, contacts.틳());
             using (new Dialogs())
             {

@@ -101,7 +101,7 @@ namespace DorneTra.Tests
             var place = new PlaceSettings(Object(("Capacity", 8)));
             using (var dialogs = new Dialogs())
             {
-                place.CapacityText = "-1";
+                Ui.Run(() => place.CapacityText = "-1");
                 Assert.Single(dialogs.Shown);
             }
             Assert.Equal("8", place.CapacityText);

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Management.Automation;
 using System.Threading;
-using System.Windows.Forms;
 using DorneTra.Mailbox;
 using DorneTra.Shared.PowershellObjects;
 using DorneTra.Stubs.Cloud;
@@ -23,8 +22,7 @@ namespace DorneTra.Tests
         private const string MarketingId = "c2e4a6b8-1d3f-4a5b-8c7d-9e0f1a2b3c01";
         private readonly string seed = Path.GetTempFileName();
         private readonly CloudServer cloud;
-        private readonly string savedEndpoint = Settings.Default.ExchangeEndpoint;
-        private readonly string savedGraphEndpoint = Settings.Default.GraphEndpoint;
+        private readonly SavedSettings saved = new SavedSettings("CloudVersion", "ExchangeEndpoint", "GraphEndpoint", "TokenCacheExo", "TokenCacheGraph");
         private readonly SynchronizationContext context = new SynchronizationContext();
 
         public ExchangeTests()
@@ -44,10 +42,7 @@ namespace DorneTra.Tests
         {
             cloud.Dispose();
             File.Delete(seed);
-            Settings.Default.ExchangeEndpoint = savedEndpoint;
-            Settings.Default.GraphEndpoint = savedGraphEndpoint;
-            Settings.Default.TokenCacheExo = null;
-            Settings.Default.TokenCacheGraph = null;
+            saved.Dispose();
             틺<튉>.틝((string)null);
         }
 
@@ -153,16 +148,10 @@ namespace DorneTra.Tests
         public void AnUnknownIdentityShowsTheApiErrorThroughMMMResult()
         {
             string shown = null;
-            using (new System.Threading.Timer(_ =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    shown = form.Text;
-                    form.BeginInvoke((Action)form.Close);
-                }
-            }, null, 200, 200))
+            using (Dialogs dialogs = new Dialogs())
             {
                 Assert.Null(튉.팄("nobody@contoso.com").Result);
+                shown = dialogs.Shown.LastOrDefault();
             }
             Assert.Equal("Office 365", shown);
             Assert.Contains("Get-Mailbox: Error executing cmdlet Get-Mailbox. The operation couldn't be performed because object 'nobody@contoso.com' couldn't be found. ManagementObjectNotFoundException", LogText());

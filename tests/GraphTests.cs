@@ -24,7 +24,7 @@ namespace DorneTra.Tests
     {
         private readonly string seed = Path.GetTempFileName();
         private readonly CloudServer cloud;
-        private readonly string savedEndpoint = Settings.Default.GraphEndpoint;
+        private readonly SavedSettings saved = new SavedSettings("CloudVersion", "GraphEndpoint", "TokenCacheGraph");
 
         public GraphTests()
         {
@@ -40,8 +40,7 @@ namespace DorneTra.Tests
         {
             cloud.Dispose();
             File.Delete(seed);
-            Settings.Default.GraphEndpoint = savedEndpoint;
-            Settings.Default.TokenCacheGraph = null;
+            saved.Dispose();
         }
 
         private static readonly string logFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Pririza", "DorneTra.log");

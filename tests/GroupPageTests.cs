@@ -2,16 +2,15 @@ using System;
 using System.DirectoryServices;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DorneTra.Groups;
 using DorneTra.Stubs.Cloud;
-using Microsoft.ManagementConsole;
 using Pririza.DorneTra.Properties;
 using Pririza.DorneTra.UI;
 using Xunit;
 using 틳;
+using static DorneTra.Tests.Ui;
 
 namespace DorneTra.Tests
 {
@@ -21,8 +20,7 @@ namespace DorneTra.Tests
     public class GroupPageTests : IDisposable
     {
         private const string OU = ",OU=Contoso,DC=contoso,DC=com";
-        private static readonly string[] touched = { "CloudVersion", "GraphEndpoint", "ExchangeEndpoint", "LicenseServiceUrl", "LoggingUrl", "TokenCacheGraph", "TokenCacheExo" };
-        private readonly object[] saved = touched.Select(name => Settings.Default[name]).ToArray();
+        private readonly SavedSettings saved = new SavedSettings("CloudVersion", "GraphEndpoint", "ExchangeEndpoint", "LicenseServiceUrl", "LoggingUrl", "TokenCacheGraph", "TokenCacheExo");
         private readonly string directory = Path.GetTempFileName();
         private readonly string seed = Path.GetTempFileName();
         private readonly CloudServer cloud;
@@ -46,78 +44,48 @@ namespace DorneTra.Tests
             TokenProvider.Default.GetGraphToken(true).Wait();
             TokenProvider.Default.GetExoToken(true).Wait();
             틺<튉>.틝((string)null);
-            host = new Form();
+            host = Run(() => new Form());
         }
 
         public void Dispose()
         {
             groups?.틚();
-            host.Dispose();
+            Run(host.Dispose);
             cloud.Dispose();
             틺<튉>.틝((string)null);
             File.Delete(directory);
             File.Delete(seed);
-            for (int i = 0; i < touched.Length; i++)
-                Settings.Default[touched[i]] = saved[i];
+            saved.Dispose();
         }
 
         // The page of the groups selected in Active Directory Users and Computers, as GroupPropertyPage sets it up.
         private Panel_Groups Page(params string[] names)
         {
-            string[] paths = names.Select(name => "LDAP://dc01.contoso.com/CN=" + name + OU).ToArray();
-            var data = new MemoryStream();
-            using (var writer = new BinaryWriter(data))
-            {
-                writer.Write(new byte[16]);
-                writer.Write(paths.Length);
-                int offset = 20 + 16 * paths.Length;
-                foreach (string path in paths)
-                {
-                    writer.Write(0);
-                    writer.Write(0);
-                    writer.Write(offset);
-                    writer.Write(0);
-                    offset += (path.Length + 1) * 2;
-                }
-                foreach (string path in paths)
-                    writer.Write(Encoding.Unicode.GetBytes(path + "\0"));
-            }
-            var item = new SharedDataItem("DSOBJECTNAMES");
-            item.SetData(data.ToArray());
-            var page = new Panel_Groups();
+            var item = DsObjectNames.Of(names);
+            var page = Run(() => new Panel_Groups());
             using (var messages = new Dialogs())
             {
-                // The groups post their changes to the page's thread, as in MMC.
-                SynchronizationContext previous = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                groups = new 튺(new 틳.틳(item));
-                SynchronizationContext.SetSynchronizationContext(previous);
+                Run(() =>
+                {
+                    // The groups post their changes to the page's thread, as in MMC.
+                    SynchronizationContext previous = SynchronizationContext.Current;
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    groups = new 튺(new 틳.틳(item));
+                    SynchronizationContext.SetSynchronizationContext(previous);
 
-                튤.SetDefaultBackColor(page);
-                page.Dock = DockStyle.Fill;
-                page.Groups = groups;
-                groups.DataChanged += (s, e) => dirty = true;
-                page.DataBind();
-                host.Controls.Add(page);
-                host.Show();
+                    튤.SetDefaultBackColor(page);
+                    page.Dock = DockStyle.Fill;
+                    page.Groups = groups;
+                    groups.DataChanged += (s, e) => dirty = true;
+                    page.DataBind();
+                    host.Controls.Add(page);
+                    host.Show();
+                });
                 Assert.True(WaitFor(() => groups.Loaded && Find<Label>(page, "labelStatus").Text != "Loading..."));
                 Assert.Empty(messages.Shown);
             }
             return page;
         }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; Thread.Sleep(20))
-            {
-                Application.DoEvents();
-                if (condition())
-                    return true;
-            }
-            return false;
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         private static 튯[] Members(params string[] names) => names.Select(name => new 튯("CN=" + name + OU)).ToArray();
 
@@ -171,7 +139,7 @@ namespace DorneTra.Tests
         {
             var page = Page("Sales Team");
             Assert.Equal("Not mail-enabled", Find<Label>(page, "labelStatus").Text);
-            Find<Button>(page, "buttonReload").PerformClick();
+            Run(() => Find<Button>(page, "buttonReload").PerformClick());
             Assert.True(WaitFor(() => Find<Button>(page, "buttonFirstEditor").Enabled && !Find<Button>(page, "buttonReload").Visible));
             groups.GetItem(0).Dispose();
             Assert.True(dirty);
@@ -204,7 +172,7 @@ namespace DorneTra.Tests
                 Find<Button>(form, "acceptButton").PerformClick();
             }))
             {
-                Find<Button>(page, "buttonFirstEditor").PerformClick();
+                Run(() => Find<Button>(page, "buttonFirstEditor").PerformClick());
             }
             Assert.True(dirty);
             Commit();
@@ -223,18 +191,22 @@ namespace DorneTra.Tests
         public void SenderBothAcceptedAndRejectedIsRefused()
         {
             Page("Marketing");
-            var dialog = new DeliveryManagementDialog(groups);
-            dialog.Show();
-            Find<RadioButton>(dialog, "rejectListedRadioButton").Checked = true;
-            Find<틸>(dialog, "rejectSendersEditor").Members = Members("Adele Vance");
+            var dialog = Run(() =>
+            {
+                var shown = new DeliveryManagementDialog(groups);
+                shown.Show();
+                Find<RadioButton>(shown, "rejectListedRadioButton").Checked = true;
+                Find<틸>(shown, "rejectSendersEditor").Members = Members("Adele Vance");
+                return shown;
+            });
             using (new Dialogs())
             {
-                Find<Button>(dialog, "acceptButton").PerformClick();
+                Run(() => Find<Button>(dialog, "acceptButton").PerformClick());
             }
             Assert.Contains(" A sender cannot be both accepted and rejected: \"Adele Vance\"" + Environment.NewLine, Logged());
             Assert.Equal(DialogResult.None, dialog.DialogResult);
             Assert.True(dialog.Visible);
-            dialog.Close();
+            Run(dialog.Close);
         }
 
         [Fact]
@@ -249,7 +221,7 @@ namespace DorneTra.Tests
                 Find<Button>(form, "acceptButton").PerformClick();
             }))
             {
-                Find<Button>(page, "buttonSecondEditor").PerformClick();
+                Run(() => Find<Button>(page, "buttonSecondEditor").PerformClick());
             }
             Commit();
 
@@ -268,7 +240,7 @@ namespace DorneTra.Tests
                 Find<Button>(form, "acceptButton").PerformClick();
             }))
             {
-                Find<Button>(page, "buttonThirdEditor").PerformClick();
+                Run(() => Find<Button>(page, "buttonThirdEditor").PerformClick());
             }
             Commit();
 
@@ -280,16 +252,20 @@ namespace DorneTra.Tests
         public void EmptyOwnerListIsRefused()
         {
             Page("Marketing");
-            var dialog = new GroupOwnersDialog(groups);
-            dialog.Show();
-            Find<틸>(dialog, "ownersEditor").Members = new 튯[0];
+            var dialog = Run(() =>
+            {
+                var shown = new GroupOwnersDialog(groups);
+                shown.Show();
+                Find<틸>(shown, "ownersEditor").Members = new 튯[0];
+                return shown;
+            });
             using (new Dialogs())
             {
-                Find<Button>(dialog, "acceptButton").PerformClick();
+                Run(() => Find<Button>(dialog, "acceptButton").PerformClick());
             }
             Assert.Contains(" A group must have at least one owner." + Environment.NewLine, Logged());
             Assert.True(dialog.Visible);
-            dialog.Close();
+            Run(dialog.Close);
         }
 
         [Fact]
@@ -298,7 +274,7 @@ namespace DorneTra.Tests
             var page = Page("Marketing");
             using (new Dialogs(DialogResult.OK, form => Find<TextBox>(form, "textBoxCustomAttribute3").Text = "Sales"))
             {
-                Find<Button>(page, "buttonEntries").PerformClick();
+                Run(() => Find<Button>(page, "buttonEntries").PerformClick());
             }
             using (new Dialogs(DialogResult.OK, form =>
             {
@@ -306,7 +282,7 @@ namespace DorneTra.Tests
                 Find<Button>(form, "buttonAdd").PerformClick();
             }))
             {
-                Find<Button>(page, "buttonEditItem").PerformClick();
+                Run(() => Find<Button>(page, "buttonEditItem").PerformClick());
             }
             Assert.True(dirty);
             Commit();
@@ -317,9 +293,12 @@ namespace DorneTra.Tests
         [Fact]
         public void MemberListEditorAddsRecipientsFoundInTheDirectory()
         {
-            var editor = new 틸 { Members = Members("Megan Bowen") };
-            host.Controls.Add(editor);
-            host.Show();
+            var editor = Run(() => new 틸 { Members = Members("Megan Bowen") });
+            Run(() =>
+            {
+                host.Controls.Add(editor);
+                host.Show();
+            });
             using (new Dialogs(DialogResult.OK, form =>
             {
                 ((팅)form).Search("a");
@@ -328,7 +307,7 @@ namespace DorneTra.Tests
                 results.SelectedIndex = 0;
             }))
             {
-                Find<Button>(editor, "addButton").PerformClick();
+                Run(() => Find<Button>(editor, "addButton").PerformClick());
             }
             Assert.Equal(new[] { "Adele Vance", "Megan Bowen" }, editor.Members.Select(m => m.DisplayName));
             Assert.Equal("CN=Adele Vance" + OU, editor.Members[0].DistinguishedName);

@@ -98,7 +98,7 @@ namespace DorneTra.Tests
                 Settings.Default.ExpirationNotification = string.Empty;
                 using (var dialogs = new Dialogs(DialogResult.OK, f => ((Office365ExpirationForm)f).SelectedSetting = choice.Key))
                 {
-                    Expiration.Check();
+                    Ui.Run(() => Expiration.Check());
                     Assert.Single(dialogs.Shown);
                 }
                 Assert.Equal(choice.Value, Settings.Default.ExpirationNotification);
@@ -112,10 +112,10 @@ namespace DorneTra.Tests
             Settings.Default.ExpirationNotification = Day(1);
             using (var dialogs = new Dialogs(DialogResult.Cancel))
             {
-                Expiration.Check();
+                Ui.Run(() => Expiration.Check());
                 Settings.Default.Expires = Day(40);
                 Settings.Default.ExpirationNotification = string.Empty;
-                Expiration.Check();
+                Ui.Run(() => Expiration.Check());
                 Assert.Empty(dialogs.Shown);
             }
         }
@@ -137,7 +137,7 @@ namespace DorneTra.Tests
                 Settings.Default.VersionSkip = string.Empty;
                 using (var dialogs = new Dialogs(DialogResult.OK, f => ((FormUpdateSettingsPopup)f).SelectedUpdateSetting = choice.Key))
                 {
-                    Update.Check();
+                    Ui.Run(() => Update.Check());
                     Assert.Single(dialogs.Shown);
                 }
                 Assert.Equal(choice.Value, (Settings.Default.UpdateNotification, Settings.Default.VersionSkip));
@@ -153,7 +153,7 @@ namespace DorneTra.Tests
             Settings.Default.UpdateNotification = string.Empty;
             using (var dialogs = new Dialogs(DialogResult.Cancel))
             {
-                Update.Check();
+                Ui.Run(() => Update.Check());
                 Assert.Empty(dialogs.Shown);
             }
         }

@@ -5,20 +5,21 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Pririza.DorneTra;
 using Pririza.DorneTra.Operation_Pages;
 using Pririza.DorneTra.Properties;
 using Xunit;
 using 틳;
+using static DorneTra.Tests.Ui;
 
 namespace DorneTra.Tests
 {
     // Sign-in to Microsoft Graph and Exchange Online, and the settings dialog that starts it.
-    public class SignInTests
+    public class SignInTests : IDisposable
     {
         private const string Account = "admin@contoso.com";
+        private readonly SavedSettings saved = new SavedSettings("TokenCacheGraph", "TokenCacheExo", "CloudVersion", "SyncServer");
 
         public SignInTests()
         {
@@ -26,7 +27,12 @@ namespace DorneTra.Tests
             Settings.Default.TokenCacheExo = null;
             Settings.Default.CloudVersion = "standard";
             Settings.Default.SyncServer = "localhost";
+            // The objects of earlier tests' pages stay subscribed to the token change (nothing unsubscribes them) and
+            // would refresh against their stopped stand-ins: the dialog starts without them, as in a new console.
+            typeof(Settings).GetField(nameof(Settings.TokenChanged), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Settings.Default, null);
         }
+
+        public void Dispose() => saved.Dispose();
 
         // The account that the sign-in stand-in signs in, as the program's .config names it: the test's
         // App.config names one; a domain of its own runs the program with a .config that names none.
@@ -49,73 +55,45 @@ namespace DorneTra.Tests
             }
         }
 
-        // WinForms under Mono answers the awaits of every dialog on the one thread that first ran a message
-        // loop: the dialogs here run on a thread whose message loop runs all along.
-        private static readonly Control uiThread = StartUiThread();
-
-        private static Control StartUiThread()
-        {
-            Control host = null;
-            using (var ready = new ManualResetEventSlim())
-            {
-                new Thread(() =>
-                {
-                    host = new Control();
-                    host.CreateControl();
-                    ready.Set();
-                    Application.Run();
-                }) { IsBackground = true }.Start();
-                ready.Wait();
-            }
-            return host;
-        }
-
         // Shows the settings dialog as the program does, takes each step once the dialog has settled (the
         // other dialogs that open on the way are closed), then answers it and returns it.
         private static frmSettings ShowSettings(DialogResult answer, params Action<frmSettings>[] steps)
         {
             frmSettings shown = null;
             Exception error = null;
-            using (var done = new ManualResetEventSlim())
+            Ui.Run(() =>
             {
-                uiThread.BeginInvoke((Action)(() =>
+                var pending = new Queue<Action<frmSettings>>(steps);
+                var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
                 {
-                    var pending = new Queue<Action<frmSettings>>(steps);
-                    var timer = new System.Windows.Forms.Timer { Interval = 300 };
-                    timer.Tick += (s, e) =>
+                    foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => !(f is frmSettings) && !f.InvokeRequired).ToList())
+                        other.Close();
+                    shown = Application.OpenForms.OfType<frmSettings>().FirstOrDefault();
+                    if (shown == null || shown.Cursor != Cursors.Default)
+                        return;
+                    if (pending.Count > 0)
+                        pending.Dequeue()(shown);
+                    else
                     {
-                        foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => !(f is frmSettings)).ToList())
-                            other.Close();
-                        shown = Application.OpenForms.OfType<frmSettings>().FirstOrDefault();
-                        if (shown == null || shown.Cursor != Cursors.Default)
-                            return;
-                        if (pending.Count > 0)
-                            pending.Dequeue()(shown);
-                        else
-                        {
-                            timer.Stop();
-                            ((Button)(answer == DialogResult.OK ? shown.AcceptButton : shown.CancelButton)).PerformClick();
-                        }
-                    };
-                    timer.Start();
-                    try
-                    {
-                        Assert.Equal(answer, frmSettings.Execute());
+                        timer.Stop();
+                        ((Button)(answer == DialogResult.OK ? shown.AcceptButton : shown.CancelButton)).PerformClick();
                     }
-                    catch (Exception e)
-                    {
-                        error = e;
-                    }
-                    timer.Dispose();
-                    done.Set();
-                }));
-                done.Wait();
-            }
+                };
+                timer.Start();
+                try
+                {
+                    Assert.Equal(answer, frmSettings.Execute());
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                timer.Dispose();
+            });
             Assert.Null(error);
             return shown;
         }
-
-        private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         // What a user's click or choice from a list raises.
         private static void Raise(Control control, string method) =>

@@ -33,6 +33,9 @@ namespace DorneTra.Tests
 
         public void Dispose()
         {
+            // The monitor is left as the other tests find it: no sync server verified.
+            Settings.Default.SyncServer = "";
+            Task.Run(() => AadSyncMonitor.Default.VerifyAADSync()).Wait();
             cloud.Dispose();
             File.Delete(seed);
             Settings.Default.SyncServer = savedSyncServer;
@@ -112,11 +115,16 @@ namespace DorneTra.Tests
         [Fact]
         public void ConfirmPromptAnswerIsKeptWithDoNotAskAgain()
         {
-            using (ConfirmPrompt prompt = new ConfirmPrompt())
             using (new Dialogs(DialogResult.Yes, form => ((CheckBox)form.Controls["optionCheckBox"]).Checked = true))
             {
-                Assert.Equal(DialogResult.Yes, prompt.ShowDialog());
-                Assert.True(prompt.IsOptionChecked());
+                Ui.Run(() =>
+                {
+                    using (ConfirmPrompt prompt = new ConfirmPrompt())
+                    {
+                        Assert.Equal(DialogResult.Yes, prompt.ShowDialog());
+                        Assert.True(prompt.IsOptionChecked());
+                    }
+                });
             }
         }
     }

@@ -51,6 +51,10 @@ namespace 틝
             get { return mailContactData; }
             private set { mailContactData = value; }
         }
+        internal new Recipients.RecipientInfo 틳()
+        {
+            return MailContactData;
+        }
         private void OnDataLoaded(object sender, EventArgs e)
         {
         }

@@ -86,6 +86,7 @@ namespace 틳
 
         internal async Task CommitChanges()
         {
+            await CommitSettings();
             if (!HasChanged || mailbox == null || disposed)
                 return;
             string identity = mailbox.Members["ExternalDirectoryObjectId"]?.Value?.ToString();

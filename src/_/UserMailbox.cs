@@ -359,7 +359,7 @@ namespace 틳
             if (mailbox == null || disposed || identity == null)
                 return;
 
-            foreach (string key in changes.ToArray())
+            foreach (string key in changes.Distinct().ToArray())
             {
                 object value = data[key];
                 switch (key)
@@ -398,7 +398,7 @@ namespace 틳
                 changes.RemoveAll(k => k == key);
             }
 
-            if (calendarFolder != null && CalendarPermissions != null)
+            if (calendarFolder != null && CalendarPermissions != null && Signature(CalendarPermissions) != Signature(calendarPermissions))
                 await CommitCalendarPermissions();
         }
 
@@ -417,9 +417,11 @@ namespace 틳
             calendarPermissions = CalendarPermissions.Select(a => new MailboxPermission(a)).ToArray();
         }
 
+        private static string Signature(IEnumerable<MailboxPermission> aces) => string.Join("|", aces.Select(a => AceUser(a) + ";" + a.AccessRights + ";" + a.SharingPermissionFlags));
+
         private static bool SameUser(MailboxPermission a, MailboxPermission b) => string.Equals(AceUser(a), AceUser(b), StringComparison.OrdinalIgnoreCase);
 
-        private static string AceUser(MailboxPermission ace) => ace.RecipientPrincipal ?? ace.DisplayName;
+        private static string AceUser(MailboxPermission ace) => string.IsNullOrEmpty(ace.RecipientPrincipal) ? ace.DisplayName : ace.RecipientPrincipal;
 
         private static MailboxPermission Ace(PSObject permission)
         {

@@ -18,6 +18,7 @@ namespace Microsoft.ManagementConsole.Advanced
         private readonly HashSet<PropertyPage> initialized = new HashSet<PropertyPage>();
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
         private PropertyPage active;
+        private bool shutDown;
 
         public Button OKButton { get; } = new Button { Text = "OK" };
         public Button CancelButtonOfSheet { get; } = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
@@ -103,8 +104,17 @@ namespace Microsoft.ManagementConsole.Advanced
             return true;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            Shutdown();
+            base.Dispose(disposing);
+        }
+
         private void Shutdown()
         {
+            if (shutDown)
+                return;
+            shutDown = true;
             foreach (PropertyPage page in pages)
                 page.Destroyed = true;
             extension.Shutdown();

@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.DirectoryServices;
+using System.IO;
+using System.Linq;
+using System.Management.Automation;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DorneTra.Stubs.Cloud;
+using Microsoft.ManagementConsole;
+using Pririza.DorneTra.Directory;
+using Pririza.DorneTra.Forms;
+using Pririza.DorneTra.Properties;
+using Xunit;
+using 틳;
+
+namespace DorneTra.Tests
+{
+    // The user's mailbox tab and its dialogs, bound to the user selection as the property page binds it (behind the
+    // licence check), over a temporary copy of the seed directory and the Microsoft 365 stand-in.
+    [Collection("Settings")]
+    public class MailboxPageTests : IDisposable
+    {
+        private const string OU = ",OU=Contoso,DC=contoso,DC=com";
+        private readonly string directory = Path.GetTempFileName();
+        private readonly string seed = Path.GetTempFileName();
+        private readonly string savedGraph = Settings.Default.GraphEndpoint;
+        private readonly string savedExchange = Settings.Default.ExchangeEndpoint;
+        private readonly string savedSync = Settings.Default.AutoUpdateProxyAddresses;
+        private readonly CloudServer cloud;
+        private readonly Form host = new Form();
+        private 튭 users;
+
+        public MailboxPageTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "directory.json"), directory, true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json"), seed, true);
+            DirectoryStore.FilePath = directory;
+            DirectoryStore.CurrentAccount = "admin";
+            cloud = new CloudServer(seed);
+            cloud.Start();
+            Settings.Default.CloudVersion = "standard";
+            Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
+            Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
+            Settings.Default.AutoUpdateProxyAddresses = "Never";
+            Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
+            틺<튉>.틝((string)null);
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+        }
+
+        public void Dispose()
+        {
+            using (new Dialogs())
+            {
+                users?.튰();
+            }
+            host.Dispose();
+            cloud.Dispose();
+            Settings.Default.GraphEndpoint = savedGraph;
+            Settings.Default.ExchangeEndpoint = savedExchange;
+            Settings.Default.AutoUpdateProxyAddresses = savedSync;
+            File.Delete(directory);
+            File.Delete(seed);
+        }
+
+        // The selection as Active Directory Users and Computers hands it over (DSOBJECTNAMES), once its mailboxes are loaded.
+        private 튭 Select(params string[] names)
+        {
+            string[] paths = names.Select(cn => "LDAP://dc01.contoso.com/CN=" + cn + OU).ToArray();
+            List<byte> data = new List<byte>(new byte[16]);
+            data.AddRange(BitConverter.GetBytes((uint)paths.Length));
+            List<byte> strings = new List<byte>();
+            foreach (string path in paths)
+            {
+                data.AddRange(BitConverter.GetBytes(0u));
+                data.AddRange(BitConverter.GetBytes(0u));
+                data.AddRange(BitConverter.GetBytes((uint)(20 + 16 * paths.Length + strings.Count)));
+                data.AddRange(BitConverter.GetBytes(0u));
+                strings.AddRange(Encoding.Unicode.GetBytes(path + "\0"));
+            }
+            data.AddRange(strings);
+            SharedDataItem item = new SharedDataItem("DSOBJECTNAMES");
+            item.SetData(data.ToArray());
+            users = new 튭(new 틳.틳(item));
+            for (int i = 0; i < names.Length; i++)
+            {
+                RecipientProfile user = users[i];
+                Assert.True(SpinWait.SpinUntil(() => user.CloudUser.IsLoaded && user.Mailbox.IsLoaded, 20000));
+            }
+            Thread.Sleep(300);
+            return users;
+        }
+
+        // The tab as the property page sets it up.
+        private 틼 Bind(params string[] names)
+        {
+            틼 page = new 틼 { Dock = DockStyle.Fill };
+            host.Controls.Add(page);
+            host.Show();
+            page.Users = Select(names);
+            page.DataBind();
+            Application.DoEvents();
+            return page;
+        }
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        private static void Call(object owner, string method) =>
+            owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
+
+        // Commits as the property sheet's OK does, answering any message the commit shows.
+        private void Commit()
+        {
+            Task commit = Task.Run(() => users.틝(false));
+            using (var dialogs = new Dialogs())
+            {
+                while (!commit.IsCompleted)
+                    Application.DoEvents();
+                Assert.Empty(dialogs.Shown);
+            }
+        }
+
+        private static PSObject Mailbox(string upn) => 튉.팄(upn).Result;
+
+        private static object Read(string cn, string attribute) =>
+            new DirectoryEntry("LDAP://dc01.contoso.com/CN=" + cn + OU).Properties[attribute].Value;
+
+        [Fact]
+        public void ShowsTheMailboxAndItsButtons()
+        {
+            틼 page = Bind("Adele Vance");
+            Assert.Equal("adele@contoso.com", Field<Label>(page, "userPrincipalNameValueLabel").Text);
+            Assert.Equal("adele", Field<TextBox>(page, "emailTextBox").Text);
+            Assert.Equal("UserMailbox", Field<ComboBox>(page, "typeComboBox").SelectedValue);
+            Assert.False(Field<Button>(page, "applyTypeButton").Visible);
+            Assert.True(Field<Button>(page, "changeTypeButton").Visible);
+            foreach (string button in new[] { "viewMailboxSettingsButton", "viewMaxRecipientsPerMessageButton", "toggleHideFromAddressListsButton", "viewAutoExpandMailboxButton", "toggleEnableArchiveButton" })
+                Assert.True(Field<Button>(page, button).Enabled, button);
+            Assert.False(Field<Button>(page, "viewMoveMailboxButton").Enabled);
+        }
+
+        [Fact]
+        public void SeveralUsersShowNoSingleAddress()
+        {
+            틼 page = Bind("Adele Vance", "Alex Wilber");
+            Assert.Equal("(multiple users selected)", Field<Label>(page, "userPrincipalNameValueLabel").Text);
+            Assert.False(Field<TextBox>(page, "emailTextBox").Enabled);
+        }
+
+        [Fact]
+        public void ForwardingAndAutomaticRepliesRefuseBadValues()
+        {
+            Select("Adele Vance");
+            var dialog = new 팁.틠(users);
+            dialog.Show();
+            Field<CheckBox>(dialog, "forwardingCheckBox").Checked = true;
+            Field<TextBox>(dialog, "forwardingAddressTextBox").Text = "not an address";
+            Field<CheckBox>(dialog, "autoReplyEnabledCheckBox").Checked = true;
+            Field<CheckBox>(dialog, "scheduledCheckBox").Checked = true;
+            var texts = new List<string>();
+            using (var dialogs = new Dialogs(DialogResult.OK, f => texts.Add(f.Controls.Cast<Control>().Select(c => c.Text).FirstOrDefault(t => t.Length > 20))))
+            {
+                Call(dialog, "OnOkClick");
+                Field<TextBox>(dialog, "forwardingAddressTextBox").Text = "alex@contoso.com";
+                Call(dialog, "OnOkClick");
+                Field<TextBox>(dialog, "internalMessageTextBox").Text = "Away";
+                Field<TextBox>(dialog, "externalMessageTextBox").Text = "Away";
+                Field<DateTimePicker>(dialog, "endDatePicker").Value = DateTime.Today.AddDays(-1);
+                Call(dialog, "OnOkClick");
+                Assert.Equal(new[] { "Forwarding", "Automatic replies", "Automatic replies" }, dialogs.Shown);
+            }
+            Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+        }
+
+        [Fact]
+        public void ForwardingAndAutomaticRepliesReachExchange()
+        {
+            Select("Adele Vance");
+            var dialog = new 팁.틠(users);
+            dialog.Show();
+            Field<CheckBox>(dialog, "forwardingCheckBox").Checked = true;
+            Field<TextBox>(dialog, "forwardingAddressTextBox").Text = "alex@contoso.com";
+            Field<CheckBox>(dialog, "keepCopyCheckBox").Checked = true;
+            Field<CheckBox>(dialog, "autoReplyEnabledCheckBox").Checked = true;
+            Field<TextBox>(dialog, "internalMessageTextBox").Text = "I am away.";
+            Field<TextBox>(dialog, "externalMessageTextBox").Text = "Away.";
+            Call(dialog, "OnOkClick");
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            ((튾)dialog).UpdateDataSource();
+            Commit();
+            PSObject mailbox = Mailbox("adele@contoso.com");
+            Assert.Equal("smtp:alex@contoso.com", mailbox.Members["ForwardingSmtpAddress"].Value);
+            Assert.Equal(true, mailbox.Members["DeliverToMailboxAndForward"].Value);
+            PSObject replies = 튉.틆(mailbox.Members["ExternalDirectoryObjectId"].Value.ToString()).Result;
+            Assert.Equal("Enabled", replies.Members["AutoReplyState"].Value);
+            Assert.Contains("I am away.", (string)replies.Members["InternalMessage"].Value);
+        }
+
+        [Fact]
+        public void DelegatesAreAddedAndRemoved()
+        {
+            Select("Adele Vance");
+            var dialog = new 팁.틧(users);
+            Assert.Equal(new[] { "alex@contoso.com" }, Field<튢>(dialog, "fullAccessSelector").Members.Select(m => m.PrimarySmtpAddress));
+            Field<튢>(dialog, "fullAccessSelector").Members = new[] { new 틜("admin@contoso.com") };
+            Field<튢>(dialog, "sendOnBehalfSelector").Members = new[] { new 틜("alex@contoso.com") };
+            Field<튢>(dialog, "sendAsSelector").Members = new 틜[0];
+            ((튾)dialog).UpdateDataSource();
+            Commit();
+            string id = (string)Mailbox("adele@contoso.com").Members["ExternalDirectoryObjectId"].Value;
+            Assert.Equal(new[] { "NT AUTHORITY\\SELF", "admin@contoso.com" }, 튉.튊(id).Result.Select(p => p.Members["User"].Value.ToString()));
+            Assert.Equal(new[] { "NT AUTHORITY\\SELF" }, 튉.튤(id).Result.Select(p => p.Members["Trustee"].Value.ToString()));
+            Assert.Contains("alex", ((System.Collections.IList)((PSObject)Mailbox("adele@contoso.com").Members["GrantSendOnBehalfTo"].Value).BaseObject).Cast<object>().Select(o => o.ToString()));
+        }
+
+        [Fact]
+        public void ArchiveIsDisabledAfterTheQuestionAndEnabled()
+        {
+            Select("Adele Vance");
+            var dialog = new FormSetMsoUserPasswordPopup(users);
+            CheckBox archive = Field<CheckBox>(dialog, "checkBoxPasswordSync");
+            Assert.True(archive.Checked);
+            archive.Checked = false;
+            using (var dialogs = new Dialogs(DialogResult.Yes))
+            {
+                ((튾)dialog).UpdateDataSource();
+                Assert.Equal(new[] { "Online archive" }, dialogs.Shown);
+            }
+            Commit();
+            Assert.Null(Read("Adele Vance", "msExchArchiveGUID"));
+            Assert.Null(Read("Adele Vance", "msExchArchiveName"));
+
+            users.튰();
+            Select("Alex Wilber");
+            dialog = new FormSetMsoUserPasswordPopup(users);
+            Field<CheckBox>(dialog, "checkBoxPasswordSync").Checked = true;
+            ((튾)dialog).UpdateDataSource();
+            Commit();
+            Assert.Equal(16, ((byte[])Read("Alex Wilber", "msExchArchiveGUID")).Length);
+            Assert.Equal("In-Place Archive - Alex Wilber", Read("Alex Wilber", "msExchArchiveName"));
+        }
+
+        [Fact]
+        public void QuotasReachExchange()
+        {
+            Select("Adele Vance");
+            var dialog = new global::DorneTra.MailboxPermissionProperties(users);
+            Field<RadioButton>(dialog, "radioWeek").Checked = true;
+            Field<TextBox>(dialog, "messageMaxX").Text = "40";
+            Field<TextBox>(dialog, "messageWarnX").Text = "45";
+            Field<TextBox>(dialog, "messageGoalX").Text = "50";
+            ((튾)dialog).UpdateDataSource();
+            Commit();
+            PSObject mailbox = Mailbox("adele@contoso.com");
+            Assert.Equal(false, mailbox.Members["UseDatabaseQuotaDefaults"].Value);
+            Assert.Equal((50L * 1073741824).ToString(), mailbox.Members["ProhibitSendReceiveQuota"].Value.ToString());
+        }
+
+        [Fact]
+        public void CalendarPermissionsKeepDefaultAndAnonymous()
+        {
+            Select("Adele Vance");
+            var dialog = new global::DorneTra.CalendarPermissionProperties(users);
+            dialog.Show();
+            DataGridView grid = Field<DataGridView>(dialog, "dataGridView1");
+            Assert.Equal(3, grid.Rows.Count);
+            ((System.Collections.IList)grid.DataSource).RemoveAt(2);
+            ((튾)dialog).UpdateDataSource();
+            Commit();
+            string id = (string)Mailbox("adele@contoso.com").Members["ExternalDirectoryObjectId"].Value;
+            string[] left = 튉.틯(id + ":\\Calendar").Result.Select(p => ((PSObject)p.Members["User"].Value).Members["DisplayName"].Value.ToString()).ToArray();
+            Assert.Equal(new[] { "Default", "Anonymous" }, left);
+        }
+
+        [Fact]
+        public void MailboxTypeChanges()
+        {
+            Select("Alex Wilber");
+            var dialog = new 팁.튒(users);
+            Field<ComboBox>(dialog, "typeComboBox").SelectedValue = "SharedMailbox";
+            ((튾)dialog).UpdateDataSource();
+            Commit();
+            Assert.Equal("SharedMailbox", Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
+        }
+
+        [Fact]
+        public void HidesFromAddressListsInTheDirectory()
+        {
+            틼 page = Bind("Adele Vance");
+            Field<CheckBox>(page, "toggleDisableCheckBox").Checked = true;
+            Assert.Equal(users.IsDirSyncEnabled, Field<CheckBox>(page, "toggleUnlockedQuotaStateCheckBox").Enabled);
+            Commit();
+            Assert.Equal(true, Read("Adele Vance", "msExchHideFromAddressLists"));
+        }
+    }
+}
