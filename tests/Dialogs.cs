@@ -141,7 +141,13 @@ namespace DorneTra.Tests
 
         public Dialogs(DialogResult answer = DialogResult.OK, Action<Form> before = null)
         {
-            Ui.Start();
+            // The error reporter shows its message through the first open form: hidden forms that earlier tests
+            // left on the UI thread would make it show the message later, in another test.
+            Ui.Run(() =>
+            {
+                foreach (Form left in Application.OpenForms.Cast<Form>().Where(f => !f.Visible && !f.InvokeRequired).ToList())
+                    left.Dispose();
+            });
             timer = new System.Threading.Timer(_ =>
             {
                 Form[] forms;

@@ -57,6 +57,10 @@ namespace DorneTra.Tests
             {
                 users?.튰();
             }
+            // The dialogs a test showed close with the page, as when the property sheet closes: left open, they would
+            // take the error messages of later tests.
+            foreach (Form shown in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+                shown.Dispose();
             host.Dispose();
             cloud.Dispose();
             Settings.Default.GraphEndpoint = savedGraph;

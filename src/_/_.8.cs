@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace 틳
@@ -22,16 +21,7 @@ namespace 틳
             튧.틝(message);
             if (!silent)
             {
-                // Shown on the thread that draws the program's windows: GDI+ under Mono draws on one thread at a time.
-                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault();
-                if (window != null && window.InvokeRequired)
-                {
-                    window.BeginInvoke((Action)(() => MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error)));
-                }
-                else
-                {
-                    MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
+                MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
