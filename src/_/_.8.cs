@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace 틳
@@ -21,7 +22,16 @@ namespace 틳
             튧.틝(message);
             if (!silent)
             {
-                MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Shown on the thread of the program's windows: GDI+ under Mono draws text on one thread at a time.
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+                if (window != null && window.InvokeRequired)
+                {
+                    window.BeginInvoke((Action)(() => MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error)));
+                }
+                else
+                {
+                    MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
