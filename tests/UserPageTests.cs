@@ -74,21 +74,7 @@ namespace DorneTra.Tests
         // The selection as Active Directory Users and Computers hands it over: DSOBJECTNAMES with the users' paths.
         private 튭 Select(params string[] names)
         {
-            string[] paths = names.Select(cn => "LDAP://dc01.contoso.com/CN=" + cn + OU).ToArray();
-            List<byte> data = new List<byte>(new byte[16]);
-            data.AddRange(BitConverter.GetBytes((uint)paths.Length));
-            List<byte> strings = new List<byte>();
-            foreach (string path in paths)
-            {
-                data.AddRange(BitConverter.GetBytes(0u));
-                data.AddRange(BitConverter.GetBytes(0u));
-                data.AddRange(BitConverter.GetBytes((uint)(20 + 16 * paths.Length + strings.Count)));
-                data.AddRange(BitConverter.GetBytes(0u));
-                strings.AddRange(Encoding.Unicode.GetBytes(path + "\0"));
-            }
-            data.AddRange(strings);
-            SharedDataItem item = new SharedDataItem("DSOBJECTNAMES");
-            item.SetData(data.ToArray());
+            SharedDataItem item = DsObjectNames.Of(names);
             users = new 튭(new 틳.틳(item));
             for (int i = 0; i < names.Length; i++)
             {
