@@ -224,5 +224,35 @@ namespace DorneTra.Tests
             Assert.Equal(archive, new Guid(again.msExchArchiveGUID));
             Assert.Equal("In-Place Archive - Megan Bowen", again.msExchArchiveName);
         }
+
+        // A commit writes the remote type of the user's kind of mailbox, keeping its archive flags (2 provision,
+        // 16 deprovision); a licence that brings Exchange also writes the archive of the mailbox.
+        [Theory]
+        [InlineData("Regular", 4L, true, -2147483642, 2147483648L, 4L)]
+        [InlineData("Room", 6L, false, -2147481850, 8589934592L, 38L)]
+        [InlineData("Equipment", 20L, false, -2147481594, 17179869184L, 84L)]
+        [InlineData("Shared", 4L, false, -2147483642, 34359738368L, 100L)]
+        public void EachMailboxKindCommitsItsRecipientTypeAndArchive(string kind, long remote, bool licence, int displayType, long typeDetails, long remoteAfter)
+        {
+            튉.틳("adele@contoso.com", p => p.Add("Type", kind)).Wait();
+            new User(Entry("Adele Vance")) { msExchRemoteRecipientType = remote, msExchArchiveGUID = null, msExchArchiveName = null }.CommitDirectoryChanges();
+            var user = new RecipientProfile(Entry("Adele Vance"), new SynchronizationContext(), false, false);
+            Assert.True(SpinWait.SpinUntil(() => user.CloudUser.IsLoaded && user.Mailbox.IsLoaded, 20000));
+            if (licence)
+                user.AssignLicense = "O365_BUSINESS_PREMIUM";
+            using (var dialogs = new Dialogs())
+            {
+                user.CommitChanges(false).Wait();
+                user.Dispose();
+                Assert.Empty(dialogs.Shown);
+            }
+
+            var again = new User(Entry("Adele Vance"));
+            Assert.Equal(displayType, Read("Adele Vance", "msExchRecipientDisplayType"));
+            Assert.Equal(typeDetails, again.msExchRecipientTypeDetails);
+            Assert.Equal(remoteAfter, again.msExchRemoteRecipientType);
+            Assert.Equal(licence ? new Guid("e1a2b3c4-d5e6-4f70-8a9b-0c1d2e3f4b02").ToByteArray() : null, again.msExchArchiveGUID);
+            Assert.Equal(licence ? "In-Place Archive - Adele Vance" : null, again.msExchArchiveName);
+        }
     }
 }

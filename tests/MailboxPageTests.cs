@@ -277,6 +277,51 @@ namespace DorneTra.Tests
             Assert.Equal("SharedMailbox", Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
         }
 
+        // A user without a cloud user: the user mailbox needs an Exchange Online licence that the user lacks.
+        [Fact]
+        public void CreatesAUserMailboxAfterTheLicenceWarning()
+        {
+            틼 page = Bind("Lynne Robbins");
+            ComboBox type = Field<ComboBox>(page, "typeComboBox");
+            Assert.True(Field<Button>(page, "applyTypeButton").Visible);
+            using (var dialogs = new Dialogs())
+            {
+                type.SelectedValue = "SharedMailbox";
+                type.SelectedValue = "UserMailbox";
+                Assert.Equal(new[] { "Mailbox" }, dialogs.Shown);
+            }
+            Call(page, "ApplyTypeButton_Click");
+            // Asked before the mailbox exists, Exchange Online would answer with an error message.
+            Assert.True(SpinWait.SpinUntil(() => users[0].IsSynchronized, 20000));
+            Assert.Equal("UserMailbox", Mailbox("lynne@contoso.com").Members["RecipientTypeDetails"].Value);
+        }
+
+        [Fact]
+        public void CreatesASharedMailboxWithItsDirectoryAttributes()
+        {
+            Select("Lynne Robbins");
+            users.틆().RecipientTypeDetails = "SharedMailbox"; // as the page's type box sets it
+            users.틚();
+            Assert.True(SpinWait.SpinUntil(() => Equals(Read("Lynne Robbins", "mailNickname"), "lynne"), 20000));
+            // 34359738368 = 8 << 32: a remote shared mailbox.
+            Assert.Equal(8, ((DorneTraSnapIn.IADsLargeInteger)Read("Lynne Robbins", "msExchRecipientTypeDetails")).HighPart);
+            Assert.Equal("SharedMailbox", Mailbox("lynne@contoso.com").Members["RecipientTypeDetails"].Value);
+        }
+
+        [Fact]
+        public void RoomBookingSettingsReachExchange()
+        {
+            틼 page = Bind("Conference Room 101");
+            Assert.True(Field<Button>(page, "viewMoveMailboxButton").Enabled);
+            using (var dialogs = new Dialogs(DialogResult.OK, f => Ui.Find<TextBox>(f, "bookingWindowTextBox").Text = "30"))
+            {
+                Call(page, "ViewMoveMailboxButton_Click");
+                Assert.Equal(new[] { "Booking settings - Conference Room 101" }, dialogs.Shown);
+            }
+            Commit();
+            Assert.Equal("30", new DorneTra.Shared.PowershellObjects.CalendarProcessing(튉.틹("room101").Result).BookingWindowInDaysText);
+        }
+
         [Fact]
         public void HidesFromAddressListsInTheDirectory()
         {

@@ -1,6 +1,8 @@
 using System;
+using System.DirectoryServices;
 using System.IO;
 using System.Management.Automation.Runspaces;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DorneTra.Core;
@@ -113,19 +115,35 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public void ConfirmPromptAnswerIsKeptWithDoNotAskAgain()
+        public void ChangedUsersAreAskedAboutOnceWhenTheAnswerIsKept()
         {
-            using (new Dialogs(DialogResult.Yes, form => ((CheckBox)form.Controls["optionCheckBox"]).Checked = true))
+            string directory = Path.GetTempFileName();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "directory.json"), directory, true);
+            DirectoryStore.FilePath = directory;
+            DirectoryStore.CurrentAccount = "admin";
+            using (new SavedSettings("CloudVersion", "GraphEndpoint", "ExchangeEndpoint", "AutoUpdateProxyAddresses"))
             {
-                Ui.Run(() =>
+                Settings.Default.CloudVersion = "standard";
+                Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
+                Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
+                Settings.Default.AutoUpdateProxyAddresses = "Ask";
+                Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
+                틺<튉>.틝((string)null);
+                SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+                var users = new 튭(new 틳.틳(DsObjectNames.Of("Alex Wilber")));
+                Assert.True(SpinWait.SpinUntil(() => users[0].CloudUser.IsLoaded && users[0].Mailbox.IsLoaded, 20000));
+
+                // A new kind of mailbox asks whether to synchronize; the kept answer is not asked again.
+                using (var dialogs = new Dialogs(DialogResult.Yes, form => ((CheckBox)form.Controls["optionCheckBox"]).Checked = true))
                 {
-                    using (ConfirmPrompt prompt = new ConfirmPrompt())
-                    {
-                        Assert.Equal(DialogResult.Yes, prompt.ShowDialog());
-                        Assert.True(prompt.IsOptionChecked());
-                    }
-                });
+                    Ui.Run(() => users.Execute("Shared"));
+                    Assert.Equal("Always", Settings.Default.AutoUpdateProxyAddresses);
+                    Ui.Run(() => users.Execute("Shared"));
+                    users.튰();
+                    Assert.Equal(new[] { "Synchronize changed users" }, dialogs.Shown);
+                }
             }
+            File.Delete(directory);
         }
     }
 }

@@ -27,6 +27,11 @@ namespace 틳
         private readonly ReadOnlyCollection<ActiveDirectoryContact> contacts;
         private bool startSyncOnCommit = false;
 
+        static 튏()
+        {
+            PropertyChangedEvents.Register(typeof(튏), typeof(ActiveDirectoryContact), typeof(Recipients.RecipientInfo));
+        }
+
         internal 튏(틳 selection)
         {
             DirectoryEntry[] adObjects = selection.GetADObjects();

@@ -36,7 +36,7 @@ namespace 틳
 
         internal Guid ArchiveGuid => Guid.TryParse(mailbox?.Members["ArchiveGuid"]?.Value?.ToString(), out Guid guid) ? guid : Guid.Empty;
 
-        internal string ArchiveName => (mailbox?.Members["ArchiveName"]?.Value as System.Collections.IList)?.Count > 0 ? ((System.Collections.IList)mailbox.Members["ArchiveName"].Value)[0].ToString() : mailbox?.Members["ArchiveName"]?.Value as string;
+        internal string ArchiveName => System.Linq.Enumerable.FirstOrDefault(Values(mailbox?.Members["ArchiveName"]?.Value));
 
         internal MailboxPermission[] FullAccessPermissions { get; set; }
 

@@ -60,6 +60,7 @@ namespace Microsoft.ManagementConsole.Advanced
 
             OKButton.Click += (s, e) => ClickOK();
             ApplyButton.Click += (s, e) => ClickApply();
+            CancelButtonOfSheet.Click += (s, e) => Close();
             tabs.Selecting += (s, e) => e.Cancel = active != null && !active.KillActive();
             tabs.Selected += (s, e) => Activate(e.TabPageIndex);
             Shown += (s, e) => Activate(tabs.SelectedIndex);

@@ -20,12 +20,19 @@ namespace Pririza.DorneTra.Properties
         }
 
         // Mono writes a setting that still has its default value as an empty value, which then hides the
-        // default at the next start: every setting is saved with the value it has.
+        // default at the next start: every setting is saved with the value it has (set on its stored value, so
+        // that saving raises no PropertyChanged). Loads save from several threads, and Mono's file writes do not wait for each other.
         public override void Save()
         {
-            foreach (global::System.Configuration.SettingsProperty property in this.Properties)
-                this[property.Name] = this[property.Name];
-            base.Save();
+            lock (this)
+            {
+                foreach (global::System.Configuration.SettingsProperty property in this.Properties)
+                {
+                    object value = this[property.Name];
+                    this.PropertyValues[property.Name].PropertyValue = value;
+                }
+                base.Save();
+            }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
