@@ -44,6 +44,8 @@ namespace DorneTra.Example
             var data = new Dictionary<string, byte[]> { { "DsObjectNames", DsObjectNames(selection) } };
 
             Application.EnableVisualStyles();
+            // The console window of Active Directory Users and Computers, open behind the property sheet as in MMC.
+            new Form { Text = "Active Directory Users and Computers" }.Show();
             Application.Run(PropertySheet.Open(typeof(틳.UserSheetExtension).Assembly, nodeTypes[selection[0].SchemaClassName], title, data));
         }
 
