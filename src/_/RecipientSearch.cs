@@ -1,49 +1,34 @@
-using System;
+using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Linq;
 using System.Management.Automation;
-using System.Windows.Forms;
 
 namespace 틳
 {
     // Finds the mail recipients of the directory by name or e-mail address; for delegates only users.
-    public class 튪 : Form
+    public class 튪 : 팅
     {
-        private System.ComponentModel.IContainer components;
-        private TextBox searchTextBox;
-        private Button searchButton;
-        private ListBox resultListBox;
-        private Button okButton;
-        private Button cancelButton;
-
         internal bool isDelegateSearch;
 
-        public 튪(bool multiSelect)
+        public 튪(bool multiSelect) : base(multiSelect)
         {
-            InitializeComponent();
-            튤.SetDefaultBackColor(this);
-            resultListBox.SelectionMode = multiSelect ? SelectionMode.MultiExtended : SelectionMode.One;
             resultListBox.DisplayMember = "NameWithMail";
+            this.Name = "SelectMailRecipients";
         }
 
-        internal 틜[] 틳()
+        internal new 틜[] 틳()
         {
             return resultListBox.SelectedItems.Cast<틜>().ToArray();
         }
 
-        internal void Search(string text)
+        protected override string Classes()
         {
-            string value = text.Trim().Replace("(", "\\28").Replace(")", "\\29").Replace("*", "\\2a");
-            string classes = isDelegateSearch ? "(objectClass=user)" : "(|(objectClass=user)(objectClass=contact)(objectClass=group))";
-            string filter = "(&" + classes + "(mail=*)(|(cn=" + value + "*)(displayName=" + value + "*)(mail=" + value + "*)))";
-            using (DirectorySearcher searcher = new DirectorySearcher(filter))
-            {
-                resultListBox.DataSource = searcher.FindAll().Cast<SearchResult>()
-                    .Select(result => result.GetDirectoryEntry())
-                    .Select(entry => Recipient(entry))
-                    .OrderBy(recipient => recipient.DisplayName)
-                    .ToArray();
-            }
+            return (isDelegateSearch ? "(objectClass=user)" : base.Classes()) + "(mail=*)";
+        }
+
+        protected override object[] Results(IEnumerable<DirectoryEntry> entries)
+        {
+            return entries.Select(entry => Recipient(entry)).OrderBy(recipient => recipient.DisplayName).ToArray();
         }
 
         private static 틜 Recipient(DirectoryEntry entry)
@@ -54,85 +39,6 @@ namespace 틳
             recipient.Members.Add(new PSNoteProperty("PrimarySmtpAddress", mail));
             recipient.Members.Add(new PSNoteProperty("Identity", mail));
             return new 틜(recipient);
-        }
-
-        private void OnSearchClick(object sender, EventArgs e)
-        {
-            try
-            {
-                Search(searchTextBox.Text);
-            }
-            catch (Exception ex)
-            {
-                튧.틳(ex, false);
-            }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.searchTextBox = new System.Windows.Forms.TextBox();
-            this.searchButton = new System.Windows.Forms.Button();
-            this.resultListBox = new System.Windows.Forms.ListBox();
-            this.okButton = new System.Windows.Forms.Button();
-            this.cancelButton = new System.Windows.Forms.Button();
-            this.SuspendLayout();
-            this.searchTextBox.Location = new System.Drawing.Point(12, 12);
-            this.searchTextBox.Name = "searchTextBox";
-            this.searchTextBox.Size = new System.Drawing.Size(229, 20);
-            this.searchTextBox.TabIndex = 0;
-            this.searchButton.Location = new System.Drawing.Point(247, 10);
-            this.searchButton.Name = "searchButton";
-            this.searchButton.Size = new System.Drawing.Size(75, 23);
-            this.searchButton.TabIndex = 1;
-            this.searchButton.Text = "Search";
-            this.searchButton.UseVisualStyleBackColor = true;
-            this.searchButton.Click += new System.EventHandler(this.OnSearchClick);
-            this.resultListBox.FormattingEnabled = true;
-            this.resultListBox.Location = new System.Drawing.Point(12, 41);
-            this.resultListBox.Name = "resultListBox";
-            this.resultListBox.Size = new System.Drawing.Size(310, 160);
-            this.resultListBox.TabIndex = 2;
-            this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.okButton.Location = new System.Drawing.Point(166, 211);
-            this.okButton.Name = "okButton";
-            this.okButton.Size = new System.Drawing.Size(75, 23);
-            this.okButton.TabIndex = 3;
-            this.okButton.Text = "OK";
-            this.okButton.UseVisualStyleBackColor = true;
-            this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.cancelButton.Location = new System.Drawing.Point(247, 211);
-            this.cancelButton.Name = "cancelButton";
-            this.cancelButton.Size = new System.Drawing.Size(75, 23);
-            this.cancelButton.TabIndex = 4;
-            this.cancelButton.Text = "Cancel";
-            this.cancelButton.UseVisualStyleBackColor = true;
-            this.AcceptButton = this.searchButton;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.cancelButton;
-            this.ClientSize = new System.Drawing.Size(334, 246);
-            this.Controls.Add(this.searchTextBox);
-            this.Controls.Add(this.searchButton);
-            this.Controls.Add(this.resultListBox);
-            this.Controls.Add(this.okButton);
-            this.Controls.Add(this.cancelButton);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "SelectMailRecipients";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Select recipients";
-            this.ResumeLayout(false);
-            this.PerformLayout();
         }
     }
 }

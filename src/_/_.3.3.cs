@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -51,7 +52,7 @@ namespace 틳
         private System.ComponentModel.IContainer components;
         private TextBox searchTextBox;
         private Button searchButton;
-        private ListBox resultListBox;
+        protected ListBox resultListBox;
         private Button okButton;
         private Button cancelButton;
 
@@ -75,16 +76,26 @@ namespace 틳
         internal void Search(string text)
         {
             string value = text.Trim().Replace("(", "\\28").Replace(")", "\\29").Replace("*", "\\2a");
-            string filter = "(&(|(objectClass=user)(objectClass=contact)(objectClass=group))(|(cn=" + value + "*)(displayName=" + value + "*)(mail=" + value + "*)))";
+            string filter = "(&" + Classes() + "(|(cn=" + value + "*)(displayName=" + value + "*)(mail=" + value + "*)))";
             using (DirectorySearcher searcher = new DirectorySearcher(filter))
             {
-                resultListBox.DataSource = searcher.FindAll().Cast<SearchResult>()
-                    .Select(result => result.GetDirectoryEntry())
-                    .Select(entry => new 튯(entry, (string)entry.Properties["distinguishedName"].Value))
-                    .Where(member => !(member.IsGroup && ExcludeGroups) && !(member.IsDistributionList && ExcludeDistributionList))
-                    .OrderBy(member => member.DisplayName)
-                    .ToArray();
+                resultListBox.DataSource = Results(searcher.FindAll().Cast<SearchResult>().Select(result => result.GetDirectoryEntry()));
             }
+        }
+
+        // The objects searched for, and the results shown for the entries found.
+        protected virtual string Classes()
+        {
+            return "(|(objectClass=user)(objectClass=contact)(objectClass=group))";
+        }
+
+        protected virtual object[] Results(IEnumerable<DirectoryEntry> entries)
+        {
+            return entries
+                .Select(entry => new 튯(entry, (string)entry.Properties["distinguishedName"].Value))
+                .Where(member => !(member.IsGroup && ExcludeGroups) && !(member.IsDistributionList && ExcludeDistributionList))
+                .OrderBy(member => member.DisplayName)
+                .ToArray();
         }
 
         private void OnSearchClick(object sender, EventArgs e)
