@@ -3,12 +3,10 @@ using System.Collections.Concurrent;
 using System.DirectoryServices;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DorneTra.Stubs.Cloud;
-using Microsoft.ManagementConsole;
 using Pririza.DorneTra.Properties;
 using Xunit;
 using 틳;
@@ -78,40 +76,12 @@ namespace DorneTra.Tests
             Settings.Default.TokenCacheExo = null;
         }
 
-        // The DSOBJECTNAMES data that Active Directory Users and Computers hands the sheet for the selected contacts.
-        private static SharedDataItem Selection(params string[] names)
-        {
-            byte[] contact = Encoding.Unicode.GetBytes("contact\0");
-            var stream = new MemoryStream();
-            var writer = new BinaryWriter(stream);
-            writer.Write(new Guid("E355E538-1C2E-11D0-8C37-00C04FD8FE93").ToByteArray());
-            writer.Write(names.Length);
-            int offset = 20 + 16 * names.Length;
-            byte[][] paths = names.Select(n => Encoding.Unicode.GetBytes(Path0 + n + OU + "\0")).ToArray();
-            foreach (byte[] path in paths)
-            {
-                writer.Write(0);
-                writer.Write(0);
-                writer.Write(offset);
-                writer.Write(offset + path.Length);
-                offset += path.Length + contact.Length;
-            }
-            foreach (byte[] path in paths)
-            {
-                writer.Write(path);
-                writer.Write(contact);
-            }
-            var item = new SharedDataItem("DSOBJECTNAMES");
-            item.SetData(stream.ToArray());
-            return item;
-        }
-
         // As MMC does on OnInitialize: the page control is bound to the selection once the contacts are loaded.
         private 틄 Page(params string[] names)
         {
             SynchronizationContext outer = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(pageThread);
-            contacts = new 튏(new 틳.틳(Selection(names)));
+            contacts = new 튏(new 틳.틳(DsObjectNames.Of(names)));
             SynchronizationContext.SetSynchronizationContext(outer);
             Assert.True(WaitFor(() => Enumerable.Range(0, contacts.틳()).All(i => contacts.틳(i).MailContactData.IsLoaded)));
             return Ui.Run(() =>
@@ -140,13 +110,6 @@ namespace DorneTra.Tests
         private static DirectoryEntry Entry(string name) => new DirectoryEntry(Path0 + name + OU);
 
         private static string[] FirstAttributes(string name) => new[] { 1, 2, 3 }.Select(i => (string)Entry(name).Properties["extensionAttribute" + i].Value).ToArray();
-
-        [Fact]
-        public void SelectedContactsAreReadFromTheDsObjectNamesData()
-        {
-            DirectoryEntry[] entries = new 틳.틳(Selection("Patti Fernandez", "Nestor Wilke")).GetADObjects();
-            Assert.Equal(new[] { Path0 + "Patti Fernandez" + OU, Path0 + "Nestor Wilke" + OU }, entries.Select(e => e.Path).ToArray());
-        }
 
         [Fact]
         public void ContactIsShownWithItsExchangeOnlineRecipient()

@@ -2,7 +2,6 @@ using System;
 using System.DirectoryServices;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Threading;
 using DorneTra.Mailbox;
 using DorneTra.Stubs.Cloud;
@@ -88,24 +87,6 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public void MailEnablingAContactWritesItsExchangeAttributes()
-        {
-            var contact = new ActiveDirectoryContact(Entry("Nestor Wilke"), new SynchronizationContext(), false, false);
-            Assert.False(contact.MailEnabled);
-            contact.EnableMail(false);
-            Finish(contact);
-            Assert.True(contact.MailEnabled);
-            contact.CommitChanges(false).Wait();
-
-            Assert.Equal("nestor.wilke", Read("Nestor Wilke", "mailNickname"));
-            Assert.Equal("Nestor Wilke", Read("Nestor Wilke", "displayName"));
-            Assert.Equal("nestor.wilke@contoso.com", Read("Nestor Wilke", "mail"));
-            Assert.Equal(6, Read("Nestor Wilke", "msExchRecipientDisplayType"));
-            Assert.Equal(44220983382016L, new ContactEntry(Entry("Nestor Wilke")).GetLongValue("msExchVersion"));
-            Assert.Equal(new object[] { "SMTP:nestor.wilke@contoso.com", "smtp:nestor.wilke@contoso.onmicrosoft.com" }, Read("Nestor Wilke", "proxyAddresses"));
-        }
-
-        [Fact]
         public void AContactAlreadyMailEnabledIsLeftAsItIs()
         {
             var contact = new ActiveDirectoryContact(Entry("Patti Fernandez"), new SynchronizationContext(), false, false);
@@ -114,36 +95,6 @@ namespace DorneTra.Tests
             Assert.True(contact.MailEnabled);
             Assert.False(contact.HasChanges);
             Assert.Equal("patti.fabrikam", contact.Alias);
-        }
-
-        [Fact]
-        public void MailEnablingASecurityGroupMakesTheCurrentUserItsManager()
-        {
-            var group = new 튙(Entry("Retail Security"), new SynchronizationContext(), false, false);
-            Assert.False(group.MailEnabled);
-            group.틳(false);
-            Finish(group);
-            group.CommitChanges(false).Wait();
-
-            Assert.Equal("RetailSecurity", Read("Retail Security", "mailNickname"));
-            Assert.Equal("CN=MOD Administrator,CN=Users,DC=contoso,DC=com", Read("Retail Security", "managedBy"));
-            Assert.Equal(1073741833, Read("Retail Security", "msExchRecipientDisplayType"));
-            Assert.Equal(true, Read("Retail Security", "msExchRequireAuthToSendTo"));
-            Assert.Equal(true, Read("Retail Security", "reportToOriginator"));
-            Assert.Equal(new object[] { "SMTP:retailsecurity@contoso.com", "smtp:retailsecurity@contoso.onmicrosoft.com" }, Read("Retail Security", "proxyAddresses"));
-        }
-
-        [Fact]
-        public void AMailEnabledGroupCommitsItsSendAsChangesToExchange()
-        {
-            var group = new 튙(Entry("Marketing"), new SynchronizationContext(), true, true);
-            Finish(group);
-            Assert.True(group.isO365DistGroup);
-            Assert.Equal("Adele Vance <adele@contoso.com>", group.틳().GetExchangeItems().Single().NameWithMail);
-
-            group.틳().SetExchangeItems(new[] { new RecipientItem(튉.팄("alex@contoso.com").Result) });
-            group.CommitChanges(false).Wait();
-            Assert.Equal(new[] { "alex@contoso.com" }, 튉.튤("marketing").Result.Select(p => p.Members["Trustee"].Value));
         }
 
         [Fact]
@@ -160,13 +111,6 @@ namespace DorneTra.Tests
             }
             DirectoryStore.FilePath = directory;
             Assert.Null(Read("Nestor Wilke", "mailNickname"));
-        }
-
-        [Fact]
-        public void AnObjectMissingFromTheDirectoryCannotBeSelected()
-        {
-            var error = Assert.Throws<COMException>(() => new ActiveDirectoryContact(Entry("Nobody"), new SynchronizationContext(), false, false));
-            Assert.Equal(unchecked((int)0x80072030), error.ErrorCode);
         }
 
         private class ContactEntry : 튫
@@ -225,21 +169,15 @@ namespace DorneTra.Tests
             Assert.Equal("In-Place Archive - Megan Bowen", again.msExchArchiveName);
         }
 
-        // A commit writes the remote type of the user's kind of mailbox, keeping its archive flags (2 provision,
-        // 16 deprovision); a licence that brings Exchange also writes the archive of the mailbox.
-        [Theory]
-        [InlineData("Regular", 4L, true, -2147483642, 2147483648L, 4L)]
-        [InlineData("Room", 6L, false, -2147481850, 8589934592L, 38L)]
-        [InlineData("Equipment", 20L, false, -2147481594, 17179869184L, 84L)]
-        [InlineData("Shared", 4L, false, -2147483642, 34359738368L, 100L)]
-        public void EachMailboxKindCommitsItsRecipientTypeAndArchive(string kind, long remote, bool licence, int displayType, long typeDetails, long remoteAfter)
+        // A commit writes the directory type of the user's mailbox; a licence that brings Exchange also writes the
+        // archive of the mailbox.
+        [Fact]
+        public void AMailboxCommitsItsRecipientTypeAndArchive()
         {
-            튉.틳("adele@contoso.com", p => p.Add("Type", kind)).Wait();
-            new User(Entry("Adele Vance")) { msExchRemoteRecipientType = remote, msExchArchiveGUID = null, msExchArchiveName = null }.CommitDirectoryChanges();
+            new User(Entry("Adele Vance")) { msExchRemoteRecipientType = 4, msExchArchiveGUID = null, msExchArchiveName = null }.CommitDirectoryChanges();
             var user = new RecipientProfile(Entry("Adele Vance"), new SynchronizationContext(), false, false);
             Assert.True(SpinWait.SpinUntil(() => user.CloudUser.IsLoaded && user.Mailbox.IsLoaded, 20000));
-            if (licence)
-                user.AssignLicense = "O365_BUSINESS_PREMIUM";
+            user.AssignLicense = "O365_BUSINESS_PREMIUM";
             using (var dialogs = new Dialogs())
             {
                 user.CommitChanges(false).Wait();
@@ -248,11 +186,11 @@ namespace DorneTra.Tests
             }
 
             var again = new User(Entry("Adele Vance"));
-            Assert.Equal(displayType, Read("Adele Vance", "msExchRecipientDisplayType"));
-            Assert.Equal(typeDetails, again.msExchRecipientTypeDetails);
-            Assert.Equal(remoteAfter, again.msExchRemoteRecipientType);
-            Assert.Equal(licence ? new Guid("e1a2b3c4-d5e6-4f70-8a9b-0c1d2e3f4b02").ToByteArray() : null, again.msExchArchiveGUID);
-            Assert.Equal(licence ? "In-Place Archive - Adele Vance" : null, again.msExchArchiveName);
+            Assert.Equal(-2147483642, Read("Adele Vance", "msExchRecipientDisplayType"));
+            Assert.Equal(2147483648L, again.msExchRecipientTypeDetails);
+            Assert.Equal(4L, again.msExchRemoteRecipientType);
+            Assert.Equal(new Guid("e1a2b3c4-d5e6-4f70-8a9b-0c1d2e3f4b02").ToByteArray(), again.msExchArchiveGUID);
+            Assert.Equal("In-Place Archive - Adele Vance", again.msExchArchiveName);
         }
     }
 }

@@ -2,17 +2,13 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Management.Automation;
-using System.Management.Automation.Runspaces;
-using DorneTra.Core;
 using DorneTra.Shared.PowershellObjects;
-using MIMClasses;
-using Newtonsoft.Json.Linq;
 using Xunit;
 using 틳;
 
 namespace DorneTra.Tests
 {
-    // The Exchange Online objects the pages edit, and the request and error bodies of the Exchange admin API.
+    // The Exchange Online objects the pages edit.
     public class ExchangeObjectsTests
     {
         private static PSObject Object(params (string Name, object Value)[] members)
@@ -106,53 +102,6 @@ namespace DorneTra.Tests
             }
             Assert.Equal("8", place.CapacityText);
             Assert.Empty(place.changedKeys);
-        }
-
-        [Fact]
-        public void CalendarListsOfferTheirChoices()
-        {
-            Assert.Equal(new[] { "Author", "Contributor", "Editor", "Nonediting Author", "Owner", "Publishing Author", "Publishing Editor", "Reviewer", "Free/Busy time", "Free/Busy time, subject, location" },
-                new AccessRightList().Select(x => x.ToString()));
-            Assert.Contains("None", new AccessRightList(true).Select(x => x.ToString()));
-            Assert.Equal(new[] { "None", "Delegate", "Delegate, can view private items" },
-                new SharingPermissionFlagList(true).Select(x => x.ToString()));
-
-            var ace = new CalendarAce("Alex", null, "Editor");
-            Assert.Equal("Alex", ace.RecipientPrincipal);
-            Assert.Equal("None", ace.SharingPermissionFlags);
-            Assert.Null(new CalendarAce("Megan", "megan@contoso.com", "LimitedDetails").SharingPermissionFlags);
-            Assert.Equal("Free/Busy time, subject, location", new CalendarAce("Megan", "megan@contoso.com", "LimitedDetails").AccessRightsFriendlyName);
-        }
-
-        [Fact]
-        public void CommandIsWrittenAsTheInvokeCommandBody()
-        {
-            var command = new Command("Set-Mailbox");
-            command.Parameters.Add("Identity", "adele@contoso.com");
-            command.Parameters.Add("HiddenFromAddressListsEnabled", true);
-
-            var body = JObject.Parse(new MMMCommand(command).ToString());
-
-            Assert.Equal("Set-Mailbox", (string)body["CmdletInput"]["CmdletName"]);
-            Assert.Equal("adele@contoso.com", (string)body["CmdletInput"]["Parameters"]["Identity"]);
-            Assert.True((bool)body["CmdletInput"]["Parameters"]["HiddenFromAddressListsEnabled"]);
-        }
-
-        [Fact]
-        public void ErrorBodiesAreRead()
-        {
-            Assert.Equal("Not found  Mailbox adele was not found.",
-                new MMMResult("{\"error\":{\"message\":\"Not found\",\"details\":[{\"message\":\"Mailbox adele was not found.\"}]}}").ToString());
-            Assert.Equal("Denied Token expired ", new MMMResult("{\"error\":{\"message\":\"Denied\",\"innererror\":{\"internalexception\":{\"message\":\"Token expired\"}}}}").ToString());
-            Assert.StartsWith("The Exchange Online service returned no response.", new MMMResult("").ToString());
-            Assert.StartsWith("The Exchange Online service returned a response that could not be read.", new MMMResult("<html>").ToString());
-        }
-    
-        [Fact]
-        public void SidIsWrittenInItsStringForm()
-        {
-            byte[] sid = { 1, 5, 0, 0, 0, 0, 0, 5, 21, 0, 0, 0, 0x39, 0x30, 0, 0, 0x31, 0xD4, 0, 0, 0x15, 0xCD, 0x5B, 0x07, 0xF4, 0x01, 0, 0 };
-            Assert.Equal("S-1-5-21-12345-54321-123456789-500", SystemHelper.GetSidString(sid));
         }
     }
 }

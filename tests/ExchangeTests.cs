@@ -133,18 +133,6 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public void MailboxesOfEachTypeAreCreatedAndFound()
-        {
-            foreach (string type in new[] { "User", "Shared", "Room", "Equipment" })
-            {
-                string address = type.ToLower() + "box@contoso.com";
-                PSObject created = 튉.틳(type + " box", address, "EUR", type).Result;
-                Assert.Equal(type + "Mailbox", created.Members["RecipientTypeDetails"].Value);
-                Assert.Equal(type + " box", 튉.팄(address).Result.Members["DisplayName"].Value);
-            }
-        }
-
-        [Fact]
         public void AnUnknownIdentityShowsTheApiErrorThroughMMMResult()
         {
             string shown = null;

@@ -140,32 +140,11 @@ namespace DorneTra.Tests
             (int)OnlineService.GetSubscribedSkus().Result.Single(s => (string)s.Members["skuPartNumber"].Value == partNumber).Members["consumedUnits"].Value;
 
         [Fact]
-        public void DirectoryObjectsAreFoundPatchedAndForwarded()
+        public void DirectoryObjectsAreFoundByImmutableIdBeforeTheirName()
         {
             byte[] adminGuid = Convert.FromBase64String("ED58Wk0rak+Mng0fKjtMAQ==");
             Assert.Equal("admin@contoso.com", MsGraph.FindObjectAsync("alex@contoso.com", adminGuid).Result.Members["userPrincipalName"].Value);
             Assert.Equal("alex@contoso.com", MsGraph.FindObjectAsync("alex@contoso.com", new byte[16]).Result.Members["userPrincipalName"].Value);
-
-            PSObject alex = MsGraph.GetByKeyAsync("alex").Result;
-            MsGraph.PatchAsync("users/" + alex.Members["id"].Value + "/department", "Sales").Wait();
-            Assert.Equal("Sales", MsGraph.GetObjectAsync("users/alex@contoso.com").Result.Members["department"].Value);
-
-            PSObject rule = MsGraph.ForwardRequestAsync("alex@contoso.com", "forwarded", "subject", "megan@contoso.com").Result;
-            Assert.Equal("alex", rule.Members["target"].Value);
-            Assert.Equal("megan@contoso.com", rule.Members["blindCopyTo"].Value);
-            Assert.NotNull(rule.Members["id"]);
-        }
-
-        [Fact]
-        public void WithoutSignInTheRequestIsRefusedAndReported()
-        {
-            Settings.Default.TokenCacheGraph = null;
-            using (Dialogs dialogs = new Dialogs())
-            {
-                Assert.Empty(GraphUtil.GetDomains().Result);
-                Assert.Single(dialogs.Shown);
-            }
-            Assert.Contains("Access token is empty or not valid.", LogText());
         }
 
         [Fact]

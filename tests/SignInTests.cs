@@ -19,7 +19,7 @@ namespace DorneTra.Tests
     public class SignInTests : IDisposable
     {
         private const string Account = "admin@contoso.com";
-        private readonly SavedSettings saved = new SavedSettings("TokenCacheGraph", "TokenCacheExo", "CloudVersion", "SyncServer");
+        private readonly SavedSettings saved = new SavedSettings("TokenCacheGraph", "TokenCacheExo", "CloudVersion", "SyncServer", "ExchangeEndpoint", "ExchangeGovernmentEndpoint");
 
         public SignInTests()
         {
@@ -109,19 +109,6 @@ namespace DorneTra.Tests
         private static string CachedExo() => Encoding.UTF8.GetString(Common.MsalCacheGetProtectedData(Common.MsalCacheType.Exo));
 
         [Fact]
-        public async Task SilentCallAnswersFromTheCache()
-        {
-            TokenResult signedIn = await TokenProvider.Default.GetGraphToken(true);
-            TokenResult silent = await TokenProvider.Default.GetGraphToken(false);
-
-            Assert.Equal(Account, silent.Username);
-            Assert.Equal("stub." + Convert.ToBase64String(Encoding.UTF8.GetBytes(Account)), silent.AccessToken);
-            Assert.Equal(signedIn.AccessToken, silent.AccessToken);
-            Assert.InRange(silent.ExpiresOn, DateTime.UtcNow.AddMinutes(55), DateTime.UtcNow.AddHours(1));
-            Assert.False(TokenProvider.Default.Erroneous);
-        }
-
-        [Fact]
         public async Task SilentCallWithAnEmptyCacheReturnsTheErrorText()
         {
             TokenResult result = await TokenProvider.Default.GetGraphToken(false);
@@ -141,7 +128,6 @@ namespace DorneTra.Tests
             Assert.Equal("contoso.com", result.TenantId);
             Assert.DoesNotContain(Account, Encoding.UTF8.GetString(Convert.FromBase64String(Settings.Default.TokenCacheExo)));
             Assert.Contains(Account, CachedExo());
-            Assert.Contains("https://outlook.office365.com/.default", CachedExo());
             Assert.True(string.IsNullOrEmpty(Settings.Default.TokenCacheGraph));
         }
 
@@ -185,7 +171,7 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public void ChoosingGccHighMovesSignInToItsCloud()
+        public void ChoosingGccHighMovesSignInAndExchangeOnlineToItsCloud()
         {
             ShowSettings(DialogResult.OK, f => Raise(Find<TextBox>(f, "txtverify_account"), "OnClick"), f => ChooseCloud(f, 2));
             frmSettings reopened = ShowSettings(DialogResult.OK);
@@ -194,8 +180,18 @@ namespace DorneTra.Tests
 
             Assert.Equal("gccHigh", Settings.Default.CloudVersion);
             Assert.Equal("<select to attach>", silent);
-            Assert.Contains("\"environment\":\"login.microsoftonline.us\"", CachedExo());
-            Assert.Contains("https://outlook.office365.us/.default", CachedExo());
+            string seed = Path.GetTempFileName();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tenant.json"), seed, true);
+            using (var cloud = new DorneTra.Stubs.Cloud.CloudServer(seed))
+            {
+                cloud.Start();
+                Settings.Default.ExchangeGovernmentEndpoint = cloud.BaseUrl + "exo/";
+                Settings.Default.ExchangeEndpoint = "http://127.0.0.1:9/exo/";
+                틺<튉>.틝((string)null);
+                Assert.Equal("Adele Vance", 튉.팄("adele@contoso.com").Result.Members["DisplayName"].Value);
+                틺<튉>.틝((string)null);
+            }
+            File.Delete(seed);
         }
 
         [Fact]

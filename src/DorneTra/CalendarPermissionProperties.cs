@@ -31,8 +31,7 @@ namespace DorneTra
             this.Text = selectedMailboxX.Count() == 1 ? (Globalization.mbxCalendarPermissions + selectedMailboxX[0].FullName) : Globalization.mbxCalendarPermissionsMultiple;
 
             this.mailbox = selectedMailboxX.GetMailboxDetails();
-            this.calPermCollectionX = new MailboxPermissionCollection();
-            foreach (MailboxPermission ace in this.mailbox.CalendarPermissions ?? new MailboxPermission[0]) this.calPermCollectionX.Add(new MailboxPermission(ace));
+            this.calPermCollectionX = new MailboxPermissionCollection(this.mailbox.CalendarPermissions);
 
             // edit combobox
             cmbCalendarPermissionType.DataSource = new CalendarPermissionType(true);
@@ -203,7 +202,7 @@ namespace DorneTra
         /// </summary>
         public void UpdateDataSource()
         {
-            this.mailbox.CalendarPermissions = ((MailboxPermissionCollection)dataGridView1.DataSource).ToArray();
+            this.mailbox.CalendarPermissions = (MailboxPermissionCollection)dataGridView1.DataSource;
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace 틳
 
         internal MailboxPermission[] SendOnBehalfPermissions { get; set; }
 
-        internal MailboxPermission[] CalendarPermissions { get; set; }
+        internal DorneTra.Core.CalendarAceCollection CalendarPermissions { get; set; } = new DorneTra.Core.CalendarAceCollection();
 
         internal MailboxPermission[] ContactsPermissions { get; set; }
 

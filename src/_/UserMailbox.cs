@@ -346,7 +346,7 @@ namespace 틳
 
         internal void SetPlace(PlaceSettings settings) => Property(settings, true, PlaceKey);
 
-        internal void SetType(string type) => Property(type == RecipientTypeDetails ? null : type.Replace("Mailbox", string.Empty), true, TypeKey);
+        internal void SetType(string type) => Property(type == RecipientTypeDetails ? null : type.Replace("UserMailbox", "Regular").Replace("Mailbox", string.Empty), true, TypeKey);
 
         #endregion
 

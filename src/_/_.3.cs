@@ -34,7 +34,7 @@ namespace 틳
                 틺<튉>.팁(res.TenantId);
             }
 
-            base.틳(Settings.Default.CloudVersion?.ToLower() == a.hz.틝튑() ? $"{Settings.Default.ExchangeGovernmentEndpoint}{틺<튉>.튧()}{a.hz.튟튞()}" : $"{Settings.Default.ExchangeEndpoint}{틺<튉>.튧()}{a.hz.튟튞()}");
+            base.틳(Settings.Default.CloudVersion?.ToLower() == a.hz.틝튑() ? $"{a.hz.튟튕()}{틺<튉>.튧()}{a.hz.튟튞()}" : $"{a.hz.튟틶()}{틺<튉>.튧()}{a.hz.튟튞()}");
             return true;
         }
 

@@ -80,7 +80,7 @@ namespace a
         public static string 튟튏() { return "Get-CalendarProcessing"; }
         public static string 튟튑() { return "Get-MailboxAutoReplyConfiguration"; }
         public static string 튟튒() { return "propertyMoveMailboxLabel"; }
-        public static string 튟튕() { return ""; }
+        public static string 튟튕() { return Pririza.DorneTra.Properties.Settings.Default.ExchangeGovernmentEndpoint; }
         public static string 튟튖() { return "@"; }
         public static string 튟튗() { return "Exchange Online sign-in failed: "; }
         public static string 튟튘() { return "MailboxRegion"; }
@@ -138,7 +138,7 @@ namespace a
         public static string 튟티() { return "Set-UserPhoto"; }
         public static string 튟틳() { return "Forward mail and send automatic replies."; }
         public static string 튟틴() { return "Remove-MailboxPermission"; }
-        public static string 튟틶() { return ""; }
+        public static string 튟틶() { return Pririza.DorneTra.Properties.Settings.Default.ExchangeEndpoint; }
         public static string 튟틷() { return "viewMoveMailboxButton"; }
         public static string 튟틸() { return "Get-Place"; }
         public static string 튟틹() { return "Full Access, Send on Behalf and Send As rights of others."; }

@@ -335,7 +335,6 @@ namespace DorneTra.Stubs.Cloud
         private static readonly Dictionary<string, string> mailboxTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             ["Regular"] = "UserMailbox",
-            ["User"] = "UserMailbox",
             ["Shared"] = "SharedMailbox",
             ["Room"] = "RoomMailbox",
             ["Equipment"] = "EquipmentMailbox"

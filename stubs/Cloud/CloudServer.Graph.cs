@@ -53,12 +53,6 @@ namespace DorneTra.Stubs.Cloud
                 return;
             }
 
-            if (resource == "forwardingRules" && segments.Length == 1 && method == "POST")
-            {
-                AddForwardingRule(context, JObject.Parse(ReadBody(context)));
-                return;
-            }
-
             if (!directoryCollections.Contains(resource))
             {
                 WriteError(context, 400, "BadRequest", "Resource not found for the segment '" + resource + "'.");
@@ -101,12 +95,6 @@ namespace DorneTra.Stubs.Cloud
                 HandlePhoto(context, item, method);
             else if (action == "assignLicense" && method == "POST" && resource == "users")
                 AssignLicense(context, item);
-            else if (segments.Length == 3 && method == "PATCH")
-            {
-                JObject body = JObject.Parse(ReadBody(context));
-                item[action] = body["value"];
-                WriteNoContent(context);
-            }
             else if (segments.Length == 3 && method == "GET" && item[action] is JToken value && action != "photo")
             {
                 if (value is JArray references && (action == "members" || action == "owners"))
@@ -225,31 +213,6 @@ namespace DorneTra.Stubs.Cloud
                 }
             }
             yield return text.Substring(start);
-        }
-
-        // A forwarding rule of the mailbox whose alias is the rule's target; kept in the tenant.
-        private void AddForwardingRule(HttpListenerContext context, JObject rule)
-        {
-            string target = (string)rule["target"];
-            if (!((JArray)Tenant["users"]).Any(u => string.Equals((string)u["mailNickname"], target, StringComparison.OrdinalIgnoreCase)))
-            {
-                WriteError(context, 404, "Request_ResourceNotFound", "Mailbox '" + target + "' does not exist.");
-                return;
-            }
-            JObject stored = new JObject
-            {
-                ["id"] = Guid.NewGuid().ToString(),
-                ["command"] = rule["command"],
-                ["result"] = rule["result"],
-                ["target"] = target,
-                ["attributes"] = rule["attributes"],
-                ["options"] = rule["options"],
-                ["blindCopyTo"] = rule["value"]
-            };
-            if (!(Tenant["forwardingRules"] is JArray rules))
-                Tenant["forwardingRules"] = rules = new JArray();
-            rules.Add(stored);
-            WriteJson(context, 201, (bool?)rule["returnProperties"] == true ? stored : new JObject { ["id"] = stored["id"] });
         }
 
         private void HandlePhoto(HttpListenerContext context, JObject user, string method)

@@ -2,11 +2,11 @@
 // sign-in needs IEFRAME.dll or a system browser and the sign-in service, none of which can be had here.
 // Interactive sign-in signs in the account named by the appSettings key "SignInAccount" of the running
 // program's .config, with the access token "stub." + Base64(UTF8(upn)) that expires one hour later; with
-// none named it fails as a cancelled sign-in does. Silent calls answer only from the token cache.
+// none named it fails as a cancelled sign-in does. Silent calls answer only from the token cache, and each
+// cloud (the authority's host) keeps its own accounts there.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace Microsoft.Identity.Client
@@ -14,7 +14,6 @@ namespace Microsoft.Identity.Client
     public interface IAccount
     {
         string Username { get; }
-        string Environment { get; }
     }
 
     public interface IPublicClientApplication
@@ -80,43 +79,26 @@ namespace Microsoft.Identity.Client
 
     public class AuthenticationResult
     {
-        internal AuthenticationResult(string accessToken, DateTimeOffset expiresOn, string tenantId, IAccount account, IEnumerable<string> scopes)
+        internal AuthenticationResult(string accessToken, DateTimeOffset expiresOn, IAccount account)
         {
             AccessToken = accessToken;
             ExpiresOn = expiresOn;
-            TenantId = tenantId;
             Account = account;
-            Scopes = scopes;
+            TenantId = account.Username.Substring(account.Username.IndexOf('@') + 1);
         }
 
         public string AccessToken { get; }
         public DateTimeOffset ExpiresOn { get; }
         public string TenantId { get; }
         public IAccount Account { get; }
-        public IEnumerable<string> Scopes { get; }
     }
 
     public class MsalException : Exception
     {
-        public MsalException(string errorCode, string errorMessage) : base(errorMessage)
-        {
-            ErrorCode = errorCode;
-        }
-
-        public string ErrorCode { get; }
+        public MsalException(string errorCode, string errorMessage) : base(errorMessage) { }
     }
 
-    public class MsalClientException : MsalException
-    {
-        public MsalClientException(string errorCode, string errorMessage) : base(errorCode, errorMessage) { }
-    }
-
-    public class MsalServiceException : MsalException
-    {
-        public MsalServiceException(string errorCode, string errorMessage) : base(errorCode, errorMessage) { }
-    }
-
-    public class MsalUiRequiredException : MsalServiceException
+    public class MsalUiRequiredException : MsalException
     {
         public MsalUiRequiredException(string errorCode, string errorMessage) : base(errorCode, errorMessage) { }
     }
@@ -143,14 +125,8 @@ namespace Microsoft.Identity.Client
         public AcquireTokenSilentParameterBuilder AcquireTokenSilent(IEnumerable<string> scopes, IAccount account)
         {
             return new AcquireTokenSilentParameterBuilder(() => cache.Access(clientId, () =>
-            {
-                if (account == null)
-                    throw new MsalUiRequiredException("user_null", "No account or login hint was passed to the AcquireTokenSilent call.");
-                return cache.FindToken(clientId, environment, account.Username, scopes)
-                    ?? (cache.HasRefreshToken(clientId, environment, account.Username)
-                        ? cache.Issue(clientId, environment, account.Username, scopes)
-                        : throw new MsalUiRequiredException("no_tokens_found", "No Refresh Token found in the cache."));
-            }));
+                (account == null ? null : cache.Find(environment, account.Username))
+                    ?? throw new MsalUiRequiredException("no_tokens_found", "No token found in the cache.")));
         }
 
         public AcquireTokenInteractiveParameterBuilder AcquireTokenInteractive(IEnumerable<string> scopes)
@@ -159,14 +135,14 @@ namespace Microsoft.Identity.Client
             {
                 string upn = ConfigurationManager.AppSettings["SignInAccount"];
                 if (string.IsNullOrEmpty(upn))
-                    throw new MsalClientException("authentication_canceled", "User canceled authentication.");
-                return cache.Access(clientId, () => cache.Issue(clientId, environment, upn, scopes));
+                    throw new MsalException("authentication_canceled", "User canceled authentication.");
+                return cache.Access(clientId, () => cache.Issue(environment, upn));
             });
         }
 
         public Task RemoveAsync(IAccount account)
         {
-            return Task.Run(() => cache.Access(clientId, () => cache.Remove(account.Username, account.Environment)));
+            return Task.Run(() => cache.Access(clientId, () => cache.Remove(account.Username)));
         }
     }
 }

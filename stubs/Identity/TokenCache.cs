@@ -1,6 +1,6 @@
-// Stand-in for the token cache of Microsoft.Identity.Client (MSAL.NET): accounts, access tokens per scope set
-// and refresh tokens, kept in MSAL's V3 JSON layout, with the before/after access callbacks that let the
-// application persist it.
+// Stand-in for the token cache of Microsoft.Identity.Client (MSAL.NET): each signed-in account with its cloud,
+// access token and expiry, kept as JSON, with the before/after access callbacks that let the application
+// persist it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,48 +42,40 @@ namespace Microsoft.Identity.Client
 
     internal sealed class Account : IAccount
     {
-        internal Account(string username, string environment)
+        internal Account(string username)
         {
             Username = username;
-            Environment = environment;
         }
 
         public string Username { get; }
-        public string Environment { get; }
     }
 
+    // The accounts by user name: { "upn": { "environment": ..., "token": ..., "expires_on": unix seconds } }.
     internal sealed class TokenCache : ITokenCache, ITokenCacheSerializer
     {
-        private static readonly string[] Sections = { "Account", "AccessToken", "RefreshToken" };
-        private JObject state = Empty();
+        private JObject accounts = new JObject();
         private TokenCacheCallback beforeAccess, afterAccess;
         private bool changed;
-
-        private static JObject Empty() => new JObject(Sections.Select(s => new JProperty(s, new JObject())));
 
         public void SetBeforeAccess(TokenCacheCallback beforeAccess) => this.beforeAccess = beforeAccess;
 
         public void SetAfterAccess(TokenCacheCallback afterAccess) => this.afterAccess = afterAccess;
 
-        public byte[] SerializeMsalV3() => Encoding.UTF8.GetBytes(state.ToString(Formatting.None));
+        public byte[] SerializeMsalV3() => Encoding.UTF8.GetBytes(accounts.ToString(Formatting.None));
 
         public void DeserializeMsalV3(byte[] msalV3State, bool shouldClearExistingCache = false)
         {
             if (shouldClearExistingCache)
-                state = Empty();
-            if (msalV3State == null || msalV3State.Length == 0)
-                return;
-            JObject loaded = JObject.Parse(Encoding.UTF8.GetString(msalV3State));
-            foreach (string section in Sections)
-                foreach (JProperty entry in (loaded[section] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-                    Section(section)[entry.Name] = entry.Value.DeepClone();
+                accounts = new JObject();
+            if (msalV3State != null && msalV3State.Length > 0)
+                accounts.Merge(JObject.Parse(Encoding.UTF8.GetString(msalV3State)));
         }
 
         internal T Access<T>(string clientId, Func<T> operation)
         {
             lock (this)
             {
-                beforeAccess?.Invoke(new TokenCacheNotificationArgs(this, clientId, false, HasTokens));
+                beforeAccess?.Invoke(new TokenCacheNotificationArgs(this, clientId, false, accounts.HasValues));
                 changed = false;
                 try
                 {
@@ -91,84 +83,39 @@ namespace Microsoft.Identity.Client
                 }
                 finally
                 {
-                    afterAccess?.Invoke(new TokenCacheNotificationArgs(this, clientId, changed, HasTokens));
+                    afterAccess?.Invoke(new TokenCacheNotificationArgs(this, clientId, changed, accounts.HasValues));
                 }
             }
         }
 
         internal IEnumerable<IAccount> Accounts(string environment)
         {
-            return Entries("Account").Where(a => (string)a["environment"] == environment)
-                .Select(a => (IAccount)new Account((string)a["username"], environment)).ToList();
+            return accounts.Properties().Where(a => (string)a.Value["environment"] == environment).Select(a => (IAccount)new Account(a.Name)).ToList();
         }
 
-        internal AuthenticationResult FindToken(string clientId, string environment, string username, IEnumerable<string> scopes)
+        // The cached token of the account in the cloud while it has more than five minutes left.
+        internal AuthenticationResult Find(string environment, string username)
         {
-            JToken token = Entries("AccessToken").FirstOrDefault(t => Belongs(t, clientId, environment, username)
-                && !scopes.Except(Target(t), StringComparer.OrdinalIgnoreCase).Any()
-                && DateTimeOffset.FromUnixTimeSeconds((long)t["expires_on"]) > DateTimeOffset.UtcNow.AddMinutes(5));
-            return token == null ? null : Result(token, username);
+            JToken entry = accounts[username];
+            if (entry == null || (string)entry["environment"] != environment || (long)entry["expires_on"] < DateTimeOffset.UtcNow.AddMinutes(5).ToUnixTimeSeconds())
+                return null;
+            return new AuthenticationResult((string)entry["token"], DateTimeOffset.FromUnixTimeSeconds((long)entry["expires_on"]), new Account(username));
         }
 
-        internal bool HasRefreshToken(string clientId, string environment, string username)
+        // What the sign-in service answers: the account with an access token for one hour.
+        internal AuthenticationResult Issue(string environment, string username)
         {
-            return Entries("RefreshToken").Any(t => Belongs(t, clientId, environment, username));
-        }
-
-        // What the sign-in service answers: the account, an access token for the scopes and a refresh token.
-        internal AuthenticationResult Issue(string clientId, string environment, string username, IEnumerable<string> scopes)
-        {
-            string home = username.ToLowerInvariant();
-            string realm = home.Substring(home.IndexOf('@') + 1);
-            string target = string.Join(" ", scopes);
-            Section("Account")[$"{home}-{environment}-{realm}"] = new JObject(
-                new JProperty("home_account_id", home), new JProperty("environment", environment),
-                new JProperty("realm", realm), new JProperty("username", username), new JProperty("authority_type", "MSSTS"));
-            JObject token = new JObject(
-                new JProperty("home_account_id", home), new JProperty("environment", environment),
-                new JProperty("client_id", clientId), new JProperty("realm", realm), new JProperty("target", target),
-                new JProperty("credential_type", "AccessToken"),
-                new JProperty("secret", "stub." + Convert.ToBase64String(Encoding.UTF8.GetBytes(username))),
+            accounts[username] = new JObject(new JProperty("environment", environment),
+                new JProperty("token", "stub." + Convert.ToBase64String(Encoding.UTF8.GetBytes(username))),
                 new JProperty("expires_on", DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds()));
-            Section("AccessToken")[$"{home}-{environment}-accesstoken-{clientId}-{realm}-{target}".ToLowerInvariant()] = token;
-            Section("RefreshToken")[$"{home}-{environment}-refreshtoken-{clientId}--".ToLowerInvariant()] = new JObject(
-                new JProperty("home_account_id", home), new JProperty("environment", environment),
-                new JProperty("client_id", clientId), new JProperty("credential_type", "RefreshToken"),
-                new JProperty("secret", Guid.NewGuid().ToString("N")));
             changed = true;
-            return Result(token, username);
+            return Find(environment, username);
         }
 
-        internal bool Remove(string username, string environment)
+        internal bool Remove(string username)
         {
-            foreach (string section in Sections)
-                foreach (JProperty entry in Section(section).Properties().ToList())
-                    if ((string)entry.Value["home_account_id"] == username.ToLowerInvariant() && (string)entry.Value["environment"] == environment)
-                    {
-                        entry.Remove();
-                        changed = true;
-                    }
+            changed = accounts.Remove(username);
             return changed;
-        }
-
-        private bool HasTokens => Entries("AccessToken").Any() || Entries("RefreshToken").Any();
-
-        private JObject Section(string name) => (JObject)state[name];
-
-        private IEnumerable<JToken> Entries(string section) => Section(section).Properties().Select(p => p.Value);
-
-        private static IEnumerable<string> Target(JToken token) => ((string)token["target"]).Split(' ');
-
-        private static bool Belongs(JToken token, string clientId, string environment, string username)
-        {
-            return (string)token["client_id"] == clientId && (string)token["environment"] == environment
-                && (string)token["home_account_id"] == username.ToLowerInvariant();
-        }
-
-        private static AuthenticationResult Result(JToken token, string username)
-        {
-            return new AuthenticationResult((string)token["secret"], DateTimeOffset.FromUnixTimeSeconds((long)token["expires_on"]),
-                (string)token["realm"], new Account(username, (string)token["environment"]), Target(token));
         }
     }
 }

@@ -87,5 +87,16 @@ namespace DorneTra.Core
                 Add(new CalendarAce(calendarACE));
             }
         }
+
+        // The access list as the selection's array properties hand it on.
+        public static implicit operator CalendarAce[](CalendarAceCollection collection) => collection == null ? null : System.Linq.Enumerable.ToArray(collection);
+
+        public static implicit operator CalendarAceCollection(CalendarAce[] aces)
+        {
+            CalendarAceCollection collection = new CalendarAceCollection();
+            foreach (CalendarAce ace in aces ?? new CalendarAce[0])
+                collection.Add(ace);
+            return collection;
+        }
     }
 }

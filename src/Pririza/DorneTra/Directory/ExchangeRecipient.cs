@@ -556,7 +556,7 @@ namespace Pririza.DorneTra.Directory
                         OnPropertyChanged(Property.isRoomMailbox);
                     }
 
-                    Guid exchangeGuid = new Guid(recipient.Members[globalData._exchangeGuid].Value.ToString());
+                    Guid exchangeGuid = (Guid)recipient.Members[globalData._exchangeGuid].Value;
                     mailbox = await Recipients.GetMailbox(exchangeGuid.ToString());
                 }
                 else if ((string)recipient.Members[globalData._recipientType].Value == MailObject.mailUser)
