@@ -20,8 +20,6 @@ namespace 팁
 
         private Label typeLabel;
         private ComboBox typeComboBox;
-        private Button okButton;
-        private Button cancelButton;
 
         public 튒(튭 users)
         {
@@ -49,23 +47,10 @@ namespace 팁
         {
             this.typeLabel = new Label { Name = "typeLabel", Text = "Type:", Location = new System.Drawing.Point(12, 15), Size = new System.Drawing.Size(50, 13) };
             this.typeComboBox = new ComboBox { Name = "typeComboBox", DropDownStyle = ComboBoxStyle.DropDownList, Location = new System.Drawing.Point(68, 12), Size = new System.Drawing.Size(180, 21) };
-            this.okButton = new Button { Name = "okButton", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(92, 48), Size = new System.Drawing.Size(75, 23) };
-            this.cancelButton = new Button { Name = "cancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(173, 48), Size = new System.Drawing.Size(75, 23) };
             this.SuspendLayout();
             this.Controls.Add(this.typeLabel);
             this.Controls.Add(this.typeComboBox);
-            this.Controls.Add(this.okButton);
-            this.Controls.Add(this.cancelButton);
-            this.AcceptButton = this.okButton;
-            this.CancelButton = this.cancelButton;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(260, 83);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "MailboxType";
-            this.StartPosition = FormStartPosition.CenterParent;
+            튓.Frame(this, "MailboxType", 260, 83);
             this.ResumeLayout(false);
         }
     }

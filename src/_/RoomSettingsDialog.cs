@@ -19,8 +19,6 @@ namespace 틳
         private TextBox buildingTextBox;
         private TextBox floorTextBox;
         private TextBox capacityTextBox;
-        private Button okButton;
-        private Button cancelButton;
 
         public 튓(튭 users)
         {
@@ -67,6 +65,25 @@ namespace 틳
             return control;
         }
 
+        // The OK and Cancel buttons at the bottom right of a small fixed dialog of the given size.
+        internal static void Frame(Form form, string name, int width, int height)
+        {
+            Button ok = new Button { Name = "okButton", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(width - 168, height - 35), Size = new System.Drawing.Size(75, 23) };
+            Button cancel = new Button { Name = "cancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(width - 87, height - 35), Size = new System.Drawing.Size(75, 23) };
+            form.Controls.Add(ok);
+            form.Controls.Add(cancel);
+            form.AcceptButton = ok;
+            form.CancelButton = cancel;
+            form.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            form.AutoScaleMode = AutoScaleMode.Font;
+            form.ClientSize = new System.Drawing.Size(width, height);
+            form.FormBorderStyle = FormBorderStyle.FixedDialog;
+            form.MaximizeBox = false;
+            form.MinimizeBox = false;
+            form.Name = name;
+            form.StartPosition = FormStartPosition.CenterParent;
+        }
+
         private void InitializeComponent()
         {
             this.SuspendLayout();
@@ -78,20 +95,7 @@ namespace 틳
             this.buildingTextBox = Add(this, new TextBox(), "buildingTextBox", "Building:", 146);
             this.floorTextBox = Add(this, new TextBox(), "floorTextBox", "Floor:", 172);
             this.capacityTextBox = Add(this, new TextBox(), "capacityTextBox", "Capacity:", 198);
-            this.okButton = new Button { Name = "okButton", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(154, 236), Size = new System.Drawing.Size(75, 23) };
-            this.cancelButton = new Button { Name = "cancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 236), Size = new System.Drawing.Size(75, 23) };
-            this.Controls.Add(this.okButton);
-            this.Controls.Add(this.cancelButton);
-            this.AcceptButton = this.okButton;
-            this.CancelButton = this.cancelButton;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(322, 271);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "BookingSettings";
-            this.StartPosition = FormStartPosition.CenterParent;
+            Frame(this, "BookingSettings", 322, 271);
             this.ResumeLayout(false);
         }
     }
