@@ -249,6 +249,21 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void EditorsLeftUnchangedWriteNothingToSeveralGroups()
+        {
+            var page = Page("Marketing", "Retail Security");
+            string before = File.ReadAllText(directory);
+            foreach (string editor in new[] { "buttonFirstEditor", "buttonSecondEditor", "buttonThirdEditor" })
+            {
+                using (new Dialogs())
+                    Run(() => Find<Button>(page, editor).PerformClick());
+            }
+            Assert.False(dirty);
+            Commit();
+            Assert.Equal(before, File.ReadAllText(directory));
+        }
+
+        [Fact]
         public void EmptyOwnerListIsRefused()
         {
             Page("Marketing");

@@ -131,6 +131,7 @@ namespace 틝
         internal 튙(DirectoryEntry entry, SynchronizationContext context, bool reserved, bool extendedLoad) : base(entry)
         {
             syncContext = context;
+            SecurityEnabled = 튼() == 0;
             SetGroupDetails(new Recipients.MembershipInfo(틒(), context, extendedLoad));
             틳().DataLoaded += OnDataLoaded;
             틳().PropertyChanged += OnPropertyChanged;

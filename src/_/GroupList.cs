@@ -236,6 +236,8 @@ namespace 틳
 
         internal void SetRequireSenderAuthentication(bool value)
         {
+            if (value == GetRequireSenderAuthentication())
+                return;
             SetValue(msExchRequireAuthToSendTo, value);
         }
 
@@ -246,6 +248,8 @@ namespace 틳
 
         internal void SetModerationEnabled(bool value)
         {
+            if (value == GetModerationEnabled())
+                return;
             SetValue(msExchEnableModeration, value);
         }
 
@@ -278,6 +282,8 @@ namespace 틳
 
         internal void SetModerationNotifications(int value)
         {
+            if (value == GetModerationNotifications())
+                return;
             SetValue(msExchModerationFlags, value);
         }
 
@@ -292,6 +298,8 @@ namespace 틳
 
         internal void SetManagedBy(튯[] members)
         {
+            if (SameMembers(members, GetManagedBy()))
+                return;
             SetValue(managedBy, members.FirstOrDefault()?.DistinguishedName);
         }
 
@@ -311,10 +319,14 @@ namespace 틳
             return GetMembers(managedBy, msExchCoManagedByLink);
         }
 
+        // The current manager stays the manager while it is among the owners; otherwise the first owner becomes it.
         internal void SetOwners(튯[] members)
         {
-            SetValue(managedBy, members.FirstOrDefault()?.DistinguishedName);
-            SetMembers(members.Skip(1).ToArray(), msExchCoManagedByLink);
+            if (SameMembers(members, GetOwners()))
+                return;
+            튯 manager = members.FirstOrDefault(m => m.DistinguishedName == (string)entries[0].Properties[managedBy].Value) ?? members.FirstOrDefault();
+            SetValue(managedBy, manager?.DistinguishedName);
+            SetValue(msExchCoManagedByLink, members.Where(m => m != manager).Select(m => m.DistinguishedName).ToArray());
         }
 
         #endregion
@@ -343,6 +355,8 @@ namespace 틳
         // Writes the members to the attributes: groups to the second attribute where there is one, the others to the first.
         private void SetMembers(튯[] members, string attribute, string groupAttribute = null)
         {
+            if (SameMembers(members, groupAttribute == null ? GetMembers(attribute) : GetMembers(attribute, groupAttribute)))
+                return;
             if (groupAttribute == null)
             {
                 SetValue(attribute, members.Select(m => m.DistinguishedName).ToArray());
@@ -350,6 +364,12 @@ namespace 틳
             }
             SetValue(attribute, members.Where(m => !m.IsGroup).Select(m => m.DistinguishedName).ToArray());
             SetValue(groupAttribute, members.Where(m => m.IsGroup).Select(m => m.DistinguishedName).ToArray());
+        }
+
+        // Whether the members are the ones the groups' list answers: a list left as the dialog showed it is not written.
+        private static bool SameMembers(튯[] members, 튯[] current)
+        {
+            return members.Select(m => m.DistinguishedName).OrderBy(n => n).SequenceEqual(current.Select(m => m.DistinguishedName).OrderBy(n => n));
         }
 
         private void SetValue(string attribute, object value)
