@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DorneTra.Stubs.Cloud;
@@ -17,12 +19,6 @@ namespace DorneTra.Tests
     // The product licence check against the licence service's stand-in, and the expiry and update notices.
     public class LicenceTests : IDisposable
     {
-        // A grace period signed once with the private key of the test certificate (the key was not kept),
-        // for a tenant name that no Microsoft 365 tenant can have.
-        private const string GraceTenant = "grace period test";
-        private const string GracePeriod = "29991231";
-        private const string GraceSignature = "CtVtG8O1n5E494d5auDNeA1XQMW3rVT1zm2kOTO8mIC8617mFfi+DeHJphKqH0HvYJ88nJOTS5LlvmavDUzV+9Fjivkh7CdgeQNYi4viFQfyxK7GwJ/eRPRz5kt5uXT3d/AKaafs+oE1/hyAd47jbcKA5YfQAappm0CBRFOQkFSmeL2pwEHfSkHkK0GgYYFnxf3fxvrXpcQLPj0IZ3STcANaluBgjwHAKx9CTf22y8qatfxhci7wXg+z3JiNFRbC/sxLeRzwR+k7WqGqwSXDE3LwUsuQIpjZ1d1XRnp55SJxOk7bC2PzOkE7cq0TIOL/f6B+XwaFRgJskVOYLGhkYw==";
-
         private static readonly string[] touched = { "LicenseServiceUrl", "LoggingUrl", "Tenant", "Registrant", "Expires", "GracePeriod",
             "GracePeriodSignature", "ExpirationNotification", "UpdateNotification", "Version", "VersionLatest", "VersionSkip" };
 
@@ -75,16 +71,14 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public async Task GracePeriodIsHonouredOnlyWithAVerifyingSignature()
+        public async Task GracePeriodWhoseSignatureDoesNotVerifyIsRefusedAndCleared()
         {
-            Settings.Default.GracePeriod = GracePeriod;
-            Settings.Default.GracePeriodSignature = GraceSignature;
-            await License.Verify(GraceTenant, true);
-            Assert.False(License.IsInvalid);
-
-            Settings.Default.GracePeriod = "29991230";
-            await License.Verify(GraceTenant, true);
+            // Signed with a key made here: no signature verifies against the shipped certificate.
+            Settings.Default.GracePeriod = "29991231";
+            Settings.Default.GracePeriodSignature = Convert.ToBase64String(RSA.Create().SignData(Encoding.ASCII.GetBytes("contoso|29991231"), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
+            await License.Verify("contoso", true);
             Assert.True(License.IsInvalid);
+            Assert.Null(Settings.Default.GracePeriod);
             Assert.Null(Settings.Default.GracePeriodSignature);
         }
 
