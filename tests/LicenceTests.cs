@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -9,6 +10,7 @@ using DorneTra.Stubs.Cloud;
 using Pririza.DorneTra;
 using Pririza.DorneTra.Forms;
 using Pririza.DorneTra.Licensing;
+using Pririza.DorneTra.Operation_Pages;
 using Pririza.DorneTra.Office365;
 using Pririza.DorneTra.Properties;
 using Pririza.DorneTra.UI;
@@ -112,6 +114,29 @@ namespace DorneTra.Tests
                 Ui.Run(() => Expiration.Check());
                 Assert.Empty(dialogs.Shown);
             }
+        }
+
+        [Fact]
+        public void ExpirySettingsOfTheSettingsDialogShowTheSavedChoiceOnReopening()
+        {
+            // The settings dialog's button that opens the expiry settings, clicked twice.
+            Settings.Default.ExpirationNotification = string.Empty;
+            var shown = new List<ExpirationSetting?>();
+            Action<Form> chooseDisabled = f => { shown.Add(((Office365ExpirationForm)f).SelectedSetting); ((Office365ExpirationForm)f).SelectedSetting = ExpirationSetting.Disabled; };
+            using (new Dialogs(DialogResult.OK, chooseDisabled))
+            {
+                Ui.Run(() =>
+                {
+                    using (var settings = new frmSettings())
+                    {
+                        Button button = Ui.Find<Button>(settings, "cmdRefreshRefresTokenCommand");
+                        MethodInfo click = typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                        click.Invoke(button, new object[] { EventArgs.Empty });
+                        click.Invoke(button, new object[] { EventArgs.Empty });
+                    }
+                });
+            }
+            Assert.Equal(new ExpirationSetting?[] { ExpirationSetting.Enabled, ExpirationSetting.Disabled }, shown);
         }
 
         [Fact]

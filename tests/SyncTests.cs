@@ -133,14 +133,14 @@ namespace DorneTra.Tests
                 var users = new 튭(new 틳.틳(DsObjectNames.Of("Alex Wilber")));
                 Assert.True(SpinWait.SpinUntil(() => users[0].CloudUser.IsLoaded && users[0].Mailbox.IsLoaded, 20000));
 
-                // A new kind of mailbox asks whether to synchronize; the kept answer is not asked again.
+                // A new kind of mailbox asks whether to update the e-mail addresses; the kept answer is not asked again.
                 using (var dialogs = new Dialogs(DialogResult.Yes, form => ((CheckBox)form.Controls["optionCheckBox"]).Checked = true))
                 {
                     Ui.Run(() => users.Execute("Shared"));
                     Assert.Equal("Always", Settings.Default.AutoUpdateProxyAddresses);
                     Ui.Run(() => users.Execute("Shared"));
                     users.튰();
-                    Assert.Equal(new[] { "Synchronize changed users" }, dialogs.Shown);
+                    Assert.Equal(new[] { "Update e-mail addresses of changed users" }, dialogs.Shown);
                 }
             }
             File.Delete(directory);

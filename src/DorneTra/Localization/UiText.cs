@@ -10,10 +10,10 @@ namespace DorneTra.Localization
         internal static string OptionCheckBoxName() { return "optionCheckBox"; }
         internal static string OptionCheckBoxText() { return "Do not ask again"; }
         internal static string MessageLabelName() { return "messageLabel"; }
-        internal static string PromptMessageText() { return "Users have been changed. Synchronize them to Office 365 now?"; }
+        internal static string PromptMessageText() { return "Users have been changed. Update their e-mail (proxy) addresses?"; }
         internal static string IconPictureBoxName() { return "iconPictureBox"; }
         internal static string ConfirmPromptName() { return "ConfirmPrompt"; }
-        internal static string ConfirmPromptTitle() { return "Synchronize changed users"; }
+        internal static string ConfirmPromptTitle() { return "Update e-mail addresses of changed users"; }
 
         internal static string OkText() { return "OK"; }
         internal static string CancelText() { return "Cancel"; }

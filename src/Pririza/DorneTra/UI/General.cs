@@ -510,7 +510,7 @@ namespace Pririza.DorneTra.UI
                 if (this.showSettings)
                 {
                     string notification = Pririza.DorneTra.Properties.Settings.Default.ExpirationNotification;
-                    if (notification == DateTime.MaxValue.ToString(Strings.NotificationDateFormat()))
+                    if (notification == Constants.EXPIRATIONDAYSNOTIFYSKIP)
                     {
                         this.comboSetting.SelectedIndex = 1;
                     }
