@@ -136,6 +136,27 @@ namespace DorneTra.Tests
             Assert.Equal(3, ServerUnits("ENTERPRISEPACK"));
         }
 
+        // The users of a selection read their licences at the same time, into the one table of units in use: two
+        // threads read each licence together until one of them is done with it.
+        [Fact]
+        public void LicencesReadOnTwoThreadsAtOnce()
+        {
+            string prefix = Guid.NewGuid() + "-";
+            int next = 0;
+            DateTime end = DateTime.Now.AddSeconds(1);
+            Action read = () =>
+            {
+                for (int i = next; DateTime.Now < end; i = next)
+                {
+                    new License(prefix + i, "EMS", 5, 0, 1, new ServicePlan[0]);
+                    Interlocked.CompareExchange(ref next, i + 1, i);
+                }
+            };
+            System.Threading.Tasks.Task other = System.Threading.Tasks.Task.Factory.StartNew(read, System.Threading.Tasks.TaskCreationOptions.LongRunning);
+            read();
+            other.Wait();
+        }
+
         private static int ServerUnits(string partNumber) =>
             (int)OnlineService.GetSubscribedSkus().Result.Single(s => (string)s.Members["skuPartNumber"].Value == partNumber).Members["consumedUnits"].Value;
 

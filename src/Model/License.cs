@@ -12,10 +12,13 @@ namespace Model
             this.PartNumber = partNumber;
             this.PrepaidUnits = prepaidUnits;
             this.AdditionalUnits = additionalUnits;
-            bool flag = !License.consumedUnitsBySku.ContainsKey(this.SkuId);
-            if (flag)
+            lock (License.consumedUnitsBySku)
             {
-                License.consumedUnitsBySku.Add(this.SkuId, consumedUnits);
+                bool flag = !License.consumedUnitsBySku.ContainsKey(this.SkuId);
+                if (flag)
+                {
+                    License.consumedUnitsBySku.Add(this.SkuId, consumedUnits);
+                }
             }
             base.AddRange(plans);
             this.DisplayName = SkuNames.ResourceManager.GetString(this.PartNumber) ?? this.PartNumber;
