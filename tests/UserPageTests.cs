@@ -182,12 +182,17 @@ namespace DorneTra.Tests
                 Ui.Run(() => Find<Button>(page, "buttonNewLicense").PerformClick());
             Assert.Equal("O365_BUSINESS_PREMIUM", users[0].AssignLicense);
             Assert.True(users[0].CloudUser["O365_BUSINESS_PREMIUM"]["EXCHANGE_S_STANDARD"].Enabled);
+            // The services tree is rebuilt from the licences after each dialog and after the commit.
+            Assert.True(Node(page, "O365_BUSINESS_PREMIUM", "EXCHANGE_S_STANDARD").Checked);
+            string units = Node(page, "O365_BUSINESS_PREMIUM").Text;
 
             using (new Dialogs(DialogResult.OK, form => ((CheckedListBox)form.Controls[0]).SetItemChecked(0, false)))
                 Ui.Run(() => Find<Button>(page, "buttonLicense").PerformClick());
             Assert.False(users[0].CloudUser["EMS"].Enabled);
+            Assert.False(Node(page, "EMS").Checked);
 
             Commit();
+            Assert.True(Ui.WaitFor(() => Node(page, "O365_BUSINESS_PREMIUM").Text != units && Node(page, "O365_BUSINESS_PREMIUM").Checked));
             Assert.Equal(new[] { SkuId("ENTERPRISEPACK"), SkuId("O365_BUSINESS_PREMIUM") }, Assigned("adele@contoso.com").Select(l => (string)l.Members["skuId"].Value).OrderBy(s => s));
         }
 

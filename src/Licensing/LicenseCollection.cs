@@ -199,6 +199,7 @@ namespace Licensing
                         plan.EnabledOnServer = plan.Enabled;
                     }
                 }
+                this.OnDataLoaded();
             }
         }
 

@@ -269,6 +269,7 @@ namespace Pririza.DorneTra
                 {
                     ((RecipientProfile)Users[0]).AssignLicense = NewLicenseDialog.AssignLicense;
                     ((RecipientProfile)Users[0]).AssignFeatureCount = NewLicenseDialog.FeatureCount;
+                    ModuleLoaded(this, EventArgs.Empty);
                 }
             }
             catch (Exception ex)
@@ -287,7 +288,10 @@ namespace Pririza.DorneTra
                 SetLicenseDialog.SetLicenses(Users.AvailableLicenses());
 
                 if (SetLicenseDialog.ShowDialog() == DialogResult.OK)
+                {
                     Users.SetLicenses(SetLicenseDialog.SelectedLicenses);
+                    ModuleLoaded(this, EventArgs.Empty);
+                }
             }
             catch (Exception ex)
             {
