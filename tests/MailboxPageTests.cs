@@ -240,14 +240,14 @@ namespace DorneTra.Tests
             Select("Adele Vance");
             var dialog = new global::DorneTra.MailboxPermissionProperties(users);
             Field<RadioButton>(dialog, "radioWeek").Checked = true;
-            Field<TextBox>(dialog, "messageMaxX").Text = "40";
-            Field<TextBox>(dialog, "messageWarnX").Text = "45";
-            Field<TextBox>(dialog, "messageGoalX").Text = "50";
+            // Each size is typed into the box under its label.
+            foreach (var typed in new[] { ("lblMax", "40"), ("lblSend", "45"), ("lblReceive", "50") })
+                Field<GroupBox>(dialog, "grpPeriod").Controls.OfType<TextBox>().OrderBy(b => Math.Abs(b.Left - Field<Label>(dialog, typed.Item1).Left)).First().Text = typed.Item2;
             ((튾)dialog).UpdateDataSource();
             Commit();
             PSObject mailbox = Mailbox("adele@contoso.com");
             Assert.Equal(false, mailbox.Members["UseDatabaseQuotaDefaults"].Value);
-            Assert.Equal((50L * 1073741824).ToString(), mailbox.Members["ProhibitSendReceiveQuota"].Value.ToString());
+            Assert.Equal(new[] { 40L, 45L, 50L }.Select(g => (g * 1073741824).ToString()), new[] { "IssueWarningQuota", "ProhibitSendQuota", "ProhibitSendReceiveQuota" }.Select(q => mailbox.Members[q].Value.ToString()));
         }
 
         [Fact]

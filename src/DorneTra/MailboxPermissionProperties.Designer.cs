@@ -137,10 +137,10 @@ namespace DorneTra
             // 
             // messageGoalX
             // 
-            this.messageGoalX.Location = new System.Drawing.Point(135, 85);
+            this.messageGoalX.Location = new System.Drawing.Point(253, 85);
             this.messageGoalX.Name = DefaultStrings.txtMessageGoalX;
             this.messageGoalX.Size = new System.Drawing.Size(78, 20);
-            this.messageGoalX.TabIndex = 3;
+            this.messageGoalX.TabIndex = 4;
             this.messageGoalX.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.messageGoalX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.messageSizeX_KeyPress);
             // 
@@ -155,10 +155,10 @@ namespace DorneTra
             // 
             // messageWarnX
             // 
-            this.messageWarnX.Location = new System.Drawing.Point(253, 85);
+            this.messageWarnX.Location = new System.Drawing.Point(135, 85);
             this.messageWarnX.Name = DefaultStrings.txtMessageWarnX;
             this.messageWarnX.Size = new System.Drawing.Size(78, 20);
-            this.messageWarnX.TabIndex = 4;
+            this.messageWarnX.TabIndex = 3;
             this.messageWarnX.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.messageWarnX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.messageSizeX_KeyPress);
             // 
