@@ -270,11 +270,18 @@ namespace DorneTra.Tests
         public void MailboxTypeChanges()
         {
             Select("Alex Wilber");
-            var dialog = new 팁.튒(users);
-            Field<ComboBox>(dialog, "typeComboBox").SelectedValue = "SharedMailbox";
-            ((튾)dialog).UpdateDataSource();
-            Commit();
-            Assert.Equal("SharedMailbox", Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
+            foreach (string type in new[] { "SharedMailbox", "RoomMailbox" })
+            {
+                var dialog = new 팁.튒(users);
+                Field<ComboBox>(dialog, "typeComboBox").SelectedValue = type;
+                ((튾)dialog).UpdateDataSource();
+                Commit();
+                Assert.Equal(type, Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
+            }
+            // The mailbox is read again (the page's type and Booking... follow it) and the directory has a room's type (2 << 32).
+            Assert.True(users.틆().IsResource);
+            Assert.Equal("RoomMailbox", Field<ComboBox>(new 팁.튒(users), "typeComboBox").SelectedValue);
+            Assert.Equal(2, ((DorneTraSnapIn.IADsLargeInteger)Read("Alex Wilber", "msExchRecipientTypeDetails")).HighPart);
         }
 
         // A user without a cloud user: the user mailbox needs an Exchange Online licence that the user lacks.

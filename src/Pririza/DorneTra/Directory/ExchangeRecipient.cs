@@ -422,7 +422,14 @@ namespace Pririza.DorneTra.Directory
                 if (Photo != null)
                     await Photo.CommitChanges();
 
+                bool typeChanged = litigationHold.Property<string>(LitigationHold.TypeKey) != null;
                 await litigationHold.CommitChanges();
+                if (typeChanged)
+                {
+                    await litigationHold.Refresh(await Recipients.GetMailboxByObjectId(ObjectId));
+                    SetMailboxTypeInAD(false);
+                    base.CommitDirectoryChanges();
+                }
                 await archive.SaveAsync(extensionAttribute14 == null ? extensionAttribute15 : null);
 
                 if (archive.HasExchange)
