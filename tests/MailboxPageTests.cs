@@ -240,14 +240,14 @@ namespace DorneTra.Tests
             Select("Adele Vance");
             var dialog = new global::DorneTra.MailboxPermissionProperties(users);
             Field<RadioButton>(dialog, "radioWeek").Checked = true;
-            Field<TextBox>(dialog, "messageMaxX").Text = "40";
-            Field<TextBox>(dialog, "messageWarnX").Text = "45";
-            Field<TextBox>(dialog, "messageGoalX").Text = "50";
+            // Each size is typed into the box under its label.
+            foreach (var typed in new[] { ("lblMax", "40"), ("lblSend", "45"), ("lblReceive", "50") })
+                Field<GroupBox>(dialog, "grpPeriod").Controls.OfType<TextBox>().OrderBy(b => Math.Abs(b.Left - Field<Label>(dialog, typed.Item1).Left)).First().Text = typed.Item2;
             ((튾)dialog).UpdateDataSource();
             Commit();
             PSObject mailbox = Mailbox("adele@contoso.com");
             Assert.Equal(false, mailbox.Members["UseDatabaseQuotaDefaults"].Value);
-            Assert.Equal((50L * 1073741824).ToString(), mailbox.Members["ProhibitSendReceiveQuota"].Value.ToString());
+            Assert.Equal(new[] { 40L, 45L, 50L }.Select(g => (g * 1073741824).ToString()), new[] { "IssueWarningQuota", "ProhibitSendQuota", "ProhibitSendReceiveQuota" }.Select(q => mailbox.Members[q].Value.ToString()));
         }
 
         [Fact]
@@ -270,11 +270,18 @@ namespace DorneTra.Tests
         public void MailboxTypeChanges()
         {
             Select("Alex Wilber");
-            var dialog = new 팁.튒(users);
-            Field<ComboBox>(dialog, "typeComboBox").SelectedValue = "SharedMailbox";
-            ((튾)dialog).UpdateDataSource();
-            Commit();
-            Assert.Equal("SharedMailbox", Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
+            foreach (string type in new[] { "SharedMailbox", "RoomMailbox" })
+            {
+                var dialog = new 팁.튒(users);
+                Field<ComboBox>(dialog, "typeComboBox").SelectedValue = type;
+                ((튾)dialog).UpdateDataSource();
+                Commit();
+                Assert.Equal(type, Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
+            }
+            // The mailbox is read again (the page's type and Booking... follow it) and the directory has a room's type (2 << 32).
+            Assert.True(users.틆().IsResource);
+            Assert.Equal("RoomMailbox", Field<ComboBox>(new 팁.튒(users), "typeComboBox").SelectedValue);
+            Assert.Equal(2, ((DorneTraSnapIn.IADsLargeInteger)Read("Alex Wilber", "msExchRecipientTypeDetails")).HighPart);
         }
 
         // A user without a cloud user: the user mailbox needs an Exchange Online licence that the user lacks.
