@@ -254,7 +254,9 @@ namespace DorneTra.Tests
             var apply = Find<Button>(page, "buttonApply");
             Assert.True(apply.Visible);
             Ui.Run(apply.PerformClick);
-            Assert.True(WaitFor(() => contacts.MailEnabled && !contacts.CanMailEnable));
+            // The page follows the contact once the mail-enabling has set its attributes.
+            Assert.True(WaitFor(() => !apply.Visible && Find<TextBox>(page, "textBoxAlias").Text == "nestor.wilke"
+                && Find<Button>(page, "buttonEmailAddresses").Enabled && Find<CheckBox>(page, "checkBoxSetting").Enabled));
             Commit();
 
             var entry = Entry("Nestor Wilke");

@@ -140,7 +140,8 @@ namespace DorneTra.Tests
             var page = Page("Sales Team");
             Assert.Equal("Not mail-enabled", Find<Label>(page, "labelStatus").Text);
             Run(() => Find<Button>(page, "buttonReload").PerformClick());
-            Assert.True(WaitFor(() => Find<Button>(page, "buttonFirstEditor").Enabled && !Find<Button>(page, "buttonReload").Visible));
+            Assert.True(WaitFor(() => Find<Button>(page, "buttonFirstEditor").Enabled && !Find<Button>(page, "buttonReload").Visible
+                && Find<TextBox>(page, "textPrimary").Text == "Sales Team" && Find<TextBox>(page, "textSecondary").Text == "SalesTeam"));
             groups.GetItem(0).Dispose();
             Assert.True(dirty);
             Commit();

@@ -221,6 +221,28 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void StatusLinesFollowTheSignInsAndTheSyncServerCheck()
+        {
+            string notSignedIn = null, signedIn = null, syncServer = null;
+
+            ShowSettings(DialogResult.Cancel,
+                f => notSignedIn = Find<LinkLabel>(f, "linklbl_O365_Connection").Text,
+                f => Raise(Find<TextBox>(f, "txtO365_account"), "OnClick"),
+                f => Raise(Find<TextBox>(f, "txtverify_account"), "OnClick"),
+                f =>
+                {
+                    signedIn = Find<LinkLabel>(f, "linklbl_O365_Connection").Text;
+                    Find<TextBox>(f, "txtLogLocation").Text = "nosuchhost.invalid";
+                    Raise(Find<TextBox>(f, "txtLogLocation"), "OnValidated");
+                    syncServer = Find<LinkLabel>(f, "linklbl_SyncSrv_Connection").Text;
+                });
+
+            Assert.Equal("Not signed in (?)", notSignedIn);
+            Assert.Equal("", signedIn);
+            Assert.Equal("Connector server name could not be resolved", syncServer);
+        }
+
+        [Fact]
         public void RefusedSignInLeavesTheCacheEmpty()
         {
             WithoutSignInAccount(() =>

@@ -194,10 +194,10 @@ namespace DorneTra.Tests
         [Fact]
         public void PhotoIsUploadedOnCommitAndTooLargeOneRefused()
         {
-            Select("Megan Bowen");
+            UserSetupControl page = Bind(Select("Megan Bowen"));
             users.SetPhoto(new MemoryStream(new byte[102400]));
             Assert.True(users.Erroneous);
-            Assert.Equal(Pririza.DorneTra.Properties.Resources.PhotoTooLarge, users.Status);
+            Assert.True(Ui.WaitFor(() => Find<LinkLabel>(page, "linkLabelMessage").Text == Pririza.DorneTra.Properties.Resources.PhotoTooLarge));
             Assert.False(users[0].Photo.HasChanged);
 
             MemoryStream jpeg = new MemoryStream();

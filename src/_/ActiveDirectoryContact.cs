@@ -148,8 +148,13 @@ namespace 틝
         {
             if (!MailEnabled)
             {
-                mailEnableTask = Task.Run(() => UpdateMailSettings(true, proactive));
-                OnPropertyChanged(a.hz.트틃());
+                mailEnableTask = Task.Run(async () =>
+                {
+                    await UpdateMailSettings(true, proactive);
+                    OnPropertyChanged(nameof(Alias));
+                    OnPropertyChanged(a.hz.트틃());
+                    OnPropertyChanged(a.hz.트튒());
+                });
             }
         }
         #endregion

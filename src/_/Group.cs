@@ -159,6 +159,8 @@ namespace 틝
                 mailEnableTask = Task.Run(async () =>
                 {
                     await SetMailEnabledAsync(true, allDomains);
+                    OnPropertyChanged(nameof(DisplayName));
+                    OnPropertyChanged(nameof(Alias));
                 });
 
                 OnPropertyChanged(a.hz.트틃());

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading;
 
 namespace 틳
 {
     // Mono's Windows Forms bindings refresh a control when the data source raises "<Property>Changed", not on
     // INotifyPropertyChanged.PropertyChanged. This describes each property of a registered type with such an
-    // event, raised from PropertyChanged, so that the pages follow their data sources as on .NET.
+    // event, raised from PropertyChanged, so that the pages follow their data sources as on .NET; a change raised
+    // on another thread reaches the binding on the thread that bound it.
     internal class PropertyChangedEvents : TypeDescriptionProvider
     {
         private PropertyChangedEvents(TypeDescriptionProvider parent) : base(parent)
@@ -82,10 +84,17 @@ namespace 틳
             public override void AddEventHandler(object component, Delegate value)
             {
                 EventHandler handler = (EventHandler)value;
+                SynchronizationContext context = SynchronizationContext.Current;
+                Thread thread = Thread.CurrentThread;
                 PropertyChangedEventHandler forward = (sender, e) =>
                 {
                     if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == propertyName)
-                        handler(component, EventArgs.Empty);
+                    {
+                        if (context == null || Thread.CurrentThread == thread)
+                            handler(component, EventArgs.Empty);
+                        else
+                            context.Post(state => handler(component, EventArgs.Empty), null);
+                    }
                 };
                 subscriptions.GetOrCreateValue(component)[value] = forward;
                 ((INotifyPropertyChanged)component).PropertyChanged += forward;

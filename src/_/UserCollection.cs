@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Licensing;
 using Model;
+using Pririza.DorneTra.Directory;
 
 namespace 틳
 {
@@ -17,6 +18,11 @@ namespace 틳
 
     public partial class 튭
     {
+        static 튭()
+        {
+            PropertyChangedEvents.Register(typeof(튭), typeof(RecipientProfile));
+        }
+
         /// <summary>
         /// The licences of the first selected user, which the services tree shows and changes.
         /// </summary>

@@ -30,6 +30,11 @@ namespace Pririza.DorneTra.Operation_Pages
             set { _cloudVersion = value; }
         }
 
+        static frmSettings()
+        {
+            PropertyChangedEvents.Register(typeof(TokenProvider), typeof(AadSyncMonitor));
+        }
+
         internal static DialogResult Execute()
         {
             return new frmSettings().ShowDialog();
