@@ -160,6 +160,8 @@ namespace 틝
                 mailEnableTask = Task.Run(async () =>
                 {
                     await SetMailEnabledAsync(true, allDomains);
+                    OnPropertyChanged(nameof(DisplayName));
+                    OnPropertyChanged(nameof(Alias));
                 });
 
                 OnPropertyChanged(a.hz.트틃());
