@@ -269,7 +269,7 @@ namespace DorneTra.Tests
         [Fact]
         public void MailboxTypeChanges()
         {
-            Select("Alex Wilber");
+            틼 page = Bind("Alex Wilber");
             foreach (string type in new[] { "SharedMailbox", "RoomMailbox" })
             {
                 var dialog = new 팁.튒(users);
@@ -279,7 +279,9 @@ namespace DorneTra.Tests
                 Assert.Equal(type, Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
             }
             // The mailbox is read again (the page's type and Booking... follow it) and the directory has a room's type (2 << 32).
-            Assert.True(users.틆().IsResource);
+            Application.DoEvents();
+            Assert.Equal("RoomMailbox", Field<ComboBox>(page, "typeComboBox").SelectedValue);
+            Assert.True(Field<Button>(page, "viewMoveMailboxButton").Enabled);
             Assert.Equal("RoomMailbox", Field<ComboBox>(new 팁.튒(users), "typeComboBox").SelectedValue);
             Assert.Equal(2, ((DorneTraSnapIn.IADsLargeInteger)Read("Alex Wilber", "msExchRecipientTypeDetails")).HighPart);
         }

@@ -20,7 +20,7 @@ namespace 틳
     {
         static 튭()
         {
-            PropertyChangedEvents.Register(typeof(튭), typeof(RecipientProfile));
+            PropertyChangedEvents.Register(typeof(튭), typeof(RecipientProfile), typeof(팂));
         }
 
         /// <summary>
