@@ -136,17 +136,9 @@ namespace 틳
             await Task.WhenAll(contacts.Skip(1).Select(c => c.CommitChanges(firstContact, startSync)));
             await firstContact.CommitChanges(startSync);
 
-            if (startSync && AadSyncMonitor.Default.Ready)
+            if (AadSyncMonitor.Default.StartAfterCommit(startSync, finalSync))
             {
                 startSyncOnCommit = false;
-                if (finalSync)
-                {
-                    AadSyncMonitor.Default.FinalSync();
-                }
-                else
-                {
-                    AadSyncMonitor.Default.StartAADCSync();
-                }
             }
         }
 

@@ -175,22 +175,11 @@ namespace 틳
         internal async Task 팁(bool finalSync)
         {
             튙 first = groups[0];
-            List<Task> commits = new List<Task>();
-            for (int i = 1; i < groups.Count; i++)
-            {
-                commits.Add(groups[i].CommitChanges(first, false));
-            }
-            await Task.WhenAll(commits);
+            await Task.WhenAll(groups.Skip(1).Select(g => g.CommitChanges(first, false)));
             await first.CommitChanges(false);
 
-            if (startSyncOnCommit && AadSyncMonitor.Default.Ready)
-            {
+            if (AadSyncMonitor.Default.StartAfterCommit(startSyncOnCommit, finalSync))
                 startSyncOnCommit = false;
-                if (finalSync)
-                    AadSyncMonitor.Default.FinalSync();
-                else
-                    AadSyncMonitor.Default.StartAADCSync();
-            }
             OnPropertyChanged(nameof(StartSyncOnCommit));
         }
 

@@ -160,6 +160,18 @@ namespace DorneTra.Core
             }
         }
 
+        // Starts the sync that a commit asked for once the server is ready: the final one when the sheet closes.
+        internal bool StartAfterCommit(bool startSync, bool finalSync)
+        {
+            if (!startSync || !Ready) return false;
+
+            if (finalSync)
+                FinalSync();
+            else
+                StartAADCSync();
+            return true;
+        }
+
         async private Task<bool> IsConnectorRunning()
         {
             var runState = await 튲.GetADSyncConnectorRunStatus();
