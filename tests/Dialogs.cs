@@ -34,6 +34,7 @@ namespace DorneTra.Tests
                 var thread = new Thread(() =>
                 {
                     SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    틳.튧.WindowThread = SynchronizationContext.Current; // as a property sheet takes it: messages are shown here
                     control = new Control();
                     control.CreateControl();
                     ready.Set();
@@ -198,6 +199,8 @@ namespace DorneTra.Tests
 
         public void Dispose()
         {
+            // The messages that background work posted to the UI thread are shown there and answered first.
+            Ui.WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal));
             using (var disposed = new ManualResetEvent(false))
             {
                 timer.Dispose(disposed);

@@ -153,11 +153,10 @@ namespace DorneTra.Tests
             contact.EnableMail(false);
             Finish(contact);
             DirectoryStore.FilePath = directory + ".moved";
-            using (var dialogs = new Dialogs())
-            {
+            var dialogs = new Dialogs();
+            using (dialogs)
                 contact.CommitChanges(false).Wait();
-                Assert.Equal(new[] { "Office 365" }, dialogs.Shown);
-            }
+            Assert.Equal(new[] { "Office 365" }, dialogs.Shown);
             DirectoryStore.FilePath = directory;
             Assert.Null(Read("Nestor Wilke", "mailNickname"));
         }

@@ -147,13 +147,10 @@ namespace DorneTra.Tests
         [Fact]
         public void AnUnknownIdentityShowsTheApiErrorThroughMMMResult()
         {
-            string shown = null;
-            using (Dialogs dialogs = new Dialogs())
-            {
+            Dialogs dialogs = new Dialogs();
+            using (dialogs)
                 Assert.Null(튉.팄("nobody@contoso.com").Result);
-                shown = dialogs.Shown.LastOrDefault();
-            }
-            Assert.Equal("Office 365", shown);
+            Assert.Equal("Office 365", dialogs.Shown.LastOrDefault());
             Assert.Contains("Get-Mailbox: Error executing cmdlet Get-Mailbox. The operation couldn't be performed because object 'nobody@contoso.com' couldn't be found. ManagementObjectNotFoundException", LogText());
         }
 

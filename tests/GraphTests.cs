@@ -49,6 +49,8 @@ namespace DorneTra.Tests
         // What the error reporter logged during the test.
         private string LogText()
         {
+            if (!File.Exists(logFile))
+                return "";
             using (FileStream stream = new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 stream.Position = logStart;
@@ -157,25 +159,24 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public void WithoutSignInTheRequestIsRefusedAndReported()
+        public void WithoutSignInNothingIsSentOrReported()
         {
             Settings.Default.TokenCacheGraph = null;
             using (Dialogs dialogs = new Dialogs())
             {
                 Assert.Empty(GraphUtil.GetDomains().Result);
-                Assert.Single(dialogs.Shown);
+                Assert.Empty(dialogs.Shown);
             }
-            Assert.Contains("Access token is empty or not valid.", LogText());
+            Assert.DoesNotContain("Access token is empty or not valid.", LogText());
         }
 
         [Fact]
         public void UnknownUserIsReportedWithTheGraphErrorMessage()
         {
-            using (Dialogs dialogs = new Dialogs())
-            {
+            Dialogs dialogs = new Dialogs();
+            using (dialogs)
                 Assert.Null(MsGraph.GetObjectAsync("users/nobody@contoso.com").Result);
-                Assert.Single(dialogs.Shown);
-            }
+            Assert.Single(dialogs.Shown);
             Assert.Contains("Resource 'nobody@contoso.com' does not exist", LogText());
         }
     }

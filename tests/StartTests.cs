@@ -91,6 +91,16 @@ namespace DorneTra.Tests
             Assert.Equal(0, UserSheetExtension.InstanceCount + GroupSheetExtension.InstanceCount + ContactSheetExtension.InstanceCount);
         }
 
+        [Fact]
+        public void AMessageFromBackgroundWorkIsShownOnTheThreadOfTheSheet()
+        {
+            Open(Contact, "Patti Fernandez");
+            Thread shownOn = null;
+            using (new Dialogs(DialogResult.OK, box => shownOn = Thread.CurrentThread))
+                Task.Run(() => 튧.틳("Not signed in.", false)).Wait();
+            Assert.Same(Ui.Run(() => Thread.CurrentThread), shownOn);
+        }
+
         // Shows the sheet as MMC does, which activates its first tab.
         private static PropertySheet Show(string nodeType, params string[] names)
         {

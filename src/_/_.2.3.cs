@@ -37,6 +37,7 @@ namespace 틳
         {
             try
             {
+                튧.WindowThread = System.Threading.SynchronizationContext.Current;
                 틳 objectData = new 틳(base.SharedData.GetItem(a.hz.튊틁())); this.groups = new 튺(objectData);
 
                 propertyPageCollection.Add(new GroupPropertyPage<튬>(a.hz.튊튋(), this.groups));
@@ -90,6 +91,7 @@ namespace 틳
         {
             try
             {
+                튧.WindowThread = System.Threading.SynchronizationContext.Current;
                 틳 objectData = new 틳(base.SharedData.GetItem(a.hz.튊틁())); this.contacts = new 튏(objectData);
 
                 propertyPageCollection.Add(new ContactPropertyPage<틄>(a.hz.튊튋(), this.contacts));
@@ -143,6 +145,7 @@ namespace 틳
         {
             try
             {
+                튧.WindowThread = System.Threading.SynchronizationContext.Current;
                 틳 objectData = new 틳(base.SharedData.GetItem(a.hz.튊틁())); this.users = new 튭(objectData);
 
                 propertyPageCollection.Add(new UserPropertyPage<튎>(a.hz.튊튋(), this.users));

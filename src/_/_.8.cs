@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace 틳
@@ -11,6 +12,9 @@ namespace 틳
     public static class 튧
     {
         private static readonly object logLock = new object();
+
+        // The thread of the program's windows, taken when a property sheet adds its pages.
+        internal static SynchronizationContext WindowThread;
 
         public static void 틳(Exception e, bool silent)
         {
@@ -23,14 +27,19 @@ namespace 틳
             if (!silent)
             {
                 // Shown on the thread of the program's windows: GDI+ under Mono draws text on one thread at a time.
+                Action show = () => MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
                 if (window != null && window.InvokeRequired)
                 {
-                    window.BeginInvoke((Action)(() => MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error)));
+                    window.BeginInvoke(show);
+                }
+                else if (window == null && WindowThread != null && WindowThread != SynchronizationContext.Current)
+                {
+                    WindowThread.Post(state => show(), null);
                 }
                 else
                 {
-                    MessageBox.Show(message, "Office 365", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    show();
                 }
             }
         }

@@ -58,7 +58,8 @@ namespace Pririza.DorneTra.Office365
 			await refreshLock.WaitAsync(); // one token refresh at a time: the token cache is shared
 			try
 			{
-				await service.RefreshTokenAsync();
+				if (!await service.RefreshTokenAsync())
+					return null; // no token yet: nothing is sent until sign-in
 			}
 			finally
 			{
