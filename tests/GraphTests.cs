@@ -49,6 +49,8 @@ namespace DorneTra.Tests
         // What the error reporter logged during the test.
         private string LogText()
         {
+            if (!File.Exists(logFile))
+                return "";
             using (FileStream stream = new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 stream.Position = logStart;
@@ -169,13 +171,24 @@ namespace DorneTra.Tests
         }
 
         [Fact]
-        public void UnknownUserIsReportedWithTheGraphErrorMessage()
+        public void WithoutSignInNothingIsSentOrReported()
         {
+            Settings.Default.TokenCacheGraph = null;
             using (Dialogs dialogs = new Dialogs())
             {
-                Assert.Null(MsGraph.GetObjectAsync("users/nobody@contoso.com").Result);
-                Assert.Single(dialogs.Shown);
+                Assert.Empty(GraphUtil.GetDomains().Result);
+                Assert.Empty(dialogs.Shown);
             }
+            Assert.DoesNotContain("Access token is empty or not valid.", LogText());
+        }
+
+        [Fact]
+        public void UnknownUserIsReportedWithTheGraphErrorMessage()
+        {
+            Dialogs dialogs = new Dialogs();
+            using (dialogs)
+                Assert.Null(MsGraph.GetObjectAsync("users/nobody@contoso.com").Result);
+            Assert.Single(dialogs.Shown);
             Assert.Contains("Resource 'nobody@contoso.com' does not exist", LogText());
         }
     }
