@@ -398,7 +398,7 @@ namespace 틳
                 changes.RemoveAll(k => k == key);
             }
 
-            if (calendarFolder != null && CalendarPermissions != null && Signature(CalendarPermissions) != Signature(calendarPermissions))
+            if (calendarFolder != null && Signature(CalendarPermissions) != Signature(calendarPermissions))
                 await CommitCalendarPermissions();
         }
 
