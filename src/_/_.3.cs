@@ -320,8 +320,7 @@ namespace 틳
             lsc.Parameters.Add(a.hz.틯틉(), emailAddress.Split('@')[0].ToLower());
             lsc.Parameters.Add(a.hz.튟튘(), geography);
             lsc.Parameters.Add(a.hz.트튐(), emailAddress);
-            if (switchParameter != null)
-                lsc.Parameters.Add(switchParameter);
+            lsc.Parameters.Add(switchParameter);
 
             return (await 틳(lsc))[0];
         }

@@ -23,7 +23,7 @@ namespace Pririza.DorneTra.Directory
 
         internal static Task<PSObject> NewMailbox(string userPrincipalName, string displayName, string immutableId, string region)
         {
-            return 튉.틳(displayName, userPrincipalName, region, null);
+            return 튉.틳(displayName, userPrincipalName, region, immutableId);
         }
     }
 
