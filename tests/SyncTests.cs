@@ -105,6 +105,37 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public async Task AFailedSyncCycleLeavesTheServerReadyForTheNext()
+        {
+            AadSyncMonitor monitor = AadSyncMonitor.Default;
+            Assert.True(await monitor.VerifyAADSync(), monitor.Error);
+            cloud.AdSyncInstalled = false;
+            monitor.StartAADCSync();
+            Assert.True(await WaitFor(() => Task.FromResult(monitor.Ready), 10));
+        }
+
+        [Fact]
+        public async Task ARunningSyncFoundByTheMonitorIsFollowedToItsEnd()
+        {
+            AadSyncMonitor monitor = AadSyncMonitor.Default;
+            await 튲.StartADSyncSyncCycle();
+            int changes = 0;
+            EventHandler onChange = (s, e) => changes++;
+            monitor.StatusChanged += onChange;
+            try
+            {
+                monitor.StartMonitoring();
+                // Verified, running, finished.
+                Assert.True(await WaitFor(() => Task.FromResult(changes == 3), 15));
+                Assert.True(monitor.Ready);
+            }
+            finally
+            {
+                monitor.StatusChanged -= onChange;
+            }
+        }
+
+        [Fact]
         public async Task FinalSyncRunsBeforeTheLastSheetReleasesTheServer()
         {
             AadSyncMonitor.Default.FinalSync();

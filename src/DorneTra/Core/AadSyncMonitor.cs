@@ -245,13 +245,17 @@ namespace DorneTra.Core
                         aadSyncRunning = ss;
                         
                         IsSyncRunning = aadSyncRunning;
+                        if (!IsSyncRunning)
+                            RaiseStatusChanged();
                     }
                 }
             }
             catch (Exception ex)
             {
                 IsVerified = false;
+                IsSyncRunning = false;
                 Error = ex.Message;
+                RaiseStatusChanged();
             }
         }
 
@@ -285,6 +289,9 @@ namespace DorneTra.Core
 
             catch (Exception ex)
             {
+                IsSyncRunning = false;
+                RaiseStatusChanged();
+
                 if (ex is OperationCanceledException) 
                 {
                     튧.틝(ex.Message);
