@@ -69,7 +69,7 @@ namespace DorneTra.Mailbox
 
         internal void Property(object newData, bool differenceCheck = true, [System.Runtime.CompilerServices.CallerMemberName]string key = null)
         {
-            if (key != null && differenceCheck && ValuesAreDifferent(data[key], newData))
+            if (key != null && (!differenceCheck || ValuesAreDifferent(Property<object>(key), newData)))
             {
                 data[key] = newData;
                 changes.Add(key);
