@@ -332,6 +332,15 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void RoomSettingsWrittenBackUnchangedChangeNothing()
+        {
+            틼 page = Bind("Conference Room 101");
+            using (new Dialogs(DialogResult.OK, f => { foreach (string box in new[] { "bookingWindowTextBox", "floorTextBox", "capacityTextBox" }) Ui.Find<TextBox>(f, box).DataBindings[0].WriteValue(); }))
+                Call(page, "ViewMoveMailboxButton_Click");
+            Assert.False(users.틆().HasChanged);
+        }
+
+        [Fact]
         public void HidesFromAddressListsInTheDirectory()
         {
             틼 page = Bind("Adele Vance");

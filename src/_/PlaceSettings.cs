@@ -57,7 +57,7 @@ namespace 틳
 
         private void SetValue(Object value, Boolean register = true, [System.Runtime.CompilerServices.CallerMemberName] string key = null)
         {
-            if (key != null && register && this.HasChanged(this.values[key], value))
+            if (key != null && register && this.HasChanged(this.GetValue<Object>(key), value))
             {
                 this.values[key] = value;
                 this.changedKeys.Add(key);
@@ -90,7 +90,7 @@ namespace 틳
             {
                 return !(((string[])x).SequenceEqual((string[])y));
             }
-            return x != y;
+            return !Equals(x, y);
         }
 
         public override bool Equals(Object other)

@@ -257,7 +257,7 @@ namespace DorneTra.Shared.PowershellObjects
         private void _SetPropertyValueIfModified(object value, bool validateAsTrueFalse = true, [System.Runtime.CompilerServices.CallerMemberName] string key = null)
         {
             if (key==null | !validateAsTrueFalse) { return; }
-            if (_IsValueModified(_CalendarProcessingObject[key], value))
+            if (_IsValueModified(_GetExistingValue<object>(key), value))
             {
                 _CalendarProcessingObject[key] = value;
                 _CalendarProcessingModifiedProperties.Add(key);
@@ -297,8 +297,8 @@ namespace DorneTra.Shared.PowershellObjects
                 return (!((string[])v1).SequenceEqual((string[])v2));
             }
 
-            // Fall back to reference comparison
-            return (!(v1 == v2));
+            // Fall back to value comparison
+            return (!Equals(v1, v2));
         }
 
         // Equality for Unmodified Check
