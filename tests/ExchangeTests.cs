@@ -110,6 +110,16 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void SendAsTrusteesOfAFurtherSelectedGroupAreReplaced()
+        {
+            MembershipInfo group = new MembershipInfo("marketing@contoso.com", context, false);
+            group.LoadAsync(튉.틎(MarketingId).Result).Wait();
+            group.SetExchangeItems(new[] { new RecipientItem(튉.팄("alex@contoso.com").Result) });
+            group.CommitAsync().Wait();
+            Assert.Equal(new[] { "alex@contoso.com" }, 튉.튤("marketing").Result.Select(p => p.Members["Trustee"].Value));
+        }
+
+        [Fact]
         public void CalendarPermissionsCalendarProcessingAndPlaceAreChangedAndReadBack()
         {
             string calendar = "adele:\\" + 튉.트("adele@contoso.com").Result.Single().Members["Name"].Value;

@@ -210,7 +210,7 @@ namespace Recipients
         {
             if (key != null && apply)
             {
-                if (IsDifferent(data[key], value))
+                if (IsDifferent(GetValue<object>(key), value))
                 {
                     data[key] = value;
                     changes.Add(key);
