@@ -112,6 +112,15 @@ namespace DorneTra.Tests
         private static string[] FirstAttributes(string name) => new[] { 1, 2, 3 }.Select(i => (string)Entry(name).Properties["extensionAttribute" + i].Value).ToArray();
 
         [Fact]
+        public void ReleasedContactsNoLongerFollowTheSignIn()
+        {
+            Page("Patti Fernandez");
+            object patti = contacts.틳(0);
+            contacts.틹();
+            Assert.DoesNotContain(patti, Ui.TokenFollowers());
+        }
+
+        [Fact]
         public void ContactIsShownWithItsExchangeOnlineRecipient()
         {
             var page = Page("Patti Fernandez");

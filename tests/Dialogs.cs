@@ -90,6 +90,10 @@ namespace DorneTra.Tests
         }
 
         public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        // The objects that load again when the signed-in account's tokens change.
+        public static object[] TokenFollowers() => ((Delegate)typeof(Settings).GetField("TokenChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(Settings.Default))?.GetInvocationList().Select(d => d.Target).ToArray() ?? new object[0];
     }
 
     // The DSOBJECTNAMES data that Active Directory Users and Computers hands a property sheet for the objects of

@@ -124,6 +124,15 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void ReleasedGroupsNoLongerFollowTheSignIn()
+        {
+            Page("Marketing");
+            object marketing = groups.GetItem(0);
+            groups.틚();
+            Assert.DoesNotContain(marketing, TokenFollowers());
+        }
+
+        [Fact]
         public void PageShowsSeveralGroupsTogether()
         {
             var page = Page("Marketing", "Sales Team");

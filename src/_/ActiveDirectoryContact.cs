@@ -178,6 +178,7 @@ namespace 틝
 
         public void Dispose()
         {
+            Pririza.DorneTra.Properties.Settings.Default.TokenChanged -= this.OnTokenChanged;
             try
             {
                 mailEnableTask?.Wait();

@@ -287,6 +287,7 @@ namespace 틝
 
         public void Dispose()
         {
+            Settings.Default.TokenChanged -= OnTokenChanged;
             try
             {
                 mailEnableTask?.Wait();
