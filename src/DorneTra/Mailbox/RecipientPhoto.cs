@@ -34,7 +34,7 @@ namespace DorneTra.Mailbox
 
                     if (photoAsBytes != null)
                     {
-                        using (var ms = new MemoryStream(photoAsBytes)) { Image = Image.FromStream(ms); }
+                        Image = Image.FromStream(new MemoryStream(photoAsBytes));
                         OnPropertyChanged(Properties.Image);
                     }           
                     
