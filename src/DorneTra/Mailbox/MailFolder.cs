@@ -77,7 +77,7 @@ namespace DorneTra.Mailbox
         {
             get
             {
-                return ((Name?.IndexOf("Sync Issues") == 0) && !excludeFolders.Contains(Name));
+                return ((Name?.IndexOf("Sync Issues") != 0) && !excludeFolders.Contains(Name));
             }
         }
 
