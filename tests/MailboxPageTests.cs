@@ -208,6 +208,16 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void FullAccessInEachMailboxOnItsOwnIsKeptBeforeTheListIsEdited()
+        {
+            Select("Adele Vance");
+            var dialog = new 팁.틧(users);
+            Field<CheckBox>(dialog, "individualFullAccessCheckBox").Checked = true;
+            ((튾)dialog).UpdateDataSource();
+            Assert.True(Field<CheckBox>(new 팁.틧(users), "individualFullAccessCheckBox").Checked);
+        }
+
+        [Fact]
         public void ArchiveIsDisabledAfterTheQuestionAndEnabled()
         {
             Select("Adele Vance");

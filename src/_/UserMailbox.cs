@@ -220,8 +220,9 @@ namespace 틳
         private void SetIndividual(string key, bool individual)
         {
             DelegateChange change = Property<DelegateChange>(key);
-            if (change != null)
-                change.Individual = individual;
+            if (change == null)
+                data[key] = change = new DelegateChange { Original = Delegates(key) };
+            change.Individual = individual;
         }
 
         /// <summary>
