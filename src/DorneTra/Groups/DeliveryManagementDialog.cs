@@ -128,9 +128,9 @@ namespace DorneTra.Groups
         private void OkButton_Click(object sender, EventArgs e)
         {
             List<DirectoryMember> conflicts = new List<DirectoryMember>();
-            foreach (DirectoryMember accepted in this.acceptSendersEditor.Members)
+            foreach (DirectoryMember accepted in (this.onlySendersRadioButton.Checked ? this.acceptSendersEditor.Members : new DirectoryMember[0]))
             {
-                foreach (DirectoryMember rejected in this.rejectSendersEditor.Members)
+                foreach (DirectoryMember rejected in (this.rejectListedRadioButton.Checked ? this.rejectSendersEditor.Members : new DirectoryMember[0]))
                 {
                     if (accepted.DistinguishedName == rejected.DistinguishedName)
                     {
