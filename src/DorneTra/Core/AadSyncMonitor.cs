@@ -184,7 +184,7 @@ namespace DorneTra.Core
         {
             int serverPort = 5985;
             int connectionTimeoutMs = 2500;
-            var connectTask = new TcpClient();  // here TcpClient(string, Int32) constructor is blocking!
+            using var connectTask = new TcpClient();  // here TcpClient(string, Int32) constructor is blocking!
             var speculativeConnectTask = connectTask.ConnectAsync(serverName, serverPort).ContinueWith(t => t.IsFaulted ? null : connectTask, TaskContinuationOptions.ExecuteSynchronously);
             var cancelOnTimeoutTask = Task.Delay(connectionTimeoutMs).ContinueWith<TcpClient>(_ => null, TaskContinuationOptions.ExecuteSynchronously);
             var connectWithTimeoutTask = Task.WhenAny(speculativeConnectTask, cancelOnTimeoutTask).Unwrap();
