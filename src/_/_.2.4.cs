@@ -67,7 +67,7 @@ namespace 틳
 
         internal void SetSelection(bool e)
         {
-            memberListBox.SelectedIndex = e ? memberListBox.SelectedIndex = Math.Min(memberListBox.SelectedIndex, 0) : -1;
+            memberListBox.SelectedIndex = e ? memberListBox.SelectedIndex = Math.Max(memberListBox.SelectedIndex, Math.Min(0, memberListBox.Items.Count - 1)) : -1;
         }
 
         #endregion
@@ -121,6 +121,10 @@ namespace 틳
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                searchDialog.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -105,6 +105,10 @@ namespace 틳
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                searchDialog.Dispose();
+            }
             base.Dispose(disposing);
         }
 
