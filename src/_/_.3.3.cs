@@ -75,7 +75,7 @@ namespace 틳
 
         internal void Search(string text)
         {
-            string value = text.Trim().Replace("(", "\\28").Replace(")", "\\29").Replace("*", "\\2a");
+            string value = text.Trim().Replace("\\", "\\5c").Replace("(", "\\28").Replace(")", "\\29").Replace("*", "\\2a");
             string filter = "(&" + Classes() + "(|(cn=" + value + "*)(displayName=" + value + "*)(mail=" + value + "*)))";
             using (DirectorySearcher searcher = new DirectorySearcher(filter))
             {
