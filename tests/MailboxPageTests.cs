@@ -208,6 +208,16 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void FullAccessInEachMailboxOnItsOwnIsKeptBeforeTheListIsEdited()
+        {
+            Select("Adele Vance");
+            var dialog = new 팁.틧(users);
+            Field<CheckBox>(dialog, "individualFullAccessCheckBox").Checked = true;
+            ((튾)dialog).UpdateDataSource();
+            Assert.True(Field<CheckBox>(new 팁.틧(users), "individualFullAccessCheckBox").Checked);
+        }
+
+        [Fact]
         public void ArchiveIsDisabledAfterTheQuestionAndEnabled()
         {
             Select("Adele Vance");
@@ -329,6 +339,15 @@ namespace DorneTra.Tests
             }
             Commit();
             Assert.Equal("30", new DorneTra.Shared.PowershellObjects.CalendarProcessing(튉.틹("room101").Result).BookingWindowInDaysText);
+        }
+
+        [Fact]
+        public void RoomSettingsWrittenBackUnchangedChangeNothing()
+        {
+            틼 page = Bind("Conference Room 101");
+            using (new Dialogs(DialogResult.OK, f => { foreach (string box in new[] { "bookingWindowTextBox", "floorTextBox", "capacityTextBox" }) Ui.Find<TextBox>(f, box).DataBindings[0].WriteValue(); }))
+                Call(page, "ViewMoveMailboxButton_Click");
+            Assert.False(users.틆().HasChanged);
         }
 
         [Fact]
