@@ -272,5 +272,19 @@ namespace DorneTra.Tests
             Assert.Equal(new[] { SkuId("ENTERPRISEPACK"), SkuId("EMS") }, Assigned("alex@contoso.com").Select(l => (string)l.Members["skuId"].Value).OrderBy(s => s));
             Assert.Empty((object[])Assigned("alex@contoso.com").Single(l => (string)l.Members["skuId"].Value == SkuId("ENTERPRISEPACK")).Members["disabledPlans"].Value);
         }
+
+        [Fact]
+        public void AClosedSelectionNoLongerFollowsTheSyncMonitor()
+        {
+            튭 closed = Select("Adele Vance");
+            users = null;
+            using (new Dialogs())
+                closed.튰();
+            int changes = 0;
+            closed.PropertyChanged += (s, e) => changes += e.PropertyName == "DirSyncText" ? 1 : 0;
+            DorneTra.Core.AadSyncMonitor.Default.UpdateGui();
+            Thread.Sleep(500);
+            Assert.Equal(0, changes);
+        }
     }
 }

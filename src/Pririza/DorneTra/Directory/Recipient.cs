@@ -571,6 +571,8 @@ namespace 틳
 
         internal void 튰()
         {
+            Settings.Default.TokenChanged -= GraphToken_Changed;
+            Microsoft365.Default.StatusChanged -= Microsoft365_StatusChanged;
             foreach (RecipientProfile recipient in recipients)
             {
                 recipient.Dispose();
