@@ -176,5 +176,18 @@ namespace DorneTra.Tests
                 Assert.Empty(dialogs.Shown);
             }
         }
+
+        [Fact]
+        public void UpdateChoiceMadeWithoutOpeningTheListIsKept()
+        {
+            Settings.Default.Version = "1.0.0.0";
+            Settings.Default.VersionLatest = "1.2.0.0";
+            Settings.Default.VersionSkip = string.Empty;
+            Settings.Default.UpdateNotification = string.Empty;
+            // The arrow keys move the selection without opening the list.
+            using (new Dialogs(DialogResult.OK, f => Ui.Find<ComboBox>(f, "comboBoxUpdateSetting").SelectedIndex = 4))
+                Ui.Run(() => Update.Check());
+            Assert.Equal("2.0.0.0", Settings.Default.VersionSkip);
+        }
     }
 }

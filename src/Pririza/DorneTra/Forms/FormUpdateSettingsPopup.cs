@@ -173,7 +173,7 @@ namespace Pririza.DorneTra.Forms
 			comboBoxUpdateSetting.Name = a.hz.틺();
 			comboBoxUpdateSetting.Size = new System.Drawing.Size(156, 21);
 			comboBoxUpdateSetting.TabIndex = 21;
-			comboBoxUpdateSetting.DropDownClosed += new EventHandler(this.ComboBoxUpdateSetting_DropDownClosed);
+			comboBoxUpdateSetting.SelectedIndexChanged += new EventHandler(this.ComboBoxUpdateSetting_DropDownClosed);
 			labelStatus.AutoSize = true;
 			labelStatus.Location = new System.Drawing.Point(12, 14);
 			labelStatus.Name = a.hz.튼();
