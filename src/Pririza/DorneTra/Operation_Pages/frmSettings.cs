@@ -91,6 +91,8 @@ namespace Pririza.DorneTra.Operation_Pages
                 }
 
                 cboOfficeVersion_DropDownClosed(this, null);
+                // from here on, also a version chosen with the arrow keys or the mouse wheel
+                cboOfficeVersion.SelectedIndexChanged += cboOfficeVersion_DropDownClosed;
             }
             catch (Exception ex)
             {
