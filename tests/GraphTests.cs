@@ -183,6 +183,30 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void AGatewayPageInsteadOfAGraphErrorIsReported()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            Settings.Default.GraphEndpoint = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            using (var gateway = new System.Net.HttpListener())
+            {
+                gateway.Prefixes.Add(Settings.Default.GraphEndpoint);
+                gateway.Start();
+                gateway.BeginGetContext(r =>
+                {
+                    var context = gateway.EndGetContext(r);
+                    context.Response.StatusCode = 502;
+                    using (var page = new StreamWriter(context.Response.OutputStream))
+                        page.Write("<html><body>Bad Gateway</body></html>");
+                }, null);
+                using (new Dialogs())
+                    Assert.Empty(MsGraph.InvokeRequestAsync("users").Result);
+            }
+            Assert.Contains("request failed: users Response: The remote server returned an error: (502) Bad Gateway.", LogText());
+        }
+
+        [Fact]
         public void UnknownUserIsReportedWithTheGraphErrorMessage()
         {
             Dialogs dialogs = new Dialogs();

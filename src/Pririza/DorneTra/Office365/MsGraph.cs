@@ -96,10 +96,20 @@ namespace Pririza.DorneTra.Office365
 			{
 				if (webException.Response?.GetResponseStream() != null) // this may include additional detail not provided from a PS failure
 				{
-					StreamReader stream = new StreamReader(webException.Response.GetResponseStream());
-					JToken item = (JToken)JsonConvert.DeserializeObject(stream.ReadToEnd());
-					string message = item?[Encoded.Strings.ErrorMember()]?[Encoded.Strings.MessageMember()]?.ToString() + Encoded.Strings.Separator() + item?[Encoded.Strings.ErrorMember()]?[Encoded.Strings.InnerErrorMember()]?[Encoded.Strings.DetailMember()]?[Encoded.Strings.MessageMember()]?.ToString();
-					튧.틳(Encoded.Strings.RequestFailedPrefix() + command + Encoded.Strings.ResponseSeparator() + message, false);
+					using (StreamReader stream = new StreamReader(webException.Response.GetResponseStream()))
+					{
+						string message;
+						try
+						{
+							JToken item = (JToken)JsonConvert.DeserializeObject(stream.ReadToEnd());
+							message = item?[Encoded.Strings.ErrorMember()]?[Encoded.Strings.MessageMember()]?.ToString() + Encoded.Strings.Separator() + item?[Encoded.Strings.ErrorMember()]?[Encoded.Strings.InnerErrorMember()]?[Encoded.Strings.DetailMember()]?[Encoded.Strings.MessageMember()]?.ToString();
+						}
+						catch (JsonReaderException) // a body that is no JSON, such as a gateway's error page: its status tells what failed
+						{
+							message = webException.Message;
+						}
+						튧.틳(Encoded.Strings.RequestFailedPrefix() + command + Encoded.Strings.ResponseSeparator() + message, false);
+					}
 				}
 				else
 					튧.틳(Encoded.Strings.ExceptionPrefix() + webException.Message.ToString() + Encoded.Strings.MessageSeparator() + webException.InnerException.Message.ToString(), false);
