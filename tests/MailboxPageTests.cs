@@ -306,6 +306,18 @@ namespace DorneTra.Tests
         }
 
         [Fact]
+        public void AUserMailboxIsCreatedInTheRegionOfCustomAttributeFifteen()
+        {
+            DirectoryEntry lynne = new DirectoryEntry("LDAP://dc01.contoso.com/CN=Lynne Robbins" + OU);
+            lynne.Properties["c"].Value = "DK";
+            lynne.Properties["extensionAttribute15"].Value = "EUR";
+            lynne.CommitChanges();
+            Select("Lynne Robbins").Execute("User");
+            Assert.True(SpinWait.SpinUntil(() => users[0].IsSynchronized, 20000));
+            Assert.Equal("EUR", Mailbox("lynne@contoso.com").Members["MailboxRegion"].Value);
+        }
+
+        [Fact]
         public void CreatesASharedMailboxWithItsDirectoryAttributes()
         {
             Select("Lynne Robbins");

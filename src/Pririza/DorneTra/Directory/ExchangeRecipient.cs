@@ -430,7 +430,7 @@ namespace Pririza.DorneTra.Directory
                     SetMailboxTypeInAD(false);
                     base.CommitDirectoryChanges();
                 }
-                await archive.SaveAsync(extensionAttribute14 == null ? extensionAttribute15 : null);
+                await archive.SaveAsync(extensionAttribute14 == null ? GetValue<string>("c") : null); // without a usage location in the cloud, the directory's country
 
                 if (archive.HasExchange)
                 {

@@ -16,7 +16,7 @@ namespace Pririza.DorneTra.Directory
 
         public string FullName => DisplayName ?? CN;
 
-        internal string extensionAttribute15 => GetValue<string>("c");
+        internal string extensionAttribute15 => GetValue<string>("extensionAttribute15");
 
         internal string targetAddress
         {
