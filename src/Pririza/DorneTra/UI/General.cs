@@ -94,7 +94,7 @@ namespace Pririza.DorneTra.UI
 
         public string StatusTooltip
         {
-            get { return this.toolTip.ToolTipTitle; }
+            get { return this.toolTip.GetToolTip(this.labelStatus); }
             set { this.toolTip.SetToolTip(this.labelStatus, value); }
         }
 
@@ -114,11 +114,13 @@ namespace Pririza.DorneTra.UI
         {
             try
             {
-                EntriesDialog dialog = new EntriesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1);
-                dialog.틳(Groups.GetEntries());
-                if (dialog.ShowDialog() == DialogResult.OK)
+                using (EntriesDialog dialog = new EntriesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1))
                 {
-                    Groups.SetEntries(dialog.틳());
+                    dialog.틳(Groups.GetEntries());
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        Groups.SetEntries(dialog.틳());
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -131,11 +133,13 @@ namespace Pririza.DorneTra.UI
         {
             try
             {
-                ItemEditDialog dialog = new ItemEditDialog(Groups.GetItem(0));
-                if (dialog.ShowDialog() == DialogResult.OK)
+                using (ItemEditDialog dialog = new ItemEditDialog(Groups.GetItem(0)))
                 {
-                    Groups.GetItem(0).틳(dialog.틳());
-                    Groups.GetItem(0).TargetAddress = dialog.틝();
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        Groups.GetItem(0).틳(dialog.틳());
+                        Groups.GetItem(0).TargetAddress = dialog.틝();
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -147,8 +151,14 @@ namespace Pririza.DorneTra.UI
         private void OnReloadClick(object sender, System.EventArgs args)
         {
             buttonReload.Enabled = false;
-            Groups.Reload();
-            buttonReload.Enabled = true;
+            try
+            {
+                Groups.Reload();
+            }
+            finally
+            {
+                buttonReload.Enabled = true;
+            }
         }
 
         private void OnFirstEditorClick(object sender, System.EventArgs args)
