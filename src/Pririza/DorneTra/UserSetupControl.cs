@@ -131,7 +131,7 @@ namespace Pririza.DorneTra
 
         public string StatusTooltip
         {
-            get { return toolTipStatusTooltip.ToolTipTitle; }
+            get { return toolTipStatusTooltip.GetToolTip(linkLabelMessage); }
 
             set { toolTipStatusTooltip.SetToolTip(linkLabelMessage, value); }
         }
@@ -263,13 +263,14 @@ namespace Pririza.DorneTra
         {
             try
             {
-                SetLicenseDialog NewLicenseDialog = new SetLicenseDialog(Users[0]);
-
-                if (NewLicenseDialog.ShowDialog() == DialogResult.OK)
+                using (SetLicenseDialog NewLicenseDialog = new SetLicenseDialog(Users[0]))
                 {
-                    ((RecipientProfile)Users[0]).AssignLicense = NewLicenseDialog.AssignLicense;
-                    ((RecipientProfile)Users[0]).AssignFeatureCount = NewLicenseDialog.FeatureCount;
-                    ModuleLoaded(this, EventArgs.Empty);
+                    if (NewLicenseDialog.ShowDialog() == DialogResult.OK)
+                    {
+                        ((RecipientProfile)Users[0]).AssignLicense = NewLicenseDialog.AssignLicense;
+                        ((RecipientProfile)Users[0]).AssignFeatureCount = NewLicenseDialog.FeatureCount;
+                        ModuleLoaded(this, EventArgs.Empty);
+                    }
                 }
             }
             catch (Exception ex)
@@ -283,14 +284,15 @@ namespace Pririza.DorneTra
         {
             try
             {
-                LicenseDialog SetLicenseDialog = new LicenseDialog(Users[0].FullName, (Users.Count == 1));
-
-                SetLicenseDialog.SetLicenses(Users.AvailableLicenses());
-
-                if (SetLicenseDialog.ShowDialog() == DialogResult.OK)
+                using (LicenseDialog SetLicenseDialog = new LicenseDialog(Users[0].FullName, (Users.Count == 1)))
                 {
-                    Users.SetLicenses(SetLicenseDialog.SelectedLicenses);
-                    ModuleLoaded(this, EventArgs.Empty);
+                    SetLicenseDialog.SetLicenses(Users.AvailableLicenses());
+
+                    if (SetLicenseDialog.ShowDialog() == DialogResult.OK)
+                    {
+                        Users.SetLicenses(SetLicenseDialog.SelectedLicenses);
+                        ModuleLoaded(this, EventArgs.Empty);
+                    }
                 }
             }
             catch (Exception ex)
