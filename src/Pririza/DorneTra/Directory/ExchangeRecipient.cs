@@ -255,7 +255,10 @@ namespace Pririza.DorneTra.Directory
                                 OnPropertyChanged(Property.mailAttributesMissing);
                             }
 
-                            creationRequests.Remove(UserPrincipalName);
+                            lock (creationRequests)
+                            {
+                                creationRequests.Remove(UserPrincipalName);
+                            }
 
                             psObject = Online.GetMailboxByIdentity(result?.Members[globalData._identity]?.Value.ToString()).Result;
                             getMailbox(psObject);
@@ -330,8 +333,8 @@ namespace Pririza.DorneTra.Directory
                 Tenant.Verify(globalData.GetTenant().Result, true);
 
                 // Wait for creation requests to be completed before returning any data
-                if (UserPrincipalName != null && creationRequests.Keys.Contains(UserPrincipalName))
-                    await creationRequests[UserPrincipalName];
+                if (UserPrincipalName != null && creationRequests.TryGetValue(UserPrincipalName, out Task creation))
+                    await creation;
 
                 mailboxExists = psObject != null;
 
@@ -705,6 +708,7 @@ namespace Pririza.DorneTra.Directory
         {
             try
             {
+                Settings.Default.TokenChanged -= Default_PropertyChanged;
                 litigationHold.Dispose();
                 disposed = true;
 
