@@ -71,7 +71,7 @@ namespace 틳
             foreach (RecipientProfile recipient in recipients)
             {
                 if (recipient.IsNew)
-                    return;
+                    continue;
                 recipient.SetMailAttributes();
             }
             CloudUser_DataLoaded(this, EventArgs.Empty);
@@ -493,12 +493,14 @@ namespace 틳
 
                 if (ignoreChangesSyncOnCommit != Resources.AlwaysValue && ignoreChangesSyncOnCommit != Resources.NeverValue)
                 {
-                    ChangedUsersDialog changedUsersDialog = new ChangedUsersDialog();
-                    startSyncOnCommit = changedUsersDialog.ShowDialog() == DialogResult.Yes;
-                    if (changedUsersDialog.IsOptionChecked())
+                    using (ChangedUsersDialog changedUsersDialog = new ChangedUsersDialog())
                     {
-                        Settings.Default.AutoUpdateProxyAddresses = startSyncOnCommit ? Resources.Always : Resources.Never;
-                        Settings.Default.Save();
+                        startSyncOnCommit = changedUsersDialog.ShowDialog() == DialogResult.Yes;
+                        if (changedUsersDialog.IsOptionChecked())
+                        {
+                            Settings.Default.AutoUpdateProxyAddresses = startSyncOnCommit ? Resources.Always : Resources.Never;
+                            Settings.Default.Save();
+                        }
                     }
                 }
                 else
