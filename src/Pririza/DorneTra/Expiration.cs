@@ -126,6 +126,7 @@ namespace Pririza.DorneTra
                 {
                     Settings.Default.UpdateNotification = DateTime.Now.Date.AddDays(1).ToString("yyyyMMdd");
                 }
+                frmUpdateNotification.Dispose();
 
                 Settings.Default.Save();
             }
