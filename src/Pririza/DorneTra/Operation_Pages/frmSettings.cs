@@ -394,6 +394,7 @@ namespace Pririza.DorneTra.Operation_Pages
                     AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYDEVELOPERKEYSDK);
                     AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYDEVELOPERKEY);
                 }
+                oWow6432Node?.Close();
             }
             catch (Exception ex)
             {
@@ -410,12 +411,12 @@ namespace Pririza.DorneTra.Operation_Pages
             for (int i = 0; i < parts.Length; i++)
             {
                 subKeyPath = (i == 0 ? parts[i] : subKeyPath + "\\" + parts[i]);
-                if (baseKey.OpenSubKey(subKeyPath) == null) baseKey.CreateSubKey(subKeyPath);
+                (baseKey.OpenSubKey(subKeyPath) ?? baseKey.CreateSubKey(subKeyPath)).Close();
             }
 
             //Add the correct value
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(Constants.UIKEYTENANTSELECTIONBASE + keyPath, true);
-            key.SetValue(Constants.UIKEYTENANTSELECTIONREGISTRY, 2);
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Constants.UIKEYTENANTSELECTIONBASE + keyPath, true))
+                key.SetValue(Constants.UIKEYTENANTSELECTIONREGISTRY, 2);
         }
 
         #endregion
