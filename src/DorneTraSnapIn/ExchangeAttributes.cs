@@ -34,6 +34,7 @@ namespace DorneTraSnapIn
     public const string unauthOrig = "unauthOrig";
     public const string dLMemSubmitPerms = "dLMemSubmitPerms";
     public const string dLMemRejectPerms = "dLMemRejectPerms";
+    public const string extensionAttribute15 = "extensionAttribute15";
     public const string customAttributes = "CustomAttributes";
   }
 }

@@ -16,7 +16,7 @@ namespace Pririza.DorneTra.Directory
 
         public string FullName => DisplayName ?? CN;
 
-        internal string extensionAttribute15 => GetValue<string>("extensionAttribute15");
+        internal string extensionAttribute15 => GetValue<string>(ExchangeAttributes.extensionAttribute15);
 
         internal string targetAddress
         {
