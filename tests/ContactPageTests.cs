@@ -28,7 +28,7 @@ namespace DorneTra.Tests
         private readonly string savedExchange = Settings.Default.ExchangeEndpoint;
         private readonly string savedCloudVersion = Settings.Default.CloudVersion;
         private readonly PageThread pageThread = new PageThread();
-        private 튏 contacts;
+        private ContactSelection contacts;
 
         // The page's thread: what the selection and its contacts post to it runs when the test pumps, as on MMC's message loop.
         private sealed class PageThread : SynchronizationContext
@@ -56,14 +56,14 @@ namespace DorneTra.Tests
             Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
             Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
             Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
         }
 
         public void Dispose()
         {
             using (new Dialogs())
             {
-                contacts?.틹();
+                contacts?.Release();
             }
             Ui.Run(host.Dispose);
             cloud.Dispose();
@@ -77,16 +77,16 @@ namespace DorneTra.Tests
         }
 
         // As MMC does on OnInitialize: the page control is bound to the selection once the contacts are loaded.
-        private 틄 Page(params string[] names)
+        private ContactPageControl Page(params string[] names)
         {
             SynchronizationContext outer = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(pageThread);
-            contacts = new 튏(new 틳.틳(DsObjectNames.Of(names)));
+            contacts = new ContactSelection(new 틳.DsObjectNames(DsObjectNames.Of(names)));
             SynchronizationContext.SetSynchronizationContext(outer);
-            Assert.True(WaitFor(() => Enumerable.Range(0, contacts.틳()).All(i => contacts.틳(i).MailContactData.IsLoaded)));
+            Assert.True(WaitFor(() => Enumerable.Range(0, contacts.GetCount()).All(i => contacts.GetContact(i).MailContactData.IsLoaded)));
             return Ui.Run(() =>
             {
-                var page = new 틄 { Dock = DockStyle.Fill, Contacts = contacts };
+                var page = new ContactPageControl { Dock = DockStyle.Fill, Contacts = contacts };
                 page.DataBind();
                 host.Controls.Add(page);
                 host.Show();
@@ -105,7 +105,7 @@ namespace DorneTra.Tests
             }, 15);
         }
 
-        private void Commit() => Task.Run(() => contacts.틳(false)).Wait();
+        private void Commit() => Task.Run(() => contacts.CommitChangesAsync(false)).Wait();
 
         private static DirectoryEntry Entry(string name) => new DirectoryEntry(Path0 + name + OU);
 
@@ -115,8 +115,8 @@ namespace DorneTra.Tests
         public void ReleasedContactsNoLongerFollowTheSignIn()
         {
             Page("Patti Fernandez");
-            object patti = contacts.틳(0);
-            contacts.틹();
+            object patti = contacts.GetContact(0);
+            contacts.Release();
             Assert.DoesNotContain(patti, Ui.TokenFollowers());
         }
 
@@ -137,7 +137,7 @@ namespace DorneTra.Tests
         public void SeveralContactsShowTheMultipleSelectionText()
         {
             var page = Page("Patti Fernandez", "Nestor Wilke");
-            Assert.Equal(2, contacts.틳());
+            Assert.Equal(2, contacts.GetCount());
             Assert.Equal("<multiple selection>", Find<Label>(page, "labelName").Text);
             Assert.Equal("<multiple selection>", Find<TextBox>(page, "textBoxAlias").Text);
             Assert.False(Find<TextBox>(page, "textBoxAlias").Enabled);
@@ -167,8 +167,8 @@ namespace DorneTra.Tests
         public void CustomAttributesOfSeveralContactsAreEditedInTheirDialog()
         {
             var page = Page("Patti Fernandez", "Nestor Wilke");
-            contacts.틳(0).CustomAttributes = new[] { "Partner", "Fabrikam" }.Concat(Enumerable.Repeat<string>(null, 13)).ToArray();
-            contacts.틳(1).CustomAttributes = new[] { "Partner", "Northwind" }.Concat(Enumerable.Repeat<string>(null, 13)).ToArray();
+            contacts.GetContact(0).CustomAttributes = new[] { "Partner", "Fabrikam" }.Concat(Enumerable.Repeat<string>(null, 13)).ToArray();
+            contacts.GetContact(1).CustomAttributes = new[] { "Partner", "Northwind" }.Concat(Enumerable.Repeat<string>(null, 13)).ToArray();
             using (var dialogs = new Dialogs(DialogResult.OK, form =>
             {
                 Assert.Equal("Partner", Find<TextBox>(form, "textBoxCustomAttribute1").Text);
@@ -209,14 +209,14 @@ namespace DorneTra.Tests
         public void BadEmailAddressIsRefusedWithItsMessage()
         {
             Page("Patti Fernandez");
-            var dialog = Ui.Run(() => new 틯(contacts.틳(0)));
+            var dialog = Ui.Run(() => new EmailAddressesDialog(contacts.GetContact(0)));
             using (var dialogs = new Dialogs())
             {
                 Ui.Run(() => Find<TextBox>(dialog, "textNewAddress").Text = "patti at fabrikam");
                 Assert.False(Ui.Run(() => dialog.AddAddress()));
                 Assert.Equal(new[] { "Office 365" }, dialogs.Shown);
             }
-            Assert.Equal(new[] { "SMTP:patti@fabrikam.com" }, dialog.틳().ToArray());
+            Assert.Equal(new[] { "SMTP:patti@fabrikam.com" }, dialog.GetEmailAddresses().ToArray());
         }
 
         [Fact]

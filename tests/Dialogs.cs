@@ -34,7 +34,7 @@ namespace DorneTra.Tests
                 var thread = new Thread(() =>
                 {
                     SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                    틳.튧.WindowThread = SynchronizationContext.Current; // as a property sheet takes it: messages are shown here
+                    틳.ErrorReporter.WindowThread = SynchronizationContext.Current; // as a property sheet takes it: messages are shown here
                     control = new Control();
                     control.CreateControl();
                     ready.Set();

@@ -10,7 +10,7 @@ using Pririza.DorneTra.Directory;
 using Pririza.DorneTra.Properties;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using 틝;
+using ActiveDirectoryObjects;
 using 틳;
 
 namespace DorneTra.Tests
@@ -42,14 +42,14 @@ namespace DorneTra.Tests
             Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
             Settings.Default.LicenseServiceUrl = cloud.BaseUrl + "licence/license";
             Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             TokenProvider.Default.GetGraphToken().Wait();
             TokenProvider.Default.GetExoToken().Wait();
         }
 
         public void Dispose()
         {
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             cloud.Dispose();
             saved.Dispose();
             File.Delete(directory);
@@ -73,17 +73,17 @@ namespace DorneTra.Tests
         [Fact]
         public void TheSelectedContactsAreReadFromTheDsObjectNamesData()
         {
-            var contacts = new 튏(new 틳.틳(DsObjectNames.Of("Patti Fernandez", "Nestor Wilke")));
-            Assert.Equal(2, contacts.틳());
+            var contacts = new ContactSelection(new 틳.DsObjectNames(DsObjectNames.Of("Patti Fernandez", "Nestor Wilke")));
+            Assert.Equal(2, contacts.GetCount());
             using (new Dialogs())
             {
                 // Each contact checks the licence as it loads; saving the settings side by side may fail and be shown.
-                contacts.틳(0).Dispose();
-                contacts.틳(1).Dispose();
+                contacts.GetContact(0).Dispose();
+                contacts.GetContact(1).Dispose();
             }
-            Assert.Equal(new[] { "Patti Fernandez (Fabrikam)", null }, new[] { contacts.틳(0).DisplayName, contacts.틳(1).DisplayName });
-            Assert.Equal(new[] { true, false }, new[] { contacts.틳(0).MailEnabled, contacts.틳(1).MailEnabled });
-            Assert.Equal("patti@fabrikam.com", contacts.틳(0).PrimarySmtpAddress);
+            Assert.Equal(new[] { "Patti Fernandez (Fabrikam)", null }, new[] { contacts.GetContact(0).DisplayName, contacts.GetContact(1).DisplayName });
+            Assert.Equal(new[] { true, false }, new[] { contacts.GetContact(0).MailEnabled, contacts.GetContact(1).MailEnabled });
+            Assert.Equal("patti@fabrikam.com", contacts.GetContact(0).PrimarySmtpAddress);
         }
 
         [Fact]
@@ -112,7 +112,7 @@ namespace DorneTra.Tests
             Assert.Null(Read("Nestor Wilke", "mailNickname"));
         }
 
-        private class ContactEntry : 튫
+        private class ContactEntry : ContactBase
         {
             public ContactEntry(DirectoryEntry entry) : base(entry) { }
         }

@@ -35,7 +35,7 @@ namespace DorneTra.Tests
             Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
             TokenProvider.Default.GetExoToken(true).Wait();
             TokenProvider.Default.GetGraphToken(true).Wait();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
         }
 
         public void Dispose()
@@ -43,7 +43,7 @@ namespace DorneTra.Tests
             cloud.Dispose();
             File.Delete(seed);
             saved.Dispose();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
         }
 
         private static string LogText() =>
@@ -53,37 +53,37 @@ namespace DorneTra.Tests
         public void ContactRecipientMailboxAndGroupAreFoundByAddressIdOrFilter()
         {
             RecipientInfo contact = new RecipientInfo("patti@fabrikam.com", context, false);
-            contact.LoadAsync(튉.튟("patti@fabrikam.com").Result).Wait();
+            contact.LoadAsync(ExchangeOnline.GetMailContactAsync("patti@fabrikam.com").Result).Wait();
             Assert.True(contact.Exists);
             Assert.Equal("MailContact", contact.RecipientType);
             Assert.Equal("patti@fabrikam.com", contact.PrimarySmtpAddress);
 
-            Assert.Equal("UserMailbox", 튉.틝(AdeleId).Result.Members["RecipientTypeDetails"].Value);
-            Assert.Equal("adele", 튉.팁(AdeleId).Result.Members["Alias"].Value);
-            Assert.Equal("Adele Vance", 튉.팄("adele@contoso.com").Result.Members["DisplayName"].Value);
-            PSObject synchronizedGroup = 틋.팄("S-1-5-21-1004336348-1177238915-682003330-1111").Result;
-            Assert.Equal("marketing@contoso.com", 튉.틎(synchronizedGroup.Members["id"].Value.ToString()).Result.Members["PrimarySmtpAddress"].Value);
-            Assert.Null(튉.틎(AdeleId).Result);
+            Assert.Equal("UserMailbox", ExchangeOnline.GetRecipientByObjectIdAsync(AdeleId).Result.Members["RecipientTypeDetails"].Value);
+            Assert.Equal("adele", ExchangeOnline.GetMailboxByObjectIdAsync(AdeleId).Result.Members["Alias"].Value);
+            Assert.Equal("Adele Vance", ExchangeOnline.GetMailboxAsync("adele@contoso.com").Result.Members["DisplayName"].Value);
+            PSObject synchronizedGroup = SynchronizedGroupLookup.FindBySidAsync("S-1-5-21-1004336348-1177238915-682003330-1111").Result;
+            Assert.Equal("marketing@contoso.com", ExchangeOnline.GetDistributionGroupByObjectIdAsync(synchronizedGroup.Members["id"].Value.ToString()).Result.Members["PrimarySmtpAddress"].Value);
+            Assert.Null(ExchangeOnline.GetDistributionGroupByObjectIdAsync(AdeleId).Result);
         }
 
         [Fact]
         public void MailboxForwardingHidingAndAutomaticRepliesAreChangedAndReadBack()
         {
-            튉.틳("adele@contoso.com", p =>
+            ExchangeOnline.SetMailboxAsync("adele@contoso.com", p =>
             {
                 p.Add("ForwardingSmtpAddress", "smtp:alex@contoso.com");
                 p.Add("DeliverToMailboxAndForward", true);
                 p.Add("HiddenFromAddressListsEnabled", true);
             }).Wait();
-            PSObject mailbox = 튉.팄("adele@contoso.com").Result;
+            PSObject mailbox = ExchangeOnline.GetMailboxAsync("adele@contoso.com").Result;
             Assert.Equal("smtp:alex@contoso.com", mailbox.Members["ForwardingSmtpAddress"].Value);
             Assert.Equal(true, mailbox.Members["DeliverToMailboxAndForward"].Value);
             Assert.Equal(true, mailbox.Members["HiddenFromAddressListsEnabled"].Value);
 
-            Assert.False(new AutoReplyConfig(튉.틆("adele@contoso.com").Result).AutoReplyEnabled);
+            Assert.False(new AutoReplyConfig(ExchangeOnline.GetAutoReplyConfigurationAsync("adele@contoso.com").Result).AutoReplyEnabled);
             DateTime start = new DateTime(2026, 12, 24, 8, 0, 0);
-            튉.틳("adele@contoso.com", "Scheduled", start, start.AddDays(7), "Out of office", "Away until January", "Known").Wait();
-            AutoReplyConfig replies = new AutoReplyConfig(튉.틆("adele@contoso.com").Result);
+            ExchangeOnline.SetAutoReplyConfigurationAsync("adele@contoso.com", "Scheduled", start, start.AddDays(7), "Out of office", "Away until January", "Known").Wait();
+            AutoReplyConfig replies = new AutoReplyConfig(ExchangeOnline.GetAutoReplyConfigurationAsync("adele@contoso.com").Result);
             Assert.Equal("Scheduled", replies.ReplyMode);
             Assert.Equal(start, replies.StartTime);
             Assert.Equal(start.AddDays(7), replies.EndTime);
@@ -95,17 +95,17 @@ namespace DorneTra.Tests
         public void SendAsTrusteesAndFullAccessAreAddedAndRemoved()
         {
             MembershipInfo group = new MembershipInfo("marketing@contoso.com", context, true);
-            group.LoadAsync(튉.틎(MarketingId).Result).Wait();
+            group.LoadAsync(ExchangeOnline.GetDistributionGroupByObjectIdAsync(MarketingId).Result).Wait();
             Assert.Equal(new[] { "adele@contoso.com" }, group.GetMemberOf());
             Assert.Equal("Adele Vance <adele@contoso.com>", group.GetExchangeItems().Single().NameWithMail);
 
-            group.SetExchangeItems(new[] { new RecipientItem(튉.팄("alex@contoso.com").Result) });
+            group.SetExchangeItems(new[] { new RecipientItem(ExchangeOnline.GetMailboxAsync("alex@contoso.com").Result) });
             group.CommitAsync().Wait();
-            Assert.Equal(new[] { "alex@contoso.com" }, 튉.튤("marketing").Result.Select(p => p.Members["Trustee"].Value));
+            Assert.Equal(new[] { "alex@contoso.com" }, ExchangeOnline.GetRecipientPermissionsAsync("marketing").Result.Select(p => p.Members["Trustee"].Value));
 
-            튉.틳("adele@contoso.com", "admin@contoso.com", true).Wait();
-            튉.팁("adele@contoso.com", "alex@contoso.com").Wait();
-            Collection<PSObject> fullAccess = 튉.튊("adele@contoso.com").Result;
+            ExchangeOnline.AddFullAccessPermissionAsync("adele@contoso.com", "admin@contoso.com", true).Wait();
+            ExchangeOnline.RemoveFullAccessPermissionAsync("adele@contoso.com", "alex@contoso.com").Wait();
+            Collection<PSObject> fullAccess = ExchangeOnline.GetMailboxPermissionsAsync("adele@contoso.com").Result;
             Assert.Equal(new[] { "NT AUTHORITY\\SELF", "admin@contoso.com" }, fullAccess.Select(p => p.Members["User"].Value));
         }
 
@@ -113,33 +113,33 @@ namespace DorneTra.Tests
         public void SendAsTrusteesOfAFurtherSelectedGroupAreReplaced()
         {
             MembershipInfo group = new MembershipInfo("marketing@contoso.com", context, false);
-            group.LoadAsync(튉.틎(MarketingId).Result).Wait();
-            group.SetExchangeItems(new[] { new RecipientItem(튉.팄("alex@contoso.com").Result) });
+            group.LoadAsync(ExchangeOnline.GetDistributionGroupByObjectIdAsync(MarketingId).Result).Wait();
+            group.SetExchangeItems(new[] { new RecipientItem(ExchangeOnline.GetMailboxAsync("alex@contoso.com").Result) });
             group.CommitAsync().Wait();
-            Assert.Equal(new[] { "alex@contoso.com" }, 튉.튤("marketing").Result.Select(p => p.Members["Trustee"].Value));
+            Assert.Equal(new[] { "alex@contoso.com" }, ExchangeOnline.GetRecipientPermissionsAsync("marketing").Result.Select(p => p.Members["Trustee"].Value));
         }
 
         [Fact]
         public void CalendarPermissionsCalendarProcessingAndPlaceAreChangedAndReadBack()
         {
-            string calendar = "adele:\\" + 튉.트("adele@contoso.com").Result.Single().Members["Name"].Value;
-            튉.틳("Set-MailboxFolderPermission", calendar, "Default", "Reviewer", null).Wait();
-            튉.틳("Add-MailboxFolderPermission", calendar, "admin@contoso.com", "Editor", "Delegate").Wait();
-            튉.틳("Remove-MailboxFolderPermission", calendar, "alex@contoso.com").Wait();
-            Collection<PSObject> entries = 튉.틯(calendar).Result;
+            string calendar = "adele:\\" + ExchangeOnline.GetCalendarFolderStatisticsAsync("adele@contoso.com").Result.Single().Members["Name"].Value;
+            ExchangeOnline.InvokeFolderPermissionCommandAsync("Set-MailboxFolderPermission", calendar, "Default", "Reviewer", null).Wait();
+            ExchangeOnline.InvokeFolderPermissionCommandAsync("Add-MailboxFolderPermission", calendar, "admin@contoso.com", "Editor", "Delegate").Wait();
+            ExchangeOnline.InvokeFolderPermissionCommandAsync("Remove-MailboxFolderPermission", calendar, "alex@contoso.com").Wait();
+            Collection<PSObject> entries = ExchangeOnline.GetMailboxFolderPermissionsAsync(calendar).Result;
             Assert.Equal(new[] { "Default", "Anonymous", "MOD Administrator" }, entries.Select(e => e.Members["User"].Value.ToString()));
             Assert.Equal("Reviewer", ((System.Collections.ArrayList)((PSObject)entries[0].Members["AccessRights"].Value).BaseObject)[0]);
             Assert.Equal("Delegate", entries[2].Members["SharingPermissionFlags"].Value);
 
-            Assert.Equal("90", new CalendarProcessing(튉.틹("room101").Result).BookingWindowInDaysText);
-            튉.틝("room101", p => p.Add("BookingWindowInDays", 30)).Wait();
-            Assert.Equal("30", new CalendarProcessing(튉.틹("room101").Result).BookingWindowInDaysText);
+            Assert.Equal("90", new CalendarProcessing(ExchangeOnline.GetCalendarProcessingAsync("room101").Result).BookingWindowInDaysText);
+            ExchangeOnline.SetCalendarProcessingAsync("room101", p => p.Add("BookingWindowInDays", 30)).Wait();
+            Assert.Equal("30", new CalendarProcessing(ExchangeOnline.GetCalendarProcessingAsync("room101").Result).BookingWindowInDaysText);
 
-            PlaceSettings place = new PlaceSettings(튉.튧("room101").Result);
+            PlaceSettings place = new PlaceSettings(ExchangeOnline.GetPlaceAsync("room101").Result);
             Assert.Equal("Building 1", place.Building);
             place.Building = "Building 2";
-            튉.팁("room101", p => place.changedKeys.ForEach(k => p.Add(k, place.values[k]))).Wait();
-            Assert.Equal("Building 2", new PlaceSettings(튉.튧("room101").Result).Building);
+            ExchangeOnline.SetPlaceAsync("room101", p => place.changedKeys.ForEach(k => p.Add(k, place.values[k]))).Wait();
+            Assert.Equal("Building 2", new PlaceSettings(ExchangeOnline.GetPlaceAsync("room101").Result).Building);
         }
 
         [Fact]
@@ -147,7 +147,7 @@ namespace DorneTra.Tests
         {
             Dialogs dialogs = new Dialogs();
             using (dialogs)
-                Assert.Null(튉.팄("nobody@contoso.com").Result);
+                Assert.Null(ExchangeOnline.GetMailboxAsync("nobody@contoso.com").Result);
             Assert.Equal("Office 365", dialogs.Shown.LastOrDefault());
             Assert.Contains("Get-Mailbox: Error executing cmdlet Get-Mailbox. The operation couldn't be performed because object 'nobody@contoso.com' couldn't be found. ManagementObjectNotFoundException", LogText());
         }
@@ -156,7 +156,7 @@ namespace DorneTra.Tests
         public void WithoutATokenNothingIsSent()
         {
             Settings.Default.TokenCacheExo = null;
-            Assert.Null(튉.팄("adele@contoso.com").Result);
+            Assert.Null(ExchangeOnline.GetMailboxAsync("adele@contoso.com").Result);
             Assert.Contains("Get-Mailbox: not signed in to Exchange Online.", LogText());
         }
     }

@@ -25,7 +25,7 @@ namespace DorneTra.Tests
         private readonly string seed = Path.GetTempFileName();
         private readonly CloudServer cloud;
         private readonly Form host;
-        private 튺 groups;
+        private GroupSelection groups;
         private bool dirty;
 
         public GroupPageTests()
@@ -43,16 +43,16 @@ namespace DorneTra.Tests
             Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
             TokenProvider.Default.GetGraphToken(true).Wait();
             TokenProvider.Default.GetExoToken(true).Wait();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             host = Run(() => new Form());
         }
 
         public void Dispose()
         {
-            groups?.틚();
+            groups?.Release();
             Run(host.Dispose);
             cloud.Dispose();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             File.Delete(directory);
             File.Delete(seed);
             saved.Dispose();
@@ -70,10 +70,10 @@ namespace DorneTra.Tests
                     // The groups post their changes to the page's thread, as in MMC.
                     SynchronizationContext previous = SynchronizationContext.Current;
                     SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                    groups = new 튺(new 틳.틳(item));
+                    groups = new GroupSelection(new 틳.DsObjectNames(item));
                     SynchronizationContext.SetSynchronizationContext(previous);
 
-                    튤.SetDefaultBackColor(page);
+                    UiHelper.SetDefaultBackColor(page);
                     page.Dock = DockStyle.Fill;
                     page.Groups = groups;
                     groups.DataChanged += (s, e) => dirty = true;
@@ -87,7 +87,7 @@ namespace DorneTra.Tests
             return page;
         }
 
-        private static 튯[] Members(params string[] names) => names.Select(name => new 튯("CN=" + name + OU)).ToArray();
+        private static DirectoryMember[] Members(params string[] names) => names.Select(name => new DirectoryMember("CN=" + name + OU)).ToArray();
 
         private static PropertyValueCollection Saved(string group, string attribute) => new DirectoryEntry("LDAP://CN=" + group + OU).Properties[attribute];
 
@@ -104,7 +104,7 @@ namespace DorneTra.Tests
             }
         }
 
-        private void Commit() => groups.팁(false).Wait();
+        private void Commit() => groups.CommitChangesAsync(false).Wait();
 
         [Fact]
         public void PageShowsAGroupsNameMailStateSyncOptionAndStatus()
@@ -128,7 +128,7 @@ namespace DorneTra.Tests
         {
             Page("Marketing");
             object marketing = groups.GetItem(0);
-            groups.틚();
+            groups.Release();
             Assert.DoesNotContain(marketing, TokenFollowers());
         }
 
@@ -170,14 +170,14 @@ namespace DorneTra.Tests
             {
                 Assert.Equal("Delivery management - Marketing", form.Text);
                 Assert.True(Find<RadioButton>(form, "onlySendersRadioButton").Checked);
-                Assert.Equal(new[] { "Adele Vance" }, Find<틸>(form, "acceptSendersEditor").Members.Select(m => m.DisplayName));
-                Find<틸>(form, "acceptSendersEditor").Members = Members("Adele Vance", "Sales Team");
+                Assert.Equal(new[] { "Adele Vance" }, Find<MemberListEditor>(form, "acceptSendersEditor").Members.Select(m => m.DisplayName));
+                Find<MemberListEditor>(form, "acceptSendersEditor").Members = Members("Adele Vance", "Sales Team");
                 Find<RadioButton>(form, "rejectListedRadioButton").Checked = true;
-                Find<틸>(form, "rejectSendersEditor").Members = Members("Alex Wilber");
+                Find<MemberListEditor>(form, "rejectSendersEditor").Members = Members("Alex Wilber");
                 Find<CheckBox>(form, "requireAuthenticationCheckBox").Checked = true;
                 Find<CheckBox>(form, "moderationCheckBox").Checked = true;
-                Find<틸>(form, "moderatorsEditor").Members = Members("Megan Bowen");
-                Find<틸>(form, "bypassModerationEditor").Members = Members("Alex Wilber");
+                Find<MemberListEditor>(form, "moderatorsEditor").Members = Members("Megan Bowen");
+                Find<MemberListEditor>(form, "bypassModerationEditor").Members = Members("Alex Wilber");
                 Find<RadioButton>(form, "notifyInternalRadioButton").Checked = true;
                 Find<Button>(form, "acceptButton").PerformClick();
             }))
@@ -206,7 +206,7 @@ namespace DorneTra.Tests
                 var shown = new DeliveryManagementDialog(groups);
                 shown.Show();
                 Find<RadioButton>(shown, "rejectListedRadioButton").Checked = true;
-                Find<틸>(shown, "rejectSendersEditor").Members = Members("Adele Vance");
+                Find<MemberListEditor>(shown, "rejectSendersEditor").Members = Members("Adele Vance");
                 return shown;
             });
             using (new Dialogs())
@@ -227,7 +227,7 @@ namespace DorneTra.Tests
             {
                 Assert.Equal("megan@contoso.com", Find<TextBox>(form, "managerTextBox").Text);
                 Find<ManagerPicker>(form, "managedByPicker").Members = Members("Alex Wilber");
-                Find<틸>(form, "managersEditor").Members = Members("Adele Vance", "Megan Bowen");
+                Find<MemberListEditor>(form, "managersEditor").Members = Members("Adele Vance", "Megan Bowen");
                 Find<Button>(form, "acceptButton").PerformClick();
             }))
             {
@@ -245,8 +245,8 @@ namespace DorneTra.Tests
             var page = Page("Marketing");
             using (new Dialogs(DialogResult.OK, form =>
             {
-                Assert.Equal(new[] { "Megan Bowen" }, Find<틸>(form, "ownersEditor").Members.Select(m => m.DisplayName));
-                Find<틸>(form, "ownersEditor").Members = Members("Alex Wilber", "Adele Vance");
+                Assert.Equal(new[] { "Megan Bowen" }, Find<MemberListEditor>(form, "ownersEditor").Members.Select(m => m.DisplayName));
+                Find<MemberListEditor>(form, "ownersEditor").Members = Members("Alex Wilber", "Adele Vance");
                 Find<Button>(form, "acceptButton").PerformClick();
             }))
             {
@@ -281,7 +281,7 @@ namespace DorneTra.Tests
             {
                 var shown = new GroupOwnersDialog(groups);
                 shown.Show();
-                Find<틸>(shown, "ownersEditor").Members = new 튯[0];
+                Find<MemberListEditor>(shown, "ownersEditor").Members = new DirectoryMember[0];
                 return shown;
             });
             using (new Dialogs())
@@ -318,7 +318,7 @@ namespace DorneTra.Tests
         [Fact]
         public void MemberListEditorAddsRecipientsFoundInTheDirectory()
         {
-            var editor = Run(() => new 틸 { Members = Members("Megan Bowen") });
+            var editor = Run(() => new MemberListEditor { Members = Members("Megan Bowen") });
             Run(() =>
             {
                 host.Controls.Add(editor);
@@ -326,9 +326,9 @@ namespace DorneTra.Tests
             });
             using (new Dialogs(DialogResult.OK, form =>
             {
-                ((팅)form).Search("a");
+                ((RecipientSearchDialog)form).Search("a");
                 var results = Find<ListBox>(form, "resultListBox");
-                Assert.Equal(new[] { "adele@contoso.com", "alex@contoso.com" }, results.Items.Cast<튯>().Select(m => m.PrimarySmtpAddress));
+                Assert.Equal(new[] { "adele@contoso.com", "alex@contoso.com" }, results.Items.Cast<DirectoryMember>().Select(m => m.PrimarySmtpAddress));
                 results.SelectedIndex = 0;
             }))
             {

@@ -32,7 +32,7 @@ namespace DorneTra.Tests
         private readonly string savedSync = Settings.Default.AutoUpdateProxyAddresses;
         private readonly CloudServer cloud;
         private readonly Form host = new Form();
-        private 튭 users;
+        private UserCollection users;
 
         public MailboxPageTests()
         {
@@ -47,7 +47,7 @@ namespace DorneTra.Tests
             Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
             Settings.Default.AutoUpdateProxyAddresses = "Never";
             Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
         }
 
@@ -55,7 +55,7 @@ namespace DorneTra.Tests
         {
             using (new Dialogs())
             {
-                users?.튰();
+                users?.Release();
             }
             // The dialogs a test showed close with the page, as when the property sheet closes: left open, they would
             // take the error messages of later tests.
@@ -71,10 +71,10 @@ namespace DorneTra.Tests
         }
 
         // The selection as Active Directory Users and Computers hands it over (DSOBJECTNAMES), once its mailboxes are loaded.
-        private 튭 Select(params string[] names)
+        private UserCollection Select(params string[] names)
         {
             SharedDataItem item = DsObjectNames.Of(names);
-            users = new 튭(new 틳.틳(item));
+            users = new UserCollection(new 틳.DsObjectNames(item));
             for (int i = 0; i < names.Length; i++)
             {
                 RecipientProfile user = users[i];
@@ -85,9 +85,9 @@ namespace DorneTra.Tests
         }
 
         // The tab as the property page sets it up.
-        private 틼 Bind(params string[] names)
+        private MailboxPage Bind(params string[] names)
         {
-            틼 page = new 틼 { Dock = DockStyle.Fill };
+            MailboxPage page = new MailboxPage { Dock = DockStyle.Fill };
             host.Controls.Add(page);
             host.Show();
             page.Users = Select(names);
@@ -105,7 +105,7 @@ namespace DorneTra.Tests
         // Commits as the property sheet's OK does, answering any message the commit shows.
         private void Commit()
         {
-            Task commit = Task.Run(() => users.틝(false));
+            Task commit = Task.Run(() => users.CommitChanges(false));
             using (var dialogs = new Dialogs())
             {
                 while (!commit.IsCompleted)
@@ -114,7 +114,7 @@ namespace DorneTra.Tests
             }
         }
 
-        private static PSObject Mailbox(string upn) => 튉.팄(upn).Result;
+        private static PSObject Mailbox(string upn) => ExchangeOnline.GetMailboxAsync(upn).Result;
 
         private static object Read(string cn, string attribute) =>
             new DirectoryEntry("LDAP://dc01.contoso.com/CN=" + cn + OU).Properties[attribute].Value;
@@ -122,7 +122,7 @@ namespace DorneTra.Tests
         [Fact]
         public void ShowsTheMailboxAndItsButtons()
         {
-            틼 page = Bind("Adele Vance");
+            MailboxPage page = Bind("Adele Vance");
             Assert.Equal("adele@contoso.com", Field<Label>(page, "userPrincipalNameValueLabel").Text);
             Assert.Equal("adele", Field<TextBox>(page, "emailTextBox").Text);
             Assert.Equal("UserMailbox", Field<ComboBox>(page, "typeComboBox").SelectedValue);
@@ -136,7 +136,7 @@ namespace DorneTra.Tests
         [Fact]
         public void SeveralUsersShowNoSingleAddress()
         {
-            틼 page = Bind("Adele Vance", "Alex Wilber");
+            MailboxPage page = Bind("Adele Vance", "Alex Wilber");
             Assert.Equal("(multiple users selected)", Field<Label>(page, "userPrincipalNameValueLabel").Text);
             Assert.False(Field<TextBox>(page, "emailTextBox").Enabled);
         }
@@ -145,7 +145,7 @@ namespace DorneTra.Tests
         public void ForwardingAndAutomaticRepliesRefuseBadValues()
         {
             Select("Adele Vance");
-            var dialog = new 팁.틠(users);
+            var dialog = new MailboxDialogs.ForwardingAndAutoReplyDialog(users);
             dialog.Show();
             Field<CheckBox>(dialog, "forwardingCheckBox").Checked = true;
             Field<TextBox>(dialog, "forwardingAddressTextBox").Text = "not an address";
@@ -170,7 +170,7 @@ namespace DorneTra.Tests
         public void ForwardingAndAutomaticRepliesReachExchange()
         {
             Select("Adele Vance");
-            var dialog = new 팁.틠(users);
+            var dialog = new MailboxDialogs.ForwardingAndAutoReplyDialog(users);
             dialog.Show();
             Field<CheckBox>(dialog, "forwardingCheckBox").Checked = true;
             Field<TextBox>(dialog, "forwardingAddressTextBox").Text = "alex@contoso.com";
@@ -180,12 +180,12 @@ namespace DorneTra.Tests
             Field<TextBox>(dialog, "externalMessageTextBox").Text = "Away.";
             Call(dialog, "OnOkClick");
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
-            ((튾)dialog).UpdateDataSource();
+            ((ICustomFormActions)dialog).UpdateDataSource();
             Commit();
             PSObject mailbox = Mailbox("adele@contoso.com");
             Assert.Equal("smtp:alex@contoso.com", mailbox.Members["ForwardingSmtpAddress"].Value);
             Assert.Equal(true, mailbox.Members["DeliverToMailboxAndForward"].Value);
-            PSObject replies = 튉.틆(mailbox.Members["ExternalDirectoryObjectId"].Value.ToString()).Result;
+            PSObject replies = ExchangeOnline.GetAutoReplyConfigurationAsync(mailbox.Members["ExternalDirectoryObjectId"].Value.ToString()).Result;
             Assert.Equal("Enabled", replies.Members["AutoReplyState"].Value);
             Assert.Contains("I am away.", (string)replies.Members["InternalMessage"].Value);
         }
@@ -194,16 +194,16 @@ namespace DorneTra.Tests
         public void DelegatesAreAddedAndRemoved()
         {
             Select("Adele Vance");
-            var dialog = new 팁.틧(users);
-            Assert.Equal(new[] { "alex@contoso.com" }, Field<튢>(dialog, "fullAccessSelector").Members.Select(m => m.PrimarySmtpAddress));
-            Field<튢>(dialog, "fullAccessSelector").Members = new[] { new 틜("admin@contoso.com") };
-            Field<튢>(dialog, "sendOnBehalfSelector").Members = new[] { new 틜("alex@contoso.com") };
-            Field<튢>(dialog, "sendAsSelector").Members = new 틜[0];
-            ((튾)dialog).UpdateDataSource();
+            var dialog = new MailboxDialogs.MailboxDelegatesDialog(users);
+            Assert.Equal(new[] { "alex@contoso.com" }, Field<RecipientListEditor>(dialog, "fullAccessSelector").Members.Select(m => m.PrimarySmtpAddress));
+            Field<RecipientListEditor>(dialog, "fullAccessSelector").Members = new[] { new DelegateRecipient("admin@contoso.com") };
+            Field<RecipientListEditor>(dialog, "sendOnBehalfSelector").Members = new[] { new DelegateRecipient("alex@contoso.com") };
+            Field<RecipientListEditor>(dialog, "sendAsSelector").Members = new DelegateRecipient[0];
+            ((ICustomFormActions)dialog).UpdateDataSource();
             Commit();
             string id = (string)Mailbox("adele@contoso.com").Members["ExternalDirectoryObjectId"].Value;
-            Assert.Equal(new[] { "NT AUTHORITY\\SELF", "admin@contoso.com" }, 튉.튊(id).Result.Select(p => p.Members["User"].Value.ToString()));
-            Assert.Equal(new[] { "NT AUTHORITY\\SELF" }, 튉.튤(id).Result.Select(p => p.Members["Trustee"].Value.ToString()));
+            Assert.Equal(new[] { "NT AUTHORITY\\SELF", "admin@contoso.com" }, ExchangeOnline.GetMailboxPermissionsAsync(id).Result.Select(p => p.Members["User"].Value.ToString()));
+            Assert.Equal(new[] { "NT AUTHORITY\\SELF" }, ExchangeOnline.GetRecipientPermissionsAsync(id).Result.Select(p => p.Members["Trustee"].Value.ToString()));
             Assert.Contains("alex", ((System.Collections.IList)((PSObject)Mailbox("adele@contoso.com").Members["GrantSendOnBehalfTo"].Value).BaseObject).Cast<object>().Select(o => o.ToString()));
         }
 
@@ -211,10 +211,10 @@ namespace DorneTra.Tests
         public void FullAccessInEachMailboxOnItsOwnIsKeptBeforeTheListIsEdited()
         {
             Select("Adele Vance");
-            var dialog = new 팁.틧(users);
+            var dialog = new MailboxDialogs.MailboxDelegatesDialog(users);
             Field<CheckBox>(dialog, "individualFullAccessCheckBox").Checked = true;
-            ((튾)dialog).UpdateDataSource();
-            Assert.True(Field<CheckBox>(new 팁.틧(users), "individualFullAccessCheckBox").Checked);
+            ((ICustomFormActions)dialog).UpdateDataSource();
+            Assert.True(Field<CheckBox>(new MailboxDialogs.MailboxDelegatesDialog(users), "individualFullAccessCheckBox").Checked);
         }
 
         [Fact]
@@ -227,18 +227,18 @@ namespace DorneTra.Tests
             archive.Checked = false;
             using (var dialogs = new Dialogs(DialogResult.Yes))
             {
-                ((튾)dialog).UpdateDataSource();
+                ((ICustomFormActions)dialog).UpdateDataSource();
                 Assert.Equal(new[] { "Online archive" }, dialogs.Shown);
             }
             Commit();
             Assert.Null(Read("Adele Vance", "msExchArchiveGUID"));
             Assert.Null(Read("Adele Vance", "msExchArchiveName"));
 
-            users.튰();
+            users.Release();
             Select("Alex Wilber");
             dialog = new FormSetMsoUserPasswordPopup(users);
             Field<CheckBox>(dialog, "checkBoxPasswordSync").Checked = true;
-            ((튾)dialog).UpdateDataSource();
+            ((ICustomFormActions)dialog).UpdateDataSource();
             Commit();
             Assert.Equal(16, ((byte[])Read("Alex Wilber", "msExchArchiveGUID")).Length);
             Assert.Equal("In-Place Archive - Alex Wilber", Read("Alex Wilber", "msExchArchiveName"));
@@ -253,7 +253,7 @@ namespace DorneTra.Tests
             // Each size is typed into the box under its label.
             foreach (var typed in new[] { ("lblMax", "40"), ("lblSend", "45"), ("lblReceive", "50") })
                 Field<GroupBox>(dialog, "grpPeriod").Controls.OfType<TextBox>().OrderBy(b => Math.Abs(b.Left - Field<Label>(dialog, typed.Item1).Left)).First().Text = typed.Item2;
-            ((튾)dialog).UpdateDataSource();
+            ((ICustomFormActions)dialog).UpdateDataSource();
             Commit();
             PSObject mailbox = Mailbox("adele@contoso.com");
             Assert.Equal(false, mailbox.Members["UseDatabaseQuotaDefaults"].Value);
@@ -269,22 +269,22 @@ namespace DorneTra.Tests
             DataGridView grid = Field<DataGridView>(dialog, "dataGridView1");
             Assert.Equal(3, grid.Rows.Count);
             ((System.Collections.IList)grid.DataSource).RemoveAt(2);
-            ((튾)dialog).UpdateDataSource();
+            ((ICustomFormActions)dialog).UpdateDataSource();
             Commit();
             string id = (string)Mailbox("adele@contoso.com").Members["ExternalDirectoryObjectId"].Value;
-            string[] left = 튉.틯(id + ":\\Calendar").Result.Select(p => ((PSObject)p.Members["User"].Value).Members["DisplayName"].Value.ToString()).ToArray();
+            string[] left = ExchangeOnline.GetMailboxFolderPermissionsAsync(id + ":\\Calendar").Result.Select(p => ((PSObject)p.Members["User"].Value).Members["DisplayName"].Value.ToString()).ToArray();
             Assert.Equal(new[] { "Default", "Anonymous" }, left);
         }
 
         [Fact]
         public void MailboxTypeChanges()
         {
-            틼 page = Bind("Alex Wilber");
+            MailboxPage page = Bind("Alex Wilber");
             foreach (string type in new[] { "SharedMailbox", "RoomMailbox" })
             {
-                var dialog = new 팁.튒(users);
+                var dialog = new MailboxDialogs.MailboxTypeDialog(users);
                 Field<ComboBox>(dialog, "typeComboBox").SelectedValue = type;
-                ((튾)dialog).UpdateDataSource();
+                ((ICustomFormActions)dialog).UpdateDataSource();
                 Commit();
                 Assert.Equal(type, Mailbox("alex@contoso.com").Members["RecipientTypeDetails"].Value);
             }
@@ -292,7 +292,7 @@ namespace DorneTra.Tests
             Application.DoEvents();
             Assert.Equal("RoomMailbox", Field<ComboBox>(page, "typeComboBox").SelectedValue);
             Assert.True(Field<Button>(page, "viewMoveMailboxButton").Enabled);
-            Assert.Equal("RoomMailbox", Field<ComboBox>(new 팁.튒(users), "typeComboBox").SelectedValue);
+            Assert.Equal("RoomMailbox", Field<ComboBox>(new MailboxDialogs.MailboxTypeDialog(users), "typeComboBox").SelectedValue);
             Assert.Equal(2, ((DorneTraSnapIn.IADsLargeInteger)Read("Alex Wilber", "msExchRecipientTypeDetails")).HighPart);
         }
 
@@ -300,7 +300,7 @@ namespace DorneTra.Tests
         [Fact]
         public void CreatesAUserMailboxAfterTheLicenceWarning()
         {
-            틼 page = Bind("Lynne Robbins");
+            MailboxPage page = Bind("Lynne Robbins");
             ComboBox type = Field<ComboBox>(page, "typeComboBox");
             Assert.True(Field<Button>(page, "applyTypeButton").Visible);
             using (var dialogs = new Dialogs())
@@ -331,8 +331,8 @@ namespace DorneTra.Tests
         public void CreatesASharedMailboxWithItsDirectoryAttributes()
         {
             Select("Lynne Robbins");
-            users.틆().RecipientTypeDetails = "SharedMailbox"; // as the page's type box sets it
-            users.틚();
+            users.GetMailbox().RecipientTypeDetails = "SharedMailbox"; // as the page's type box sets it
+            users.CreateMailboxes();
             Assert.True(SpinWait.SpinUntil(() => Equals(Read("Lynne Robbins", "mailNickname"), "lynne"), 20000));
             // 34359738368 = 8 << 32: a remote shared mailbox.
             Assert.Equal(8, ((DorneTraSnapIn.IADsLargeInteger)Read("Lynne Robbins", "msExchRecipientTypeDetails")).HighPart);
@@ -342,7 +342,7 @@ namespace DorneTra.Tests
         [Fact]
         public void RoomBookingSettingsReachExchange()
         {
-            틼 page = Bind("Conference Room 101");
+            MailboxPage page = Bind("Conference Room 101");
             Assert.True(Field<Button>(page, "viewMoveMailboxButton").Enabled);
             using (var dialogs = new Dialogs(DialogResult.OK, f => Ui.Find<TextBox>(f, "bookingWindowTextBox").Text = "30"))
             {
@@ -350,22 +350,22 @@ namespace DorneTra.Tests
                 Assert.Equal(new[] { "Booking settings - Conference Room 101" }, dialogs.Shown);
             }
             Commit();
-            Assert.Equal("30", new DorneTra.Shared.PowershellObjects.CalendarProcessing(튉.틹("room101").Result).BookingWindowInDaysText);
+            Assert.Equal("30", new DorneTra.Shared.PowershellObjects.CalendarProcessing(ExchangeOnline.GetCalendarProcessingAsync("room101").Result).BookingWindowInDaysText);
         }
 
         [Fact]
         public void RoomSettingsWrittenBackUnchangedChangeNothing()
         {
-            틼 page = Bind("Conference Room 101");
+            MailboxPage page = Bind("Conference Room 101");
             using (new Dialogs(DialogResult.OK, f => { foreach (string box in new[] { "bookingWindowTextBox", "floorTextBox", "capacityTextBox" }) Ui.Find<TextBox>(f, box).DataBindings[0].WriteValue(); }))
                 Call(page, "ViewMoveMailboxButton_Click");
-            Assert.False(users.틆().HasChanged);
+            Assert.False(users.GetMailbox().HasChanged);
         }
 
         [Fact]
         public void HidesFromAddressListsInTheDirectory()
         {
-            틼 page = Bind("Adele Vance");
+            MailboxPage page = Bind("Adele Vance");
             Field<CheckBox>(page, "toggleDisableCheckBox").Checked = true;
             Assert.Equal(users.IsDirSyncEnabled, Field<CheckBox>(page, "toggleUnlockedQuotaStateCheckBox").Enabled);
             Commit();

@@ -187,9 +187,9 @@ namespace DorneTra.Tests
                 cloud.Start();
                 Settings.Default.ExchangeGovernmentEndpoint = cloud.BaseUrl + "exo/";
                 Settings.Default.ExchangeEndpoint = "http://127.0.0.1:9/exo/";
-                틺<튉>.틝((string)null);
-                Assert.Equal("Adele Vance", 튉.팄("adele@contoso.com").Result.Members["DisplayName"].Value);
-                틺<튉>.틝((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+                Assert.Equal("Adele Vance", ExchangeOnline.GetMailboxAsync("adele@contoso.com").Result.Members["DisplayName"].Value);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             }
             File.Delete(seed);
         }

@@ -57,7 +57,7 @@ namespace DorneTra.Tests
         public void Dispose()
         {
             cloud.Dispose();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             saved.Dispose();
             WSManConnectionInfo.ServerUrl = syncServerUrl;
             File.Delete(directory);
@@ -97,7 +97,7 @@ namespace DorneTra.Tests
             Open(Contact, "Patti Fernandez");
             Thread shownOn = null;
             using (new Dialogs(DialogResult.OK, box => shownOn = Thread.CurrentThread))
-                Task.Run(() => 튧.틳("Not signed in.", false)).Wait();
+                Task.Run(() => ErrorReporter.Report("Not signed in.", false)).Wait();
             Assert.Same(Ui.Run(() => Thread.CurrentThread), shownOn);
         }
 
@@ -134,7 +134,7 @@ namespace DorneTra.Tests
         public void WithoutTokenCacheTheFirstTabAsksForSignInThenLoadsTheObject()
         {
             Settings.Default.TokenCacheGraph = Settings.Default.TokenCacheExo = "";
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             // The objects of earlier tests' pages stay subscribed to the token change: the sheet starts without them, as in a new console.
             typeof(Settings).GetField(nameof(Settings.TokenChanged), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Settings.Default, null);
             using (var dialogs = new Dialogs(DialogResult.OK, SignIn))
@@ -176,17 +176,17 @@ namespace DorneTra.Tests
             using (new Dialogs())
             {
                 PropertySheet patti = Show(Contact, "Patti Fernandez"), nestor = Show(Contact, "Nestor Wilke");
-                Assert.True(Task.Run(() => 튲.IsADSyncInstalled()).Result && Data.Data<튲>.IsAuthenticated);
+                Assert.True(Task.Run(() => AdSyncConnector.IsADSyncInstalled()).Result && Data.Data<AdSyncConnector>.IsAuthenticated);
 
-                var page = (틄)patti.Pages[0].Control;
+                var page = (ContactPageControl)patti.Pages[0].Control;
                 Assert.True(Ui.WaitFor(() => Ui.Find<TextBox>(page, "textBoxAlias").Text == "patti.fabrikam"));
                 Ui.Run(() => Ui.Find<TextBox>(page, "textBoxAlias").Text = "patti.f");
                 Assert.True(Ui.WaitFor(() => patti.ApplyButton.Enabled));
                 // Behind the licence check: what Apply and OK do once it passes, on the selection that the extension made.
-                Task.Run(() => page.Contacts.틳(false)).Wait();
+                Task.Run(() => page.Contacts.CommitChangesAsync(false)).Wait();
                 Ui.Run(patti.OKButton.PerformClick);
                 Assert.Equal("patti.f", Alias("Patti Fernandez"));
-                Assert.True(Data.Data<튲>.IsAuthenticated);
+                Assert.True(Data.Data<AdSyncConnector>.IsAuthenticated);
 
                 Button mailEnable = Ui.Find<Button>(nestor.Pages[0].Control, "buttonApply");
                 Assert.True(Ui.WaitFor(() => mailEnable.Visible));
@@ -196,7 +196,7 @@ namespace DorneTra.Tests
                 Assert.True(Ui.Run(() => patti.IsDisposed && nestor.IsDisposed));
             }
             Assert.Null(Alias("Nestor Wilke"));
-            Assert.False(Data.Data<튲>.IsAuthenticated);
+            Assert.False(Data.Data<AdSyncConnector>.IsAuthenticated);
         }
     }
 }

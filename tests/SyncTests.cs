@@ -92,9 +92,9 @@ namespace DorneTra.Tests
             {
                 monitor.StartAADCSync();
                 Assert.False(monitor.Ready);
-                Assert.True(await WaitFor(async () => await 튲.GetADSyncConnectorRunStatus() == "Busy", 10));
+                Assert.True(await WaitFor(async () => await AdSyncConnector.GetADSyncConnectorRunStatus() == "Busy", 10));
                 Assert.True(await WaitFor(() => Task.FromResult(monitor.Ready), 30));
-                Assert.Null(await 튲.GetADSyncConnectorRunStatus());
+                Assert.Null(await AdSyncConnector.GetADSyncConnectorRunStatus());
                 Assert.Equal(2, changes);
                 Assert.False(monitor.Erroneous);
             }
@@ -118,7 +118,7 @@ namespace DorneTra.Tests
         public async Task ARunningSyncFoundByTheMonitorIsFollowedToItsEnd()
         {
             AadSyncMonitor monitor = AadSyncMonitor.Default;
-            await 튲.StartADSyncSyncCycle();
+            await AdSyncConnector.StartADSyncSyncCycle();
             int changes = 0;
             EventHandler onChange = (s, e) => changes++;
             monitor.StatusChanged += onChange;
@@ -139,10 +139,10 @@ namespace DorneTra.Tests
         public async Task FinalSyncRunsBeforeTheLastSheetReleasesTheServer()
         {
             AadSyncMonitor.Default.FinalSync();
-            Data.Data<튲>.Release(true);
+            Data.Data<AdSyncConnector>.Release(true);
 
-            Assert.False(Data.Data<튲>.IsAuthenticated);
-            Assert.Equal("Busy", await 튲.GetADSyncConnectorRunStatus());
+            Assert.False(Data.Data<AdSyncConnector>.IsAuthenticated);
+            Assert.Equal("Busy", await AdSyncConnector.GetADSyncConnectorRunStatus());
         }
 
         [Fact]
@@ -159,9 +159,9 @@ namespace DorneTra.Tests
                 Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
                 Settings.Default.AutoUpdateProxyAddresses = "Ask";
                 Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
-                틺<튉>.틝((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
                 SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-                var users = new 튭(new 틳.틳(DsObjectNames.Of("Alex Wilber")));
+                var users = new UserCollection(new 틳.DsObjectNames(DsObjectNames.Of("Alex Wilber")));
                 Assert.True(SpinWait.SpinUntil(() => users[0].CloudUser.IsLoaded && users[0].Mailbox.IsLoaded, 20000));
 
                 // A new kind of mailbox asks whether to update the e-mail addresses; the kept answer is not asked again.
@@ -170,7 +170,7 @@ namespace DorneTra.Tests
                     Ui.Run(() => users.Execute("Shared"));
                     Assert.Equal("Always", Settings.Default.AutoUpdateProxyAddresses);
                     Ui.Run(() => users.Execute("Shared"));
-                    users.튰();
+                    users.Release();
                     Assert.Equal(new[] { "Update e-mail addresses of changed users" }, dialogs.Shown);
                 }
             }

@@ -36,7 +36,7 @@ namespace DorneTra.Tests
         private readonly string savedSync = Settings.Default.AutoUpdateProxyAddresses;
         private readonly CloudServer cloud;
         private readonly Form host = Ui.Run(() => new Form());
-        private 튭 users;
+        private UserCollection users;
 
         public UserPageTests()
         {
@@ -60,10 +60,10 @@ namespace DorneTra.Tests
         public void Dispose()
         {
             using (new Dialogs())
-                users?.튰();
+                users?.Release();
             Ui.Run(host.Dispose);
             cloud.Dispose();
-            틺<튉>.틝((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
             for (int i = 0; i < endpoints.Length; i++)
                 Settings.Default[endpoints[i]] = saved[i];
             Settings.Default.AutoUpdateProxyAddresses = savedSync;
@@ -72,10 +72,10 @@ namespace DorneTra.Tests
         }
 
         // The selection as Active Directory Users and Computers hands it over: DSOBJECTNAMES with the users' paths.
-        private 튭 Select(params string[] names)
+        private UserCollection Select(params string[] names)
         {
             SharedDataItem item = DsObjectNames.Of(names);
-            users = new 튭(new 틳.틳(item));
+            users = new UserCollection(new 틳.DsObjectNames(item));
             for (int i = 0; i < names.Length; i++)
             {
                 RecipientProfile user = users[i];
@@ -86,7 +86,7 @@ namespace DorneTra.Tests
         }
 
         // The tab as the property page sets it up on OnInitialize.
-        private UserSetupControl Bind(튭 selection)
+        private UserSetupControl Bind(UserCollection selection)
         {
             return Ui.Run(() =>
             {
@@ -125,7 +125,7 @@ namespace DorneTra.Tests
         {
             using (var dialogs = new Dialogs())
             {
-                System.Threading.Tasks.Task.Run(async () => await users.틝(false)).Wait();
+                System.Threading.Tasks.Task.Run(async () => await users.CommitChanges(false)).Wait();
                 Assert.Empty(dialogs.Shown);
             }
         }
@@ -249,7 +249,7 @@ namespace DorneTra.Tests
                 Ui.Run(() => typeof(UserSetupControl).GetMethod("buttonUserType_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, EventArgs.Empty }));
 
             Assert.True(SpinWait.SpinUntil(() => users[0].ExchangeEnabled, 20000));
-            Assert.Equal("SharedMailbox", 튉.팄("ninab@contoso.com").Result.Members["RecipientTypeDetails"].Value);
+            Assert.Equal("SharedMailbox", ExchangeOnline.GetMailboxAsync("ninab@contoso.com").Result.Members["RecipientTypeDetails"].Value);
         }
 
         [Fact]
@@ -276,10 +276,10 @@ namespace DorneTra.Tests
         [Fact]
         public void AClosedSelectionNoLongerFollowsTheSyncMonitor()
         {
-            튭 closed = Select("Adele Vance");
+            UserCollection closed = Select("Adele Vance");
             users = null;
             using (new Dialogs())
-                closed.튰();
+                closed.Release();
             int changes = 0;
             closed.PropertyChanged += (s, e) => changes += e.PropertyName == "DirSyncText" ? 1 : 0;
             DorneTra.Core.AadSyncMonitor.Default.UpdateGui();

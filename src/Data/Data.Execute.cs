@@ -56,7 +56,7 @@ namespace Data
             }
             catch (Exception exception)
             {
-                튧.틝("Command '" + command.CommandText + "' failed: " + exception.Message);
+                ErrorReporter.LogMessage("Command '" + command.CommandText + "' failed: " + exception.Message);
 
                 if (!ignoreError)
                 {

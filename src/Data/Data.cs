@@ -67,7 +67,7 @@ namespace Data
                 //  Handle all exceptions and log error
                 //
 
-                튧.틳(
+                ErrorReporter.Report(
                     "Generic class of type '" +
                     this.GetType().ToString() +
                     "' could not be instantiated. Exception message: " +
@@ -205,7 +205,7 @@ namespace Data
                     }
                     catch (Exception e)
                     {
-                        튧.틝("A disconnect-command invoked an exception: " + e.Message);
+                        ErrorReporter.LogMessage("A disconnect-command invoked an exception: " + e.Message);
                     }
                 }
             }

@@ -12,7 +12,7 @@ namespace DorneTra
         private System.ComponentModel.IContainer components = null;
 
         // Mailbox settings being edited
-        private global::틳.팂 mailbox;
+        private global::틳.ExchangeMailbox mailbox;
 
         #region Windows Form Designer generated code
         #region Bound DataGridView
@@ -40,7 +40,7 @@ namespace DorneTra
                 dataGridView1.DataSource = value;
             }
         }
-        global::틳.튪 addPersonFromADFormX = new global::틳.튪(true);
+        global::틳.MailRecipientSearchDialog addPersonFromADFormX = new global::틳.MailRecipientSearchDialog(true);
         #endregion Bound DataGridView
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace DorneTra
     using System.Windows.Forms;
     using Exchange365;
     using Helpers;
-    using ICustomFormActions = global::틳.튾;
+    using ICustomFormActions = global::틳.ICustomFormActions;
     using MailboxPermission = global::DorneTra.Core.CalendarAce;
     using MailboxPermissionCollection = global::DorneTra.Core.CalendarAceCollection;
     using CalendarPermissionType = global::틳.AccessRightList;
@@ -26,7 +26,7 @@ namespace DorneTra
             this.InitializeComponent();
             this.dataGridView1.AutoGenerateColumns = false;
 
-            global::틳.튤.SetDefaultBackColor(this);
+            global::틳.UiHelper.SetDefaultBackColor(this);
 
             this.Text = selectedMailboxX.Count() == 1 ? (Globalization.mbxCalendarPermissions + selectedMailboxX[0].FullName) : Globalization.mbxCalendarPermissionsMultiple;
 
@@ -167,7 +167,7 @@ namespace DorneTra
         {
             if (addPersonFromADFormX.ShowDialog() == DialogResult.OK)
             {
-                foreach (var item in addPersonFromADFormX.틳())
+                foreach (var item in addPersonFromADFormX.GetSelectedRecipients())
                 {
                     // check if already in collection
                     var match = from match1X in this.calPermCollectionX where match1X.DisplayName.ToLower() == item.DisplayName.ToLower() select match1X;
@@ -209,7 +209,7 @@ namespace DorneTra
         /// Shows the form as a modal dialog.
         /// </summary>
         /// <returns>The dialog result.</returns>
-        DialogResult ICustomFormActions.틳()
+        DialogResult ICustomFormActions.ShowCustomDialog()
         {
             return this.ShowDialog();
         }

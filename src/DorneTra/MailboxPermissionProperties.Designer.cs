@@ -13,7 +13,7 @@ namespace DorneTra
         private System.Windows.Forms.TextBox[] textboxes;
 
         // Mailbox settings being edited
-        private global::틳.팂 mailbox;
+        private global::틳.ExchangeMailbox mailbox;
 
         // Indicates whether exactly one mailbox is selected
         private bool singleMailbox;

@@ -5,7 +5,7 @@ namespace DorneTra
     using System.Windows.Forms;
     using Exchange365;
     using Helpers;
-    using ICustomFormActions = global::틳.튾;
+    using ICustomFormActions = global::틳.ICustomFormActions;
 
     /// <summary>
     /// This form allows the user to configure the size limits or quotas
@@ -21,7 +21,7 @@ namespace DorneTra
         {
             this.InitializeComponent();
 
-            global::틳.튤.SetDefaultBackColor(this);
+            global::틳.UiHelper.SetDefaultBackColor(this);
 
             // collect all textboxes into an array
             this.textboxes = (from control in this.Controls.OfType<TextBox>() orderby control.TabIndex select control).ToArray();
@@ -123,7 +123,7 @@ namespace DorneTra
                 }
                 catch (Exception)
                 {
-                    global::틳.튧.틳(Globalization.om029, false);
+                    global::틳.ErrorReporter.Report(Globalization.om029, false);
                 }
             }
         }
@@ -132,7 +132,7 @@ namespace DorneTra
         /// Shows the form as a modal dialog.
         /// </summary>
         /// <returns>The dialog result.</returns>
-        DialogResult ICustomFormActions.틳()
+        DialogResult ICustomFormActions.ShowCustomDialog()
         {
             return this.ShowDialog();
         }

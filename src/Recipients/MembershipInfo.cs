@@ -115,12 +115,12 @@ namespace Recipients
                 {
                     string[] strValues = await LoadMemberOfAsync();
                     data.Add(a.hz.튒팇(), strValues);
-                    this.originalExchangeItems = await global::틳.틅.틳(GetMemberOf());
+                    this.originalExchangeItems = await global::틳.RecipientLookup.ResolveAsync(GetMemberOf());
                     data.Add(a.hz.튒튢(), originalExchangeItems);
                 }
                 catch (Exception ex)
                 {
-                    global::틳.튧.틝(a.hz.틷틢() + PrimarySmtpAddress + a.hz.틝틅() + ex.Message);
+                    global::틳.ErrorReporter.LogMessage(a.hz.틷틢() + PrimarySmtpAddress + a.hz.틝틅() + ex.Message);
                 }
                 finally
                 {
@@ -153,7 +153,7 @@ namespace Recipients
 
         private async Task<string[]> LoadMemberOfAsync()
         {
-            var dn = await global::틳.튉.튤(PrimarySmtpAddress);
+            var dn = await global::틳.ExchangeOnline.GetRecipientPermissionsAsync(PrimarySmtpAddress);
             if (dn?.Count > 0)
                 return dn.OrderBy(nl => ((object)nl.Members[a.hz.튟튻()].Value).ToString()).Select(nl => ((object)nl.Members[a.hz.튟튻()].Value).ToString()).ToArray();
             else
@@ -174,7 +174,7 @@ namespace Recipients
                 {
                     if (!updateExchangeItems)
                     {
-                        this.originalExchangeItems = global::틳.틅.팁(await LoadMemberOfAsync());
+                        this.originalExchangeItems = global::틳.RecipientLookup.ToUnresolvedItems(await LoadMemberOfAsync());
                     }
 
                     var toAdd = from item in GetExchangeItems().Where(IsNotInOriginal)
@@ -183,12 +183,12 @@ namespace Recipients
                                    select item.Id;
                     foreach (var add in toAdd)
                     {
-                        await global::틳.튉.틳(GetIdentity(), add);
+                        await global::틳.ExchangeOnline.AddSendAsPermissionAsync(GetIdentity(), add);
                     }
 
                     foreach (var del in toRemove)
                     {
-                        await global::틳.튉.틝(GetIdentity(), del);
+                        await global::틳.ExchangeOnline.RemoveSendAsPermissionAsync(GetIdentity(), del);
                     }
                 }
 

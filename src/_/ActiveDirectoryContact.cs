@@ -8,9 +8,9 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace 틝
+namespace ActiveDirectoryObjects
 {
-    public class ActiveDirectoryContact : 틳.튫, IDisposable
+    public class ActiveDirectoryContact : 틳.ContactBase, IDisposable
     {
         private SynchronizationContext syncContext;
         private System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
@@ -22,7 +22,7 @@ namespace 틝
             {
                 if (!isO365Contact)
                 {
-                    if (base.팁().Count > 0) return msExchRecipientDisplayType.HasValue;
+                    if (base.GetEmailAddresses().Count > 0) return msExchRecipientDisplayType.HasValue;
                     else return false;
                 }
                 else return true;
@@ -39,7 +39,7 @@ namespace 틝
         internal ActiveDirectoryContact(DirectoryEntry entry, SynchronizationContext context, bool unusedFlag, bool dataFlag) : base(entry)
         {
             syncContext = context;
-            MailContactData = new Recipients.RecipientInfo(base.팄(), context, dataFlag);
+            MailContactData = new Recipients.RecipientInfo(base.GetPrimarySmtpAddress(), context, dataFlag);
             MailContactData.DataLoaded += this.OnDataLoaded;
             MailContactData.PropertyChanged += OnPropertyChanged;
             Load();
@@ -51,7 +51,7 @@ namespace 틝
             get { return mailContactData; }
             private set { mailContactData = value; }
         }
-        internal new Recipients.RecipientInfo 틳()
+        internal new Recipients.RecipientInfo GetMailContactData()
         {
             return MailContactData;
         }
@@ -64,7 +64,7 @@ namespace 틝
         }
         internal bool IsDirSynced
         {
-            get { return base.틳(); }
+            get { return base.IsSyncedByAadConnect(); }
         }
         private System.Threading.Tasks.Task loadTask;
         private System.Threading.Tasks.Task mailEnableTask;
@@ -87,8 +87,8 @@ namespace 틝
                 DisplayName = DisplayName ?? CN;
                 msExchVersion = 44220983382016L;
                 msExchRecipientDisplayType = 6;
-                var proxies = await BuildProxyAddresses(base.팁(), forceReissue, this);
-                this.틳(proxies);
+                var proxies = await BuildProxyAddresses(base.GetEmailAddresses(), forceReissue, this);
+                this.SetEmailAddresses(proxies);
             }
             else
             {
@@ -105,7 +105,7 @@ namespace 틝
             }
             catch (Exception x)
             {
-                global::틳.튧.틳(x, false);
+                global::틳.ErrorReporter.Report(x, false);
             }
         }
 
@@ -118,9 +118,9 @@ namespace 틝
         private async System.Threading.Tasks.Task LoadAsync()
         {
             PSObject u365 = null;
-            if (!string.IsNullOrEmpty(base.팄()))
+            if (!string.IsNullOrEmpty(base.GetPrimarySmtpAddress()))
             {
-                u365 = await global::틳.튉.튟(base.팄());
+                u365 = await global::틳.ExchangeOnline.GetMailContactAsync(base.GetPrimarySmtpAddress());
                 if (u365 != null)
                 {
                     isO365Contact = true;
@@ -186,7 +186,7 @@ namespace 틝
             }
             catch (Exception x) 
             { 
-                global::틳.튧.틳(x, false);
+                global::틳.ErrorReporter.Report(x, false);
             }
         }
         #endregion
@@ -194,16 +194,16 @@ namespace 틝
         internal static async Task<DorneTraSnapIn.ProxyAddressCollection> BuildProxyAddresses(DorneTraSnapIn.ProxyAddressCollection proxies, bool forceReissue, ActiveDirectoryContact contact)
         {
             System.Collections.Generic.List<string> verifiedDomains = global::DorneTra.MicrosoftGraph.Organization.GetVerifiedDomainNames().Result;
-            contact.틳(contact.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
+            contact.SetMail(contact.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
             DorneTraSnapIn.ProxyAddressCollection newProxies = proxies;
             if (verifiedDomains?.Count > 0)
             {
                 string[] oldProxies = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
                 foreach (string proxy in oldProxies)
                 {
-                    if (forceReissue || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.튫)contact).틝().ToLower())
+                    if (forceReissue || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.ContactBase)contact).GetMail().ToLower())
                     {
-                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new DorneTraSnapIn.MailObjectAddress() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.튫)contact).틝().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
+                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new DorneTraSnapIn.MailObjectAddress() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.ContactBase)contact).GetMail().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
                     }
                 }
             }

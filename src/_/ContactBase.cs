@@ -4,42 +4,42 @@ using DorneTraSnapIn;
 namespace 틳
 {
     // The directory side of a contact: the Exchange attributes of its directory entry.
-    public abstract class 튫 : ExchangeObjectBase
+    public abstract class ContactBase : ExchangeObjectBase
     {
-        protected 튫(DirectoryEntry entry) : base(entry)
+        protected ContactBase(DirectoryEntry entry) : base(entry)
         {
         }
 
         // proxyAddresses
-        internal ProxyAddressCollection 팁()
+        internal ProxyAddressCollection GetEmailAddresses()
         {
             return EmailAddresses;
         }
 
-        internal void 틳(ProxyAddressCollection addresses)
+        internal void SetEmailAddresses(ProxyAddressCollection addresses)
         {
             EmailAddresses = addresses;
         }
 
         // The contact's identity in Exchange Online: its primary SMTP address
-        internal string 팄()
+        internal string GetPrimarySmtpAddress()
         {
             return PrimarySmtpAddress;
         }
 
         // Whether Azure AD Connect synchronizes the contact (it skips objects whose adminDescription starts with User_ or Group_)
-        internal bool 틳()
+        internal bool IsSyncedByAadConnect()
         {
             return AdminDescription == null || !(AdminDescription.StartsWith("User_") || AdminDescription.StartsWith("Group_"));
         }
 
         // mail
-        internal string 틝()
+        internal string GetMail()
         {
             return GetValue<string>(ExchangeAttributes.mail);
         }
 
-        internal void 틳(string mail)
+        internal void SetMail(string mail)
         {
             SetValue(mail, ExchangeAttributes.mail);
         }

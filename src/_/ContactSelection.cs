@@ -7,13 +7,13 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DorneTra.Core;
-using 틝;
+using ActiveDirectoryObjects;
 
 namespace 틳
 {
-    public interface 팁
+    public interface IContactDataPanel
     {
-        튏 Contacts { get; set; }
+        ContactSelection Contacts { get; set; }
 
         void DataBind();
     }
@@ -21,18 +21,18 @@ namespace 틳
     /// <summary>
     /// The AD contacts selected in Active Directory Users and Computers, as the contact page shows and edits them.
     /// </summary>
-    public class 튏 : INotifyPropertyChanged
+    public class ContactSelection : INotifyPropertyChanged
     {
         private readonly SynchronizationContext synchronizationContext = SynchronizationContext.Current;
         private readonly ReadOnlyCollection<ActiveDirectoryContact> contacts;
         private bool startSyncOnCommit = false;
 
-        static 튏()
+        static ContactSelection()
         {
-            PropertyChangedEvents.Register(typeof(튏), typeof(ActiveDirectoryContact), typeof(Recipients.RecipientInfo));
+            PropertyChangedEvents.Register(typeof(ContactSelection), typeof(ActiveDirectoryContact), typeof(Recipients.RecipientInfo));
         }
 
-        internal 튏(틳 selection)
+        internal ContactSelection(DsObjectNames selection)
         {
             DirectoryEntry[] adObjects = selection.GetADObjects();
             bool single = adObjects.Length == 1;
@@ -49,9 +49,9 @@ namespace 틳
 
         public event EventHandler DataChanged;
 
-        internal int 틳() => contacts.Count;
+        internal int GetCount() => contacts.Count;
 
-        internal ActiveDirectoryContact 틳(int index) => contacts[index];
+        internal ActiveDirectoryContact GetContact(int index) => contacts[index];
 
         /// <summary>
         /// Custom attributes 1-15: a value that the contacts share, else empty. Setting changes on every contact only the values that were changed.
@@ -120,7 +120,7 @@ namespace 틳
         /// <summary>
         /// Mail-enables the selected contacts that are not mail-enabled yet; the changes are written on commit.
         /// </summary>
-        internal void 팁()
+        internal void EnableMail()
         {
             foreach (ActiveDirectoryContact contact in contacts.Where(c => c.CanMailEnable))
             {
@@ -129,7 +129,7 @@ namespace 틳
             DataChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        internal async Task 틳(bool finalSync)
+        internal async Task CommitChangesAsync(bool finalSync)
         {
             bool startSync = StartSyncOnCommit;
             ActiveDirectoryContact firstContact = contacts[0];
@@ -142,7 +142,7 @@ namespace 틳
             }
         }
 
-        internal void 틹()
+        internal void Release()
         {
             AadSyncMonitor.Default.StatusChanged -= Microsoft365_StatusChanged;
             foreach (ActiveDirectoryContact contact in contacts)

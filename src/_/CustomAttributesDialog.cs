@@ -6,11 +6,11 @@ namespace 틳
     /// <summary>
     /// Edits the custom attributes 1-15 of one or several objects.
     /// </summary>
-    internal class 튊 : Form
+    internal class CustomAttributesDialog : Form
     {
         private readonly TextBox[] textBoxes = new TextBox[15];
 
-        public 튊(string displayName, bool single)
+        public CustomAttributesDialog(string displayName, bool single)
         {
             Text = single ? "Custom Attributes - " + displayName : "Custom Attributes - Multiple Objects";
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -39,10 +39,10 @@ namespace 틳
             Controls.Add(table);
             AcceptButton = ok;
             CancelButton = cancel;
-            튤.SetDefaultBackColor(this);
+            UiHelper.SetDefaultBackColor(this);
         }
 
-        internal void 틳(string[] values)
+        internal void SetCustomAttributes(string[] values)
         {
             for (int i = 0; i < textBoxes.Length; i++)
             {
@@ -50,7 +50,7 @@ namespace 틳
             }
         }
 
-        internal string[] 틳()
+        internal string[] GetCustomAttributes()
         {
             return textBoxes.Select(t => t.Text.Trim()).ToArray();
         }

@@ -5,9 +5,9 @@ namespace 틳
     /// <summary>
     /// A dialog of a page: shown modally, then on OK it writes its values to the selected objects.
     /// </summary>
-    public interface 튾
+    public interface ICustomFormActions
     {
-        DialogResult 틳();
+        DialogResult ShowCustomDialog();
 
         void UpdateDataSource();
     }

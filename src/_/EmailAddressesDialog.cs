@@ -9,7 +9,7 @@ namespace 틳
     /// <summary>
     /// Edits the e-mail addresses (proxyAddresses) and the target address of a directory object.
     /// </summary>
-    internal class 틯 : Form
+    internal class EmailAddressesDialog : Form
     {
         private static readonly Regex smtpAddress = new Regex(@"^[^@\s:]+@[^@\s]+\.[^@\s.]+$");
 
@@ -18,7 +18,7 @@ namespace 틳
         private readonly TextBox textNewAddress = new TextBox { Name = "textNewAddress", Width = 320 };
         private readonly TextBox textTargetAddress = new TextBox { Name = "textTargetAddress", Width = 320 };
 
-        public 틯(ExchangeObjectBase item)
+        public EmailAddressesDialog(ExchangeObjectBase item)
         {
             addresses = new ProxyAddressCollection(item.EmailAddresses.ToArray());
             Text = "E-mail Addresses - " + item.DisplayName;
@@ -54,7 +54,7 @@ namespace 틳
 
             textTargetAddress.Text = item.TargetAddress;
             ShowAddresses();
-            튤.SetDefaultBackColor(this);
+            UiHelper.SetDefaultBackColor(this);
         }
 
         private static FlowLayoutPanel Row(params Control[] controls)
@@ -80,7 +80,7 @@ namespace 틳
             MailObjectAddress address = MailObjectAddress.Parse(textNewAddress.Text.Trim());
             if (!IsValid(address.Type, address.Email))
             {
-                튧.틳("'" + textNewAddress.Text.Trim() + "' is not a valid e-mail address.", false);
+                ErrorReporter.Report("'" + textNewAddress.Text.Trim() + "' is not a valid e-mail address.", false);
                 return false;
             }
             address.IsPrimary = !addresses.Any(a => a.Type == address.Type);
@@ -118,18 +118,18 @@ namespace 틳
             MailObjectAddress address = MailObjectAddress.Parse(target);
             if (target.Length > 0 && !IsValid(address.Type, address.Email))
             {
-                튧.틳("'" + target + "' is not a valid target address.", false);
+                ErrorReporter.Report("'" + target + "' is not a valid target address.", false);
                 return;
             }
             DialogResult = DialogResult.OK;
         }
 
-        internal ProxyAddressCollection 틳()
+        internal ProxyAddressCollection GetEmailAddresses()
         {
             return addresses;
         }
 
-        internal string 틝()
+        internal string GetTargetAddress()
         {
             return textTargetAddress.Text.Trim();
         }

@@ -12,7 +12,7 @@ namespace 틳
 {
     // A service of the Exchange admin API: each cmdlet goes to the endpoint's InvokeCommand as a POST of its JSON
     // form, with the signed-in account's bearer token; an error reply is read by MMMResult and reported.
-    public abstract class 틺<T> where T : 틺<T>, new()
+    public abstract class ExchangeOnlineService<T> where T : ExchangeOnlineService<T>, new()
     {
         private static readonly T instance = new T();
         private static string accessToken;
@@ -21,29 +21,29 @@ namespace 틳
         private static string endpoint;
 
         // Takes the token of the signed-in account and sets the endpoint; false when there is none.
-        internal abstract Task<bool> 틳();
+        internal abstract Task<bool> RefreshTokenAsync();
 
-        internal static void 틝(string token)
+        internal static void SetAccessToken(string token)
         {
             accessToken = token;
         }
 
-        internal static void 틳(DateTime expires)
+        internal static void SetExpiresOn(DateTime expires)
         {
             expiresOn = expires;
         }
 
-        internal static string 튧()
+        internal static string GetTenant()
         {
             return tenant;
         }
 
-        internal static void 팁(string tenantId)
+        internal static void SetTenant(string tenantId)
         {
             tenant = tenantId;
         }
 
-        protected void 틳(string address)
+        protected void SetEndpoint(string address)
         {
             endpoint = address;
         }
@@ -56,9 +56,9 @@ namespace 틳
         // Posts the command and returns the reply, or null when it failed (the failure is logged and shown).
         protected static async Task<string> SendAsync(Command command)
         {
-            if (!IsAuthenticated && !await instance.틳().ConfigureAwait(false))
+            if (!IsAuthenticated && !await instance.RefreshTokenAsync().ConfigureAwait(false))
             {
-                global::틳.튧.틝(command.CommandText + ": not signed in to Exchange Online.");
+                global::틳.ErrorReporter.LogMessage(command.CommandText + ": not signed in to Exchange Online.");
                 return null;
             }
 
@@ -80,7 +80,7 @@ namespace 틳
             }
             catch (WebException e)
             {
-                global::틳.튧.틳(command.CommandText + ": " + new MMMResult(e.Response == null ? null : Read(e.Response)), false);
+                global::틳.ErrorReporter.Report(command.CommandText + ": " + new MMMResult(e.Response == null ? null : Read(e.Response)), false);
                 return null;
             }
         }
@@ -94,11 +94,11 @@ namespace 틳
         }
     }
 
-    public partial class 튉
+    public partial class ExchangeOnline
     {
-        private static async Task<Collection<PSObject>> 틳(Command command)
+        private static async Task<Collection<PSObject>> InvokeCommandAsync(Command command)
         {
-            return 틳(await SendAsync(command).ConfigureAwait(false));
+            return ParseOutput(await SendAsync(command).ConfigureAwait(false));
         }
     }
 }

@@ -18,9 +18,9 @@ using System.Threading.Tasks;
 using 틳;
 using DorneTraSnapIn;
 
-namespace 틝
+namespace ActiveDirectoryObjects
 {
-    public class 튙 : 틳.틌, IDisposable
+    public class ActiveDirectoryGroup : 틳.GroupBase, IDisposable
     {
         #region Private variables
         Task loadTask;
@@ -37,14 +37,14 @@ namespace 틝
         {
             get
             {
-                return 틃().Concat(틷()).ToArray();
+                return GetAcceptedSenders().Concat(GetAcceptedSenderGroups()).ToArray();
             }
         }
         public string[] RejectSenders
         {
             get
             {
-                return 틚().Concat(튉()).ToArray();
+                return GetRejectedSenders().Concat(GetRejectedSenderGroups()).ToArray();
             }
         }
         public string[] GroupOwners
@@ -58,7 +58,7 @@ namespace 틝
         {
             get
             {
-                return isO365DistGroup || (틠().Count > 0 && 튩().HasValue);
+                return isO365DistGroup || (GetEmailAddresses().Count > 0 && GetRecipientDisplayType().HasValue);
             }
         }
         public bool CanMailEnable
@@ -105,7 +105,7 @@ namespace 틝
             }
         }
 
-        internal Recipients.MembershipInfo 틳()
+        internal Recipients.MembershipInfo GetGroupDetails()
         {
             return groupDetails;
         }
@@ -113,7 +113,7 @@ namespace 틝
         {
             groupDetails = details;
         }
-        internal PSObject 틝()
+        internal PSObject GetOnlineObject()
         {
             return onlineObject;
         }
@@ -121,21 +121,21 @@ namespace 틝
         {
             onlineObject = value;
         }
-        internal bool 팁()
+        internal bool IsDirSynced()
         {
-            return base.틳();
+            return base.IsSyncedByAadConnect();
         }
 
         #endregion
         #region Constructors
-        internal 튙(DirectoryEntry entry, SynchronizationContext context, bool reserved, bool extendedLoad) : base(entry)
+        internal ActiveDirectoryGroup(DirectoryEntry entry, SynchronizationContext context, bool reserved, bool extendedLoad) : base(entry)
         {
             syncContext = context;
-            SecurityEnabled = 튼() == 0;
-            SetGroupDetails(new Recipients.MembershipInfo(틒(), context, extendedLoad));
-            틳().DataLoaded += OnDataLoaded;
-            틳().PropertyChanged += OnPropertyChanged;
-            팄();
+            SecurityEnabled = GetDistributionGroupFlag() == 0;
+            SetGroupDetails(new Recipients.MembershipInfo(GetPrimarySmtpAddress(), context, extendedLoad));
+            GetGroupDetails().DataLoaded += OnDataLoaded;
+            GetGroupDetails().PropertyChanged += OnPropertyChanged;
+            Load();
             Settings.Default.TokenChanged += OnTokenChanged;
         }
         #endregion
@@ -147,13 +147,13 @@ namespace 틝
         }
         #endregion
         #region Public Methods
-        internal void 팄()
+        internal void Load()
         {
-            SetOnlineObject(틋.팄(base.팁()).Result);
+            SetOnlineObject(SynchronizedGroupLookup.FindBySidAsync(base.GetSecurityIdentifier()).Result);
             loadTask = Task.Run(LoadOnlineGroupAsync);
         }
 
-        internal void 틳(bool allDomains)
+        internal void EnableMail(bool allDomains)
         {
             if (!MailEnabled)
             {
@@ -170,14 +170,14 @@ namespace 틝
 
         async private Task LoadOnlineGroupAsync()
         {
-            PSObject onlineGroup = 틝() == null ? null : await global::틳.튉.틎(틝().Members[a.hz.틯틦()].Value.ToString());
+            PSObject onlineGroup = GetOnlineObject() == null ? null : await global::틳.ExchangeOnline.GetDistributionGroupByObjectIdAsync(GetOnlineObject().Members[a.hz.틯틦()].Value.ToString());
 
             if (onlineGroup != null)
             {
                 isO365DistGroup = true;
                 OnPropertyChanged(a.hz.틷튨());
             }
-            await 틳().LoadAsync(onlineGroup);
+            await GetGroupDetails().LoadAsync(onlineGroup);
 
             OnPropertyChanged(a.hz.트틃());
             OnPropertyChanged(a.hz.트튒());
@@ -190,19 +190,19 @@ namespace 틝
             try
             {
                 base.CommitChanges();
-                await 틳().CommitAsync();
+                await GetGroupDetails().CommitAsync();
             }
             catch (Exception e)
             {
-                global::틳.튧.틳(e, false);
+                global::틳.ErrorReporter.Report(e, false);
             }
         }
 
-        async public Task CommitChanges(튙 source, bool updateProxyAddresses)
+        async public Task CommitChanges(ActiveDirectoryGroup source, bool updateProxyAddresses)
         {
-            if (source.틳().HasChanges())
+            if (source.GetGroupDetails().HasChanges())
             {
-                틳().Merge(source.틳());
+                GetGroupDetails().Merge(source.GetGroupDetails());
             }
 
             await CommitChanges(updateProxyAddresses);
@@ -213,11 +213,11 @@ namespace 틝
             syncContext.Post(state => base.OnPropertyChanged(sender, e), null);
         }
 
-        async internal static Task<ProxyAddressCollection> 틳(ProxyAddressCollection proxyAddresses, bool allDomains, 튙 group)
+        async internal static Task<ProxyAddressCollection> BuildProxyAddresses(ProxyAddressCollection proxyAddresses, bool allDomains, ActiveDirectoryGroup group)
         {
 
             List<string> domains = global::DorneTra.MicrosoftGraph.Organization.GetVerifiedDomainNames().Result;
-            group.틳(group.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
+            group.SetMail(group.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
 
             ProxyAddressCollection result = proxyAddresses;
 
@@ -227,7 +227,7 @@ namespace 틝
                 for (int i = 0; i < addresses.Length; i++)
                 {
                     string address = addresses[i];
-                    if (allDomains || address.EndsWith(a.hz.틷틊()) || address == group.튤().ToLower())
+                    if (allDomains || address.EndsWith(a.hz.틷틊()) || address == group.GetMail().ToLower())
                     {
                         if (result.FirstOrDefault(k => k.Email.ToLower() == address && k.Type == a.hz.틝튲()) == null)
                         {
@@ -235,7 +235,7 @@ namespace 틝
                             {
                                 Email = address,
                                 Type = a.hz.틝튲(),
-                                IsPrimary = address == group.튤().ToLower() && result.FirstOrDefault(k => k.Type == a.hz.틝튲() && k.IsPrimary) == null
+                                IsPrimary = address == group.GetMail().ToLower() && result.FirstOrDefault(k => k.Type == a.hz.틝튲() && k.IsPrimary) == null
                             });
                         }
                     }
@@ -248,20 +248,20 @@ namespace 틝
         {
             if (enable)
             {
-                Alias = Alias ?? 튧();
+                Alias = Alias ?? GetSamAccountName();
                 Alias = Regex.Replace(Alias,a.hz.틷튚(),a.hz.틝튼(), RegexOptions.None);
-                DisplayName = DisplayName ?? 틹();
-                팁(UserPrincipal.Current.DistinguishedName);
-                틳((long?)44220983382016);
-                틳((int?)((튼() & 1) == 1 ? 1 : 1073741833));
-                틝(true);
-                틳(await 틳(틠(), allDomains, this));
-                팁(true);
+                DisplayName = DisplayName ?? GetCommonName();
+                SetManagedBy(UserPrincipal.Current.DistinguishedName);
+                SetExchangeVersion((long?)44220983382016);
+                SetRecipientDisplayType((int?)((GetDistributionGroupFlag() & 1) == 1 ? 1 : 1073741833));
+                SetRequireSenderAuthentication(true);
+                SetEmailAddresses(await BuildProxyAddresses(GetEmailAddresses(), allDomains, this));
+                SetReportToOriginator(true);
             }
             else
             {
-                틳((long?)null);
-                틳((int?)null);
+                SetExchangeVersion((long?)null);
+                SetRecipientDisplayType((int?)null);
             }
             
         }
@@ -271,14 +271,14 @@ namespace 틝
         string[] GetOwnerNames()
         {
             string[] result = new string[0];
-            if (틎() != null)
+            if (GetManagedBy() != null)
             {
-                result = result.Concat(new string[] { 틎() }).ToArray();
+                result = result.Concat(new string[] { GetManagedBy() }).ToArray();
             }
 
-            if (튒() != null && 튒().Length > 0)
+            if (GetCoManagedBy() != null && GetCoManagedBy().Length > 0)
             {
-                result = result.Concat(튒()).ToArray();
+                result = result.Concat(GetCoManagedBy()).ToArray();
             }
             return result;
         }
@@ -296,14 +296,14 @@ namespace 틝
             }
             catch (Exception e)
             {
-                global::틳.튧.틳(e, false);
+                global::틳.ErrorReporter.Report(e, false);
             }
 
         }
 
         void OnTokenChanged(object sender, PropertyChangedEventArgs args)
         {
-            팄();
+            Load();
         }
         #endregion
     }

@@ -4,129 +4,129 @@ using DorneTraSnapIn;
 namespace 틳
 {
     // The directory side of a group: the Exchange attributes of its directory entry.
-    public abstract class 틌 : ExchangeObjectBase
+    public abstract class GroupBase : ExchangeObjectBase
     {
-        protected 틌(DirectoryEntry entry) : base(entry)
+        protected GroupBase(DirectoryEntry entry) : base(entry)
         {
         }
 
         // Senders accepted: authOrig and dLMemSubmitPerms
-        internal string[] 틃()
+        internal string[] GetAcceptedSenders()
         {
             return GetStringArrayValue(ExchangeAttributes.authOrig);
         }
 
-        internal string[] 틷()
+        internal string[] GetAcceptedSenderGroups()
         {
             return GetStringArrayValue(ExchangeAttributes.dLMemSubmitPerms);
         }
 
         // Senders rejected: unauthOrig and dLMemRejectPerms
-        internal string[] 틚()
+        internal string[] GetRejectedSenders()
         {
             return GetStringArrayValue(ExchangeAttributes.unauthOrig);
         }
 
-        internal string[] 튉()
+        internal string[] GetRejectedSenderGroups()
         {
             return GetStringArrayValue(ExchangeAttributes.dLMemRejectPerms);
         }
 
         // proxyAddresses
-        internal ProxyAddressCollection 틠()
+        internal ProxyAddressCollection GetEmailAddresses()
         {
             return EmailAddresses;
         }
 
-        internal void 틳(ProxyAddressCollection addresses)
+        internal void SetEmailAddresses(ProxyAddressCollection addresses)
         {
             EmailAddresses = addresses;
         }
 
         // msExchRecipientDisplayType and msExchVersion
-        internal int? 튩()
+        internal int? GetRecipientDisplayType()
         {
             return msExchRecipientDisplayType;
         }
 
-        internal void 틳(int? displayType)
+        internal void SetRecipientDisplayType(int? displayType)
         {
             msExchRecipientDisplayType = displayType;
         }
 
-        internal void 틳(long? version)
+        internal void SetExchangeVersion(long? version)
         {
             msExchVersion = version;
         }
 
         // Whether Azure AD Connect synchronizes the group (it skips objects whose adminDescription starts with User_ or Group_)
-        internal bool 틳()
+        internal bool IsSyncedByAadConnect()
         {
             return AdminDescription == null || !(AdminDescription.StartsWith("User_") || AdminDescription.StartsWith("Group_"));
         }
 
         // The group's identity in Exchange Online: its primary SMTP address
-        internal string 틒()
+        internal string GetPrimarySmtpAddress()
         {
             return PrimarySmtpAddress;
         }
 
         // The group's security identifier, which Microsoft Graph keeps as onPremisesSecurityIdentifier
-        internal string 팁()
+        internal string GetSecurityIdentifier()
         {
             return GetStringSid(ExchangeAttributes.objectSid);
         }
 
         // The names an alias and a display name are made from
-        internal string 튧()
+        internal string GetSamAccountName()
         {
             return GetValue<string>(ExchangeAttributes.sAMAccountName);
         }
 
-        internal string 틹()
+        internal string GetCommonName()
         {
             return CN;
         }
 
         // managedBy and msExchCoManagedByLink
-        internal string 틎()
+        internal string GetManagedBy()
         {
             return GetValue<string>(ExchangeAttributes.managedBy);
         }
 
-        internal void 팁(string manager)
+        internal void SetManagedBy(string manager)
         {
             SetValue(manager, ExchangeAttributes.managedBy);
         }
 
-        internal string[] 튒()
+        internal string[] GetCoManagedBy()
         {
             return GetStringArrayValue(ExchangeAttributes.msExchCoManagedByLink);
         }
 
         // 1 for a distribution group, 0 for a security group (groupType has its highest bit set)
-        internal int 튼()
+        internal int GetDistributionGroupFlag()
         {
             return GetValue<int>(ExchangeAttributes.groupType) < 0 ? 0 : 1;
         }
 
-        internal void 틝(bool requireAuthentication)
+        internal void SetRequireSenderAuthentication(bool requireAuthentication)
         {
             SetValue(requireAuthentication, ExchangeAttributes.msExchRequireAuthToSendTo);
         }
 
-        internal void 팁(bool reportToOriginator)
+        internal void SetReportToOriginator(bool reportToOriginator)
         {
             SetValue(reportToOriginator, ExchangeAttributes.reportToOriginator);
         }
 
         // mail
-        internal string 튤()
+        internal string GetMail()
         {
             return GetValue<string>(ExchangeAttributes.mail);
         }
 
-        internal void 틳(string mail)
+        internal void SetMail(string mail)
         {
             SetValue(mail, ExchangeAttributes.mail);
         }

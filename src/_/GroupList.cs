@@ -7,23 +7,23 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DorneTra.Core;
-using 틝;
+using ActiveDirectoryObjects;
 
 namespace 틳
 {
-    #region interface 팄
+    #region interface IDataPanel
     // A page control that shows the selected groups.
-    public interface 팄
+    public interface IDataPanel
     {
-        튺 Groups { get; set; }
+        GroupSelection Groups { get; set; }
 
         void DataBind();
     }
     #endregion
 
-    #region class 튺
+    #region class GroupSelection
     // The AD groups selected in Active Directory Users and Computers, as the group page and its dialogs edit them.
-    public class 튺 : INotifyPropertyChanged
+    public class GroupSelection : INotifyPropertyChanged
     {
         private const string authOrig = "authOrig";
         private const string dLMemSubmitPerms = "dLMemSubmitPerms";
@@ -38,7 +38,7 @@ namespace 틳
         private const string msExchCoManagedByLink = "msExchCoManagedByLink";
 
         private readonly SynchronizationContext synchronizationContext = SynchronizationContext.Current;
-        private readonly ReadOnlyCollection<튙> groups;
+        private readonly ReadOnlyCollection<ActiveDirectoryGroup> groups;
         private readonly ReadOnlyCollection<DirectoryEntry> entries;
         private bool startSyncOnCommit;
 
@@ -46,17 +46,17 @@ namespace 틳
 
         public event EventHandler DataChanged;
 
-        static 튺()
+        static GroupSelection()
         {
-            PropertyChangedEvents.Register(typeof(튺), typeof(튙), typeof(Recipients.MembershipInfo));
+            PropertyChangedEvents.Register(typeof(GroupSelection), typeof(ActiveDirectoryGroup), typeof(Recipients.MembershipInfo));
         }
 
-        internal 튺(틳 selection)
+        internal GroupSelection(DsObjectNames selection)
         {
             DirectoryEntry[] adObjects = selection.GetADObjects();
             entries = new ReadOnlyCollection<DirectoryEntry>(adObjects);
-            groups = new ReadOnlyCollection<튙>(adObjects.Select((entry, i) => new 튙(entry, synchronizationContext, adObjects.Length == 1, i == 0)).ToList());
-            foreach (튙 group in groups)
+            groups = new ReadOnlyCollection<ActiveDirectoryGroup>(adObjects.Select((entry, i) => new ActiveDirectoryGroup(entry, synchronizationContext, adObjects.Length == 1, i == 0)).ToList());
+            foreach (ActiveDirectoryGroup group in groups)
             {
                 group.PropertyChanged += OnGroupPropertyChanged;
             }
@@ -75,12 +75,12 @@ namespace 틳
             return groups.Count;
         }
 
-        internal 튙 GetItem(int index)
+        internal ActiveDirectoryGroup GetItem(int index)
         {
             return groups[index];
         }
 
-        internal 튙 GetGroup(int index)
+        internal ActiveDirectoryGroup GetGroup(int index)
         {
             return groups[index];
         }
@@ -103,7 +103,7 @@ namespace 틳
             set { SetValues(g => g.HideFromAddressLists = value); }
         }
 
-        internal bool Loaded => groups.All(g => g.틳().IsLoaded);
+        internal bool Loaded => groups.All(g => g.GetGroupDetails().IsLoaded);
 
         public string Status
         {
@@ -166,15 +166,15 @@ namespace 틳
         // Mail-enables the groups that are not mail-enabled yet.
         internal void Reload()
         {
-            SetValues(g => g.틳(false));
+            SetValues(g => g.EnableMail(false));
             OnPropertyChanged(nameof(CanMailEnable));
             OnPropertyChanged(nameof(MailEnabled));
         }
 
         // Saves the changes of every group; the first one last, as the others copy its Exchange Online changes.
-        internal async Task 팁(bool finalSync)
+        internal async Task CommitChangesAsync(bool finalSync)
         {
-            튙 first = groups[0];
+            ActiveDirectoryGroup first = groups[0];
             await Task.WhenAll(groups.Skip(1).Select(g => g.CommitChanges(first, false)));
             await first.CommitChanges(false);
 
@@ -184,10 +184,10 @@ namespace 틳
         }
 
         // Releases the groups when the property sheet closes.
-        internal void 틚()
+        internal void Release()
         {
             AadSyncMonitor.Default.StatusChanged -= OnSyncStatusChanged;
-            foreach (튙 group in groups)
+            foreach (ActiveDirectoryGroup group in groups)
             {
                 group.PropertyChanged -= OnGroupPropertyChanged;
                 group.Dispose();
@@ -198,22 +198,22 @@ namespace 틳
 
         #region Delivery management
 
-        internal 튯[] GetAcceptOnlySenders()
+        internal DirectoryMember[] GetAcceptOnlySenders()
         {
             return GetMembers(authOrig, dLMemSubmitPerms);
         }
 
-        internal void SetAcceptOnlySenders(튯[] members)
+        internal void SetAcceptOnlySenders(DirectoryMember[] members)
         {
             SetMembers(members, authOrig, dLMemSubmitPerms);
         }
 
-        internal 튯[] GetRejectSenders()
+        internal DirectoryMember[] GetRejectSenders()
         {
             return GetMembers(unauthOrig, dLMemRejectPerms);
         }
 
-        internal void SetRejectSenders(튯[] members)
+        internal void SetRejectSenders(DirectoryMember[] members)
         {
             SetMembers(members, unauthOrig, dLMemRejectPerms);
         }
@@ -242,22 +242,22 @@ namespace 틳
             SetValue(msExchEnableModeration, value);
         }
 
-        internal 튯[] GetModerators()
+        internal DirectoryMember[] GetModerators()
         {
             return GetMembers(msExchModeratedByLink);
         }
 
-        internal void SetModerators(튯[] members)
+        internal void SetModerators(DirectoryMember[] members)
         {
             SetMembers(members, msExchModeratedByLink);
         }
 
-        internal 튯[] GetBypassModerationSenders()
+        internal DirectoryMember[] GetBypassModerationSenders()
         {
             return GetMembers(msExchBypassModerationLink);
         }
 
-        internal void SetBypassModerationSenders(튯[] members)
+        internal void SetBypassModerationSenders(DirectoryMember[] members)
         {
             SetMembers(members, msExchBypassModerationLink);
         }
@@ -280,40 +280,40 @@ namespace 틳
 
         #region Managers and owners
 
-        internal 튯[] GetManagedBy()
+        internal DirectoryMember[] GetManagedBy()
         {
             return GetMembers(managedBy);
         }
 
-        internal void SetManagedBy(튯[] members)
+        internal void SetManagedBy(DirectoryMember[] members)
         {
             if (SameMembers(members, GetManagedBy()))
                 return;
             SetValue(managedBy, members.FirstOrDefault()?.DistinguishedName);
         }
 
-        internal 튯[] GetManagers()
+        internal DirectoryMember[] GetManagers()
         {
             return GetMembers(msExchCoManagedByLink);
         }
 
-        internal void SetManagers(튯[] members)
+        internal void SetManagers(DirectoryMember[] members)
         {
             SetMembers(members, msExchCoManagedByLink);
         }
 
         // The owners in Exchange Online: the manager and the co-managers.
-        internal 튯[] GetOwners()
+        internal DirectoryMember[] GetOwners()
         {
             return GetMembers(managedBy, msExchCoManagedByLink);
         }
 
         // The current manager stays the manager while it is among the owners; otherwise the first owner becomes it.
-        internal void SetOwners(튯[] members)
+        internal void SetOwners(DirectoryMember[] members)
         {
             if (SameMembers(members, GetOwners()))
                 return;
-            튯 manager = members.FirstOrDefault(m => m.DistinguishedName == (string)entries[0].Properties[managedBy].Value) ?? members.FirstOrDefault();
+            DirectoryMember manager = members.FirstOrDefault(m => m.DistinguishedName == (string)entries[0].Properties[managedBy].Value) ?? members.FirstOrDefault();
             SetValue(managedBy, manager?.DistinguishedName);
             SetValue(msExchCoManagedByLink, members.Where(m => m != manager).Select(m => m.DistinguishedName).ToArray());
         }
@@ -333,16 +333,16 @@ namespace 틳
         }
 
         // The members the attributes of every group name alike; none when the groups differ.
-        private 튯[] GetMembers(params string[] attributes)
+        private DirectoryMember[] GetMembers(params string[] attributes)
         {
             string[] first = attributes.SelectMany(a => GetNames(entries[0], a)).ToArray();
             if (entries.Any(e => !attributes.SelectMany(a => GetNames(e, a)).OrderBy(n => n).SequenceEqual(first.OrderBy(n => n))))
-                return new 튯[0];
-            return first.Select(name => new 튯(name)).OrderBy(m => m.DisplayName).ToArray();
+                return new DirectoryMember[0];
+            return first.Select(name => new DirectoryMember(name)).OrderBy(m => m.DisplayName).ToArray();
         }
 
         // Writes the members to the attributes: groups to the second attribute where there is one, the others to the first.
-        private void SetMembers(튯[] members, string attribute, string groupAttribute = null)
+        private void SetMembers(DirectoryMember[] members, string attribute, string groupAttribute = null)
         {
             if (SameMembers(members, groupAttribute == null ? GetMembers(attribute) : GetMembers(attribute, groupAttribute)))
                 return;
@@ -356,7 +356,7 @@ namespace 틳
         }
 
         // Whether the members are the ones the groups' list answers: a list left as the dialog showed it is not written.
-        private static bool SameMembers(튯[] members, 튯[] current)
+        private static bool SameMembers(DirectoryMember[] members, DirectoryMember[] current)
         {
             return members.Select(m => m.DistinguishedName).OrderBy(n => n).SequenceEqual(current.Select(m => m.DistinguishedName).OrderBy(n => n));
         }
@@ -377,9 +377,9 @@ namespace 틳
             }
         }
 
-        private void SetValues(Action<튙> set)
+        private void SetValues(Action<ActiveDirectoryGroup> set)
         {
-            foreach (튙 group in groups)
+            foreach (ActiveDirectoryGroup group in groups)
             {
                 set.Invoke(group);
             }

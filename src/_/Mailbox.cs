@@ -10,12 +10,12 @@ namespace 틳
     /// <summary>
     /// The Exchange Online mailbox of a selected user.
     /// </summary>
-    public partial class 팂 : global::DorneTra.Mailbox.Recipient, ExchangeObject, IDisposable
+    public partial class ExchangeMailbox : global::DorneTra.Mailbox.Recipient, ExchangeObject, IDisposable
     {
         private PSObject mailbox;
         private bool disposed;
 
-        internal 팂(string userPrincipalName, SynchronizationContext context, bool pro) : base(userPrincipalName, context)
+        internal ExchangeMailbox(string userPrincipalName, SynchronizationContext context, bool pro) : base(userPrincipalName, context)
         {
             UserPrincipalName = userPrincipalName;
             Pro = pro;
@@ -74,7 +74,7 @@ namespace 틳
         /// <summary>
         /// Takes over the changes made to the mailbox of the first selected user.
         /// </summary>
-        internal void SetState(팂 source)
+        internal void SetState(ExchangeMailbox source)
         {
             foreach (string key in source.changes)
             {
@@ -90,7 +90,7 @@ namespace 틳
             if (!HasChanged || mailbox == null || disposed)
                 return;
             string identity = mailbox.Members["ExternalDirectoryObjectId"]?.Value?.ToString();
-            await 튉.틳(identity, parameters =>
+            await ExchangeOnline.SetMailboxAsync(identity, parameters =>
             {
                 foreach (string key in changes)
                     parameters.Add(key, data[key]);

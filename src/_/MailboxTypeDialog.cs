@@ -3,10 +3,10 @@ using System.Linq;
 using System.Windows.Forms;
 using 틳;
 
-namespace 팁
+namespace MailboxDialogs
 {
     // Converts the selected mailboxes to another type (Set-Mailbox -Type).
-    public class 튒 : Form, 튾
+    public class MailboxTypeDialog : Form, ICustomFormActions
     {
         private static readonly KeyValuePair<string, string>[] types =
         {
@@ -16,17 +16,17 @@ namespace 팁
             new KeyValuePair<string, string>("Equipment mailbox", "EquipmentMailbox")
         };
 
-        private readonly 팂 mailbox;
+        private readonly ExchangeMailbox mailbox;
 
         private Label typeLabel;
         private ComboBox typeComboBox;
 
-        public 튒(튭 users)
+        public MailboxTypeDialog(UserCollection users)
         {
             InitializeComponent();
-            튤.SetDefaultBackColor(this);
-            Text = users.튟() == 1 ? "Mailbox type - " + users[0].FullName : "Mailbox type - multiple users";
-            mailbox = users.틆();
+            UiHelper.SetDefaultBackColor(this);
+            Text = users.GetCount() == 1 ? "Mailbox type - " + users[0].FullName : "Mailbox type - multiple users";
+            mailbox = users.GetMailbox();
             typeComboBox.DisplayMember = "Key";
             typeComboBox.ValueMember = "Value";
             typeComboBox.DataSource = types.ToList();
@@ -38,7 +38,7 @@ namespace 팁
             mailbox.SetType((string)typeComboBox.SelectedValue);
         }
 
-        DialogResult 튾.틳()
+        DialogResult ICustomFormActions.ShowCustomDialog()
         {
             return ShowDialog();
         }
@@ -50,7 +50,7 @@ namespace 팁
             this.SuspendLayout();
             this.Controls.Add(this.typeLabel);
             this.Controls.Add(this.typeComboBox);
-            튓.Frame(this, "MailboxType", 260, 83);
+            RoomSettingsDialog.Frame(this, "MailboxType", 260, 83);
             this.ResumeLayout(false);
         }
     }

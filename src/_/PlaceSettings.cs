@@ -134,7 +134,7 @@ namespace 틳
                 if (String.IsNullOrEmpty(value) || value == a.hz.튊팇())
                     this.FloorValue = null;
                 else
-                    if (튤.CheckForValidInt(value, Int32.MaxValue, Int32.MinValue, false))
+                    if (UiHelper.CheckForValidInt(value, Int32.MaxValue, Int32.MinValue, false))
                     this.FloorValue = Int32.Parse(value);
 
             }
@@ -165,7 +165,7 @@ namespace 틳
                 if (String.IsNullOrEmpty(value))
                     this.CapacityValue = null;
                 else
-                if (튤.CheckForValidInt(value, Int32.MaxValue, 0, false))
+                if (UiHelper.CheckForValidInt(value, Int32.MaxValue, 0, false))
                     this.CapacityValue = Int32.Parse(value);
             }
         }

@@ -8,30 +8,30 @@ using Pririza.DorneTra.Office365;
 namespace 틳
 {
     // The recipient items of a list of names, such as the Send As trustees of a recipient.
-    internal static class 틅
+    internal static class RecipientLookup
     {
         // Each name as the recipient Exchange Online knows by it, or as a bare name when it knows none.
-        internal static async Task<RecipientItem[]> 틳(string[] names)
+        internal static async Task<RecipientItem[]> ResolveAsync(string[] names)
         {
             List<RecipientItem> items = new List<RecipientItem>();
             foreach (string name in names ?? new string[0])
             {
-                PSObject recipient = await 튉.팄(name);
+                PSObject recipient = await ExchangeOnline.GetMailboxAsync(name);
                 items.Add(recipient != null ? new RecipientItem(recipient) : new RecipientItem(name));
             }
             return items.ToArray();
         }
 
-        internal static RecipientItem[] 팁(string[] names)
+        internal static RecipientItem[] ToUnresolvedItems(string[] names)
         {
             return (names ?? new string[0]).Select(name => new RecipientItem(name)).ToArray();
         }
     }
 
     // A synchronized group in Microsoft Graph, found by its security identifier.
-    internal static class 틋
+    internal static class SynchronizedGroupLookup
     {
-        internal static async Task<PSObject> 팄(string sid)
+        internal static async Task<PSObject> FindBySidAsync(string sid)
         {
             if (string.IsNullOrEmpty(sid))
                 return null;

@@ -6,19 +6,19 @@ using System.Management.Automation;
 namespace 틳
 {
     // Finds the mail recipients of the directory by name or e-mail address; for delegates only users.
-    public class 튪 : 팅
+    public class MailRecipientSearchDialog : RecipientSearchDialog
     {
         internal bool isDelegateSearch;
 
-        public 튪(bool multiSelect) : base(multiSelect)
+        public MailRecipientSearchDialog(bool multiSelect) : base(multiSelect)
         {
             resultListBox.DisplayMember = "NameWithMail";
             this.Name = "SelectMailRecipients";
         }
 
-        internal new 틜[] 틳()
+        internal new DelegateRecipient[] GetSelectedRecipients()
         {
-            return resultListBox.SelectedItems.Cast<틜>().ToArray();
+            return resultListBox.SelectedItems.Cast<DelegateRecipient>().ToArray();
         }
 
         protected override string Classes()
@@ -31,14 +31,14 @@ namespace 틳
             return entries.Select(entry => Recipient(entry)).OrderBy(recipient => recipient.DisplayName).ToArray();
         }
 
-        private static 틜 Recipient(DirectoryEntry entry)
+        private static DelegateRecipient Recipient(DirectoryEntry entry)
         {
             string mail = (string)entry.Properties["mail"].Value;
             PSObject recipient = new PSObject();
             recipient.Members.Add(new PSNoteProperty("DisplayName", (string)entry.Properties["displayName"].Value ?? (string)entry.Properties["cn"].Value ?? mail));
             recipient.Members.Add(new PSNoteProperty("PrimarySmtpAddress", mail));
             recipient.Members.Add(new PSNoteProperty("Identity", mail));
-            return new 틜(recipient);
+            return new DelegateRecipient(recipient);
         }
     }
 }

@@ -5,9 +5,9 @@ using DorneTra.Shared.PowershellObjects;
 namespace 틳
 {
     // The booking settings of a room or equipment mailbox (Set-CalendarProcessing) and its place (Set-Place).
-    public class 튓 : Form, 튾
+    public class RoomSettingsDialog : Form, ICustomFormActions
     {
-        private readonly 팂 mailbox;
+        private readonly ExchangeMailbox mailbox;
         private readonly CalendarProcessing booking;
         private readonly PlaceSettings place;
 
@@ -20,12 +20,12 @@ namespace 틳
         private TextBox floorTextBox;
         private TextBox capacityTextBox;
 
-        public 튓(튭 users)
+        public RoomSettingsDialog(UserCollection users)
         {
             InitializeComponent();
-            튤.SetDefaultBackColor(this);
-            Text = users.튟() == 1 ? "Booking settings - " + users[0].FullName : "Booking settings - multiple users";
-            mailbox = users.틆();
+            UiHelper.SetDefaultBackColor(this);
+            Text = users.GetCount() == 1 ? "Booking settings - " + users[0].FullName : "Booking settings - multiple users";
+            mailbox = users.GetMailbox();
             booking = new CalendarProcessing(mailbox.BookingSettings);
             place = new PlaceSettings(mailbox.Place);
 
@@ -47,7 +47,7 @@ namespace 틳
                 mailbox.SetPlace(place);
         }
 
-        DialogResult 튾.틳()
+        DialogResult ICustomFormActions.ShowCustomDialog()
         {
             return ShowDialog();
         }

@@ -46,7 +46,7 @@ namespace 틳
                     if(tlsValueOld4 != null && tlsValueOld4.ToString() != "1")
                     {
                         key.SetValue("SchUseStrongCrypto", 1);
-                        튧.틝("Changed .NETFramework 4.0.30319 to TLS 1.2 (old value was "+ (tlsValueOld4 != null ? tlsValueOld4.ToString() : null) +")..");
+                        ErrorReporter.LogMessage("Changed .NETFramework 4.0.30319 to TLS 1.2 (old value was "+ (tlsValueOld4 != null ? tlsValueOld4.ToString() : null) +")..");
                     }
                 }
             }

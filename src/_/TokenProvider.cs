@@ -86,7 +86,7 @@ public class TokenProvider : INotifyPropertyChanged
         {
             GraphError = TranslateError(e.Message);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(a.hz.튊틗()));
-            global::틳.튧.틳(a.hz.튟팆() + e.Message, true);
+            global::틳.ErrorReporter.Report(a.hz.튟팆() + e.Message, true);
             return new TokenResult(GraphError);
         }
 
@@ -116,7 +116,7 @@ public class TokenProvider : INotifyPropertyChanged
         {
             ExoError = TranslateError(e.Message);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(a.hz.튊틗()));
-            global::틳.튧.틳(a.hz.튟튗() + e.Message, true);
+            global::틳.ErrorReporter.Report(a.hz.튟튗() + e.Message, true);
             return new TokenResult(ExoError);
         }
 

@@ -9,18 +9,18 @@ namespace 틳
     /// <summary>
     /// A user page: the control bound to the user selection.
     /// </summary>
-    public interface 트
+    public interface IUserPage
     {
-        튭 Users { get; set; }
+        UserCollection Users { get; set; }
 
         void DataBind();
     }
 
-    public partial class 튭
+    public partial class UserCollection
     {
-        static 튭()
+        static UserCollection()
         {
-            PropertyChangedEvents.Register(typeof(튭), typeof(RecipientProfile), typeof(팂));
+            PropertyChangedEvents.Register(typeof(UserCollection), typeof(RecipientProfile), typeof(ExchangeMailbox));
         }
 
         /// <summary>

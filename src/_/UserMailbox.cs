@@ -20,52 +20,52 @@ namespace DorneTra.Exchange365
 
         RecipientProfile this[int index] { get; }
 
-        global::틳.팂 GetMailboxDetails();
+        global::틳.ExchangeMailbox GetMailboxDetails();
     }
 }
 
 namespace 틳
 {
-    public partial class 튭 : global::DorneTra.Exchange365.IFormMailbox
+    public partial class UserCollection : global::DorneTra.Exchange365.IFormMailbox
     {
-        internal int 튟() => Count;
+        internal int GetCount() => Count;
 
-        internal 팂 틆() => Mailbox;
+        internal ExchangeMailbox GetMailbox() => Mailbox;
 
         /// <summary>
         /// Whether some selected users have no mailbox yet.
         /// </summary>
-        internal bool 틳() => CanMailEnable;
+        internal bool GetCanMailEnable() => CanMailEnable;
 
         /// <summary>
         /// Whether all selected users have a licence with Exchange Online.
         /// </summary>
-        internal bool 틹() => HasExchange;
+        internal bool GetHasExchange() => HasExchange;
 
         public bool HasMailbox => !CanMailEnable;
 
         /// <summary>
         /// Creates a mailbox of the chosen type for the selected users that have none.
         /// </summary>
-        internal void 틚()
+        internal void CreateMailboxes()
         {
             string type = Mailbox.RecipientTypeDetails ?? MailObject.userMailbox;
             Execute(type.Substring(0, type.Length - "Mailbox".Length));
         }
 
-        internal 틜[] 튧() => Mailbox.FullAccess;
+        internal DelegateRecipient[] GetFullAccess() => Mailbox.FullAccess;
 
-        internal 틜[] 튤() => Mailbox.SendOnBehalf;
+        internal DelegateRecipient[] GetSendOnBehalf() => Mailbox.SendOnBehalf;
 
-        internal 틜[] 튊() => Mailbox.SendAs;
+        internal DelegateRecipient[] GetSendAs() => Mailbox.SendAs;
 
-        internal void 틳(틜[] members) => SetDelegates(팂.FullAccessKey, members);
+        internal void SetFullAccess(DelegateRecipient[] members) => SetDelegates(ExchangeMailbox.FullAccessKey, members);
 
-        internal void 틝(틜[] members) => SetDelegates(팂.SendOnBehalfKey, members);
+        internal void SetSendOnBehalf(DelegateRecipient[] members) => SetDelegates(ExchangeMailbox.SendOnBehalfKey, members);
 
-        internal void 팁(틜[] members) => SetDelegates(팂.SendAsKey, members);
+        internal void SetSendAs(DelegateRecipient[] members) => SetDelegates(ExchangeMailbox.SendAsKey, members);
 
-        private void SetDelegates(string key, 틜[] members)
+        private void SetDelegates(string key, DelegateRecipient[] members)
         {
             Mailbox.SetDelegates(key, members);
             NotifyDataChanged();
@@ -74,19 +74,19 @@ namespace 틳
         /// <summary>
         /// Whether all selected users have an online archive.
         /// </summary>
-        internal bool 튒() => recipients.All(r => r.Mailbox.ArchiveEnabled);
+        internal bool AllArchivesEnabled() => recipients.All(r => r.Mailbox.ArchiveEnabled);
 
         /// <summary>
         /// Whether some selected users have an online archive.
         /// </summary>
-        internal bool 틃() => recipients.Any(r => r.Mailbox.ArchiveEnabled);
+        internal bool AnyArchiveEnabled() => recipients.Any(r => r.Mailbox.ArchiveEnabled);
 
         int global::DorneTra.Exchange365.IFormMailbox.Count() => Count;
 
-        팂 global::DorneTra.Exchange365.IFormMailbox.GetMailboxDetails() => Mailbox;
+        ExchangeMailbox global::DorneTra.Exchange365.IFormMailbox.GetMailboxDetails() => Mailbox;
     }
 
-    public partial class 팂
+    public partial class ExchangeMailbox
     {
         internal const string FullAccessKey = "FullAccess";
         internal const string SendOnBehalfKey = "GrantSendOnBehalfTo";
@@ -98,7 +98,7 @@ namespace 틳
 
         private static readonly string[] quotaKeys = { "IssueWarningQuota", "ProhibitSendQuota", "ProhibitSendReceiveQuota" };
 
-        private readonly Dictionary<string, 틜[]> delegates = new Dictionary<string, 틜[]>();
+        private readonly Dictionary<string, DelegateRecipient[]> delegates = new Dictionary<string, DelegateRecipient[]>();
         private MailboxPermission[] calendarPermissions;
         private string calendarFolder;
         private long totalItemSize;
@@ -108,8 +108,8 @@ namespace 틳
         /// </summary>
         private class DelegateChange
         {
-            internal 틜[] Original;
-            internal 틜[] Members;
+            internal DelegateRecipient[] Original;
+            internal DelegateRecipient[] Members;
             internal bool Individual;
         }
 
@@ -121,13 +121,13 @@ namespace 틳
                 data[key] = recipient.Members[key]?.Value;
             data["UseDatabaseQuotaDefaults"] = data["UseDatabaseQuotaDefaults"] as bool? ?? true;
 
-            PSObject autoReply = await 튉.틆(identity);
-            data[AutoReplyKey] = autoReply == null ? Empty() : new 틓(new AutoReplyConfig(autoReply));
+            PSObject autoReply = await ExchangeOnline.GetAutoReplyConfigurationAsync(identity);
+            data[AutoReplyKey] = autoReply == null ? Empty() : new AutoReplySettings(new AutoReplyConfig(autoReply));
 
-            delegates[FullAccessKey] = (await 튉.튊(identity) ?? new System.Collections.ObjectModel.Collection<PSObject>())
+            delegates[FullAccessKey] = (await ExchangeOnline.GetMailboxPermissionsAsync(identity) ?? new System.Collections.ObjectModel.Collection<PSObject>())
                 .Where(p => !IsSelf(p.Members["User"]?.Value) && Values(p.Members["AccessRights"]?.Value).Contains("FullAccess"))
                 .Select(p => Item(p.Members["User"].Value.ToString())).ToArray();
-            delegates[SendAsKey] = (await 튉.튤(identity) ?? new System.Collections.ObjectModel.Collection<PSObject>())
+            delegates[SendAsKey] = (await ExchangeOnline.GetRecipientPermissionsAsync(identity) ?? new System.Collections.ObjectModel.Collection<PSObject>())
                 .Where(p => !IsSelf(p.Members["Trustee"]?.Value))
                 .Select(p => Item(p.Members["Trustee"].Value.ToString())).ToArray();
             delegates[SendOnBehalfKey] = Values(recipient.Members[SendOnBehalfKey]?.Value).Select(Item).ToArray();
@@ -135,21 +135,21 @@ namespace 틳
                 data[key] = null;
 
             calendarFolder = null;
-            PSObject folder = (await 튉.트(identity))?.FirstOrDefault();
+            PSObject folder = (await ExchangeOnline.GetCalendarFolderStatisticsAsync(identity))?.FirstOrDefault();
             if (folder != null)
             {
                 calendarFolder = Identity + ":\\" + (folder.Members["Name"]?.Value ?? "Calendar");
-                calendarPermissions = (await 튉.틯(calendarFolder)).Select(Ace).ToArray();
+                calendarPermissions = (await ExchangeOnline.GetMailboxFolderPermissionsAsync(calendarFolder)).Select(Ace).ToArray();
                 CalendarPermissions = calendarPermissions.Select(a => new MailboxPermission(a)).ToArray();
             }
 
-            PSObject statistics = await 튉.틳(identity);
+            PSObject statistics = await ExchangeOnline.GetMailboxStatisticsAsync(identity);
             totalItemSize = Bytes(statistics?.Members["TotalItemSize"]?.Value);
 
             if (IsResource)
             {
-                data[CalendarProcessingKey] = new CalendarProcessing(await 튉.틹(identity));
-                data[PlaceKey] = new PlaceSettings(await 튉.튧(identity));
+                data[CalendarProcessingKey] = new CalendarProcessing(await ExchangeOnline.GetCalendarProcessingAsync(identity));
+                data[PlaceKey] = new PlaceSettings(await ExchangeOnline.GetPlaceAsync(identity));
             }
             data[TypeKey] = null;
 
@@ -174,25 +174,25 @@ namespace 틳
 
         public bool IsResource => mailbox != null && (RecipientTypeDetails == MailObject.roomMailbox || RecipientTypeDetails == MailObject.equipmentMailbox);
 
-        internal 틓 AutoReplySettings
+        internal AutoReplySettings AutoReplySettings
         {
-            get { return Property<틓>(AutoReplyKey) ?? Empty(); }
+            get { return Property<AutoReplySettings>(AutoReplyKey) ?? Empty(); }
             set { Property(value, true, AutoReplyKey); }
         }
 
         /// <summary>
         /// The forwarding address.
         /// </summary>
-        internal string 튰() => Property<string>("ForwardingSmtpAddress")?.Replace("smtp:", string.Empty).Replace("SMTP:", string.Empty);
+        internal string GetForwardingAddress() => Property<string>("ForwardingSmtpAddress")?.Replace("smtp:", string.Empty).Replace("SMTP:", string.Empty);
 
         /// <summary>
         /// Whether forwarded messages are also kept in the mailbox.
         /// </summary>
-        internal bool 틪() => Property<bool?>("DeliverToMailboxAndForward") ?? false;
+        internal bool GetDeliverToMailboxAndForward() => Property<bool?>("DeliverToMailboxAndForward") ?? false;
 
-        internal void 틝(string forwardingAddress) => Property(string.IsNullOrEmpty(forwardingAddress) ? null : "smtp:" + forwardingAddress.Trim(), true, "ForwardingSmtpAddress");
+        internal void SetForwardingAddress(string forwardingAddress) => Property(string.IsNullOrEmpty(forwardingAddress) ? null : "smtp:" + forwardingAddress.Trim(), true, "ForwardingSmtpAddress");
 
-        internal void 틝(bool keepCopy) => Property(keepCopy, true, "DeliverToMailboxAndForward");
+        internal void SetDeliverToMailboxAndForward(bool keepCopy) => Property(keepCopy, true, "DeliverToMailboxAndForward");
 
         internal bool HiddenFromAddressLists
         {
@@ -200,18 +200,18 @@ namespace 틳
             set { Property(value, true, "HiddenFromAddressListsEnabled"); }
         }
 
-        internal 틜[] FullAccess => Delegates(FullAccessKey);
+        internal DelegateRecipient[] FullAccess => Delegates(FullAccessKey);
 
-        internal 틜[] SendOnBehalf => Delegates(SendOnBehalfKey);
+        internal DelegateRecipient[] SendOnBehalf => Delegates(SendOnBehalfKey);
 
-        internal 틜[] SendAs => Delegates(SendAsKey);
+        internal DelegateRecipient[] SendAs => Delegates(SendAsKey);
 
-        private 틜[] Delegates(string key)
+        private DelegateRecipient[] Delegates(string key)
         {
-            return (Property<DelegateChange>(key))?.Members ?? (delegates.TryGetValue(key, out 틜[] members) ? members : new 틜[0]);
+            return (Property<DelegateChange>(key))?.Members ?? (delegates.TryGetValue(key, out DelegateRecipient[] members) ? members : new DelegateRecipient[0]);
         }
 
-        internal void SetDelegates(string key, 틜[] members)
+        internal void SetDelegates(string key, DelegateRecipient[] members)
         {
             DelegateChange change = Property<DelegateChange>(key) ?? new DelegateChange { Original = Delegates(key) };
             Property(new DelegateChange { Original = change.Original, Members = members, Individual = change.Individual }, true, key);
@@ -228,54 +228,54 @@ namespace 틳
         /// <summary>
         /// Whether full access is managed in each mailbox on its own.
         /// </summary>
-        internal bool 튲() => Property<DelegateChange>(FullAccessKey)?.Individual ?? false;
+        internal bool GetIndividualFullAccess() => Property<DelegateChange>(FullAccessKey)?.Individual ?? false;
 
         /// <summary>
         /// Whether send on behalf is managed in each mailbox on its own.
         /// </summary>
-        internal bool 튌() => Property<DelegateChange>(SendOnBehalfKey)?.Individual ?? false;
+        internal bool GetIndividualSendOnBehalf() => Property<DelegateChange>(SendOnBehalfKey)?.Individual ?? false;
 
-        internal void 팁(bool individual) => SetIndividual(FullAccessKey, individual);
+        internal void SetIndividualFullAccess(bool individual) => SetIndividual(FullAccessKey, individual);
 
-        internal void 팄(bool individual) => SetIndividual(SendOnBehalfKey, individual);
+        internal void SetIndividualSendOnBehalf(bool individual) => SetIndividual(SendOnBehalfKey, individual);
 
-        internal void 틹(bool individual) => SetIndividual(SendAsKey, individual);
+        internal void SetIndividualSendAs(bool individual) => SetIndividual(SendAsKey, individual);
 
         /// <summary>
         /// Whether the online archive is enabled.
         /// </summary>
-        internal bool 틕() => ArchiveEnabled;
+        internal bool GetArchiveEnabled() => ArchiveEnabled;
 
-        internal Guid 튱() => ArchiveGuid;
+        internal Guid GetArchiveGuid() => ArchiveGuid;
 
         /// <summary>
         /// Whether the mailbox has an archive GUID.
         /// </summary>
-        internal bool 틿() => ArchiveGuid != Guid.Empty;
+        internal bool HasArchiveGuid() => ArchiveGuid != Guid.Empty;
 
         /// <summary>
         /// The GUID of the disabled online archive.
         /// </summary>
-        internal Guid 튣() => Guid.TryParse(mailbox?.Members["DisabledArchiveGuid"]?.Value?.ToString(), out Guid guid) ? guid : Guid.Empty;
+        internal Guid GetDisabledArchiveGuid() => Guid.TryParse(mailbox?.Members["DisabledArchiveGuid"]?.Value?.ToString(), out Guid guid) ? guid : Guid.Empty;
 
         /// <summary>
         /// Whether the online archive was disabled and can be reconnected.
         /// </summary>
-        internal bool 틍() => !ArchiveEnabled && 튣() != Guid.Empty;
+        internal bool IsArchiveDisabled() => !ArchiveEnabled && GetDisabledArchiveGuid() != Guid.Empty;
 
-        internal bool 틱() => 튣() != Guid.Empty;
+        internal bool HasDisabledArchiveGuid() => GetDisabledArchiveGuid() != Guid.Empty;
 
         /// <summary>
         /// The mailbox's use of its quota in percent.
         /// </summary>
-        internal float? 틃() => GetTotalItemSize();
+        internal float? GetQuotaUsedPercent() => GetTotalItemSize();
 
-        internal string 틚() => GetStatusText();
+        internal string GetQuotaUsageText() => GetStatusText();
 
         /// <summary>
         /// The name of the online archive.
         /// </summary>
-        internal string 튛() => ArchiveName ?? "In-Place Archive - " + mailbox?.Members["DisplayName"]?.Value;
+        internal string GetArchiveName() => ArchiveName ?? "In-Place Archive - " + mailbox?.Members["DisplayName"]?.Value;
 
         #region Quotas
 
@@ -366,32 +366,32 @@ namespace 틳
                 switch (key)
                 {
                     case AutoReplyKey:
-                        틓 reply = (틓)value;
-                        await 튉.틳(identity, reply.ReplyMode, reply.StartTime, reply.EndTime, reply.InternalMessageToSend, reply.ExternalMessageToSend, reply.ExternalAudience);
+                        AutoReplySettings reply = (AutoReplySettings)value;
+                        await ExchangeOnline.SetAutoReplyConfigurationAsync(identity, reply.ReplyMode, reply.StartTime, reply.EndTime, reply.InternalMessageToSend, reply.ExternalMessageToSend, reply.ExternalAudience);
                         break;
                     case FullAccessKey:
                         foreach (var change in DelegateChanges((DelegateChange)value, delegates[key]))
-                            await (change.Value ? 튉.틳(identity, change.Key, true) : 튉.팁(identity, change.Key));
+                            await (change.Value ? ExchangeOnline.AddFullAccessPermissionAsync(identity, change.Key, true) : ExchangeOnline.RemoveFullAccessPermissionAsync(identity, change.Key));
                         break;
                     case SendAsKey:
                         foreach (var change in DelegateChanges((DelegateChange)value, delegates[key]))
-                            await (change.Value ? 튉.틳(identity, change.Key) : 튉.틝(identity, change.Key));
+                            await (change.Value ? ExchangeOnline.AddSendAsPermissionAsync(identity, change.Key) : ExchangeOnline.RemoveSendAsPermissionAsync(identity, change.Key));
                         break;
                     case SendOnBehalfKey:
                         string[] members = Target((DelegateChange)value, delegates[key]).ToArray();
-                        await 튉.틳(identity, parameters => parameters.Add(SendOnBehalfKey, members));
+                        await ExchangeOnline.SetMailboxAsync(identity, parameters => parameters.Add(SendOnBehalfKey, members));
                         break;
                     case CalendarProcessingKey:
                         CalendarProcessing booking = (CalendarProcessing)value;
-                        await 튉.틝(identity, parameters => Copy(booking._CalendarProcessingModifiedProperties, booking._CalendarProcessingObject, parameters));
+                        await ExchangeOnline.SetCalendarProcessingAsync(identity, parameters => Copy(booking._CalendarProcessingModifiedProperties, booking._CalendarProcessingObject, parameters));
                         break;
                     case PlaceKey:
                         PlaceSettings place = (PlaceSettings)value;
-                        await 튉.팁(identity, parameters => Copy(place.changedKeys, place.values, parameters));
+                        await ExchangeOnline.SetPlaceAsync(identity, parameters => Copy(place.changedKeys, place.values, parameters));
                         break;
                     case TypeKey:
                         if (value != null)
-                            await 튉.틳(identity, parameters => parameters.Add(TypeKey, value));
+                            await ExchangeOnline.SetMailboxAsync(identity, parameters => parameters.Add(TypeKey, value));
                         break;
                     default:
                         continue;
@@ -406,14 +406,14 @@ namespace 틳
         private async Task CommitCalendarPermissions()
         {
             foreach (MailboxPermission ace in calendarPermissions.Where(o => !CalendarPermissions.Any(a => SameUser(a, o))))
-                await 튉.틳("Remove-MailboxFolderPermission", calendarFolder, AceUser(ace));
+                await ExchangeOnline.InvokeFolderPermissionCommandAsync("Remove-MailboxFolderPermission", calendarFolder, AceUser(ace));
             foreach (MailboxPermission ace in CalendarPermissions)
             {
                 MailboxPermission original = calendarPermissions.FirstOrDefault(o => SameUser(ace, o));
                 if (original == null)
-                    await 튉.틳("Add-MailboxFolderPermission", calendarFolder, AceUser(ace), ace.AccessRights, ace.SharingPermissionFlags);
+                    await ExchangeOnline.InvokeFolderPermissionCommandAsync("Add-MailboxFolderPermission", calendarFolder, AceUser(ace), ace.AccessRights, ace.SharingPermissionFlags);
                 else if (original.AccessRights != ace.AccessRights || original.SharingPermissionFlags != ace.SharingPermissionFlags)
-                    await 튉.틳("Set-MailboxFolderPermission", calendarFolder, AceUser(ace), ace.AccessRights, ace.SharingPermissionFlags);
+                    await ExchangeOnline.InvokeFolderPermissionCommandAsync("Set-MailboxFolderPermission", calendarFolder, AceUser(ace), ace.AccessRights, ace.SharingPermissionFlags);
             }
             calendarPermissions = CalendarPermissions.Select(a => new MailboxPermission(a)).ToArray();
         }
@@ -433,7 +433,7 @@ namespace 틳
         }
 
         // The members a mailbox ends with: the chosen list, or in each mailbox on its own the chosen additions and removals.
-        private static IEnumerable<string> Target(DelegateChange change, 틜[] current)
+        private static IEnumerable<string> Target(DelegateChange change, DelegateRecipient[] current)
         {
             IEnumerable<string> original = change.Original.Select(m => m.PrimarySmtpAddress);
             IEnumerable<string> chosen = change.Members.Select(m => m.PrimarySmtpAddress);
@@ -442,7 +442,7 @@ namespace 틳
             return current.Select(m => m.PrimarySmtpAddress).Except(original.Except(chosen), StringComparer.OrdinalIgnoreCase).Union(chosen.Except(original), StringComparer.OrdinalIgnoreCase);
         }
 
-        private static IEnumerable<KeyValuePair<string, bool>> DelegateChanges(DelegateChange change, 틜[] current)
+        private static IEnumerable<KeyValuePair<string, bool>> DelegateChanges(DelegateChange change, DelegateRecipient[] current)
         {
             string[] target = Target(change, current).ToArray();
             string[] now = current.Select(m => m.PrimarySmtpAddress).ToArray();
@@ -458,7 +458,7 @@ namespace 틳
 
         private static bool IsSelf(object user) => string.Equals(user?.ToString(), "NT AUTHORITY\\SELF", StringComparison.OrdinalIgnoreCase);
 
-        private static 틜 Item(string address) => new 틜(address);
+        private static DelegateRecipient Item(string address) => new DelegateRecipient(address);
 
         private static IEnumerable<string> Values(object value)
         {
@@ -468,56 +468,56 @@ namespace 틳
             return list is IEnumerable items ? items.Cast<object>().Select(i => i.ToString()).ToArray() : new string[0];
         }
 
-        private static 틓 Empty() => new 틓 { InternalMessage = string.Empty, ExternalMessage = string.Empty, ExternalAudience = "All", StartTime = DateTime.Today, EndTime = DateTime.Today.AddDays(1) };
+        private static AutoReplySettings Empty() => new AutoReplySettings { InternalMessage = string.Empty, ExternalMessage = string.Empty, ExternalAudience = "All", StartTime = DateTime.Today, EndTime = DateTime.Today.AddDays(1) };
     }
 
     /// <summary>
     /// A mailbox's automatic replies as the forwarding dialog edits them.
     /// </summary>
-    public class 틓 : AutoReplyConfig
+    public class AutoReplySettings : AutoReplyConfig
     {
-        public 틓() { }
+        public AutoReplySettings() { }
 
-        public 틓(AutoReplyConfig settings) : base(settings) { }
+        public AutoReplySettings(AutoReplyConfig settings) : base(settings) { }
 
-        internal string 틳() => ReplyMode;
+        internal string GetReplyMode() => ReplyMode;
 
-        internal string 틝() => InternalMessage;
+        internal string GetInternalMessage() => InternalMessage;
 
-        internal string 팁() => ExternalMessage;
+        internal string GetExternalMessage() => ExternalMessage;
 
-        internal void 틝(string message) => InternalMessage = message;
+        internal void SetInternalMessage(string message) => InternalMessage = message;
 
-        internal void 팁(string message) => ExternalMessage = message;
+        internal void SetExternalMessage(string message) => ExternalMessage = message;
 
-        internal DateTime 틆() => StartTime;
+        internal DateTime GetStartTime() => StartTime;
 
-        internal DateTime 튧() => EndTime;
+        internal DateTime GetEndTime() => EndTime;
 
-        internal void 틳(DateTime start) => StartTime = start;
+        internal void SetStartTime(DateTime start) => StartTime = start;
 
-        internal void 틝(DateTime end) => EndTime = end;
+        internal void SetEndTime(DateTime end) => EndTime = end;
     }
 
     /// <summary>
     /// A recipient in a delegate list.
     /// </summary>
-    public class 틜 : global::DorneTra.Mailbox.RecipientItem
+    public class DelegateRecipient : global::DorneTra.Mailbox.RecipientItem
     {
-        public 틜(PSObject recipient) : base(recipient) { }
+        public DelegateRecipient(PSObject recipient) : base(recipient) { }
 
-        public 틜(string recipient) : base(recipient) { }
+        public DelegateRecipient(string recipient) : base(recipient) { }
     }
 
     /// <summary>
     /// Checks of the values the mailbox dialogs take.
     /// </summary>
-    internal static class 틨
+    internal static class MailboxValidation
     {
         /// <summary>
         /// Whether the text is one e-mail address.
         /// </summary>
-        internal static bool 틝(string address)
+        internal static bool IsEmailAddress(string address)
         {
             return !string.IsNullOrEmpty(address) && System.Text.RegularExpressions.Regex.IsMatch(address, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
         }
@@ -525,7 +525,7 @@ namespace 틳
         /// <summary>
         /// Whether the value is a GUID other than the empty one.
         /// </summary>
-        internal static bool 틳(byte[] guid)
+        internal static bool IsNonEmptyGuid(byte[] guid)
         {
             return guid != null && guid.Length == 16 && new Guid(guid) != Guid.Empty;
         }

@@ -6,9 +6,9 @@ using System.Threading.Tasks;
 
 namespace 틳
 {
-    public class 튲 : Data.Data<튲>
+    public class AdSyncConnector : Data.Data<AdSyncConnector>
     {
-        public 튲()
+        public AdSyncConnector()
         {
             // Handle property changed event for this client type
             Pririza.DorneTra.Properties.Settings.Default.PropertyChanged += (s, e) =>
@@ -30,8 +30,8 @@ namespace 틳
                 return null;
             }
 
-            Data.Data<튲>.AccessToken = a.hz.튊틐();
-            Data.Data<튲>.ExpiresOn = DateTime.ParseExact(a.hz.튊튽(), a.hz.튊틛(), CultureInfo.InvariantCulture);
+            Data.Data<AdSyncConnector>.AccessToken = a.hz.튊틐();
+            Data.Data<AdSyncConnector>.ExpiresOn = DateTime.ParseExact(a.hz.튊튽(), a.hz.튊틛(), CultureInfo.InvariantCulture);
 
             var connectionInfo = new WSManConnectionInfo(new Uri(a.hz.튊튏() + syncServer + a.hz.튊튺()));
 
@@ -46,7 +46,7 @@ namespace 틳
             }
             catch (Exception verbose)
             {
-                튧.틳(a.hz.튒튣() + verbose.Message, false);
+                ErrorReporter.Report(a.hz.튒튣() + verbose.Message, false);
             }
 
             return false;

@@ -4,8 +4,8 @@ using System;
 using System.Windows.Forms;
 using System.Management.Automation;
 using Pririza.DorneTra.Properties;
-using 튬 = Pririza.DorneTra.UI.Panel_Groups;
-using 튎 = Pririza.DorneTra.UserSetupControl;
+using Pririza.DorneTra;
+using Pririza.DorneTra.UI;
 
 namespace 틳
 {
@@ -25,7 +25,7 @@ namespace 틳
             }
         }
 
-        private 튺 groups;
+        private GroupSelection groups;
 
         public GroupSheetExtension()
         {
@@ -37,27 +37,27 @@ namespace 틳
         {
             try
             {
-                튧.WindowThread = System.Threading.SynchronizationContext.Current;
-                틳 objectData = new 틳(base.SharedData.GetItem(a.hz.튊틁())); this.groups = new 튺(objectData);
+                ErrorReporter.WindowThread = System.Threading.SynchronizationContext.Current;
+                DsObjectNames objectData = new DsObjectNames(base.SharedData.GetItem(a.hz.튊틁())); this.groups = new GroupSelection(objectData);
 
-                propertyPageCollection.Add(new GroupPropertyPage<튬>(a.hz.튊튋(), this.groups));
+                propertyPageCollection.Add(new GroupPropertyPage<Panel_Groups>(a.hz.튊튋(), this.groups));
             }
             catch (Exception e)
             {
-                튧.틳(e, false);
+                ErrorReporter.Report(e, false);
             }
         }
 
         protected override void OnShutdown(AsyncStatus status)
         {
             base.OnShutdown(status);
-            this.groups?.틚();
+            this.groups?.Release();
             lock (GroupSheetExtension.instanceLock)
             {
                 instanceCount--;
                 if (GroupSheetExtension.instanceCount == 0)
                 {
-                    Data.Data<튲>.Release(true);
+                    Data.Data<AdSyncConnector>.Release(true);
                 }
             }
         }
@@ -79,7 +79,7 @@ namespace 틳
             }
         }
 
-        private 튏 contacts;
+        private ContactSelection contacts;
 
         public ContactSheetExtension()
         {
@@ -91,27 +91,27 @@ namespace 틳
         {
             try
             {
-                튧.WindowThread = System.Threading.SynchronizationContext.Current;
-                틳 objectData = new 틳(base.SharedData.GetItem(a.hz.튊틁())); this.contacts = new 튏(objectData);
+                ErrorReporter.WindowThread = System.Threading.SynchronizationContext.Current;
+                DsObjectNames objectData = new DsObjectNames(base.SharedData.GetItem(a.hz.튊틁())); this.contacts = new ContactSelection(objectData);
 
-                propertyPageCollection.Add(new ContactPropertyPage<틄>(a.hz.튊튋(), this.contacts));
+                propertyPageCollection.Add(new ContactPropertyPage<ContactPageControl>(a.hz.튊튋(), this.contacts));
             }
             catch (Exception e)
             {
-                튧.틳(e, false);
+                ErrorReporter.Report(e, false);
             }
         }
 
         protected override void OnShutdown(AsyncStatus status)
         {
             base.OnShutdown(status);
-            this.contacts?.틹();
+            this.contacts?.Release();
             lock (ContactSheetExtension.instanceLock)
             {
                 instanceCount--;
                 if (ContactSheetExtension.instanceCount == 0)
                 {
-                    Data.Data<튲>.Release(true);
+                    Data.Data<AdSyncConnector>.Release(true);
                 }
             }
         }
@@ -133,7 +133,7 @@ namespace 틳
             }
         }
 
-        private 튭 users;
+        private UserCollection users;
 
         public UserSheetExtension()
         {
@@ -145,28 +145,28 @@ namespace 틳
         {
             try
             {
-                튧.WindowThread = System.Threading.SynchronizationContext.Current;
-                틳 objectData = new 틳(base.SharedData.GetItem(a.hz.튊틁())); this.users = new 튭(objectData);
+                ErrorReporter.WindowThread = System.Threading.SynchronizationContext.Current;
+                DsObjectNames objectData = new DsObjectNames(base.SharedData.GetItem(a.hz.튊틁())); this.users = new UserCollection(objectData);
 
-                propertyPageCollection.Add(new UserPropertyPage<튎>(a.hz.튊튋(), this.users));
-                propertyPageCollection.Add(new UserPropertyPage<틼>(a.hz.튊튪(), this.users));
+                propertyPageCollection.Add(new UserPropertyPage<UserSetupControl>(a.hz.튊튋(), this.users));
+                propertyPageCollection.Add(new UserPropertyPage<MailboxPage>(a.hz.튊튪(), this.users));
             }
             catch (Exception e)
             {
-                튧.틳(e, false);
+                ErrorReporter.Report(e, false);
             }
         }
 
         protected override void OnShutdown(AsyncStatus status)
         {
             base.OnShutdown(status);
-            this.users?.튰();
+            this.users?.Release();
             lock (UserSheetExtension.instanceLock)
             {
                 instanceCount--;
                 if (UserSheetExtension.instanceCount == 0)
                 {
-                    Data.Data<튲>.Release(true);
+                    Data.Data<AdSyncConnector>.Release(true);
                 }
             }
         }

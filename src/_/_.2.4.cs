@@ -4,11 +4,11 @@ using System.Windows.Forms;
 
 namespace 틳
 {
-    public class 튢 : UserControl
+    public class RecipientListEditor : UserControl
     {
         #region mtSearch
 
-        private 튪 searchDialog = new 튪(true);
+        private MailRecipientSearchDialog searchDialog = new MailRecipientSearchDialog(true);
 
         #endregion
 
@@ -28,13 +28,13 @@ namespace 틳
         #endregion
 
         [System.ComponentModel.Bindable(true)]
-        public 틜[] Members
+        public DelegateRecipient[] Members
         {
-            get { return (틜[])this.memberListBox.DataSource; }
+            get { return (DelegateRecipient[])this.memberListBox.DataSource; }
             set { this.memberListBox.DataSource = value; }
         }
 
-        public 튢()
+        public RecipientListEditor()
         {
             InitializeComponent();
 
@@ -78,14 +78,14 @@ namespace 틳
         {
             if (searchDialog.ShowDialog() == DialogResult.OK)
             {
-                var info = searchDialog.틳();
+                var info = searchDialog.GetSelectedRecipients();
 
                 Members = Members.Concat(info.Where(z => IsNotMember(z))).ToArray();
                 Members = Members.OrderBy(z => z.DisplayName).ToArray();
             }
         }
 
-        private bool IsNotMember(틜 e)
+        private bool IsNotMember(DelegateRecipient e)
         {
             return Members.Where(z => z.Id == e.Id).Count() == 0;
         }
@@ -107,7 +107,7 @@ namespace 틳
             }
         }
 
-        private bool IsNotSelected(틜 e)
+        private bool IsNotSelected(DelegateRecipient e)
         {
             return e.PrimarySmtpAddress != memberListBox.SelectedValue.ToString() && e.Id != memberListBox.SelectedValue.ToString();
         }
@@ -175,7 +175,7 @@ namespace 틳
             this.addButton.UseVisualStyleBackColor = true;
             this.addButton.Click += new System.EventHandler(this.OnAddClick);
             // 
-            // 튢
+            // RecipientListEditor
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

@@ -7,9 +7,9 @@ namespace 틳
     using System.Linq;
     using System.Windows.Forms;
 
-    public class 틼 : UserControl, 트
+    public class MailboxPage : UserControl, IUserPage
     {
-        private 튭 users;
+        private UserCollection users;
 
         private System.ComponentModel.IContainer components;
 
@@ -37,7 +37,7 @@ namespace 틳
         private System.Windows.Forms.Button viewAutoExpandMailboxButton;
         private System.Windows.Forms.Button changeTypeButton;
 
-        public 튭 Users
+        public UserCollection Users
         {
             get
             {
@@ -50,14 +50,14 @@ namespace 틳
             }
         }
 
-        public 틼()
+        public MailboxPage()
         {
             InitializeComponent();
         }
 
         public void DataBind()
         {
-            if (Users.튟() == 1)
+            if (Users.GetCount() == 1)
             {
                 userPrincipalNameValueLabel.DataBindings.Add(a.hz.트튙(), Users[0], a.hz.틯틽());
                 emailTextBox.DataBindings.Add(a.hz.트튙(), Users[0], a.hz.틯틉(), false, DataSourceUpdateMode.OnPropertyChanged);
@@ -78,19 +78,19 @@ namespace 틳
             Binding typeBinding = new Binding(a.hz.트튙(), Users[0], a.hz.틝틋());
             typeBinding.Format += TypeBinding_Format;
             typeComboBox.DataBindings.Add(typeBinding);
-            typeComboBox.DataBindings.Add(a.hz.틎틑(), Users.틆(), a.hz.틎틟(), false, DataSourceUpdateMode.OnPropertyChanged);
-            BindEnabledToNotNull(typeComboBox, Users.틆(), a.hz.틎틟());
+            typeComboBox.DataBindings.Add(a.hz.틎틑(), Users.GetMailbox(), a.hz.틎틟(), false, DataSourceUpdateMode.OnPropertyChanged);
+            BindEnabledToNotNull(typeComboBox, Users.GetMailbox(), a.hz.틎틟());
             applyTypeButton.DataBindings.Add(a.hz.트틄(), Users, a.hz.트튒());
             changeTypeButton.DataBindings.Add(a.hz.트틄(), Users, a.hz.틎틩());
             toggleDisableCheckBox.DataBindings.Add(a.hz.틯튖(), Users, a.hz.틯튾(), false, DataSourceUpdateMode.OnPropertyChanged);
             toggleDisableCheckBox.DataBindings.Add(a.hz.틷(), Users, a.hz.틎튿());
-            changeTypeButton.DataBindings.Add(a.hz.틷(), Users.틆(), a.hz.틎틬());
-            BindEnabledToNotNull(viewMailboxSettingsButton, Users.틆(), a.hz.틎틽());
-            viewMaxRecipientsPerMessageButton.DataBindings.Add(a.hz.틷(), Users.틆(), a.hz.틎튔());
-            toggleHideFromAddressListsButton.DataBindings.Add(a.hz.틷(), Users.틆(), a.hz.틎튷());
-            viewMoveMailboxButton.DataBindings.Add(a.hz.틷(), Users.틆(), a.hz.틎틉());
-            BindEnabledToNotNull(viewAutoExpandMailboxButton, Users.틆(), a.hz.틎틣());
-            BindEnabledToNotNull(toggleEnableArchiveButton, Users.틆(), a.hz.틎틣());
+            changeTypeButton.DataBindings.Add(a.hz.틷(), Users.GetMailbox(), a.hz.틎틬());
+            BindEnabledToNotNull(viewMailboxSettingsButton, Users.GetMailbox(), a.hz.틎틽());
+            viewMaxRecipientsPerMessageButton.DataBindings.Add(a.hz.틷(), Users.GetMailbox(), a.hz.틎튔());
+            toggleHideFromAddressListsButton.DataBindings.Add(a.hz.틷(), Users.GetMailbox(), a.hz.틎튷());
+            viewMoveMailboxButton.DataBindings.Add(a.hz.틷(), Users.GetMailbox(), a.hz.틎틉());
+            BindEnabledToNotNull(viewAutoExpandMailboxButton, Users.GetMailbox(), a.hz.틎틣());
+            BindEnabledToNotNull(toggleEnableArchiveButton, Users.GetMailbox(), a.hz.틎틣());
             toggleUnlockedQuotaStateCheckBox.DataBindings.Add(a.hz.틷(), Users, a.hz.트튰(), false, DataSourceUpdateMode.OnPropertyChanged);
             toggleUnlockedQuotaStateCheckBox.DataBindings.Add(a.hz.틯튖(), Users, a.hz.트트(), false, DataSourceUpdateMode.OnPropertyChanged);
             toggleUnlockedQuotaStateCheckBox.DataBindings.Add(a.hz.트튙(), Users, a.hz.트틪(), false, DataSourceUpdateMode.OnPropertyChanged);
@@ -111,14 +111,14 @@ namespace 틳
         {
             try
             {
-                if (typeComboBox.Enabled && (string)typeComboBox.SelectedValue == a.hz.틎팀() && Users.틳() && !Users.틹())
+                if (typeComboBox.Enabled && (string)typeComboBox.SelectedValue == a.hz.틎팀() && Users.GetCanMailEnable() && !Users.GetHasExchange())
                 {
                     MessageBox.Show(a.hz.틎튶(), a.hz.틎틲(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
             catch (Exception exception)
             {
-                튧.틳(exception, false);
+                ErrorReporter.Report(exception, false);
             }
         }
 
@@ -157,25 +157,25 @@ namespace 틳
             ShowDialogAndUpdate(CreateChangeTypeDialog);
         }
 
-        private void ShowDialogAndUpdate(Func<튾> createDialog)
+        private void ShowDialogAndUpdate(Func<ICustomFormActions> createDialog)
         {
             try
             {
-                튾 dialog = createDialog();
-                if (dialog.틳() == DialogResult.OK)
+                ICustomFormActions dialog = createDialog();
+                if (dialog.ShowCustomDialog() == DialogResult.OK)
                 {
                     dialog.UpdateDataSource();
                 }
             }
             catch (Exception exception)
             {
-                튧.틳(exception, false);
+                ErrorReporter.Report(exception, false);
             }
         }
 
         private void ApplyTypeButton_Click(object sender, EventArgs e)
         {
-            Users.틚();
+            Users.CreateMailboxes();
         }
 
         /// <param name="disposing">              true이면 관리되는 리소스가 삭제되고, 그렇지 
@@ -456,7 +456,7 @@ namespace 틳
             this.changeTypeButton.UseVisualStyleBackColor = true;
             this.changeTypeButton.Click += ChangeTypeButton_Click;
             // 
-            // 틼
+            // MailboxPage
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -508,39 +508,39 @@ namespace 틳
             }
         }
 
-        private 튾 CreateMailboxSettingsDialog()
+        private ICustomFormActions CreateMailboxSettingsDialog()
         {
-            return new global::팁.틠(Users);
+            return new global::MailboxDialogs.ForwardingAndAutoReplyDialog(Users);
         }
 
-        private 튾 CreateMaxRecipientsPerMessageDialog()
+        private ICustomFormActions CreateMaxRecipientsPerMessageDialog()
         {
             return new global::DorneTra.MailboxPermissionProperties(Users);
         }
 
-        private 튾 CreateHideFromAddressListsDialog()
+        private ICustomFormActions CreateHideFromAddressListsDialog()
         {
-            return new global::팁.틧(Users);
+            return new global::MailboxDialogs.MailboxDelegatesDialog(Users);
         }
 
-        private 튾 CreateMoveMailboxDialog()
+        private ICustomFormActions CreateMoveMailboxDialog()
         {
-            return new 튓(Users);
+            return new RoomSettingsDialog(Users);
         }
 
-        private 튾 CreateAutoExpandMailboxDialog()
+        private ICustomFormActions CreateAutoExpandMailboxDialog()
         {
             return new global::DorneTra.CalendarPermissionProperties(Users);
         }
 
-        private 튾 CreateEnableArchiveDialog()
+        private ICustomFormActions CreateEnableArchiveDialog()
         {
             return new Pririza.DorneTra.Forms.FormSetMsoUserPasswordPopup(Users);
         }
 
-        private 튾 CreateChangeTypeDialog()
+        private ICustomFormActions CreateChangeTypeDialog()
         {
-            return new global::팁.튒(Users);
+            return new global::MailboxDialogs.MailboxTypeDialog(Users);
         }
     }
 }

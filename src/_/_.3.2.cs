@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace 틳
 {
-    public class 틸 : UserControl
+    public class MemberListEditor : UserControl
     {
         #region mtSenseItem
 
@@ -12,7 +12,7 @@ namespace 틳
 
         #endregion
 
-        private 팅 searchDialog = new 팅(true);
+        private RecipientSearchDialog searchDialog = new RecipientSearchDialog(true);
 
         #region Controls
 
@@ -24,9 +24,9 @@ namespace 틳
         #endregion
 
         [System.ComponentModel.Bindable(true)]
-        public 튯[] Members
+        public DirectoryMember[] Members
         {
-            get { return (튯[])memberListBox.DataSource; }
+            get { return (DirectoryMember[])memberListBox.DataSource; }
             set { memberListBox.DataSource = value; }
         }
 
@@ -43,7 +43,7 @@ namespace 틳
         }
 
 
-        public 틸()
+        public MemberListEditor()
         {
             InitializeComponent();
 
@@ -64,14 +64,14 @@ namespace 틳
 
             if (searchDialog.ShowDialog() == DialogResult.OK)
             {
-                var info = searchDialog.틳();
+                var info = searchDialog.GetSelectedRecipients();
 
                 Members = Members.Concat(info.Where(z => IsNotMember(z))).ToArray();
                 Members = Members.OrderBy(z => z.DisplayName).ToArray();
             }
         }
 
-        private bool IsNotMember(튯 e)
+        private bool IsNotMember(DirectoryMember e)
         {
             return Members.Where(z => z.DistinguishedName == e.DistinguishedName).Count() == 0;
         }
@@ -88,7 +88,7 @@ namespace 틳
             }
         }
 
-        private bool IsNotSelected(튯 e)
+        private bool IsNotSelected(DirectoryMember e)
         {
             return e.DistinguishedName != memberListBox.SelectedValue.ToString();
         }
@@ -158,7 +158,7 @@ namespace 틳
             this.addButton.UseVisualStyleBackColor = true;
             this.addButton.Click += new System.EventHandler(this.OnAddClick);
             // 
-            // 틸
+            // MemberListEditor
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

@@ -7,9 +7,9 @@ using System.Windows.Forms;
 
 namespace 틳
 {
-    #region class 튯
+    #region class DirectoryMember
     // A recipient of the directory that a group attribute names by its distinguished name.
-    public class 튯
+    public class DirectoryMember
     {
         public string DistinguishedName { get; private set; }
 
@@ -21,11 +21,11 @@ namespace 틳
 
         internal bool IsDistributionList { get; private set; }
 
-        public 튯(string distinguishedName) : this(new DirectoryEntry("LDAP://" + distinguishedName), distinguishedName)
+        public DirectoryMember(string distinguishedName) : this(new DirectoryEntry("LDAP://" + distinguishedName), distinguishedName)
         {
         }
 
-        internal 튯(DirectoryEntry entry, string distinguishedName)
+        internal DirectoryMember(DirectoryEntry entry, string distinguishedName)
         {
             DistinguishedName = distinguishedName;
             try
@@ -45,9 +45,9 @@ namespace 틳
     }
     #endregion
 
-    #region class 팅
+    #region class RecipientSearchDialog
     // Finds users, contacts and groups of the directory by name or e-mail address.
-    public class 팅 : Form
+    public class RecipientSearchDialog : Form
     {
         private System.ComponentModel.IContainer components;
         private TextBox searchTextBox;
@@ -60,17 +60,17 @@ namespace 틳
 
         public bool ExcludeGroups { get; set; }
 
-        public 팅(bool multiSelect)
+        public RecipientSearchDialog(bool multiSelect)
         {
             InitializeComponent();
-            튤.SetDefaultBackColor(this);
+            UiHelper.SetDefaultBackColor(this);
             resultListBox.SelectionMode = multiSelect ? SelectionMode.MultiExtended : SelectionMode.One;
             resultListBox.DisplayMember = "PrimarySmtpAddress";
         }
 
-        internal 튯[] 틳()
+        internal DirectoryMember[] GetSelectedRecipients()
         {
-            return resultListBox.SelectedItems.Cast<튯>().ToArray();
+            return resultListBox.SelectedItems.Cast<DirectoryMember>().ToArray();
         }
 
         internal void Search(string text)
@@ -92,7 +92,7 @@ namespace 틳
         protected virtual object[] Results(IEnumerable<DirectoryEntry> entries)
         {
             return entries
-                .Select(entry => new 튯(entry, (string)entry.Properties["distinguishedName"].Value))
+                .Select(entry => new DirectoryMember(entry, (string)entry.Properties["distinguishedName"].Value))
                 .Where(member => !(member.IsGroup && ExcludeGroups) && !(member.IsDistributionList && ExcludeDistributionList))
                 .OrderBy(member => member.DisplayName)
                 .ToArray();
@@ -106,7 +106,7 @@ namespace 틳
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 

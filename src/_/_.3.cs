@@ -10,35 +10,35 @@ using Newtonsoft.Json.Linq;
 
 namespace 틳
 {
-    public partial class 튉 : 틺<튉>
+    public partial class ExchangeOnline : ExchangeOnlineService<ExchangeOnline>
     {
-        internal override async Task<bool> 틳()
+        internal override async Task<bool> RefreshTokenAsync()
         {
             if (string.IsNullOrEmpty(Settings.Default.TokenCacheExo))
             {
-                틺<튉>.틝((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
                 return false;
             }
             var res = await TokenProvider.Default.GetExoToken(false);
             if (res.ErrorMessage != null)
             {
-                틺<튉>.틝((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
                 return false;
             }
 
-            틺<튉>.틝(res.AccessToken);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(res.AccessToken);
 
-            틺<튉>.틳(res.ExpiresOn);
-            if (틺<튉>.튧() == null)
+            ExchangeOnlineService<ExchangeOnline>.SetExpiresOn(res.ExpiresOn);
+            if (ExchangeOnlineService<ExchangeOnline>.GetTenant() == null)
             {
-                틺<튉>.팁(res.TenantId);
+                ExchangeOnlineService<ExchangeOnline>.SetTenant(res.TenantId);
             }
 
-            base.틳(Settings.Default.CloudVersion?.ToLower() == a.hz.틝튑() ? $"{a.hz.튟튕()}{틺<튉>.튧()}{a.hz.튟튞()}" : $"{a.hz.튟틶()}{틺<튉>.튧()}{a.hz.튟튞()}");
+            base.SetEndpoint(Settings.Default.CloudVersion?.ToLower() == a.hz.틝튑() ? $"{a.hz.튟튕()}{ExchangeOnlineService<ExchangeOnline>.GetTenant()}{a.hz.튟튞()}" : $"{a.hz.튟틶()}{ExchangeOnlineService<ExchangeOnline>.GetTenant()}{a.hz.튟튞()}");
             return true;
         }
 
-        private static Collection<PSObject> 틳(string rso)
+        private static Collection<PSObject> ParseOutput(string rso)
         {
             if (rso == null)
             {
@@ -59,18 +59,18 @@ namespace 틳
             }
             catch (Exception ex)
             {
-                global::틳.튧.틳(a.hz.틝튍() + ex.Message, false);
+                global::틳.ErrorReporter.Report(a.hz.틝튍() + ex.Message, false);
                 return new Collection<PSObject>();
             }
         }
 
-        internal static async Task<PSObject> 틝(string tdi)
+        internal static async Task<PSObject> GetRecipientByObjectIdAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟틨());
                 lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + tdi + a.hz.튟튭());
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -78,13 +78,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 팁(string tdi)
+        internal static async Task<PSObject> GetMailboxByObjectIdAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟튾());
                 lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + tdi + a.hz.튟튭());
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -92,13 +92,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 팄(string tdi)
+        internal static async Task<PSObject> GetMailboxAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟튾());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -106,13 +106,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 틹(string tdi)
+        internal static async Task<PSObject> GetCalendarProcessingAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟튏());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -120,13 +120,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 틆(string tdi)
+        internal static async Task<PSObject> GetAutoReplyConfigurationAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟튑());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -134,13 +134,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 튧(string tdi)
+        internal static async Task<PSObject> GetPlaceAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟틸());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -148,7 +148,7 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 틳(string tdi, bool includeExtra = false)
+        internal static async Task<PSObject> GetMailboxStatisticsAsync(string tdi, bool includeExtra = false)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
@@ -158,7 +158,7 @@ namespace 틳
                 {
                     lsc.Parameters.Add(a.hz.튟튢(), true);
                 }
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -166,13 +166,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 틎(string tdi)
+        internal static async Task<PSObject> GetDistributionGroupByObjectIdAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi))
             {
                 var lsc = new Command(a.hz.튟튋());
                 lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + tdi + a.hz.튟튭());
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -180,14 +180,14 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> 튟(string tdi)
+        internal static async Task<PSObject> GetMailContactAsync(string tdi)
         {
             if (tdi != null)
             {
                 var lsc = new Command(a.hz.튟틜());
                 lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟틂() + tdi + a.hz.튟튭());
                 lsc.Parameters.Add(a.hz.틯틲(), a.hz.튟틁());
-                var results = await 틳(lsc);
+                var results = await InvokeCommandAsync(lsc);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -195,33 +195,33 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> 튤(string tdi)
+        internal static async Task<Collection<PSObject>> GetRecipientPermissionsAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟튫());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
 
-                return await 틳(lsc);
+                return await InvokeCommandAsync(lsc);
             }
 
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> 튊(string tdi)
+        internal static async Task<Collection<PSObject>> GetMailboxPermissionsAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
                 var lsc = new Command(a.hz.튟팅());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
 
-                return await 틳(lsc);
+                return await InvokeCommandAsync(lsc);
             }
 
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> 트(string tdi)
+        internal static async Task<Collection<PSObject>> GetCalendarFolderStatisticsAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
@@ -229,26 +229,26 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
                 lsc.Parameters.Add(a.hz.튟틅(), a.hz.튟팃());
 
-                return await 틳(lsc);
+                return await InvokeCommandAsync(lsc);
             }
 
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> 틯(string tdi)
+        internal static async Task<Collection<PSObject>> GetMailboxFolderPermissionsAsync(string tdi)
         {
             if (!string.IsNullOrEmpty(tdi))
             {
                 var lsc = new Command(a.hz.튟틻());
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
 
-                return await 틳(lsc);
+                return await InvokeCommandAsync(lsc);
             }
 
             return null;
         }
 
-        internal static async Task 틳(string tdi, Action<CommandParameterCollection> ap)
+        internal static async Task SetMailboxAsync(string tdi, Action<CommandParameterCollection> ap)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
@@ -256,11 +256,11 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
                 ap(lsc.Parameters);
 
-                await 틳(lsc);
+                await InvokeCommandAsync(lsc);
             }
         }
 
-        internal static async Task 틝(string tdi, Action<CommandParameterCollection> ap)
+        internal static async Task SetCalendarProcessingAsync(string tdi, Action<CommandParameterCollection> ap)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
@@ -268,11 +268,11 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
                 ap(lsc.Parameters);
 
-                await 틳(lsc);
+                await InvokeCommandAsync(lsc);
             }
         }
 
-        internal static async Task 팁(string tdi, Action<CommandParameterCollection> ap)
+        internal static async Task SetPlaceAsync(string tdi, Action<CommandParameterCollection> ap)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
@@ -280,11 +280,11 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
                 ap(lsc.Parameters);
 
-                await 틳(lsc);
+                await InvokeCommandAsync(lsc);
             }
         }
 
-        internal static async Task 틳(string emailAddress, string db, DateTime isd, DateTime ied, string raw, string rpn, string cip)
+        internal static async Task SetAutoReplyConfigurationAsync(string emailAddress, string db, DateTime isd, DateTime ied, string raw, string rpn, string cip)
         {
             if (!string.IsNullOrEmpty(emailAddress) && emailAddress != Guid.Empty.ToString())
             {
@@ -297,11 +297,11 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튊틭(), rpn);
                 lsc.Parameters.Add(a.hz.튊튥(), cip);
 
-                await 틳(lsc);
+                await InvokeCommandAsync(lsc);
             }
         }
 
-        internal static async Task 틳(string tdi, byte[] data)
+        internal static async Task SetUserPhotoAsync(string tdi, byte[] data)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
             {
@@ -309,11 +309,11 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튟튺(), tdi);
                 lsc.Parameters.Add(a.hz.튟틫(), data);
 
-                await 틳(lsc);
+                await InvokeCommandAsync(lsc);
             }
         }
 
-        internal static async Task<PSObject> 틳(string displayName, string emailAddress, string geography, string switchParameter)
+        internal static async Task<PSObject> CreateMailboxAsync(string displayName, string emailAddress, string geography, string switchParameter)
         {
             var lsc = new Command(a.hz.튟튯());
             lsc.Parameters.Add(a.hz.틎틊(), displayName);
@@ -322,42 +322,42 @@ namespace 틳
             lsc.Parameters.Add(a.hz.트튐(), emailAddress);
             lsc.Parameters.Add(switchParameter);
 
-            return (await 틳(lsc))[0];
+            return (await InvokeCommandAsync(lsc))[0];
         }
 
-        internal static async Task 틳(string tdi, string value)
+        internal static async Task AddSendAsPermissionAsync(string tdi, string value)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
             {
-                await 틳(a.hz.튟틛(), tdi, value);
+                await InvokeSendAsPermissionCommandAsync(a.hz.튟틛(), tdi, value);
             }
         }
 
-        internal static async Task 틝(string tdi, string value)
+        internal static async Task RemoveSendAsPermissionAsync(string tdi, string value)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
             {
-                await 틳(a.hz.튟틾(), tdi, value);
+                await InvokeSendAsPermissionCommandAsync(a.hz.튟틾(), tdi, value);
             }
         }
 
-        internal static async Task 틳(string tdi, string value, bool enabled)
+        internal static async Task AddFullAccessPermissionAsync(string tdi, string value, bool enabled)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
             {
-                await 틳(a.hz.튟튽(), tdi, value, (bool?)enabled);
+                await InvokeFullAccessPermissionCommandAsync(a.hz.튟튽(), tdi, value, (bool?)enabled);
             }
         }
 
-        internal static async Task 팁(string tdi, string value)
+        internal static async Task RemoveFullAccessPermissionAsync(string tdi, string value)
         {
             if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
             {
-                await 틳(a.hz.튟틴(), tdi, value, (bool?)null);
+                await InvokeFullAccessPermissionCommandAsync(a.hz.튟틴(), tdi, value, (bool?)null);
             }
         }
 
-        private static async Task 틳(string commandName, string tdi, string value)
+        private static async Task InvokeSendAsPermissionCommandAsync(string commandName, string tdi, string value)
         {
             var lsc = new Command(commandName);
             lsc.Parameters.Add(a.hz.튟튺(), tdi);
@@ -365,10 +365,10 @@ namespace 틳
             lsc.Parameters.Add(a.hz.튟튻(), value);
             lsc.Parameters.Add(a.hz.튟틊(), false);
 
-            await 틳(lsc);
+            await InvokeCommandAsync(lsc);
         }
 
-        private static async Task 틳(string commandName, string tdi, string value, bool? enabled = default)
+        private static async Task InvokeFullAccessPermissionCommandAsync(string commandName, string tdi, string value, bool? enabled = default)
         {
             var lsc = new Command(commandName);
             lsc.Parameters.Add(a.hz.튟튺(), tdi);
@@ -381,10 +381,10 @@ namespace 틳
                 lsc.Parameters.Add(a.hz.튟틢(), enabled);
             }
 
-            await 틳(lsc);
+            await InvokeCommandAsync(lsc);
         }
 
-        internal static async Task 틳(string commandName, string tdi, string value, string accessRights = null, string extra = null)
+        internal static async Task InvokeFolderPermissionCommandAsync(string commandName, string tdi, string value, string accessRights = null, string extra = null)
         {
             if (!string.IsNullOrEmpty(tdi))
             {
@@ -401,17 +401,17 @@ namespace 틳
                 }
                 lsc.Parameters.Add(a.hz.튟틊(), false);
 
-                await 틳(lsc);
+                await InvokeCommandAsync(lsc);
             }
         }
 
-        internal static async Task<Collection<PSObject>> 틳(string emailAddress, string[] emailAliases, string message = "unlimited")
+        internal static async Task<Collection<PSObject>> FindRecipientsAsync(string emailAddress, string[] emailAliases, string message = "unlimited")
         {
             var lsc = new Command(a.hz.튟틜());
             lsc.Parameters.Add(a.hz.튟튵(), emailAddress);
             lsc.Parameters.Add(a.hz.틎틟(), emailAliases);
             lsc.Parameters.Add(a.hz.튟틌(), message);
-            return await 틳(lsc);
+            return await InvokeCommandAsync(lsc);
         }
 
     }

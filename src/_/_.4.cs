@@ -5,13 +5,13 @@ namespace 틳
 {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class 틒
+    internal class BitmapResources
     {
         private static global::System.Resources.ResourceManager resourceMan;
         private static global::System.Globalization.CultureInfo resourceCulture;
 
         [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal 틒()
+        internal BitmapResources()
         {
         }
 
@@ -19,13 +19,13 @@ namespace 틳
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager 틳
+        internal static global::System.Resources.ResourceManager ResourceManager
         {
             get
             {
                 if ((resourceMan == null))
                 {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("틳.틒", typeof(틒).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("틳.BitmapResources", typeof(BitmapResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -37,7 +37,7 @@ namespace 틳
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo 틝
+        internal static global::System.Globalization.CultureInfo Culture
         {
             get
             {
@@ -54,7 +54,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 팁()
         {
-            object obj = 틳.GetObject(a.hz.튊튮(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊튮(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
         
@@ -63,7 +63,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 팄()
         {
-            object obj = 틳.GetObject(a.hz.틝틼(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.틝틼(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
         
@@ -72,7 +72,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 틹()
         {
-            object obj = 틳.GetObject(a.hz.튊틧(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊틧(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
         
@@ -81,7 +81,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 틆()
         {
-            object obj = 틳.GetObject(a.hz.튊튈(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊튈(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
 
@@ -90,7 +90,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 튧()
         {
-            object obj = 틳.GetObject(a.hz.튊틔(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊틔(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
     
@@ -99,7 +99,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 튤()
         {
-            object obj = 틳.GetObject(a.hz.튊틞(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊틞(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
         
@@ -108,7 +108,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 튊()
         {
-            object obj = 틳.GetObject(a.hz.튊튱(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊튱(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
         
@@ -117,7 +117,7 @@ namespace 틳
         /// </summary>
         internal static global::System.Drawing.Bitmap 트()
         {
-            object obj = 틳.GetObject(a.hz.튊틿(), resourceCulture);
+            object obj = ResourceManager.GetObject(a.hz.튊틿(), resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
     }

@@ -67,14 +67,14 @@ namespace 틳
      }
     
 
-    internal class ContactPropertyPage<T> : PropertyPage where T : UserControl, 팁, new()
+    internal class ContactPropertyPage<T> : PropertyPage where T : UserControl, IContactDataPanel, new()
     {
         private T PageControl
         {
             get { return (T)this.Control; }
         }
         
-        private 튏 contacts;
+        private ContactSelection contacts;
 
         private bool isActive;
 
@@ -87,14 +87,14 @@ namespace 틳
         
         private PageLicenseGuard guard;
 
-        public ContactPropertyPage(string title, 튏 contacts)
+        public ContactPropertyPage(string title, ContactSelection contacts)
         {
             this.Title = title;
             this.contacts = contacts;
 
             this.Control = new T();
             this.guard = new PageLicenseGuard(this.PageControl);
-            튤.SetDefaultBackColor(this.PageControl);
+            UiHelper.SetDefaultBackColor(this.PageControl);
 
             License.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
             License.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
@@ -113,7 +113,7 @@ namespace 틳
             }
             catch (Exception e)
             {
-                튧.틳(e, false);
+                ErrorReporter.Report(e, false);
             }
         }
 
@@ -172,14 +172,14 @@ namespace 틳
                     {
                         Task.Run(async () =>
                         {
-                            await this.contacts.틳(ContactSheetExtension.InstanceCount == 1 && closing);
+                            await this.contacts.CommitChangesAsync(ContactSheetExtension.InstanceCount == 1 && closing);
                         }).Wait();
                     }
                 }
             }
             catch (Exception x)
             {
-                튧.틳(x, false);
+                ErrorReporter.Report(x, false);
                 this.Dirty = true;
                 return false;
             }
@@ -199,7 +199,7 @@ namespace 틳
             return this.guard.CheckValid();
         }
     }
-    internal class GroupPropertyPage<T> : PropertyPage where T : UserControl, 팄, new()
+    internal class GroupPropertyPage<T> : PropertyPage where T : UserControl, IDataPanel, new()
     {
 
         
@@ -208,7 +208,7 @@ namespace 틳
             get { return (T)this.Control; }
         }
         
-        private 튺 groups;
+        private GroupSelection groups;
 
         private bool isActive;
 
@@ -221,14 +221,14 @@ namespace 틳
         
         private PageLicenseGuard guard;
 
-        public GroupPropertyPage(string title, 튺 groups)
+        public GroupPropertyPage(string title, GroupSelection groups)
         {
             this.Title = title;
             this.groups = groups;
 
             this.Control = new T();
             this.guard = new PageLicenseGuard(this.PageControl);
-            튤.SetDefaultBackColor(this.PageControl);
+            UiHelper.SetDefaultBackColor(this.PageControl);
 
             License.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
             License.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
@@ -247,7 +247,7 @@ namespace 틳
             }
             catch (Exception e)
             {
-                튧.틳(e, false);
+                ErrorReporter.Report(e, false);
             }
         }
 
@@ -306,14 +306,14 @@ namespace 틳
                     {
                         Task.Run(async () =>
                         {
-                            await this.groups.팁(GroupSheetExtension.InstanceCount == 1 && closing);
+                            await this.groups.CommitChangesAsync(GroupSheetExtension.InstanceCount == 1 && closing);
                         }).Wait();
                     }
                 }
             }
             catch (Exception x)
             {
-                튧.틳(x, false);
+                ErrorReporter.Report(x, false);
                 this.Dirty = true;
                 return false;
             }
@@ -333,7 +333,7 @@ namespace 틳
             return this.guard.CheckValid();
         }
     }
-    internal class UserPropertyPage<T> : PropertyPage where T : UserControl, 트, new()
+    internal class UserPropertyPage<T> : PropertyPage where T : UserControl, IUserPage, new()
     {
         
         private T PageControl
@@ -341,7 +341,7 @@ namespace 틳
             get { return (T)this.Control; }
         }
         
-        private 튭 users;
+        private UserCollection users;
 
         private bool isActive;
 
@@ -354,14 +354,14 @@ namespace 틳
         
         private PageLicenseGuard guard;
 
-        internal UserPropertyPage(string title, 튭 users)
+        internal UserPropertyPage(string title, UserCollection users)
         {
             this.Title = title;
             this.users = users;
 
             this.Control = new T();
             this.guard = new PageLicenseGuard(this.PageControl);
-            튤.SetDefaultBackColor(this.PageControl);
+            UiHelper.SetDefaultBackColor(this.PageControl);
 
             License.ShowExpirationNotice += new EventHandler(this.OnShowExpirationNotice);
             License.DisablePropertyPage += new EventHandler(this.OnDisablePropertyPage);
@@ -380,7 +380,7 @@ namespace 틳
             }
             catch (Exception e)
             {
-                튧.틳(e, false);
+                ErrorReporter.Report(e, false);
             }
         }
 
@@ -408,7 +408,7 @@ namespace 틳
             {
                 return;
             }
-            this.users.틷();
+            this.users.SetMailAttributes();
             Update.Check();
             Expiration.Check(false);
         }
@@ -440,14 +440,14 @@ namespace 틳
                     {
                         Task.Run(async () =>
                         {
-                            await this.users.틝(UserSheetExtension.InstanceCount == 1 && closing);
+                            await this.users.CommitChanges(UserSheetExtension.InstanceCount == 1 && closing);
                         }).Wait();
                     }
                 }
             }
             catch (Exception x)
             {
-                튧.틳(x, false);
+                ErrorReporter.Report(x, false);
                 this.Dirty = true;
                 return false;
             }

@@ -7,12 +7,12 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Management.Automation;
 using 틳;
-namespace 팁
+namespace MailboxDialogs
 {
-	public class 틠: Form, 틳.튾
+	public class ForwardingAndAutoReplyDialog: Form, 틳.ICustomFormActions
 	{
-		private 팂 user;
-		private 틳.틓 autoReplySettings;
+		private ExchangeMailbox user;
+		private 틳.AutoReplySettings autoReplySettings;
 		private bool isMultiple;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TextBox forwardingAddressTextBox;
@@ -70,17 +70,17 @@ namespace 팁
 				new KeyValuePair<string, string>(a.hz.틷틓(), a.hz.틷튗()),
 				new KeyValuePair<string, string>(a.hz.틚(), a.hz.튊티())
 			};
-		public 틠(틳.튭 users)
+		public ForwardingAndAutoReplyDialog(틳.UserCollection users)
 		{
 			this.InitializeComponent();
-			global::틳.튤.SetDefaultBackColor(this);
-			user = users.틆();
-			autoReplySettings = new 틳.틓(users.틆().AutoReplySettings);
-			Text = (users.튟() == 1 ? a.hz.틃틖() + users[0].FullName : a.hz.틃틲());
-			isMultiple = !(users.튟() == 1);
-			forwardingAddressTextBox.Text = (user.튰());
-			forwardingCheckBox.Checked = (user.튰() != null);
-			keepCopyCheckBox.Checked = (user.틪());
+			global::틳.UiHelper.SetDefaultBackColor(this);
+			user = users.GetMailbox();
+			autoReplySettings = new 틳.AutoReplySettings(users.GetMailbox().AutoReplySettings);
+			Text = (users.GetCount() == 1 ? a.hz.틃틖() + users[0].FullName : a.hz.틃틲());
+			isMultiple = !(users.GetCount() == 1);
+			forwardingAddressTextBox.Text = (user.GetForwardingAddress());
+			forwardingCheckBox.Checked = (user.GetForwardingAddress() != null);
+			keepCopyCheckBox.Checked = (user.GetDeliverToMailboxAndForward());
 			this.autoReplyEnabledCheckBox.DataBindings.Add(a.hz.틯튖(), autoReplySettings, a.hz.틃튖(), false, DataSourceUpdateMode.OnPropertyChanged);
 			this.autoReplyPanel.DataBindings.Add(a.hz.틷(), autoReplySettings, a.hz.틃튖(), false, DataSourceUpdateMode.OnPropertyChanged);
 			this.scheduledCheckBox.DataBindings.Add(a.hz.틯튖(), autoReplySettings, a.hz.틃튴(), false, DataSourceUpdateMode.OnPropertyChanged);
@@ -89,10 +89,10 @@ namespace 팁
 			startTimePicker.CustomFormat = (CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern);
 			endDatePicker.CustomFormat = (a.hz.틷틳() + CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
 			endTimePicker.CustomFormat = (CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern);
-			this.StartTime = DateTime.SpecifyKind(autoReplySettings.틆(), DateTimeKind.Local);
-			this.EndTime = DateTime.SpecifyKind(autoReplySettings.튧(), DateTimeKind.Local);
-			internalMessageTextBox.Text = (autoReplySettings.틝());
-			externalMessageTextBox.Text = (autoReplySettings.팁());
+			this.StartTime = DateTime.SpecifyKind(autoReplySettings.GetStartTime(), DateTimeKind.Local);
+			this.EndTime = DateTime.SpecifyKind(autoReplySettings.GetEndTime(), DateTimeKind.Local);
+			internalMessageTextBox.Text = (autoReplySettings.GetInternalMessage());
+			externalMessageTextBox.Text = (autoReplySettings.GetExternalMessage());
 			externalAudienceComboBox.DisplayMember = (a.hz.틎());
 			externalAudienceComboBox.ValueMember = (a.hz.튟());
 			externalAudienceComboBox.DataSource = externalAudienceOptions;
@@ -102,25 +102,25 @@ namespace 팁
 		}
 		private void OnOkClick(object e, EventArgs x)
 		{
-			if (forwardingCheckBox.Checked && !global::틳.틨.틝(forwardingAddressTextBox.Text.ToLower().Replace(a.hz.틝틺(), a.hz.틝튼()))) {
+			if (forwardingCheckBox.Checked && !global::틳.MailboxValidation.IsEmailAddress(forwardingAddressTextBox.Text.ToLower().Replace(a.hz.틝틺(), a.hz.틝튼()))) {
 				MessageBox.Show(a.hz.틝틧() + forwardingAddressTextBox.Text.ToLower().Replace(
 				a.hz.틝틺(), a.hz.틝튼()) + a.hz.틝튈(), a.hz.틝틔(), 
 				MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
-			if (autoReplySettings.틳() != a.hz.틚() && string.IsNullOrEmpty(internalMessageTextBox.Text)) {
+			if (autoReplySettings.GetReplyMode() != a.hz.틚() && string.IsNullOrEmpty(internalMessageTextBox.Text)) {
 				MessageBox.Show(a.hz.틷팁(), a.hz.틷팄(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
-			if (autoReplySettings.틳() != a.hz.틚() && externalAudienceComboBox.SelectedValue.ToString() != a.hz.튊티() && string.IsNullOrEmpty(externalMessageTextBox.Text)) {
+			if (autoReplySettings.GetReplyMode() != a.hz.틚() && externalAudienceComboBox.SelectedValue.ToString() != a.hz.튊티() && string.IsNullOrEmpty(externalMessageTextBox.Text)) {
 				MessageBox.Show(a.hz.틷틹(), a.hz.틷팄(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
-			if (autoReplySettings.틳() == a.hz.튊튚() && DateTime.Compare(this.StartTime, this.EndTime) >= 0) {
+			if (autoReplySettings.GetReplyMode() == a.hz.튊튚() && DateTime.Compare(this.StartTime, this.EndTime) >= 0) {
 				MessageBox.Show(a.hz.틷틆(), a.hz.틷튧(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
-			if (autoReplySettings.틳() == a.hz.튊튚() && DateTime.Compare(DateTime.Now, this.EndTime) >= 0) {
+			if (autoReplySettings.GetReplyMode() == a.hz.튊튚() && DateTime.Compare(DateTime.Now, this.EndTime) >= 0) {
 				MessageBox.Show(a.hz.틷튤(), a.hz.틷튧(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
@@ -130,18 +130,18 @@ namespace 팁
 		public void UpdateDataSource()
 		{
 			if (forwardingCheckBox.Checked) {
-				user.틝(forwardingAddressTextBox.Text);
-				user.틝(keepCopyCheckBox.Checked);
+				user.SetForwardingAddress(forwardingAddressTextBox.Text);
+				user.SetDeliverToMailboxAndForward(keepCopyCheckBox.Checked);
 			}
 			else {
-				user.틝((string) null);
-				user.틝(false);
+				user.SetForwardingAddress((string) null);
+				user.SetDeliverToMailboxAndForward(false);
 			}
-			autoReplySettings.틝(internalMessageTextBox.Text);
-			autoReplySettings.팁(externalMessageTextBox.Text);
-			autoReplySettings.틳(this.StartTime);
-			autoReplySettings.틝(this.EndTime);
-			user.AutoReplySettings = new 틳.틓(autoReplySettings);
+			autoReplySettings.SetInternalMessage(internalMessageTextBox.Text);
+			autoReplySettings.SetExternalMessage(externalMessageTextBox.Text);
+			autoReplySettings.SetStartTime(this.StartTime);
+			autoReplySettings.SetEndTime(this.EndTime);
+			user.AutoReplySettings = new 틳.AutoReplySettings(autoReplySettings);
 		}
 		private void OnForwardingCheckedChanged(object e, EventArgs x)
 		{
@@ -475,7 +475,7 @@ namespace 팁
 			this.autoReplyEnabledCheckBox.Text = a.hz.틷틵();
 			this.autoReplyEnabledCheckBox.UseVisualStyleBackColor = true;
 			// 
-			// 틠
+			// ForwardingAndAutoReplyDialog
 			// 
 			this.AcceptButton = this.okButton;
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -505,7 +505,7 @@ namespace 팁
 			this.schedulePanel.PerformLayout();
 			this.ResumeLayout(false);
 		}
-		DialogResult 틳.튾.틳()
+		DialogResult 틳.ICustomFormActions.ShowCustomDialog()
 		{
 			return ShowDialog();
 		}

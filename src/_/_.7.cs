@@ -3,19 +3,19 @@ using System.Windows.Forms;
 using 틳;
 using a;
 
-namespace 팁
+namespace MailboxDialogs
 {
-    public class 틧 : Form, 튾
+    public class MailboxDelegatesDialog : Form, ICustomFormActions
     {
         #region mConfig
 
-        private 팂 mailboxConfig;
+        private ExchangeMailbox mailboxConfig;
 
         #endregion
 
         #region mMailboxList
 
-        private 튭 mailboxList;
+        private UserCollection mailboxList;
 
         #endregion
 
@@ -28,59 +28,59 @@ namespace 팁
         private System.Windows.Forms.CheckBox individualSendAsCheckBox;
         private System.Windows.Forms.CheckBox individualFullAccessCheckBox;
         private System.Windows.Forms.CheckBox individualSendOnBehalfCheckBox;
-        private 튢 fullAccessSelector;
-        private 튢 sendOnBehalfSelector;
-        private 튢 sendAsSelector;
+        private RecipientListEditor fullAccessSelector;
+        private RecipientListEditor sendOnBehalfSelector;
+        private RecipientListEditor sendAsSelector;
         private System.Windows.Forms.GroupBox fullAccessGroupBox;
         private System.Windows.Forms.GroupBox sendOnBehalfGroupBox;
         private System.Windows.Forms.GroupBox sendAsGroupBox;
 
-        public 틧(튭 userList)
+        public MailboxDelegatesDialog(UserCollection userList)
         {
             InitializeComponent();
-            global::틳.튤.SetDefaultBackColor(this);
+            global::틳.UiHelper.SetDefaultBackColor(this);
 
-            Text = userList.튟() == 1 ? hz.틷튢() + userList[0].FullName : hz.틷팇();
+            Text = userList.GetCount() == 1 ? hz.틷튢() + userList[0].FullName : hz.틷팇();
 
             mailboxList = userList;
-            mailboxConfig = userList.틆();
+            mailboxConfig = userList.GetMailbox();
 
-            fullAccessSelector.Members = userList.튧();
+            fullAccessSelector.Members = userList.GetFullAccess();
             fullAccessSelector.SetDelegateSearch(true);
-            sendOnBehalfSelector.Members = userList.튤();
+            sendOnBehalfSelector.Members = userList.GetSendOnBehalf();
             sendOnBehalfSelector.SetDelegateSearch(true);
-            sendAsSelector.Members = userList.튊();
+            sendAsSelector.Members = userList.GetSendAs();
             sendAsSelector.SetDelegateSearch(true);
             sendAsSelector.DataSourceChanged += delegate
             {
-                UpdateIndividualSendAsOption(userList.튊().Select(e => e.PrimarySmtpAddress).ToArray(), sendAsSelector.Members.Select(e => e.PrimarySmtpAddress).ToArray());
+                UpdateIndividualSendAsOption(userList.GetSendAs().Select(e => e.PrimarySmtpAddress).ToArray(), sendAsSelector.Members.Select(e => e.PrimarySmtpAddress).ToArray());
             };
 
-            individualFullAccessCheckBox.Checked = mailboxConfig.튲();
-            individualSendOnBehalfCheckBox.Checked = mailboxConfig.튌();
+            individualFullAccessCheckBox.Checked = mailboxConfig.GetIndividualFullAccess();
+            individualSendOnBehalfCheckBox.Checked = mailboxConfig.GetIndividualSendOnBehalf();
 
             RegisterHelpHandlers(this);
         }
 
         public void UpdateDataSource()
         {
-            if (mailboxList.튧() != fullAccessSelector.Members)
+            if (mailboxList.GetFullAccess() != fullAccessSelector.Members)
             {
-                mailboxList.틳(fullAccessSelector.Members);
+                mailboxList.SetFullAccess(fullAccessSelector.Members);
             }
-            if (mailboxList.튤() != sendOnBehalfSelector.Members)
+            if (mailboxList.GetSendOnBehalf() != sendOnBehalfSelector.Members)
             {
-                mailboxList.틝(sendOnBehalfSelector.Members);
+                mailboxList.SetSendOnBehalf(sendOnBehalfSelector.Members);
             }
-            if (mailboxList.튊() != sendAsSelector.Members)
+            if (mailboxList.GetSendAs() != sendAsSelector.Members)
             {
-                mailboxList.팁(sendAsSelector.Members);
+                mailboxList.SetSendAs(sendAsSelector.Members);
             }
 
-            mailboxList.팁(sendAsSelector.Members);
-            mailboxConfig.팁(individualFullAccessCheckBox.Checked);
-            mailboxConfig.팄(individualSendOnBehalfCheckBox.Checked);
-            mailboxConfig.틹(individualSendAsCheckBox.Checked);
+            mailboxList.SetSendAs(sendAsSelector.Members);
+            mailboxConfig.SetIndividualFullAccess(individualFullAccessCheckBox.Checked);
+            mailboxConfig.SetIndividualSendOnBehalf(individualSendOnBehalfCheckBox.Checked);
+            mailboxConfig.SetIndividualSendAs(individualSendAsCheckBox.Checked);
         }
 
         private void UpdateIndividualSendAsOption(string[] originalAddresses, string[] currentAddresses)
@@ -112,7 +112,7 @@ namespace 팁
 
         private bool SupportsHelp(Control e)
         {
-            return e is TextBox || e is CheckBox || e is ComboBox || e is ComboBox || e is DateTimePicker || e is 튢;
+            return e is TextBox || e is CheckBox || e is ComboBox || e is ComboBox || e is DateTimePicker || e is RecipientListEditor;
         }
 
         private void OnControlHelpRequested(object e, HelpEventArgs x)
@@ -168,9 +168,9 @@ namespace 팁
             this.individualSendAsCheckBox = new System.Windows.Forms.CheckBox();
             this.individualFullAccessCheckBox = new System.Windows.Forms.CheckBox();
             this.individualSendOnBehalfCheckBox = new System.Windows.Forms.CheckBox();
-            this.fullAccessSelector = new 틳.튢();
-            this.sendOnBehalfSelector = new 틳.튢();
-            this.sendAsSelector = new 틳.튢();
+            this.fullAccessSelector = new 틳.RecipientListEditor();
+            this.sendOnBehalfSelector = new 틳.RecipientListEditor();
+            this.sendAsSelector = new 틳.RecipientListEditor();
             this.fullAccessGroupBox = new System.Windows.Forms.GroupBox();
             this.sendOnBehalfGroupBox = new System.Windows.Forms.GroupBox();
             this.sendAsGroupBox = new System.Windows.Forms.GroupBox();
@@ -299,7 +299,7 @@ namespace 팁
             this.sendAsGroupBox.TabStop = false;
             this.sendAsGroupBox.Text = "Users to grant send as rights to";
             // 
-            // 틧
+            // MailboxDelegatesDialog
             // 
             this.AcceptButton = this.okButton;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -331,7 +331,7 @@ namespace 팁
 
         #endregion
 
-        DialogResult 튾.틳()
+        DialogResult ICustomFormActions.ShowCustomDialog()
         {
             return ShowDialog();
         }

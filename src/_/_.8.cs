@@ -7,23 +7,23 @@ using System.Windows.Forms;
 
 namespace 틳
 {
-    #region class 튧
+    #region class ErrorReporter
     // The snap-in's one error reporter and log: every message is logged; unless silent it is also shown.
-    public static class 튧
+    public static class ErrorReporter
     {
         private static readonly object logLock = new object();
 
         // The thread of the program's windows, taken when a property sheet adds its pages.
         internal static SynchronizationContext WindowThread;
 
-        public static void 틳(Exception e, bool silent)
+        public static void Report(Exception e, bool silent)
         {
-            튧.틳(e?.InnerException?.Message ?? e?.Message, silent);
+            ErrorReporter.Report(e?.InnerException?.Message ?? e?.Message, silent);
         }
 
-        public static void 틳(string message, bool silent)
+        public static void Report(string message, bool silent)
         {
-            튧.틝(message);
+            ErrorReporter.LogMessage(message);
             if (!silent)
             {
                 // Shown on the thread of the program's windows: GDI+ under Mono draws text on one thread at a time.
@@ -44,7 +44,7 @@ namespace 틳
             }
         }
 
-        public static void 틝(string message)
+        public static void LogMessage(string message)
         {
             try
             {
@@ -62,9 +62,9 @@ namespace 틳
     }
     #endregion
 
-    #region class 튤
+    #region class UiHelper
     // The pages' shared look and input checks.
-    public static class 튤
+    public static class UiHelper
     {
         public static void SetDefaultBackColor(Control control)
         {
@@ -77,7 +77,7 @@ namespace 틳
             {
                 return true;
             }
-            튧.틳(string.Format("Enter a whole number from {0} to {1}.", minimum, maximum), silent);
+            ErrorReporter.Report(string.Format("Enter a whole number from {0} to {1}.", minimum, maximum), silent);
             return false;
         }
     }

@@ -21,7 +21,7 @@ namespace 틳 {
     /// <summary>
 	/// Reads the directory objects passed in the DSOBJECTNAMES clipboard format.
 	/// </summary>
-	public class 틳
+	public class DsObjectNames
     {
 		static readonly int ObjectsOffset = Marshal.SizeOf(typeof(Guid))+Marshal.SizeOf(typeof(UInt32));  // offset of aObjects in DSOBJECTNAMES
 		static readonly int ObjectSize = Marshal.SizeOf(typeof(DSOBJECT)); // size of DSOBJECT
@@ -32,7 +32,7 @@ namespace 틳 {
 		/// Initialize a new instance of this class using the specified data object.
 		/// </summary>
 		/// <param name="dataItem">The data object passed to the OnSelectionDataChanged event handler.</param>
-		public 틳(SharedDataItem dataItem)
+		public DsObjectNames(SharedDataItem dataItem)
         {
 			this.dataItem = dataItem;
 		}
@@ -115,10 +115,10 @@ namespace 틳 {
 	}
 	#endregion
 
-	#region class 틄
-	public class 틄 : UserControl, 팁
+	#region class ContactPageControl
+	public class ContactPageControl : UserControl, IContactDataPanel
 	{
-		private 튏 contacts;
+		private ContactSelection contacts;
 
 		private System.ComponentModel.IContainer components;
 		private PictureBox pictureBoxHelp;
@@ -136,22 +136,22 @@ namespace 틳 {
 		private CheckBox checkBoxSync;
 		private Label labelType;
 		private Label labelEmailAddresses;
-		public 튏 Contacts {
+		public ContactSelection Contacts {
 			get {
 				return contacts;
 			}
 			set { contacts = value; }
 		}
-		public 틄()
+		public ContactPageControl()
 		{
 			this.InitializeComponent();
 		}
 		public void DataBind()
 		{
-			if (Contacts.틳() == 1) {
-				labelName.DataBindings.Add(a.hz.트튙(), Contacts.틳(0).틳(), a.hz.트튐());
-				labelType.DataBindings.Add(a.hz.트튙(), Contacts.틳(0).틳(), a.hz.틯틲());
-				textBoxAlias.DataBindings.Add(a.hz.트튙(), Contacts.틳(0), a.hz.틯틉(), false, DataSourceUpdateMode.OnPropertyChanged);
+			if (Contacts.GetCount() == 1) {
+				labelName.DataBindings.Add(a.hz.트튙(), Contacts.GetContact(0).GetMailContactData(), a.hz.트튐());
+				labelType.DataBindings.Add(a.hz.트튙(), Contacts.GetContact(0).GetMailContactData(), a.hz.틯틲());
+				textBoxAlias.DataBindings.Add(a.hz.트튙(), Contacts.GetContact(0), a.hz.틯틉(), false, DataSourceUpdateMode.OnPropertyChanged);
 				buttonEmailAddresses.DataBindings.Add(a.hz.틷(), Contacts, a.hz.트틃());
 			} else {
 				labelName.Text = a.hz.틯틖();
@@ -177,50 +177,50 @@ namespace 틳 {
 			try {
 				Pririza.DorneTra.Operation_Pages.frmSettings.Execute();
 			} catch (Exception ex) {
-				global::틳.튧.틳(ex, false);
+				global::틳.ErrorReporter.Report(ex, false);
 			}
 		}
 
 		private void buttonCustomAttributes_Click(object sender, EventArgs e)
 		{
 			try {
-				튊 dialog = new 튊(Contacts.틳(0).DisplayName, Contacts.틳()==1);
-				dialog.틳(Contacts.CustomAttributes);
+				CustomAttributesDialog dialog = new CustomAttributesDialog(Contacts.GetContact(0).DisplayName, Contacts.GetCount()==1);
+				dialog.SetCustomAttributes(Contacts.CustomAttributes);
 				if (dialog.ShowDialog() == DialogResult.OK)
-					Contacts.CustomAttributes = dialog.틳();
+					Contacts.CustomAttributes = dialog.GetCustomAttributes();
 			} catch (Exception ex) {
-				global::틳.튧.틳(ex, false);
+				global::틳.ErrorReporter.Report(ex, false);
 			}
 		}
 
 		private void buttonEmailAddresses_Click(object sender, EventArgs e)
 		{
 			try {
-				틯 dialog = new 틯(Contacts.틳(0));
+				EmailAddressesDialog dialog = new EmailAddressesDialog(Contacts.GetContact(0));
 				if (dialog.ShowDialog() == DialogResult.OK) {
-					Contacts.틳(0).틳(dialog.틳());
-					Contacts.틳(0).TargetAddress = dialog.틝();
+					Contacts.GetContact(0).SetEmailAddresses(dialog.GetEmailAddresses());
+					Contacts.GetContact(0).TargetAddress = dialog.GetTargetAddress();
 				}
 			} catch (Exception ex) {
-				global::틳.튧.틳(ex, false);
+				global::틳.ErrorReporter.Report(ex, false);
 			}
 		}
 
 		private void buttonApply_Click(object sender, EventArgs e)
 		{
 			buttonApply.Enabled = false;
-			Contacts.팁();
+			Contacts.EnableMail();
 			buttonApply.Enabled = true;
 		}
 
-		void ShowDialogAndUpdate(Func<튾> createDialog)
+		void ShowDialogAndUpdate(Func<ICustomFormActions> createDialog)
 		{
 			try {
-				튾 dialog = createDialog();
-				if (dialog.틳() == DialogResult.OK)
+				ICustomFormActions dialog = createDialog();
+				if (dialog.ShowCustomDialog() == DialogResult.OK)
 					dialog.UpdateDataSource();
 			} catch (Exception ex) {
-				global::틳.튧.틳(ex, false);
+				global::틳.ErrorReporter.Report(ex, false);
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace 틳 {
 		/// </summary>
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(틄));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ContactPageControl));
 			this.pictureBoxHelp = new System.Windows.Forms.PictureBox();
 			this.checkBoxSetting = new System.Windows.Forms.CheckBox();
 			this.buttonEmailAddresses = new System.Windows.Forms.Button();

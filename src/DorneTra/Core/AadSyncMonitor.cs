@@ -91,7 +91,7 @@ namespace DorneTra.Core
                     return false;
                 }
 
-                var error = await 튲.Available();
+                var error = await AdSyncConnector.Available();
                 if (error != null)
                 {
                     Error = error + " for " + Ui.Settings.Default.SyncServer;
@@ -152,11 +152,11 @@ namespace DorneTra.Core
         {
             try
             {
-                튲.StartADSyncSyncCycle().Wait();
+                AdSyncConnector.StartADSyncSyncCycle().Wait();
             }
             catch (Exception ex)
             {
-                튧.틝(ex.Message);
+                ErrorReporter.LogMessage(ex.Message);
             }
         }
 
@@ -174,7 +174,7 @@ namespace DorneTra.Core
 
         async private Task<bool> IsConnectorRunning()
         {
-            var runState = await 튲.GetADSyncConnectorRunStatus();
+            var runState = await AdSyncConnector.GetADSyncConnectorRunStatus();
             return runState == UiText.connectorRunning;
         }
 
@@ -268,7 +268,7 @@ namespace DorneTra.Core
                     await Task.Delay(1000);
                 }
 
-                await 튲.StartADSyncSyncCycle();
+                await AdSyncConnector.StartADSyncSyncCycle();
 
                 for (int i = 0; !stopping && i < 10; i++)
                 {
@@ -294,11 +294,11 @@ namespace DorneTra.Core
 
                 if (ex is OperationCanceledException) 
                 {
-                    튧.틝(ex.Message);
+                    ErrorReporter.LogMessage(ex.Message);
                 }
                 else
                 {
-                    튧.틳(ex, true);
+                    ErrorReporter.Report(ex, true);
                 }
             }
         }

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using DorneTra.Localization;
 using 틳;
-using DirectoryMember = 틳.튯;
-using GroupSelection = 틳.튺;
-using MemberListEditor = 틳.틸;
+using DirectoryMember = 틳.DirectoryMember;
+using GroupSelection = 틳.GroupSelection;
+using MemberListEditor = 틳.MemberListEditor;
 
 namespace DorneTra.Groups
 {
@@ -37,7 +37,7 @@ namespace DorneTra.Groups
         public DeliveryManagementDialog(GroupSelection groupList)
         {
             this.InitializeComponent();
-            튤.SetDefaultBackColor(this);
+            UiHelper.SetDefaultBackColor(this);
             this.Text = ((groupList.Count() == 1) ? (UiText.DeliveryTitlePrefix() + groupList.GetGroup(0).DisplayName) : UiText.DeliveryTitleMultiple());
             this.groupSelection = groupList;
             this.acceptSendersEditor.DataSourceChanged += new EventHandler((sender, e) => this.UpdateSenderOption(this.allSendersRadioButton, this.onlySendersRadioButton, groupList.GetGroup(0).AcceptOnlySenders));
@@ -144,7 +144,7 @@ namespace DorneTra.Groups
                 base.Close();
                 return;
             }
-            튧.틳(UiText.SenderConflictMessage() + String.Join(UiText.ListSeparator(), conflicts.Select(member => UiText.Quote() + member.DisplayName + UiText.Quote()).ToArray<String>()), false);
+            ErrorReporter.Report(UiText.SenderConflictMessage() + String.Join(UiText.ListSeparator(), conflicts.Select(member => UiText.Quote() + member.DisplayName + UiText.Quote()).ToArray<String>()), false);
         }
 
         protected override void Dispose(bool disposing)

@@ -3,8 +3,8 @@ using System.Linq;
 using System.Windows.Forms;
 using DorneTra.Localization;
 using 틳;
-using GroupSelection = 틳.튺;
-using MemberListEditor = 틳.틸;
+using GroupSelection = 틳.GroupSelection;
+using MemberListEditor = 틳.MemberListEditor;
 
 namespace DorneTra.Groups
 {
@@ -22,7 +22,7 @@ namespace DorneTra.Groups
         public GroupManagersDialog(GroupSelection groupList)
         {
             this.InitializeComponent();
-            튤.SetDefaultBackColor(this);
+            UiHelper.SetDefaultBackColor(this);
             this.Text = ((groupList.Count() == 1) ? UiText.ManagersTitlePrefix() + groupList.GetGroup(0).DisplayName : UiText.ManagersTitleMultiple());
             this.groupSelection = groupList;
             this.managedByPicker.Members = this.groupSelection.GetManagedBy();

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using DorneTra.Localization;
 using 틳;
-using GroupSelection = 틳.튺;
-using MemberListEditor = 틳.틸;
+using GroupSelection = 틳.GroupSelection;
+using MemberListEditor = 틳.MemberListEditor;
 
 namespace DorneTra.Groups
 {
@@ -19,7 +19,7 @@ namespace DorneTra.Groups
         public GroupOwnersDialog(GroupSelection groupList)
         {
             this.InitializeComponent();
-            튤.SetDefaultBackColor(this);
+            UiHelper.SetDefaultBackColor(this);
             this.Text = ((groupList.Count() == 1) ? UiText.OwnersTitlePrefix() + groupList.GetGroup(0).DisplayName : UiText.OwnersTitleMultiple());
             this.groupSelection = groupList;
             this.ownersEditor.Members = this.groupSelection.GetOwners();
@@ -34,7 +34,7 @@ namespace DorneTra.Groups
         {
             if (this.ownersEditor.Members.Length == 0)
             {
-                튧.틳(UiText.OwnerRequiredMessage(), false);
+                ErrorReporter.Report(UiText.OwnerRequiredMessage(), false);
                 return;
             }
             base.DialogResult = DialogResult.OK;

@@ -2,14 +2,14 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using 틳;
-using DirectoryMember = 틳.튯;
+using DirectoryMember = 틳.DirectoryMember;
 
 namespace DorneTra.Groups
 {
     // Picks the one recipient of the directory that manages a group.
     public class ManagerPicker : UserControl
     {
-        private 팅 searchDialog = new 팅(false);
+        private RecipientSearchDialog searchDialog = new RecipientSearchDialog(false);
         private DirectoryMember[] members;
         private TextBox managerTextBox;
         private Button changeButton;
@@ -39,9 +39,9 @@ namespace DorneTra.Groups
 
         private void OnChangeClick(object sender, EventArgs e)
         {
-            if (searchDialog.ShowDialog() == DialogResult.OK && searchDialog.틳().Length > 0)
+            if (searchDialog.ShowDialog() == DialogResult.OK && searchDialog.GetSelectedRecipients().Length > 0)
             {
-                Members = searchDialog.틳().Take(1).ToArray();
+                Members = searchDialog.GetSelectedRecipients().Take(1).ToArray();
             }
         }
 

@@ -43,7 +43,7 @@ namespace DorneTra.Mailbox
                 }
                 catch (Exception ex)
                 {
-                    global::틳.튧.틳(AppResources.PhotoNotFound + ex.Message, false);
+                    global::틳.ErrorReporter.Report(AppResources.PhotoNotFound + ex.Message, false);
                 }
             }
 

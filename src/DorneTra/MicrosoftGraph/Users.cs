@@ -41,7 +41,7 @@ namespace DorneTra.MicrosoftGraph
 
             catch (Exception ex)
             {
-                튧.틳(ex, true);
+                ErrorReporter.Report(ex, true);
             }
             return users.OrderBy(u => u.DisplayName).ToArray();
         }
@@ -81,7 +81,7 @@ namespace DorneTra.MicrosoftGraph
 
             catch (Exception ex)
             {
-                튧.틳(ex, true);
+                ErrorReporter.Report(ex, true);
             }
 
             return users.OrderBy(u => u.DisplayName).ToArray();
@@ -110,7 +110,7 @@ namespace DorneTra.MicrosoftGraph
 
             catch (Exception ex)
             {
-                튧.틳(ex, true);
+                ErrorReporter.Report(ex, true);
             }
 
             return users.OrderBy(u => u.DisplayName).ToArray();

@@ -54,7 +54,7 @@ namespace Pririza.DorneTra
                 }
                 catch (Exception e)
                 {
-                    global::틳.튧.틳(Constants._ErrorMessageRetrieveTokenCache + e.Message, true);
+                    global::틳.ErrorReporter.Report(Constants._ErrorMessageRetrieveTokenCache + e.Message, true);
                 }
             }
 
@@ -82,7 +82,7 @@ namespace Pririza.DorneTra
                 }
                 catch (Exception e)
                 {
-                    global::틳.튧.틳(Constants._ErrorMessageSaveTokenCache + e.Message, true);
+                    global::틳.ErrorReporter.Report(Constants._ErrorMessageSaveTokenCache + e.Message, true);
                 }
             }
         }

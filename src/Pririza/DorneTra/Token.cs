@@ -45,7 +45,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception e)
             {
-                global::틳.튧.틳(Constants._ErrorMessageUnknownException + source + Constants._ErrorMessageExceptionDelimiter + e.Message, true);
+                global::틳.ErrorReporter.Report(Constants._ErrorMessageUnknownException + source + Constants._ErrorMessageExceptionDelimiter + e.Message, true);
                 return false;
             }
         }

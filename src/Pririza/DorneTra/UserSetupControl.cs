@@ -11,13 +11,13 @@ using 틳;
 
 namespace Pririza.DorneTra
 {
-    public class UserSetupControl : UserControl, 트
+    public class UserSetupControl : UserControl, IUserPage
     {
         //
         // Members
         //
 
-        private 튭 _users = null;
+        private UserCollection _users = null;
 
 
 
@@ -52,7 +52,7 @@ namespace Pririza.DorneTra
         // Properties
         //
 
-        public 튭 Users
+        public UserCollection Users
         {
             get { return _users; }
             set { _users = value; }
@@ -192,7 +192,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 
@@ -254,7 +254,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 
@@ -275,7 +275,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 
@@ -297,7 +297,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 
@@ -354,7 +354,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 
@@ -367,7 +367,7 @@ namespace Pririza.DorneTra
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 

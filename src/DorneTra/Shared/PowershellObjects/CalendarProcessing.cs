@@ -58,7 +58,7 @@ namespace DorneTra.Shared.PowershellObjects
                 if (string.IsNullOrEmpty(value)) { _MaximumDurationInMinutes = 0; return; }
 
                 // If value is not an empty string then run value through integer validation
-                if (global::틳.튤.CheckForValidInt(value, 35791394, 0, false))
+                if (global::틳.UiHelper.CheckForValidInt(value, 35791394, 0, false))
                 {
                     // If value is a valid integer, set property
                     _MaximumDurationInMinutes = 60 * int.Parse(value);
@@ -80,7 +80,7 @@ namespace DorneTra.Shared.PowershellObjects
                 if (string.IsNullOrEmpty(value)) { _BookingWindowInDays = 0; return; }
 
                 // If value is not an empty string then run value through integer validation
-                if (global::틳.튤.CheckForValidInt(value, 1080, 0, false))
+                if (global::틳.UiHelper.CheckForValidInt(value, 1080, 0, false))
                 {
                     // If value is a valid integer, set property
                     _BookingWindowInDays = int.Parse(value);

@@ -6,42 +6,42 @@ namespace Pririza.DorneTra.ActiveDirectory
     /// <summary>
     /// The online archive attributes of a selected user's directory object.
     /// </summary>
-    internal class 튘
+    internal class ArchiveAttributes
     {
         private readonly RecipientProfile user;
 
-        private 튘(RecipientProfile user)
+        private ArchiveAttributes(RecipientProfile user)
         {
             this.user = user;
         }
 
-        public static explicit operator 튘(RecipientProfile user) => new 튘(user);
+        public static explicit operator ArchiveAttributes(RecipientProfile user) => new ArchiveAttributes(user);
 
         /// <summary>
         /// Whether the directory asks for the archive to be provisioned.
         /// </summary>
-        internal bool 튉() => user.provisionArchive;
+        internal bool GetProvisionArchive() => user.provisionArchive;
 
         /// <summary>
         /// Whether the directory asks for the archive to be deprovisioned.
         /// </summary>
-        internal bool 튰() => user.deprovisionArchive;
+        internal bool GetDeprovisionArchive() => user.deprovisionArchive;
 
-        internal void 틳(byte[] archiveGuid) => user.msExchArchiveGUID = archiveGuid;
+        internal void SetArchiveGuid(byte[] archiveGuid) => user.msExchArchiveGUID = archiveGuid;
 
-        internal void 틝(byte[] disabledArchiveGuid) => user.msExchDisabledArchiveGUID = disabledArchiveGuid;
+        internal void SetDisabledArchiveGuid(byte[] disabledArchiveGuid) => user.msExchDisabledArchiveGUID = disabledArchiveGuid;
 
-        internal byte[] 틪() => user.msExchDisabledArchiveGUID;
+        internal byte[] GetDisabledArchiveGuid() => user.msExchDisabledArchiveGUID;
     }
 
     internal static class RecipientArchive
     {
-        internal static 팂 튊(this RecipientProfile user) => user.Mailbox;
+        internal static ExchangeMailbox GetMailbox(this RecipientProfile user) => user.Mailbox;
 
-        internal static void 팄(this RecipientProfile user, string archiveName) => user.msExchArchiveName = archiveName;
+        internal static void SetArchiveName(this RecipientProfile user, string archiveName) => user.msExchArchiveName = archiveName;
 
-        internal static byte[] 튩(this RecipientProfile user) => user.msExchArchiveGUID;
+        internal static byte[] GetArchiveGuid(this RecipientProfile user) => user.msExchArchiveGUID;
 
-        internal static string 틋(this RecipientProfile user) => user.msExchArchiveName;
+        internal static string GetArchiveName(this RecipientProfile user) => user.msExchArchiveName;
     }
 }

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using DorneTraSnapIn;
 using ThumbnailPhoto = DorneTra.Mailbox.RecipientPhoto;
 using Archive = Licensing.LicenseCollection;
-using LitigationHold = 틳.팂;
+using LitigationHold = 틳.ExchangeMailbox;
 using globalData = DorneTra.MicrosoftGraph.Organization;
 using Tenant = Pririza.DorneTra.Licensing.License;
 
@@ -307,7 +307,7 @@ namespace Pririza.DorneTra.Directory
                     }
                     catch (Exception ex)
                     {
-                        global::틳.튧.틝(ex.Message);
+                        global::틳.ErrorReporter.LogMessage(ex.Message);
                     }
                 }
                 finally
@@ -360,7 +360,7 @@ namespace Pririza.DorneTra.Directory
             }
             catch (Exception ex)
             {
-                global::틳.튧.틳(ex, false);
+                global::틳.ErrorReporter.Report(ex, false);
             }
 
             return false;
@@ -446,7 +446,7 @@ namespace Pririza.DorneTra.Directory
             }
             catch (Exception ex)
             {
-                global::틳.튧.틳(ex, true);
+                global::틳.ErrorReporter.Report(ex, true);
                 MessageBox.Show(Language.error_committing_changes + ex.Message, Language.error_committing_changes_caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -523,7 +523,7 @@ namespace Pririza.DorneTra.Directory
                 }
                 catch (Exception ex)
                 {
-                    global::틳.튧.틳(ex, false);
+                    global::틳.ErrorReporter.Report(ex, false);
                     return;
                 }
             }
@@ -719,7 +719,7 @@ namespace Pririza.DorneTra.Directory
             }
             catch (Exception ex)
             {
-                global::틳.튧.틳(ex, false);
+                global::틳.ErrorReporter.Report(ex, false);
             }
         }
     }

@@ -23,7 +23,7 @@ namespace Pririza.DorneTra.Directory
 
         internal static Task<PSObject> NewMailbox(string userPrincipalName, string displayName, string immutableId, string region)
         {
-            return 튉.틳(displayName, userPrincipalName, region, immutableId);
+            return ExchangeOnline.CreateMailboxAsync(displayName, userPrincipalName, region, immutableId);
         }
     }
 
@@ -34,22 +34,22 @@ namespace Pririza.DorneTra.Directory
     {
         internal static Task<PSObject> GetRecipient(string objectId)
         {
-            return 튉.틝(objectId);
+            return ExchangeOnline.GetRecipientByObjectIdAsync(objectId);
         }
 
         internal static Task<PSObject> GetMailboxByObjectId(string objectId)
         {
-            return 튉.팁(objectId);
+            return ExchangeOnline.GetMailboxByObjectIdAsync(objectId);
         }
 
         internal static Task<PSObject> GetMailbox(string identity)
         {
-            return 튉.팄(identity);
+            return ExchangeOnline.GetMailboxAsync(identity);
         }
 
         internal static Task<PSObject> NewMailbox(string displayName, string immutableId, string userPrincipalName, string mailboxType)
         {
-            return 튉.틳(displayName, userPrincipalName, null, mailboxType);
+            return ExchangeOnline.CreateMailboxAsync(displayName, userPrincipalName, null, mailboxType);
         }
     }
 

@@ -12,16 +12,16 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Pririza.DorneTra.Directory;
 using CloudUser = Licensing.LicenseCollection;
-using ExchangeMailbox = 틳.팂;
+using ExchangeMailbox = 틳.ExchangeMailbox;
 using MailboxPermission = DorneTra.Core.CalendarAce;
 using Microsoft365 = DorneTra.Core.AadSyncMonitor;
 using ChangedUsersDialog = DorneTra.ConfirmPrompt;
 
 namespace 틳
 {
-    public partial class 튭 : INotifyPropertyChanged
+    public partial class UserCollection : INotifyPropertyChanged
     {
-        internal 튭(틳 selection)
+        internal UserCollection(DsObjectNames selection)
         {
             Status = Resources.Loading;
 
@@ -66,7 +66,7 @@ namespace 틳
             }
         }
 
-        internal void 틷()
+        internal void SetMailAttributes()
         {
             foreach (RecipientProfile recipient in recipients)
             {
@@ -518,7 +518,7 @@ namespace 틳
 
 
 
-        internal async Task 틝(bool finalSync = false)
+        internal async Task CommitChanges(bool finalSync = false)
         {
             bool startSync = GetStartSyncOnCommit();
             RecipientProfile firstRecipient = recipients[0];
@@ -571,7 +571,7 @@ namespace 틳
             }, null);
         }
 
-        internal void 튰()
+        internal void Release()
         {
             Settings.Default.TokenChanged -= GraphToken_Changed;
             Microsoft365.Default.StatusChanged -= Microsoft365_StatusChanged;

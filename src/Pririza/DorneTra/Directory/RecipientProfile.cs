@@ -20,7 +20,7 @@ namespace Pririza.DorneTra.Directory
 
         internal LicenseCollection CloudUser => archive;
 
-        internal 팂 Mailbox => litigationHold;
+        internal ExchangeMailbox Mailbox => litigationHold;
 
         /// <summary>
         /// Whether the user's mailbox is being created.

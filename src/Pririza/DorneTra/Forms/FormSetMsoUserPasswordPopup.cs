@@ -5,11 +5,11 @@ using 틳;
 
 namespace Pririza.DorneTra.Forms
 {
-	public class FormSetMsoUserPasswordPopup : Form, 튾
+	public class FormSetMsoUserPasswordPopup : Form, ICustomFormActions
 	{
-		private 튭 users;
+		private UserCollection users;
 
-		private 팂 syncStatus;
+		private ExchangeMailbox syncStatus;
 
 		private global::Pririza.DorneTra.Directory.RecipientProfile firstUser;
 
@@ -29,38 +29,38 @@ namespace Pririza.DorneTra.Forms
 
 		private LinkLabel linkLabelInfo;
 
-		public FormSetMsoUserPasswordPopup(튭 users)
+		public FormSetMsoUserPasswordPopup(UserCollection users)
 		{
 			InitializeComponent();
-			튤.SetDefaultBackColor(this);
-			base.Text = ((users.튟() != 1) ? a.hz.틎튳() : (a.hz.틎틏() + users[0].FullName));
+			UiHelper.SetDefaultBackColor(this);
+			base.Text = ((users.GetCount() != 1) ? a.hz.틎튳() : (a.hz.틎틏() + users[0].FullName));
 			this.users = users;
-			syncStatus = users.틆();
+			syncStatus = users.GetMailbox();
 			firstUser = users[0];
-			bool flag = users.튟() == 1;
-			for (int i = 0; i < users.튟(); i++)
+			bool flag = users.GetCount() == 1;
+			for (int i = 0; i < users.GetCount(); i++)
 			{
-				if (!((튘)users[i]).튉() && !((튘)users[i]).튰())
+				if (!((ArchiveAttributes)users[i]).GetProvisionArchive() && !((ArchiveAttributes)users[i]).GetDeprovisionArchive())
 				{
-					if (users[i].튊().틕())
+					if (users[i].GetMailbox().GetArchiveEnabled())
 					{
-						((튘)users[i]).틳(users[i].튊().튱().ToByteArray());
-						((튘)users[i]).틝((byte[])null);
-						users[i].팄(users[i].튊().튛());
+						((ArchiveAttributes)users[i]).SetArchiveGuid(users[i].GetMailbox().GetArchiveGuid().ToByteArray());
+						((ArchiveAttributes)users[i]).SetDisabledArchiveGuid((byte[])null);
+						users[i].SetArchiveName(users[i].GetMailbox().GetArchiveName());
 					}
-					else if (users[i].튊().틍())
+					else if (users[i].GetMailbox().IsArchiveDisabled())
 					{
-						((튘)users[i]).틳((byte[])null);
-						((튘)users[i]).틝(users[i].튊().튣().ToByteArray());
-						users[i].팄((string)null);
+						((ArchiveAttributes)users[i]).SetArchiveGuid((byte[])null);
+						((ArchiveAttributes)users[i]).SetDisabledArchiveGuid(users[i].GetMailbox().GetDisabledArchiveGuid().ToByteArray());
+						users[i].SetArchiveName((string)null);
 					}
 				}
 			}
-			if (users.튒())
+			if (users.AllArchivesEnabled())
 			{
 				checkBoxPasswordSync.Checked = true;
 			}
-			else if (users.틃())
+			else if (users.AnyArchiveEnabled())
 			{
 				checkBoxPasswordSync.CheckState = CheckState.Indeterminate;
 				checkBoxPasswordSync.Checked = true;
@@ -69,10 +69,10 @@ namespace Pririza.DorneTra.Forms
 			{
 				checkBoxPasswordSync.Checked = false;
 			}
-			if (flag && syncStatus.틕())
+			if (flag && syncStatus.GetArchiveEnabled())
 			{
-				progressBarSync.Value = (int)syncStatus.틃().Value;
-				labelStatusText.Text = syncStatus.틚();
+				progressBarSync.Value = (int)syncStatus.GetQuotaUsedPercent().Value;
+				labelStatusText.Text = syncStatus.GetQuotaUsageText();
 			}
 			else
 			{
@@ -86,11 +86,11 @@ namespace Pririza.DorneTra.Forms
 			{
 				linkLabelInfo.Text = a.hz.틎틦();
 			}
-			else if (((튘)firstUser).튉())
+			else if (((ArchiveAttributes)firstUser).GetProvisionArchive())
 			{
-				if (syncStatus.틕())
+				if (syncStatus.GetArchiveEnabled())
 				{
-					linkLabelInfo.Text = a.hz.틎틓() + syncStatus.튛();
+					linkLabelInfo.Text = a.hz.틎틓() + syncStatus.GetArchiveName();
 				}
 				else
 				{
@@ -98,9 +98,9 @@ namespace Pririza.DorneTra.Forms
 					linkLabelInfo.Links.Add(linkLabelInfo.Text.Length - 3, 3, a.hz.틎틮());
 				}
 			}
-			else if (((튘)firstUser).튰())
+			else if (((ArchiveAttributes)firstUser).GetDeprovisionArchive())
 			{
-				if (syncStatus.틕())
+				if (syncStatus.GetArchiveEnabled())
 				{
 					linkLabelInfo.Text = a.hz.틎팆();
 					linkLabelInfo.Links.Add(linkLabelInfo.Text.Length - 3, 3, a.hz.틎틙());
@@ -125,49 +125,49 @@ namespace Pririza.DorneTra.Forms
 			}
 			if (checkBoxPasswordSync.Checked)
 			{
-				for (int i = 0; i < users.튟(); i++)
+				for (int i = 0; i < users.GetCount(); i++)
 				{
-					if (users[i].튊().틿())
+					if (users[i].GetMailbox().HasArchiveGuid())
 					{
-						((튘)users[i]).틳(users[i].튊().튱().ToByteArray());
+						((ArchiveAttributes)users[i]).SetArchiveGuid(users[i].GetMailbox().GetArchiveGuid().ToByteArray());
 					}
-					else if (users[i].튊().틱())
+					else if (users[i].GetMailbox().HasDisabledArchiveGuid())
 					{
-						((튘)users[i]).틳(users[i].튊().튣().ToByteArray());
+						((ArchiveAttributes)users[i]).SetArchiveGuid(users[i].GetMailbox().GetDisabledArchiveGuid().ToByteArray());
 					}
-					else if (틨.틳(users[i].튩()))
+					else if (MailboxValidation.IsNonEmptyGuid(users[i].GetArchiveGuid()))
 					{
-						((튘)users[i]).틳(users[i].튩());
+						((ArchiveAttributes)users[i]).SetArchiveGuid(users[i].GetArchiveGuid());
 					}
 					else
 					{
-						((튘)users[i]).틳(Guid.NewGuid().ToByteArray());
+						((ArchiveAttributes)users[i]).SetArchiveGuid(Guid.NewGuid().ToByteArray());
 					}
-					if (string.IsNullOrEmpty(users[i].틋()))
+					if (string.IsNullOrEmpty(users[i].GetArchiveName()))
 					{
-						users[i].팄(a.hz.틎틛() + users[i].FullName);
+						users[i].SetArchiveName(a.hz.틎틛() + users[i].FullName);
 					}
-					((튘)users[i]).틝((byte[])null);
+					((ArchiveAttributes)users[i]).SetDisabledArchiveGuid((byte[])null);
 				}
 			}
-			else if (users.틃() && MessageBox.Show(a.hz.틎튏(), a.hz.틎튺(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+			else if (users.AnyArchiveEnabled() && MessageBox.Show(a.hz.틎튏(), a.hz.틎튺(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 			{
-				for (int j = 0; j < users.튟(); j++)
+				for (int j = 0; j < users.GetCount(); j++)
 				{
-					if (users[j].튊().틿())
+					if (users[j].GetMailbox().HasArchiveGuid())
 					{
-						((튘)users[j]).틝(users[j].튊().튱().ToByteArray());
+						((ArchiveAttributes)users[j]).SetDisabledArchiveGuid(users[j].GetMailbox().GetArchiveGuid().ToByteArray());
 					}
-					else if (users[j].튊().틱())
+					else if (users[j].GetMailbox().HasDisabledArchiveGuid())
 					{
-						((튘)users[j]).틝(users[j].튊().튣().ToByteArray());
+						((ArchiveAttributes)users[j]).SetDisabledArchiveGuid(users[j].GetMailbox().GetDisabledArchiveGuid().ToByteArray());
 					}
-					else if (틨.틳(((튘)users[j]).틪()))
+					else if (MailboxValidation.IsNonEmptyGuid(((ArchiveAttributes)users[j]).GetDisabledArchiveGuid()))
 					{
-						((튘)users[j]).틝(((튘)users[j]).틪());
+						((ArchiveAttributes)users[j]).SetDisabledArchiveGuid(((ArchiveAttributes)users[j]).GetDisabledArchiveGuid());
 					}
-					((튘)users[j]).틳((byte[])null);
-					users[j].팄((string)null);
+					((ArchiveAttributes)users[j]).SetArchiveGuid((byte[])null);
+					users[j].SetArchiveName((string)null);
 				}
 			}
 		}
@@ -277,7 +277,7 @@ namespace Pririza.DorneTra.Forms
 			PerformLayout();
 		}
 
-		DialogResult 튾.틳()
+		DialogResult ICustomFormActions.ShowCustomDialog()
 		{
 			return ShowDialog();
 		}

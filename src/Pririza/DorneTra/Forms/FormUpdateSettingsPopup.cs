@@ -44,7 +44,7 @@ namespace Pririza.DorneTra.Forms
 		public FormUpdateSettingsPopup(bool showUpdateSettings)
 		{
 			InitializeComponent();
-			튤.SetDefaultBackColor(this);
+			UiHelper.SetDefaultBackColor(this);
 			showSettings = showUpdateSettings;
 			try
 			{
@@ -87,7 +87,7 @@ namespace Pririza.DorneTra.Forms
 			}
 			catch (Exception e)
 			{
-				튧.틳(a.hz.틦() + e.Message, true);
+				ErrorReporter.Report(a.hz.틦() + e.Message, true);
 			}
 		}
 

@@ -173,7 +173,7 @@ namespace Pririza.DorneTra.Licensing
                             // Server did not respond with value
                             license = new License { Registrant = Resources.TenantNotFoundRegistrant };
                             license.Status = LicenseStatus.TenantNotFound;
-                            튧.틳(Resources.NoResponseMessage, true);
+                            ErrorReporter.Report(Resources.NoResponseMessage, true);
                         }
                     }
                 }
@@ -186,14 +186,14 @@ namespace Pririza.DorneTra.Licensing
                             // Tenant not found
                             license = new License { Registrant = Resources.TenantNotFoundRegistrant };
                             license.Status = LicenseStatus.TenantNotFound;
-                            튧.틳(Resources.TenantNotFoundLogPrefix + ex.Message, true);
+                            ErrorReporter.Report(Resources.TenantNotFoundLogPrefix + ex.Message, true);
                         }
                         else
                         {
                             // Undetermined error
                             license = new License { Registrant = Resources.ErrorRegistrant };
                             license.Status = LicenseStatus.Error;
-                            튧.틳(Resources.ErrorLogPrefix + ex.Message, true);
+                            ErrorReporter.Report(Resources.ErrorLogPrefix + ex.Message, true);
                         }
                     }
                 }
@@ -204,7 +204,7 @@ namespace Pririza.DorneTra.Licensing
                         // Undetermined error
                         license = new License { Registrant = Resources.ErrorRegistrant };
                         license.Status = LicenseStatus.Error;
-                        튧.틳(Resources.ErrorLogPrefix + ex.Message, true);
+                        ErrorReporter.Report(Resources.ErrorLogPrefix + ex.Message, true);
                     }
                 }
                 if (Current.UsingCachedData)

@@ -28,7 +28,7 @@ namespace Pririza.DorneTra.Licensing
             }
             catch (Exception e)
             {
-                튧.틳(e, true);
+                ErrorReporter.Report(e, true);
                 return null;
             }
         }

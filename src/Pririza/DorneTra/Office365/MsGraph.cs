@@ -84,7 +84,7 @@ namespace Pririza.DorneTra.Office365
 						{
 							PSObject error = (PSObject)psObjects[0].Members[Encoded.Strings.ErrorMember()].Value;
 
-							튧.틝(Encoded.Strings.ErrorPrefix() + error.Members[Encoded.Strings.CodeMember()]?.Value?.ToString() + Encoded.Strings.MessageSeparator() + error.Members[Encoded.Strings.MessageMember()]?.Value?.ToString());
+							ErrorReporter.LogMessage(Encoded.Strings.ErrorPrefix() + error.Members[Encoded.Strings.CodeMember()]?.Value?.ToString() + Encoded.Strings.MessageSeparator() + error.Members[Encoded.Strings.MessageMember()]?.Value?.ToString());
 							return new Collection<PSObject>();
 						}
 						else
@@ -108,11 +108,11 @@ namespace Pririza.DorneTra.Office365
 						{
 							message = webException.Message;
 						}
-						튧.틳(Encoded.Strings.RequestFailedPrefix() + command + Encoded.Strings.ResponseSeparator() + message, false);
+						ErrorReporter.Report(Encoded.Strings.RequestFailedPrefix() + command + Encoded.Strings.ResponseSeparator() + message, false);
 					}
 				}
 				else
-					튧.틳(Encoded.Strings.ExceptionPrefix() + webException.Message.ToString() + Encoded.Strings.MessageSeparator() + webException.InnerException.Message.ToString(), false);
+					ErrorReporter.Report(Encoded.Strings.ExceptionPrefix() + webException.Message.ToString() + Encoded.Strings.MessageSeparator() + webException.InnerException.Message.ToString(), false);
 			}
 			catch (Exception exception)
 			{
@@ -121,9 +121,9 @@ namespace Pririza.DorneTra.Office365
 				if (
 					coreException != null && coreException.ToString().ToLower()?.IndexOf(Encoded.Strings.ConnectivityErrorText()) >= 0
 					)
-					튧.틳(Encoded.Strings.ConnectivityErrorMessage(), false);
+					ErrorReporter.Report(Encoded.Strings.ConnectivityErrorMessage(), false);
 				else
-					튧.틳(Encoded.Strings.ExceptionPrefix() + exception.Message, false);
+					ErrorReporter.Report(Encoded.Strings.ExceptionPrefix() + exception.Message, false);
 			}
 
 			return new Collection<PSObject>(); // request failed
@@ -144,7 +144,7 @@ namespace Pririza.DorneTra.Office365
 			catch (Exception exception)
 			{
 				if (command.IndexOf(Encoded.Strings.VersionCommandText()) <= 0 || exception.InnerException.Message.IndexOf(Encoded.Strings.VersionErrorText()) <= 0)
-					튧.틳(Encoded.Strings.RequestErrorPrefix() + exception.Message, false);
+					ErrorReporter.Report(Encoded.Strings.RequestErrorPrefix() + exception.Message, false);
 			}
 
 			return null;

@@ -52,7 +52,7 @@ namespace Pririza.DorneTra.Operation_Pages
                 _syncServer = Settings.Default.SyncServer;
                 _officeLocation = Settings.Default.CloudVersion;
 
-                튤.SetDefaultBackColor(this);
+                UiHelper.SetDefaultBackColor(this);
 
                 // Set databinding controls
                 txtLogLocation.DataBindings.Add("Text", Settings.Default, "SyncServer", false, DataSourceUpdateMode.OnPropertyChanged);
@@ -96,7 +96,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }  
         }
 
@@ -398,7 +398,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                튧.틝("Set up of offline program registry keys: " + ex.Message);
+                ErrorReporter.LogMessage("Set up of offline program registry keys: " + ex.Message);
             }
         }
 
@@ -451,7 +451,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 
@@ -472,7 +472,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             catch (Exception ex)
             {
-                튧.틳(ex, false);
+                ErrorReporter.Report(ex, false);
             }
         }
 

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using GroupList = 틳.튺;
-using IDataPanel = 틳.팄;
+using GroupList = 틳.GroupSelection;
+using IDataPanel = 틳.IDataPanel;
 using IGroupEditor = DorneTra.Groups.IGroupDialog;
-using EntriesDialog = 틳.튊;
-using ItemEditDialog = 틳.틯;
+using EntriesDialog = 틳.CustomAttributesDialog;
+using ItemEditDialog = 틳.EmailAddressesDialog;
 
 namespace Pririza.DorneTra.UI
 {
@@ -54,7 +54,7 @@ namespace Pririza.DorneTra.UI
         {
             if (Groups.GetCount() == 1)
             {
-                labelName.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0).틳(), Strings.DisplayNameMember());
+                labelName.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0).GetGroupDetails(), Strings.DisplayNameMember());
                 textPrimary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.PrimaryFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
                 textSecondary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.SecondaryFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
                 buttonEditItem.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
@@ -106,7 +106,7 @@ namespace Pririza.DorneTra.UI
             }
             catch (System.Exception ex)
             {
-                global::틳.튧.틳(ex, false);
+                global::틳.ErrorReporter.Report(ex, false);
             }
         }
 
@@ -116,16 +116,16 @@ namespace Pririza.DorneTra.UI
             {
                 using (EntriesDialog dialog = new EntriesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1))
                 {
-                    dialog.틳(Groups.GetEntries());
+                    dialog.SetCustomAttributes(Groups.GetEntries());
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        Groups.SetEntries(dialog.틳());
+                        Groups.SetEntries(dialog.GetCustomAttributes());
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                global::틳.튧.틳(ex, false);
+                global::틳.ErrorReporter.Report(ex, false);
             }
         }
 
@@ -137,14 +137,14 @@ namespace Pririza.DorneTra.UI
                 {
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        Groups.GetItem(0).틳(dialog.틳());
-                        Groups.GetItem(0).TargetAddress = dialog.틝();
+                        Groups.GetItem(0).SetEmailAddresses(dialog.GetEmailAddresses());
+                        Groups.GetItem(0).TargetAddress = dialog.GetTargetAddress();
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                global::틳.튧.틳(ex, false);
+                global::틳.ErrorReporter.Report(ex, false);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Pririza.DorneTra.UI
             }
             catch (System.Exception ex)
             {
-                global::틳.튧.틳(ex, false);
+                global::틳.ErrorReporter.Report(ex, false);
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pririza.DorneTra.UI
         public Office365ExpirationForm(bool showExpirationSettings)
         {
             this.InitializeComponent();
-            global::틳.튤.SetDefaultBackColor(this);
+            global::틳.UiHelper.SetDefaultBackColor(this);
 
             this.showSettings = showExpirationSettings;
 
@@ -538,7 +538,7 @@ namespace Pririza.DorneTra.UI
             }
             catch (Exception ex)
             {
-                global::틳.튧.틳(Strings.ExpirationErrorPrefix() + ex.Message, true);
+                global::틳.ErrorReporter.Report(Strings.ExpirationErrorPrefix() + ex.Message, true);
             }
         }
 
