@@ -2,7 +2,7 @@ namespace DorneTra
 {
     using System.Windows.Forms;
     using Helpers;
-    using MailboxPermissionCollection = global::DorneTra.Core.CalendarAceCollection;
+    using Core;
 
     internal partial class CalendarPermissionProperties
     {
@@ -29,11 +29,11 @@ namespace DorneTra
         private Label lblSharingPermission;
         private ComboBox cmbSharingPermissionType;
         [System.ComponentModel.Bindable(true)]
-        internal MailboxPermissionCollection calPermCollectionX
+        internal CalendarAceCollection calPermCollectionX
         {
             get
             {
-                return (MailboxPermissionCollection)dataGridView1.DataSource;
+                return (CalendarAceCollection)dataGridView1.DataSource;
             }
             set
             {

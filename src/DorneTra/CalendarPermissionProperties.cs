@@ -6,11 +6,8 @@ namespace DorneTra
     using System.Windows.Forms;
     using Exchange365;
     using Helpers;
-    using ICustomFormActions = global::틳.ICustomFormActions;
-    using MailboxPermission = global::DorneTra.Core.CalendarAce;
-    using MailboxPermissionCollection = global::DorneTra.Core.CalendarAceCollection;
-    using CalendarPermissionType = global::틳.AccessRightList;
-    using SharingPermissionFlagsType = global::틳.SharingPermissionFlagList;
+    using Core;
+    using global::틳;
 
     /// <summary>
     /// This form allows a user to set the Calendar permissions for selected mailboxes.
@@ -31,17 +28,17 @@ namespace DorneTra
             this.Text = selectedMailboxX.Count() == 1 ? (Globalization.mbxCalendarPermissions + selectedMailboxX[0].FullName) : Globalization.mbxCalendarPermissionsMultiple;
 
             this.mailbox = selectedMailboxX.GetMailboxDetails();
-            this.calPermCollectionX = new MailboxPermissionCollection(this.mailbox.CalendarPermissions);
+            this.calPermCollectionX = new CalendarAceCollection(this.mailbox.CalendarPermissions);
 
             // edit combobox
-            cmbCalendarPermissionType.DataSource = new CalendarPermissionType(true);
+            cmbCalendarPermissionType.DataSource = new AccessRightList(true);
             cmbCalendarPermissionType.DisplayMember = "Value";
 
             cmbCalendarPermissionType.SelectedItem = null;
             cmbCalendarPermissionType.DropDownStyle = ComboBoxStyle.DropDownList;
 
             // edit combobox
-            cmbSharingPermissionType.DataSource = new SharingPermissionFlagsType(true);
+            cmbSharingPermissionType.DataSource = new SharingPermissionFlagList(true);
             cmbSharingPermissionType.DisplayMember = "Value";
 
             cmbSharingPermissionType.SelectedItem = null;
@@ -92,7 +89,7 @@ namespace DorneTra
                 }
             }
 
-            cmbCalendarPermissionType.DataSource = new CalendarPermissionType(showCalendarPermissionsX);
+            cmbCalendarPermissionType.DataSource = new AccessRightList(showCalendarPermissionsX);
             cmbCalendarPermissionType.SelectedItem = null;
 
             cmbSharingPermissionType.SelectedItem = null;
@@ -126,7 +123,7 @@ namespace DorneTra
 
             foreach (DataGridViewRow row in dataGridView1.SelectedRows)
             {
-                this.calPermCollectionX[row.Index].AccessRights = CalendarPermissionType.values.First(item => item.Value.ToLower() == selectedX).Key;
+                this.calPermCollectionX[row.Index].AccessRights = AccessRightList.values.First(item => item.Value.ToLower() == selectedX).Key;
                 calPermCollectionX.ResetItem(row.Index);
             }
 
@@ -155,7 +152,7 @@ namespace DorneTra
             {
                 if (calPermCollectionX[row.Index].AccessRights.ToLower() == Globalization.cal011)
                 {
-                    calPermCollectionX[row.Index].SharingPermissionFlags = SharingPermissionFlagsType.settings.First(item => item.Value.ToLower() == selectedX).Key;
+                    calPermCollectionX[row.Index].SharingPermissionFlags = SharingPermissionFlagList.settings.First(item => item.Value.ToLower() == selectedX).Key;
                 }
             }
         }
@@ -173,7 +170,7 @@ namespace DorneTra
                     var match = from match1X in this.calPermCollectionX where match1X.DisplayName.ToLower() == item.DisplayName.ToLower() select match1X;
                     if (match.Count() == 0)
                     {
-                        this.calPermCollectionX.Add(new MailboxPermission(item.DisplayName, item.PrimarySmtpAddress, Globalization.cal010, null));
+                        this.calPermCollectionX.Add(new CalendarAce(item.DisplayName, item.PrimarySmtpAddress, Globalization.cal010, null));
 
                         // highlight new added entry
                         this.dataGridView1.ClearSelection();
@@ -202,7 +199,7 @@ namespace DorneTra
         /// </summary>
         public void UpdateDataSource()
         {
-            this.mailbox.CalendarPermissions = (MailboxPermissionCollection)dataGridView1.DataSource;
+            this.mailbox.CalendarPermissions = (CalendarAceCollection)dataGridView1.DataSource;
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System.Management.Automation;
 using System.Threading;
 using System.Threading.Tasks;
 using Pririza.DorneTra.Directory;
-using MailboxPermission = DorneTra.Core.CalendarAce;
+using DorneTra.Core;
 
 namespace 틳
 {
@@ -38,15 +38,15 @@ namespace 틳
 
         internal string ArchiveName => System.Linq.Enumerable.FirstOrDefault(Values(mailbox?.Members["ArchiveName"]?.Value));
 
-        internal MailboxPermission[] FullAccessPermissions { get; set; }
+        internal CalendarAce[] FullAccessPermissions { get; set; }
 
-        internal MailboxPermission[] SendAsPermissions { get; set; }
+        internal CalendarAce[] SendAsPermissions { get; set; }
 
-        internal MailboxPermission[] SendOnBehalfPermissions { get; set; }
+        internal CalendarAce[] SendOnBehalfPermissions { get; set; }
 
         internal DorneTra.Core.CalendarAceCollection CalendarPermissions { get; set; } = new DorneTra.Core.CalendarAceCollection();
 
-        internal MailboxPermission[] ContactsPermissions { get; set; }
+        internal CalendarAce[] ContactsPermissions { get; set; }
 
         async Task ExchangeObject.Load(PSObject data)
         {

@@ -7,7 +7,7 @@ using System.Management.Automation;
 using System.Threading.Tasks;
 using DorneTra.Shared.PowershellObjects;
 using Pririza.DorneTra.Directory;
-using MailboxPermission = DorneTra.Core.CalendarAce;
+using DorneTra.Core;
 
 namespace DorneTra.Exchange365
 {
@@ -99,7 +99,7 @@ namespace 틳
         private static readonly string[] quotaKeys = { "IssueWarningQuota", "ProhibitSendQuota", "ProhibitSendReceiveQuota" };
 
         private readonly Dictionary<string, DelegateRecipient[]> delegates = new Dictionary<string, DelegateRecipient[]>();
-        private MailboxPermission[] calendarPermissions;
+        private CalendarAce[] calendarPermissions;
         private string calendarFolder;
         private long totalItemSize;
 
@@ -140,7 +140,7 @@ namespace 틳
             {
                 calendarFolder = Identity + ":\\" + (folder.Members["Name"]?.Value ?? "Calendar");
                 calendarPermissions = (await ExchangeOnline.GetMailboxFolderPermissionsAsync(calendarFolder)).Select(Ace).ToArray();
-                CalendarPermissions = calendarPermissions.Select(a => new MailboxPermission(a)).ToArray();
+                CalendarPermissions = calendarPermissions.Select(a => new CalendarAce(a)).ToArray();
             }
 
             PSObject statistics = await ExchangeOnline.GetMailboxStatisticsAsync(identity);
@@ -405,31 +405,31 @@ namespace 틳
 
         private async Task CommitCalendarPermissions()
         {
-            foreach (MailboxPermission ace in calendarPermissions.Where(o => !CalendarPermissions.Any(a => SameUser(a, o))))
+            foreach (CalendarAce ace in calendarPermissions.Where(o => !CalendarPermissions.Any(a => SameUser(a, o))))
                 await ExchangeOnline.InvokeFolderPermissionCommandAsync("Remove-MailboxFolderPermission", calendarFolder, AceUser(ace));
-            foreach (MailboxPermission ace in CalendarPermissions)
+            foreach (CalendarAce ace in CalendarPermissions)
             {
-                MailboxPermission original = calendarPermissions.FirstOrDefault(o => SameUser(ace, o));
+                CalendarAce original = calendarPermissions.FirstOrDefault(o => SameUser(ace, o));
                 if (original == null)
                     await ExchangeOnline.InvokeFolderPermissionCommandAsync("Add-MailboxFolderPermission", calendarFolder, AceUser(ace), ace.AccessRights, ace.SharingPermissionFlags);
                 else if (original.AccessRights != ace.AccessRights || original.SharingPermissionFlags != ace.SharingPermissionFlags)
                     await ExchangeOnline.InvokeFolderPermissionCommandAsync("Set-MailboxFolderPermission", calendarFolder, AceUser(ace), ace.AccessRights, ace.SharingPermissionFlags);
             }
-            calendarPermissions = CalendarPermissions.Select(a => new MailboxPermission(a)).ToArray();
+            calendarPermissions = CalendarPermissions.Select(a => new CalendarAce(a)).ToArray();
         }
 
-        private static string Signature(IEnumerable<MailboxPermission> aces) => string.Join("|", aces.Select(a => AceUser(a) + ";" + a.AccessRights + ";" + a.SharingPermissionFlags));
+        private static string Signature(IEnumerable<CalendarAce> aces) => string.Join("|", aces.Select(a => AceUser(a) + ";" + a.AccessRights + ";" + a.SharingPermissionFlags));
 
-        private static bool SameUser(MailboxPermission a, MailboxPermission b) => string.Equals(AceUser(a), AceUser(b), StringComparison.OrdinalIgnoreCase);
+        private static bool SameUser(CalendarAce a, CalendarAce b) => string.Equals(AceUser(a), AceUser(b), StringComparison.OrdinalIgnoreCase);
 
-        private static string AceUser(MailboxPermission ace) => string.IsNullOrEmpty(ace.RecipientPrincipal) ? ace.DisplayName : ace.RecipientPrincipal;
+        private static string AceUser(CalendarAce ace) => string.IsNullOrEmpty(ace.RecipientPrincipal) ? ace.DisplayName : ace.RecipientPrincipal;
 
-        private static MailboxPermission Ace(PSObject permission)
+        private static CalendarAce Ace(PSObject permission)
         {
             PSObject user = permission.Members["User"]?.Value as PSObject;
             string name = user?.Members["DisplayName"]?.Value?.ToString() ?? permission.Members["User"]?.Value?.ToString();
             string address = user?.Members["RecipientPrincipal"]?.Value?.ToString();
-            return new MailboxPermission(name, address, Values(permission.Members["AccessRights"]?.Value).FirstOrDefault(), permission.Members["SharingPermissionFlags"]?.Value?.ToString());
+            return new CalendarAce(name, address, Values(permission.Members["AccessRights"]?.Value).FirstOrDefault(), permission.Members["SharingPermissionFlags"]?.Value?.ToString());
         }
 
         // The members a mailbox ends with: the chosen list, or in each mailbox on its own the chosen additions and removals.

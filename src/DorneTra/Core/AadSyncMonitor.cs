@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using Pririza.DorneTra.Utils;
 using 틳;
-using Ui = Pririza.DorneTra.Properties;
+using Pririza.DorneTra.Properties;
 
 namespace DorneTra.Core
 {
@@ -65,7 +65,7 @@ namespace DorneTra.Core
             {
                 Error = null;
 
-                var serverName = Ui.Settings.Default.SyncServer;
+                var serverName = Settings.Default.SyncServer;
                 if (String.IsNullOrEmpty(serverName))
                 {
                     Error = "Connector server name not specified";
@@ -94,7 +94,7 @@ namespace DorneTra.Core
                 var error = await AdSyncConnector.Available();
                 if (error != null)
                 {
-                    Error = error + " for " + Ui.Settings.Default.SyncServer;
+                    Error = error + " for " + Settings.Default.SyncServer;
                     return false;
                 }
 

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DorneTra.Localization;
 using 틳;
-using GroupSelection = 틳.GroupSelection;
-using MemberListEditor = 틳.MemberListEditor;
 
 namespace DorneTra.Groups
 {

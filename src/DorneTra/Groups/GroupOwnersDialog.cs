@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using DorneTra.Localization;
 using 틳;
-using GroupSelection = 틳.GroupSelection;
-using MemberListEditor = 틳.MemberListEditor;
 
 namespace DorneTra.Groups
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using 틳;
-using DirectoryMember = 틳.DirectoryMember;
 
 namespace DorneTra.Groups
 {

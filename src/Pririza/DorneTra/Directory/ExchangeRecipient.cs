@@ -9,11 +9,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DorneTraSnapIn;
-using ThumbnailPhoto = DorneTra.Mailbox.RecipientPhoto;
-using Archive = Licensing.LicenseCollection;
-using LitigationHold = 틳.ExchangeMailbox;
-using globalData = DorneTra.MicrosoftGraph.Organization;
-using Tenant = Pririza.DorneTra.Licensing.License;
+using DorneTra.Mailbox;
+using DorneTra.MicrosoftGraph;
+using Licensing;
+using License = Pririza.DorneTra.Licensing.License;
+using 틳;
 
 namespace Pririza.DorneTra.Directory
 {
@@ -86,12 +86,12 @@ namespace Pririza.DorneTra.Directory
         /// <summary>
         /// Provides access to thumbnail photo properties and methods
         /// </summary>
-        public ThumbnailPhoto Photo
+        public RecipientPhoto Photo
         {
             get { return _photo; }
             private set { _photo = value; }
         }
-        private ThumbnailPhoto _photo;
+        private RecipientPhoto _photo;
 
         public string ObjectId
         {
@@ -103,22 +103,22 @@ namespace Pririza.DorneTra.Directory
         /// <summary>
         /// Provides access to archive properties and methods
         /// </summary>
-        internal Archive archive
+        internal LicenseCollection archive
         {
             get { return _archive; }
             private set { _archive = value; }
         }
-        private Archive _archive;
+        private LicenseCollection _archive;
 
         /// <summary>
         /// Provides access to litigation hold properties and methods
         /// </summary>
-        internal LitigationHold litigationHold
+        internal ExchangeMailbox litigationHold
         {
             get { return _litigationHold; }
             private set { _litigationHold = value; }
         }
-        private LitigationHold _litigationHold;
+        private ExchangeMailbox _litigationHold;
 
         /// <summary>
         /// Stores original Exchange properties of existing Mailbox or Recipient
@@ -178,11 +178,11 @@ namespace Pririza.DorneTra.Directory
             this.synchronizationContext = synchronizationContext;
 
             if (hasPhotoModule)
-                Photo = new ThumbnailPhoto(UserPrincipalName, synchronizationContext);
+                Photo = new RecipientPhoto(UserPrincipalName, synchronizationContext);
 
-            archive = new Archive(UserPrincipalName, synchronizationContext);
+            archive = new LicenseCollection(UserPrincipalName, synchronizationContext);
 
-            litigationHold = new LitigationHold(UserPrincipalName, synchronizationContext, pro);
+            litigationHold = new ExchangeMailbox(UserPrincipalName, synchronizationContext, pro);
             litigationHold.DataLoaded += LitigationHold_DataLoaded;
             archive.DataLoaded += LitigationHold_DataLoaded;
 
@@ -260,7 +260,7 @@ namespace Pririza.DorneTra.Directory
                                 creationRequests.Remove(UserPrincipalName);
                             }
 
-                            psObject = Online.GetMailboxByIdentity(result?.Members[globalData._identity]?.Value.ToString()).Result;
+                            psObject = Online.GetMailboxByIdentity(result?.Members[Organization._identity]?.Value.ToString()).Result;
                             getMailbox(psObject);
                         }
                         else if (mailboxType == MailObject.room || mailboxType == MailObject.equipment || mailboxType == MailObject.shared)
@@ -284,7 +284,7 @@ namespace Pririza.DorneTra.Directory
                             // Wait until the new mailbox is visible in Exchange Online
                             while (result != null && psObject == null && !disposed)
                             {
-                                psObject = Online.GetMailboxByIdentity(result.Members[globalData._externalDirectoryObjectId].Value.ToString()).Result;
+                                psObject = Online.GetMailboxByIdentity(result.Members[Organization._externalDirectoryObjectId].Value.ToString()).Result;
                                 await Task.Delay(500);
                             }
 
@@ -330,7 +330,7 @@ namespace Pririza.DorneTra.Directory
         {
             try
             {
-                Tenant.Verify(globalData.GetTenant().Result, true);
+                License.Verify(Organization.GetTenant().Result, true);
 
                 // Wait for creation requests to be completed before returning any data
                 if (UserPrincipalName != null && creationRequests.TryGetValue(UserPrincipalName, out Task creation))
@@ -338,10 +338,10 @@ namespace Pririza.DorneTra.Directory
 
                 mailboxExists = psObject != null;
 
-                userPrincipalNameAligned = UserPrincipalName != null && UserPrincipalName.Split('@').Length == 2 ? globalData.GetVerifiedDomainNames().Result.Any(checkEmailDomain) : false;
+                userPrincipalNameAligned = UserPrincipalName != null && UserPrincipalName.Split('@').Length == 2 ? Organization.GetVerifiedDomainNames().Result.Any(checkEmailDomain) : false;
 
-                extensionAttribute14 = (string)psObject?.Members[globalData._attribute14]?.Value;
-                ObjectId = exchangeData == null ? null : psObject?.Members[globalData._objectGUIDInvariant].Value.ToString();
+                extensionAttribute14 = (string)psObject?.Members[Organization._attribute14]?.Value;
+                ObjectId = exchangeData == null ? null : psObject?.Members[Organization._objectGUIDInvariant].Value.ToString();
 
                 IList<object> repairDisabled = (IList<object>)psObject?.Members["assignedLicenses"].Value;
                 IList<object> folderNames = (IList<object>)psObject?.Members["licenseAssignmentStates"].Value;
@@ -425,7 +425,7 @@ namespace Pririza.DorneTra.Directory
                 if (Photo != null)
                     await Photo.CommitChanges();
 
-                bool typeChanged = litigationHold.Property<string>(LitigationHold.TypeKey) != null;
+                bool typeChanged = litigationHold.Property<string>(ExchangeMailbox.TypeKey) != null;
                 await litigationHold.CommitChanges();
                 if (typeChanged)
                 {
@@ -543,33 +543,33 @@ namespace Pririza.DorneTra.Directory
         private async Task loadExchangeData()
         {
             if (Photo != null)
-                Photo.InitializePhoto(psObject?.Members[globalData._objectGUIDInvariant]?.Value.ToString());
+                Photo.InitializePhoto(psObject?.Members[Organization._objectGUIDInvariant]?.Value.ToString());
 
             await getMailbox(psObject);
         }
 
         private async Task loadRecipient()
         {
-            PSObject recipient = await Recipients.GetRecipient(psObject?.Members[globalData._objectGUIDInvariant].Value.ToString());
+            PSObject recipient = await Recipients.GetRecipient(psObject?.Members[Organization._objectGUIDInvariant].Value.ToString());
             PSObject mailbox = null;
 
-            if (recipient != null && (string)recipient.Members[globalData._recipientType].Value != MailObject.user)
+            if (recipient != null && (string)recipient.Members[Organization._recipientType].Value != MailObject.user)
             {
                 ExchangeEnabled = true;
                 OnPropertyChanged(Property.Exchange);
 
-                if ((string)recipient.Members[globalData._recipientType].Value == MailObject.userMailbox)
+                if ((string)recipient.Members[Organization._recipientType].Value == MailObject.userMailbox)
                 {
-                    if ((string)recipient.Members[globalData._recipientTypeDetails].Value == MailObject.roomMailbox)
+                    if ((string)recipient.Members[Organization._recipientTypeDetails].Value == MailObject.roomMailbox)
                     {
                         isRoomMailbox = true;
                         OnPropertyChanged(Property.isRoomMailbox);
                     }
 
-                    Guid exchangeGuid = (Guid)recipient.Members[globalData._exchangeGuid].Value;
+                    Guid exchangeGuid = (Guid)recipient.Members[Organization._exchangeGuid].Value;
                     mailbox = await Recipients.GetMailbox(exchangeGuid.ToString());
                 }
-                else if ((string)recipient.Members[globalData._recipientType].Value == MailObject.mailUser)
+                else if ((string)recipient.Members[Organization._recipientType].Value == MailObject.mailUser)
                 {
                     Type = MailObject.mailUserType;
                     OnPropertyChanged(Property.Type);
@@ -642,7 +642,7 @@ namespace Pririza.DorneTra.Directory
         /// </summary>
         internal static async Task<Tuple<ProxyAddressCollection, string>> GetEmailAddresses(ProxyAddressCollection addresses, bool allDomains, ExchangeRecipient user)
         {
-            List<string> domainNames = globalData.GetVerifiedDomainNames().Result;
+            List<string> domainNames = Organization.GetVerifiedDomainNames().Result;
 
             ProxyAddressCollection result = addresses;
             string primary = null;

@@ -11,11 +11,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Pririza.DorneTra.Directory;
-using CloudUser = Licensing.LicenseCollection;
-using ExchangeMailbox = 틳.ExchangeMailbox;
-using MailboxPermission = DorneTra.Core.CalendarAce;
-using Microsoft365 = DorneTra.Core.AadSyncMonitor;
-using ChangedUsersDialog = DorneTra.ConfirmPrompt;
+using Licensing;
+using DorneTra;
+using DorneTra.Core;
 
 namespace 틳
 {
@@ -51,7 +49,7 @@ namespace 틳
                 recipient.Mailbox.DataLoaded += Mailbox_DataLoaded;
             }
 
-            Microsoft365.Default.StatusChanged += Microsoft365_StatusChanged;
+            AadSyncMonitor.Default.StatusChanged += Microsoft365_StatusChanged;
 
         }
 
@@ -316,7 +314,7 @@ namespace 틳
             }
         }
 
-        internal CloudUser CloudUser
+        internal LicenseCollection CloudUser
         {
             get;
             private set;
@@ -355,7 +353,7 @@ namespace 틳
             private set;
         }
 
-        internal MailboxPermission[] FullAccessPermissions
+        internal CalendarAce[] FullAccessPermissions
         {
             get
             {
@@ -367,7 +365,7 @@ namespace 틳
             }
         }
 
-        internal MailboxPermission[] SendAsPermissions
+        internal CalendarAce[] SendAsPermissions
         {
             get
             {
@@ -379,7 +377,7 @@ namespace 틳
             }
         }
 
-        internal MailboxPermission[] SendOnBehalfPermissions
+        internal CalendarAce[] SendOnBehalfPermissions
         {
             get
             {
@@ -391,7 +389,7 @@ namespace 틳
             }
         }
 
-        internal MailboxPermission[] CalendarPermissions
+        internal CalendarAce[] CalendarPermissions
         {
             get
             {
@@ -403,7 +401,7 @@ namespace 틳
             }
         }
 
-        internal MailboxPermission[] ContactsPermissions
+        internal CalendarAce[] ContactsPermissions
         {
             get
             {
@@ -447,7 +445,7 @@ namespace 틳
             }
         }
 
-        public bool IsDirSyncEnabled => Microsoft365.Default.Ready;
+        public bool IsDirSyncEnabled => AadSyncMonitor.Default.Ready;
 
         public bool StartSyncOnCommit
         {
@@ -466,7 +464,7 @@ namespace 틳
             }
         }
 
-        public string DirSyncText => Microsoft365.Default.IsSyncRunning == true ? Resources.MicrosoftSyncing : Resources.MicrosoftSynchronize;
+        public string DirSyncText => AadSyncMonitor.Default.IsSyncRunning == true ? Resources.MicrosoftSyncing : Resources.MicrosoftSynchronize;
 
         public RecipientProfile this[int index] => recipients[index];
 
@@ -493,7 +491,7 @@ namespace 틳
 
                 if (ignoreChangesSyncOnCommit != Resources.AlwaysValue && ignoreChangesSyncOnCommit != Resources.NeverValue)
                 {
-                    using (ChangedUsersDialog changedUsersDialog = new ChangedUsersDialog())
+                    using (ConfirmPrompt changedUsersDialog = new ConfirmPrompt())
                     {
                         startSyncOnCommit = changedUsersDialog.ShowDialog() == DialogResult.Yes;
                         if (changedUsersDialog.IsOptionChecked())
@@ -534,16 +532,16 @@ namespace 틳
 
             await firstRecipient.CommitChanges(startSync);
 
-            if (startSyncOnCommit && Microsoft365.Default.Ready)
+            if (startSyncOnCommit && AadSyncMonitor.Default.Ready)
             {
                 startSyncOnCommit = false;
                 if (finalSync)
                 {
-                    Microsoft365.Default.FinalSync();
+                    AadSyncMonitor.Default.FinalSync();
                 }
                 else
                 {
-                    Microsoft365.Default.StartAADCSync();
+                    AadSyncMonitor.Default.StartAADCSync();
                 }
             }
 
@@ -574,7 +572,7 @@ namespace 틳
         internal void Release()
         {
             Settings.Default.TokenChanged -= GraphToken_Changed;
-            Microsoft365.Default.StatusChanged -= Microsoft365_StatusChanged;
+            AadSyncMonitor.Default.StatusChanged -= Microsoft365_StatusChanged;
             foreach (RecipientProfile recipient in recipients)
             {
                 recipient.Dispose();

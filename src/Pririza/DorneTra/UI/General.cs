@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using GroupList = 틳.GroupSelection;
-using IDataPanel = 틳.IDataPanel;
-using IGroupEditor = DorneTra.Groups.IGroupDialog;
-using EntriesDialog = 틳.CustomAttributesDialog;
-using ItemEditDialog = 틳.EmailAddressesDialog;
+using DorneTra.Groups;
+using 틳;
 
 namespace Pririza.DorneTra.UI
 {
     public class Panel_Groups : System.Windows.Forms.UserControl, IDataPanel
     {
-        private GroupList groups;
+        private GroupSelection groups;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.PictureBox pictureRefresh;
         private System.Windows.Forms.CheckBox checkOptionOne;
@@ -44,7 +41,7 @@ namespace Pririza.DorneTra.UI
             this.InitializeComponent();
         }
 
-        public GroupList Groups
+        public GroupSelection Groups
         {
             get { return this.groups; }
             set { this.groups = value; }
@@ -114,7 +111,7 @@ namespace Pririza.DorneTra.UI
         {
             try
             {
-                using (EntriesDialog dialog = new EntriesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1))
+                using (CustomAttributesDialog dialog = new CustomAttributesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1))
                 {
                     dialog.SetCustomAttributes(Groups.GetEntries());
                     if (dialog.ShowDialog() == DialogResult.OK)
@@ -133,7 +130,7 @@ namespace Pririza.DorneTra.UI
         {
             try
             {
-                using (ItemEditDialog dialog = new ItemEditDialog(Groups.GetItem(0)))
+                using (EmailAddressesDialog dialog = new EmailAddressesDialog(Groups.GetItem(0)))
                 {
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
@@ -176,11 +173,11 @@ namespace Pririza.DorneTra.UI
             this.ShowEditor(this.CreateThirdEditor);
         }
 
-        private void ShowEditor(System.Func<IGroupEditor> createEditor)
+        private void ShowEditor(System.Func<IGroupDialog> createEditor)
         {
             try
             {
-                IGroupEditor editor = createEditor.Invoke();
+                IGroupDialog editor = createEditor.Invoke();
                 if (editor.ShowModal() == DialogResult.OK)
                 {
                     editor.UpdateDataSource();
@@ -440,17 +437,17 @@ namespace Pririza.DorneTra.UI
 
         }
 
-        private IGroupEditor CreateFirstEditor()
+        private IGroupDialog CreateFirstEditor()
         {
             return new global::DorneTra.Groups.DeliveryManagementDialog(Groups);
         }
 
-        private IGroupEditor CreateSecondEditor()
+        private IGroupDialog CreateSecondEditor()
         {
             return new global::DorneTra.Groups.GroupManagersDialog(Groups);
         }
 
-        private IGroupEditor CreateThirdEditor()
+        private IGroupDialog CreateThirdEditor()
         {
             return new global::DorneTra.Groups.GroupOwnersDialog(Groups);
         }
