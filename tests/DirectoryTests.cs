@@ -175,7 +175,7 @@ namespace DorneTra.Tests
         {
             new User(Entry("Adele Vance")) { msExchRemoteRecipientType = 4, msExchArchiveGUID = null, msExchArchiveName = null }.CommitDirectoryChanges();
             var user = new RecipientProfile(Entry("Adele Vance"), new SynchronizationContext(), false, false);
-            Assert.True(SpinWait.SpinUntil(() => user.CloudUser.IsLoaded && user.Mailbox.IsLoaded, 20000));
+            Assert.True(SpinWait.SpinUntil(() => user.Licenses.IsLoaded && user.Mailbox.IsLoaded, 20000));
             user.AssignLicense = "O365_BUSINESS_PREMIUM";
             using (var dialogs = new Dialogs())
             {

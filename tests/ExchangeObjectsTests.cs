@@ -40,7 +40,7 @@ namespace DorneTra.Tests
             Assert.True(edited.Equals(read));
             edited.AllowOutsideWorkHours = true;
             edited.MaximumDurationInHoursText = "2";
-            edited.BookingPerms = DorneTra.Shared.Text.English.RESOURCE_DELEGATES;
+            edited.BookingPerms = DorneTra.Shared.Text.English.ACCEPT_ALL_AUTOMATICALLY;
 
             Assert.False(read.Equals(edited));
             Assert.Equal(new[] { "ScheduleOnlyDuringWorkHours", "MaximumDurationInMinutes", "AllBookInPolicy", "AllRequestInPolicy" },

@@ -78,7 +78,7 @@ namespace DorneTra.Tests
             for (int i = 0; i < names.Length; i++)
             {
                 RecipientProfile user = users[i];
-                Assert.True(SpinWait.SpinUntil(() => user.CloudUser.IsLoaded && user.Mailbox.IsLoaded, 20000));
+                Assert.True(SpinWait.SpinUntil(() => user.Licenses.IsLoaded && user.Mailbox.IsLoaded, 20000));
             }
             Thread.Sleep(300);
             return users;
@@ -322,7 +322,7 @@ namespace DorneTra.Tests
             lynne.Properties["c"].Value = "DK";
             lynne.Properties["extensionAttribute15"].Value = "EUR";
             lynne.CommitChanges();
-            Select("Lynne Robbins").Execute("User");
+            Select("Lynne Robbins").CreateMailboxes("User");
             Assert.True(SpinWait.SpinUntil(() => users[0].IsSynchronized, 20000));
             Assert.Equal("EUR", Mailbox("lynne@contoso.com").Members["MailboxRegion"].Value);
         }

@@ -162,14 +162,14 @@ namespace DorneTra.Tests
                 ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
                 SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
                 var users = new UserCollection(new 틳.DsObjectNames(DsObjectNames.Of("Alex Wilber")));
-                Assert.True(SpinWait.SpinUntil(() => users[0].CloudUser.IsLoaded && users[0].Mailbox.IsLoaded, 20000));
+                Assert.True(SpinWait.SpinUntil(() => users[0].Licenses.IsLoaded && users[0].Mailbox.IsLoaded, 20000));
 
                 // A new kind of mailbox asks whether to update the e-mail addresses; the kept answer is not asked again.
                 using (var dialogs = new Dialogs(DialogResult.Yes, form => ((CheckBox)form.Controls["optionCheckBox"]).Checked = true))
                 {
-                    Ui.Run(() => users.Execute("Shared"));
+                    Ui.Run(() => users.CreateMailboxes("Shared"));
                     Assert.Equal("Always", Settings.Default.AutoUpdateProxyAddresses);
-                    Ui.Run(() => users.Execute("Shared"));
+                    Ui.Run(() => users.CreateMailboxes("Shared"));
                     users.Release();
                     Assert.Equal(new[] { "Update e-mail addresses of changed users" }, dialogs.Shown);
                 }

@@ -79,7 +79,7 @@ namespace DorneTra.Tests
             for (int i = 0; i < names.Length; i++)
             {
                 RecipientProfile user = users[i];
-                Assert.True(SpinWait.SpinUntil(() => user.CloudUser.IsLoaded && (user.Photo == null || user.Photo.IsLoaded), 20000));
+                Assert.True(SpinWait.SpinUntil(() => user.Licenses.IsLoaded && (user.Photo == null || user.Photo.IsLoaded), 20000));
             }
             Thread.Sleep(300);
             return users;
@@ -163,8 +163,8 @@ namespace DorneTra.Tests
 
             Click(page, Node(page, "ENTERPRISEPACK", "TEAMS1"));
             Click(page, Node(page, "EMS"));
-            Assert.True(users[0].CloudUser["ENTERPRISEPACK"]["TEAMS1"].Enabled);
-            Assert.False(users[0].CloudUser["EMS"].Enabled);
+            Assert.True(users[0].Licenses["ENTERPRISEPACK"]["TEAMS1"].Enabled);
+            Assert.False(users[0].Licenses["EMS"].Enabled);
             Assert.True(SpinWait.SpinUntil(() => changed, 5000));
 
             Commit();
@@ -181,14 +181,14 @@ namespace DorneTra.Tests
             using (new Dialogs(DialogResult.OK, form => Assert.Equal("New license for Adele Vance", form.Text)))
                 Ui.Run(() => Find<Button>(page, "buttonNewLicense").PerformClick());
             Assert.Equal("O365_BUSINESS_PREMIUM", users[0].AssignLicense);
-            Assert.True(users[0].CloudUser["O365_BUSINESS_PREMIUM"]["EXCHANGE_S_STANDARD"].Enabled);
+            Assert.True(users[0].Licenses["O365_BUSINESS_PREMIUM"]["EXCHANGE_S_STANDARD"].Enabled);
             // The services tree is rebuilt from the licences after each dialog and after the commit.
             Assert.True(Node(page, "O365_BUSINESS_PREMIUM", "EXCHANGE_S_STANDARD").Checked);
             string units = Node(page, "O365_BUSINESS_PREMIUM").Text;
 
             using (new Dialogs(DialogResult.OK, form => ((CheckedListBox)form.Controls[0]).SetItemChecked(0, false)))
                 Ui.Run(() => Find<Button>(page, "buttonLicense").PerformClick());
-            Assert.False(users[0].CloudUser["EMS"].Enabled);
+            Assert.False(users[0].Licenses["EMS"].Enabled);
             Assert.False(Node(page, "EMS").Checked);
 
             Commit();
@@ -265,8 +265,8 @@ namespace DorneTra.Tests
             Assert.NotEqual(SystemColors.GrayText, Node(page, "ENTERPRISEPACK").ForeColor);
 
             Click(page, Node(page, "ENTERPRISEPACK", "TEAMS1"));
-            Assert.True(users[1].CloudUser["EMS"].Enabled);
-            Assert.True(users[1].CloudUser["ENTERPRISEPACK"]["TEAMS1"].Enabled);
+            Assert.True(users[1].Licenses["EMS"].Enabled);
+            Assert.True(users[1].Licenses["ENTERPRISEPACK"]["TEAMS1"].Enabled);
 
             Commit();
             Assert.Equal(new[] { SkuId("ENTERPRISEPACK"), SkuId("EMS") }, Assigned("alex@contoso.com").Select(l => (string)l.Members["skuId"].Value).OrderBy(s => s));

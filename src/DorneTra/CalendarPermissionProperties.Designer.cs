@@ -29,7 +29,7 @@ namespace DorneTra
         private Label lblSharingPermission;
         private ComboBox cmbSharingPermissionType;
         [System.ComponentModel.Bindable(true)]
-        internal CalendarAceCollection calPermCollectionX
+        internal CalendarAceCollection CalendarPermissions
         {
             get
             {
@@ -40,7 +40,7 @@ namespace DorneTra
                 dataGridView1.DataSource = value;
             }
         }
-        global::틳.MailRecipientSearchDialog addPersonFromADFormX = new global::틳.MailRecipientSearchDialog(true);
+        global::틳.MailRecipientSearchDialog addPersonFromADForm = new global::틳.MailRecipientSearchDialog(true);
         #endregion Bound DataGridView
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace DorneTra
             // 
             this.colDisplayName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             this.colDisplayName.DataPropertyName = DefaultStrings.txtColDisplayNameDataPropertyName;
-            this.colDisplayName.HeaderText = Globalization.cal003;
+            this.colDisplayName.HeaderText = Globalization.nameColumnHeader;
             this.colDisplayName.MinimumWidth = 8;
             this.colDisplayName.Name = DefaultStrings.txtColDisplayNameDataPropertyName;
             this.colDisplayName.ReadOnly = true;
@@ -105,7 +105,7 @@ namespace DorneTra
             // 
             this.colEmailAddresses.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             this.colEmailAddresses.DataPropertyName = DefaultStrings.txtColEmailAddressesDataPropertyName;
-            this.colEmailAddresses.HeaderText = Globalization.cal004;
+            this.colEmailAddresses.HeaderText = Globalization.emailColumnHeader;
             this.colEmailAddresses.MinimumWidth = 8;
             this.colEmailAddresses.Name = DefaultStrings.txtColEmailAddresses;
             this.colEmailAddresses.ReadOnly = true;
@@ -162,7 +162,7 @@ namespace DorneTra
             this.lblCalendarProperties.Name = DefaultStrings.txtLblCalendarProperties;
             this.lblCalendarProperties.Size = new System.Drawing.Size(89, 13);
             this.lblCalendarProperties.TabIndex = 72;
-            this.lblCalendarProperties.Text = Globalization.cm021;
+            this.lblCalendarProperties.Text = Globalization.permissionLabel;
             // 
             // cmbCalendarPermissionType
             // 
@@ -214,7 +214,7 @@ namespace DorneTra
             this.MinimizeBox = false;
             this.Name = DefaultStrings.txtEditCalendarPermission;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = Globalization.cm022;
+            this.Text = Globalization.calendarPermissionsTitle;
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

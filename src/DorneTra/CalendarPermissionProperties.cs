@@ -17,18 +17,18 @@ namespace DorneTra
         /// <summary>
         /// Initializes a new instance of the CalendarPermissionProperties class.
         /// </summary>
-        /// <param name="selectedMailboxX">The selected mailboxes.</param>
-        public CalendarPermissionProperties(IFormMailbox selectedMailboxX)
+        /// <param name="selectedMailboxes">The selected mailboxes.</param>
+        public CalendarPermissionProperties(IFormMailbox selectedMailboxes)
         {
             this.InitializeComponent();
             this.dataGridView1.AutoGenerateColumns = false;
 
             global::틳.UiHelper.SetDefaultBackColor(this);
 
-            this.Text = selectedMailboxX.Count() == 1 ? (Globalization.mbxCalendarPermissions + selectedMailboxX[0].FullName) : Globalization.mbxCalendarPermissionsMultiple;
+            this.Text = selectedMailboxes.Count() == 1 ? (Globalization.mbxCalendarPermissions + selectedMailboxes[0].FullName) : Globalization.mbxCalendarPermissionsMultiple;
 
-            this.mailbox = selectedMailboxX.GetMailboxDetails();
-            this.calPermCollectionX = new CalendarAceCollection(this.mailbox.CalendarPermissions);
+            this.mailbox = selectedMailboxes.GetMailboxDetails();
+            this.CalendarPermissions = new CalendarAceCollection(this.mailbox.CalendarPermissions);
 
             // edit combobox
             cmbCalendarPermissionType.DataSource = new AccessRightList(true);
@@ -44,13 +44,13 @@ namespace DorneTra
             cmbSharingPermissionType.SelectedItem = null;
             cmbSharingPermissionType.DropDownStyle = ComboBoxStyle.DropDownList;
 
-            this.addPersonFromADFormX.isDelegateSearch = true;
+            this.addPersonFromADForm.isDelegateSearch = true;
 
             // Grid events
             this.dataGridView1.SelectionChanged += new EventHandler(this.dataGridView1_SelectionChanged);
 
             // Combobox events
-            this.cmbCalendarPermissionType.DropDownClosed += new EventHandler(this.cmbSelectedPermissionX_DropDownClosed);
+            this.cmbCalendarPermissionType.DropDownClosed += new EventHandler(this.cmbCalendarPermissionType_DropDownClosed);
             this.cmbSharingPermissionType.DropDownClosed += new EventHandler(this.cmbSharingPermissionType_DropDownClosed);
         }
 
@@ -60,48 +60,48 @@ namespace DorneTra
 
         private void dataGridView1_SelectionChanged(object sender, EventArgs e)
         {
-            this.Calculateitems();
+            this.UpdateEditControls();
         }
         #endregion Grid's Events
 
         #region Calculate selected item
-        private void Calculateitems()
+        private void UpdateEditControls()
         {
-            bool showCalendarPermissionsX = true;
-            bool showSharingSettings = true;
+            bool includeNone = true;
+            bool canRemove = true;
             bool showSharingPermissionType = true;
 
             foreach (DataGridViewRow row in dataGridView1.SelectedRows)
             {
-                if (this.calPermCollectionX[row.Index].DisplayName.ToLower() == Globalization.losDefault || this.calPermCollectionX[row.Index].DisplayName.ToLower() == Globalization.losAnonymous)
+                if (this.CalendarPermissions[row.Index].DisplayName.ToLower() == Globalization.losDefault || this.CalendarPermissions[row.Index].DisplayName.ToLower() == Globalization.losAnonymous)
                 {
-                    showSharingSettings = false;
+                    canRemove = false;
                 }
                 else
                 {
-                    showCalendarPermissionsX = false;
+                    includeNone = false;
                 }
 
                 // The Sharing Permissions only apply to a single calendar permission level
-                if (this.calPermCollectionX[row.Index].AccessRights.ToLower() != Globalization.cal011)
+                if (this.CalendarPermissions[row.Index].AccessRights.ToLower() != Globalization.editorAccessRight)
                 {
                     showSharingPermissionType = false;
                 }
             }
 
-            cmbCalendarPermissionType.DataSource = new AccessRightList(showCalendarPermissionsX);
+            cmbCalendarPermissionType.DataSource = new AccessRightList(includeNone);
             cmbCalendarPermissionType.SelectedItem = null;
 
             cmbSharingPermissionType.SelectedItem = null;
             cmbSharingPermissionType.Enabled = showSharingPermissionType;
             lblSharingPermission.Enabled = showSharingPermissionType;
 
-            this.btnRemove.Enabled = showSharingSettings;
+            this.btnRemove.Enabled = canRemove;
 
             // edit controls
             if (dataGridView1.SelectedRows.Count == 1)
             {
-                var calendarResult = this.calPermCollectionX[dataGridView1.SelectedRows[0].Index];
+                var calendarResult = this.CalendarPermissions[dataGridView1.SelectedRows[0].Index];
 
                 // calendar permission
                 cmbCalendarPermissionType.SelectedIndex = cmbCalendarPermissionType.FindStringExact(calendarResult.AccessRightsFriendlyName);
@@ -113,7 +113,7 @@ namespace DorneTra
         #endregion Calculate selected item
 
         #region Combobox events
-        private void cmbSelectedPermissionX_DropDownClosed(object sender, System.EventArgs e)
+        private void cmbCalendarPermissionType_DropDownClosed(object sender, System.EventArgs e)
         {
             string selectedX = cmbCalendarPermissionType.SelectedItem?.ToString().ToLower();
             if (selectedX == null)
@@ -123,11 +123,11 @@ namespace DorneTra
 
             foreach (DataGridViewRow row in dataGridView1.SelectedRows)
             {
-                this.calPermCollectionX[row.Index].AccessRights = AccessRightList.values.First(item => item.Value.ToLower() == selectedX).Key;
-                calPermCollectionX.ResetItem(row.Index);
+                this.CalendarPermissions[row.Index].AccessRights = AccessRightList.values.First(item => item.Value.ToLower() == selectedX).Key;
+                CalendarPermissions.ResetItem(row.Index);
             }
 
-            if (selectedX == Globalization.cal011)
+            if (selectedX == Globalization.editorAccessRight)
             {
                 cmbSharingPermissionType.Enabled = true;
                 lblSharingPermission.Enabled = true;
@@ -150,9 +150,9 @@ namespace DorneTra
 
             foreach (DataGridViewRow row in dataGridView1.SelectedRows)
             {
-                if (calPermCollectionX[row.Index].AccessRights.ToLower() == Globalization.cal011)
+                if (CalendarPermissions[row.Index].AccessRights.ToLower() == Globalization.editorAccessRight)
                 {
-                    calPermCollectionX[row.Index].SharingPermissionFlags = SharingPermissionFlagList.settings.First(item => item.Value.ToLower() == selectedX).Key;
+                    CalendarPermissions[row.Index].SharingPermissionFlags = SharingPermissionFlagList.settings.First(item => item.Value.ToLower() == selectedX).Key;
                 }
             }
         }
@@ -162,15 +162,15 @@ namespace DorneTra
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            if (addPersonFromADFormX.ShowDialog() == DialogResult.OK)
+            if (addPersonFromADForm.ShowDialog() == DialogResult.OK)
             {
-                foreach (var item in addPersonFromADFormX.GetSelectedRecipients())
+                foreach (var item in addPersonFromADForm.GetSelectedRecipients())
                 {
                     // check if already in collection
-                    var match = from match1X in this.calPermCollectionX where match1X.DisplayName.ToLower() == item.DisplayName.ToLower() select match1X;
+                    var match = from match1X in this.CalendarPermissions where match1X.DisplayName.ToLower() == item.DisplayName.ToLower() select match1X;
                     if (match.Count() == 0)
                     {
-                        this.calPermCollectionX.Add(new CalendarAce(item.DisplayName, item.PrimarySmtpAddress, Globalization.cal010, null));
+                        this.CalendarPermissions.Add(new CalendarAce(item.DisplayName, item.PrimarySmtpAddress, Globalization.reviewerAccessRight, null));
 
                         // highlight new added entry
                         this.dataGridView1.ClearSelection();

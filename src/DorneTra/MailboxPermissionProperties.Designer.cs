@@ -133,7 +133,7 @@ namespace DorneTra
             this.lblUnlimGoal.Name = DefaultStrings.txtLblUnlimGoal;
             this.lblUnlimGoal.Size = new System.Drawing.Size(22, 13);
             this.lblUnlimGoal.TabIndex = 16;
-            this.lblUnlimGoal.Text = Globalization.lblUnlimited;
+            this.lblUnlimGoal.Text = Globalization.lblGigabytes;
             // 
             // messageGoalX
             // 
@@ -142,7 +142,7 @@ namespace DorneTra
             this.messageGoalX.Size = new System.Drawing.Size(78, 20);
             this.messageGoalX.TabIndex = 4;
             this.messageGoalX.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.messageGoalX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.messageSizeX_KeyPress);
+            this.messageGoalX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.quotaTextBox_KeyPress);
             // 
             // lblSendGoal
             // 
@@ -151,7 +151,7 @@ namespace DorneTra
             this.lblSendGoal.Name = DefaultStrings.txtLblSendGoal;
             this.lblSendGoal.Size = new System.Drawing.Size(22, 13);
             this.lblSendGoal.TabIndex = 19;
-            this.lblSendGoal.Text = Globalization.lblUnlimited;
+            this.lblSendGoal.Text = Globalization.lblGigabytes;
             // 
             // messageWarnX
             // 
@@ -160,7 +160,7 @@ namespace DorneTra
             this.messageWarnX.Size = new System.Drawing.Size(78, 20);
             this.messageWarnX.TabIndex = 3;
             this.messageWarnX.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.messageWarnX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.messageSizeX_KeyPress);
+            this.messageWarnX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.quotaTextBox_KeyPress);
             // 
             // lblWarn
             // 
@@ -169,7 +169,7 @@ namespace DorneTra
             this.lblWarn.Name = DefaultStrings.txtLblWarn;
             this.lblWarn.Size = new System.Drawing.Size(22, 13);
             this.lblWarn.TabIndex = 13;
-            this.lblWarn.Text = Globalization.lblUnlimited;
+            this.lblWarn.Text = Globalization.lblGigabytes;
             // 
             // messageMaxX
             // 
@@ -178,7 +178,7 @@ namespace DorneTra
             this.messageMaxX.Size = new System.Drawing.Size(78, 20);
             this.messageMaxX.TabIndex = 2;
             this.messageMaxX.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.messageMaxX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.messageSizeX_KeyPress);
+            this.messageMaxX.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.quotaTextBox_KeyPress);
             // 
             // lblMax
             // 
@@ -250,9 +250,9 @@ namespace DorneTra
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = DefaultStrings.txtEditMailboxPermission;
+            this.Name = DefaultStrings.txtEditMailboxQuotas;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = Globalization.cm003;
+            this.Text = Globalization.mailboxQuotasTitle;
             this.grpPeriod.ResumeLayout(false);
             this.grpPeriod.PerformLayout();
             this.ResumeLayout(false);

@@ -16,8 +16,8 @@ namespace DorneTra
         /// <summary>
         /// Initializes a new instance of the MailboxPermissionProperties class.
         /// </summary>
-        /// <param name="mailboxesX">The mailboxes to configure (or just one).</param>
-        public MailboxPermissionProperties(IFormMailbox mailboxesX)
+        /// <param name="mailboxes">The mailboxes to configure (or just one).</param>
+        public MailboxPermissionProperties(IFormMailbox mailboxes)
         {
             this.InitializeComponent();
 
@@ -27,10 +27,10 @@ namespace DorneTra
             this.textboxes = (from control in this.Controls.OfType<TextBox>() orderby control.TabIndex select control).ToArray();
 
             // Set Window caption
-            this.Text = mailboxesX.Count() == 1 ? (Globalization.mbxProperties + mailboxesX[0].FullName) : Globalization.mbxPropertiesMultiple;
+            this.Text = mailboxes.Count() == 1 ? (Globalization.mbxProperties + mailboxes[0].FullName) : Globalization.mbxPropertiesMultiple;
 
-            this.mailbox = mailboxesX.GetMailboxDetails();
-            this.singleMailbox = mailboxesX.Count() == 1;
+            this.mailbox = mailboxes.GetMailboxDetails();
+            this.singleMailbox = mailboxes.Count() == 1;
 
             if (this.singleMailbox)
             {
@@ -81,17 +81,17 @@ namespace DorneTra
         }
 
         // Only allow digits and a single decimal separator
-        private void messageSizeX_KeyPress(object sender, KeyPressEventArgs args)
+        private void quotaTextBox_KeyPress(object sender, KeyPressEventArgs args)
         {
-            char decimalX = char.Parse(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+            char decimalSeparator = char.Parse(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 
-            if ((!char.IsControl(args.KeyChar)) && (!char.IsDigit(args.KeyChar)) && (args.KeyChar != decimalX))
+            if ((!char.IsControl(args.KeyChar)) && (!char.IsDigit(args.KeyChar)) && (args.KeyChar != decimalSeparator))
             {
                 args.Handled = true;
             }
 
             // only one decimal separator is allowed
-            if ((args.KeyChar == decimalX) && ((sender as TextBox).Text.IndexOf(decimalX) > -1))
+            if ((args.KeyChar == decimalSeparator) && ((sender as TextBox).Text.IndexOf(decimalSeparator) > -1))
             {
                 args.Handled = true;
             }
@@ -113,17 +113,17 @@ namespace DorneTra
             {
                 try
                 {
-                    float maxX = float.Parse(messageMaxX.Text);
-                    float warnX = float.Parse(messageWarnX.Text);
-                    float goalX = float.Parse(messageGoalX.Text);
+                    float issueWarningQuota = float.Parse(messageMaxX.Text);
+                    float prohibitSendQuota = float.Parse(messageWarnX.Text);
+                    float prohibitSendReceiveQuota = float.Parse(messageGoalX.Text);
 
-                    mailbox.SetIssueWarningQuota(maxX);
-                    mailbox.SetProhibitSendQuota(warnX);
-                    mailbox.SetProhibitSendReceiveQuota(goalX);
+                    mailbox.SetIssueWarningQuota(issueWarningQuota);
+                    mailbox.SetProhibitSendQuota(prohibitSendQuota);
+                    mailbox.SetProhibitSendReceiveQuota(prohibitSendReceiveQuota);
                 }
                 catch (Exception)
                 {
-                    global::틳.ErrorReporter.Report(Globalization.om029, false);
+                    global::틳.ErrorReporter.Report(Globalization.invalidQuotaMessage, false);
                 }
             }
         }

@@ -234,9 +234,9 @@ namespace DorneTraSnapIn
       }
     }
 
-    protected string GetStringSid(string sid)
+    protected string GetStringSid(string propertyName)
     {
-      return 틳.SystemHelper.GetSidString(GetValue<byte[]>(sid));
+      return 틳.SystemHelper.GetSidString(GetValue<byte[]>(propertyName));
     }
 
     protected virtual void OnPropertyChanged(string propertyName)

@@ -53,13 +53,13 @@ namespace Licensing
             set { LicenseCollection.subscribedSkus = value; }
         }
 
-        internal LicenseCollection(string e, SynchronizationContext x) : base(e, x)
+        internal LicenseCollection(string identity, SynchronizationContext context) : base(identity, context)
         {
         }
 
-        internal async Task LoadAsync(IList<object> licenses, IList<object> states, string user)
+        internal async Task LoadAsync(IList<object> licenses, IList<object> states, string userId)
         {
-            this.UserId = user;
+            this.UserId = userId;
             this.AssignedLicenses = licenses;
             this.AssignmentStates = states;
             object obj = LicenseCollection.skuLock;
@@ -97,19 +97,19 @@ namespace Licensing
 
         private void ApplyAssignedLicenses()
         {
-            foreach (object current in this.AssignedLicenses)
+            foreach (object assignedLicense in this.AssignedLicenses)
             {
-                string skuId = this.GetValue<string>(current, Strings.SkuIdMember());
+                string skuId = this.GetValue<string>(assignedLicense, Strings.SkuIdMember());
                 License license = this.items.SingleOrDefault(l => l.SkuId == skuId);
                 if (license != null)
                 {
                     license.EnabledOnServer = true;
                     license.Enabled = true;
-                    foreach (object current2 in this.AssignmentStates)
+                    foreach (object assignmentState in this.AssignmentStates)
                     {
-                        string text = this.GetValue<string>(current2, Strings.AssignmentSourceMember());
-                        string sku = this.GetValue<string>(current2, Strings.SkuIdMember());
-                        bool flag2 = !string.IsNullOrEmpty(text) && sku == license.SkuId && text != this.UserId;
+                        string assigningGroupId = this.GetValue<string>(assignmentState, Strings.AssignmentSourceMember());
+                        string sku = this.GetValue<string>(assignmentState, Strings.SkuIdMember());
+                        bool flag2 = !string.IsNullOrEmpty(assigningGroupId) && sku == license.SkuId && assigningGroupId != this.UserId;
                         if (flag2)
                         {
                             license.AssignedByGroup = true;
@@ -120,23 +120,23 @@ namespace Licensing
             }
         }
 
-        private void EnablePlans(License e)
+        private void EnablePlans(License license)
         {
-            foreach (object current in this.AssignedLicenses)
+            foreach (object assignedLicense in this.AssignedLicenses)
             {
-                bool flag = this.GetValue<string>(current, Strings.SkuIdMember()) == e.SkuId;
+                bool flag = this.GetValue<string>(assignedLicense, Strings.SkuIdMember()) == license.SkuId;
                 if (flag)
                 {
-                    List<string> list = (from o in (object[])this.GetValue(current, Strings.DisabledPlansMember())
+                    List<string> disabledPlanIds = (from o in (object[])this.GetValue(assignedLicense, Strings.DisabledPlansMember())
                                          select o.ToString()).ToList<string>();
-                    IEnumerable<ServicePlan> enumerable = from p in this[e.PartNumber]
+                    IEnumerable<ServicePlan> enumerable = from p in this[license.PartNumber]
                                                           select p;
                     using (IEnumerator<ServicePlan> enumerator2 = enumerable.GetEnumerator())
                     {
                         while (enumerator2.MoveNext())
                         {
                             ServicePlan plan = enumerator2.Current;
-                            bool flag2 = !list.Contains(plan.Id);
+                            bool flag2 = !disabledPlanIds.Contains(plan.Id);
                             if (flag2)
                             {
                                 plan.EnabledOnServer = true;
@@ -149,33 +149,33 @@ namespace Licensing
             }
         }
 
-        internal async Task SaveAsync(string e)
+        internal async Task SaveAsync(string usageLocation)
         {
             bool flag = this.HasChanges;
             if (flag)
             {
-                bool flag2 = !string.IsNullOrEmpty(e);
+                bool flag2 = !string.IsNullOrEmpty(usageLocation);
                 if (flag2)
                 {
-                    await OnlineService.SetUsageLocation(this.UserId, e);
+                    await OnlineService.SetUsageLocation(this.UserId, usageLocation);
                 }
                 IEnumerable<AssignedLicense> toEnable = from l in this
                                                         where l.Enabled && l.IsChanged
                                                         select new AssignedLicense(l.SkuId, l.DisabledPlans);
-                object[] array = new object[toEnable.Count<AssignedLicense>()];
-                int num = 0;
+                object[] addLicenses = new object[toEnable.Count<AssignedLicense>()];
+                int index = 0;
                 foreach (AssignedLicense assigned in toEnable)
                 {
                     Dictionary<string, object> dictionary = new Dictionary<string, object>();
                     dictionary.Add(Strings.SkuIdKey(), assigned.SkuId);
                     dictionary.Add(Strings.DisabledPlansKey(), assigned.DisabledPlans);
-                    array[num] = dictionary;
-                    num++;
+                    addLicenses[index] = dictionary;
+                    index++;
                 }
                 string[] toDisable = (from l in this
                                       where !l.Enabled && l.EnabledOnServer
                                       select l.SkuId).ToArray<string>();
-                await OnlineService.AssignLicenses(this.UserId, array, toDisable);
+                await OnlineService.AssignLicenses(this.UserId, addLicenses, toDisable);
                 foreach (License license in this)
                 {
                     bool flag3 = license.Enabled && !license.EnabledOnServer;
@@ -203,9 +203,9 @@ namespace Licensing
             }
         }
 
-        internal void CopyFrom(LicenseCollection e)
+        internal void CopyFrom(LicenseCollection source)
         {
-            foreach (License license in e)
+            foreach (License license in source)
             {
                 this[license.PartNumber].Enabled = license.Enabled;
                 foreach (ServicePlan plan in license)
@@ -215,16 +215,16 @@ namespace Licensing
             }
         }
 
-        private void Plan_HasExchangeChanged(object e, EventArgs x)
+        private void Plan_HasExchangeChanged(object sender, EventArgs args)
         {
             this.OnPropertyChanged(Strings.HasExchangePropertyName());
         }
 
-        internal License this[string e]
+        internal License this[string partNumber]
         {
             get
             {
-                return this.SingleOrDefault(l => l.PartNumber == e);
+                return this.SingleOrDefault(l => l.PartNumber == partNumber);
             }
         }
 
@@ -238,51 +238,51 @@ namespace Licensing
             return this.items.GetEnumerator();
         }
 
-        private T GetValue<T>(object e, string x)
+        private T GetValue<T>(object item, string memberName)
         {
-            return (T)this.GetValue(e, x);
+            return (T)this.GetValue(item, memberName);
         }
 
-        private object GetValue(object e, string x)
+        private object GetValue(object item, string memberName)
         {
-            bool flag = e.GetType().Name == Strings.PSObjectTypeName();
+            bool flag = item.GetType().Name == Strings.PSObjectTypeName();
             object result;
             if (flag)
             {
-                result = ((PSObject)e).Members[x].Value;
+                result = ((PSObject)item).Members[memberName].Value;
             }
             else
             {
-                result = e.GetType().GetProperty(x).GetValue(e, null);
+                result = item.GetType().GetProperty(memberName).GetValue(item, null);
             }
             return result;
         }
 
-        private License CreateLicense(PSObject e)
+        private License CreateLicense(PSObject sku)
         {
-            string text = (string)e.Members[Strings.SkuIdMember()].Value;
-            string text2 = (string)e.Members[Strings.PartNumberMember()].Value;
-            IList list = (IList)e.Members[Strings.ServicePlansMember()].Value;
-            List<ServicePlan> list2 = new List<ServicePlan>();
+            string skuId = (string)sku.Members[Strings.SkuIdMember()].Value;
+            string partNumber = (string)sku.Members[Strings.PartNumberMember()].Value;
+            IList servicePlans = (IList)sku.Members[Strings.ServicePlansMember()].Value;
+            List<ServicePlan> plans = new List<ServicePlan>();
             int i = 0;
-            while (i < list.Count)
+            while (i < servicePlans.Count)
             {
-                object obj = list[i];
-                bool flag = this.GetValue<string>(obj, Strings.PlanTargetMember()).ToLower() == Strings.PlanTargetValue();
+                object servicePlan = servicePlans[i];
+                bool flag = this.GetValue<string>(servicePlan, Strings.PlanTargetMember()).ToLower() == Strings.PlanTargetValue();
                 if (flag)
                 {
-                    string id = this.GetValue<string>(obj, Strings.PlanIdMember());
-                    string name = this.GetValue<string>(obj, Strings.PlanNameMember());
-                    string text3 = this.GetValue<string>(obj, Strings.PlanStateMember());
-                    list2.Add(new ServicePlan(id, name, text3));
+                    string id = this.GetValue<string>(servicePlan, Strings.PlanIdMember());
+                    string name = this.GetValue<string>(servicePlan, Strings.PlanNameMember());
+                    string status = this.GetValue<string>(servicePlan, Strings.PlanStateMember());
+                    plans.Add(new ServicePlan(id, name, status));
                 }
                 i++;
             }
-            list2.Sort((a, b) => a.DisplayName.CompareTo(b.DisplayName));
-            int num = this.GetValue<int>(e.Members[Strings.PrepaidUnitsMember()].Value, Strings.PrimaryUnitsMember());
-            int num2 = this.GetValue<int>(e.Members[Strings.PrepaidUnitsMember()].Value, Strings.SecondaryUnitsMember());
-            int consumedUnits = (int)e.Members[Strings.ConsumedUnitsMember()].Value;
-            return new License(text, text2, num, num2, consumedUnits, list2);
+            plans.Sort((a, b) => a.DisplayName.CompareTo(b.DisplayName));
+            int prepaidUnits = this.GetValue<int>(sku.Members[Strings.PrepaidUnitsMember()].Value, Strings.PrimaryUnitsMember());
+            int additionalUnits = this.GetValue<int>(sku.Members[Strings.PrepaidUnitsMember()].Value, Strings.SecondaryUnitsMember());
+            int consumedUnits = (int)sku.Members[Strings.ConsumedUnitsMember()].Value;
+            return new License(skuId, partNumber, prepaidUnits, additionalUnits, consumedUnits, plans);
         }
 
         private static readonly object skuLock = new object();

@@ -22,7 +22,7 @@ namespace Licensing
 
         internal static async Task AssignLicenses(string userId, object[] licenses, string[] removedSkus)
         {
-            await MsGraph.PostItemsAsync("users/" + userId, licenses, removedSkus);
+            await MsGraph.AssignLicensesAsync("users/" + userId, licenses, removedSkus);
         }
     }
 }

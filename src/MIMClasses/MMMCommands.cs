@@ -14,9 +14,9 @@ namespace MIMClasses
             get { return this.cmdletInput; }
             set { this.cmdletInput = value; }
         }
-        public MMMCommand(Command e)
+        public MMMCommand(Command command)
         {
-            CmdletInput = new MMMCmdletInput(e);
+            CmdletInput = new MMMCmdletInput(command);
         }
         public override string ToString()
         {
@@ -39,11 +39,11 @@ namespace MIMClasses
             get { return this.parameters; }
             set { this.parameters = value; }
         }
-        public MMMCmdletInput(Command e)
+        public MMMCmdletInput(Command command)
         {
-            this.CmdletName = e.CommandText;
+            this.CmdletName = command.CommandText;
             this.Parameters = new Dictionary<string, object>();
-            foreach (CommandParameter parameter in e.Parameters)
+            foreach (CommandParameter parameter in command.Parameters)
                 this.Parameters.Add(parameter.Name, parameter.Value);
         }
     }

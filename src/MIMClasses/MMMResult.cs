@@ -28,9 +28,9 @@ namespace MIMClasses
             get { return this.itemMessage; }
             set { this.itemMessage = value; }
         }
-        public MMMResult(string e)
+        public MMMResult(string response)
         {
-            if (string.IsNullOrEmpty(e))
+            if (string.IsNullOrEmpty(response))
             {
                 this.Message = a.hz.틝튓();
             }
@@ -39,7 +39,7 @@ namespace MIMClasses
                 try
                 {
 
-                    this.json = JObject.Parse(e);
+                    this.json = JObject.Parse(response);
                 }
                 catch (Exception)
                 {

@@ -126,7 +126,7 @@ namespace Model
 
         string Pririza.DorneTra.IModule.GetDisplayName() { return this.DisplayName; }
 
-        int Pririza.DorneTra.IModule.GetVersion() { return this.AvailableUnits; }
+        int Pririza.DorneTra.IModule.GetAvailableUnits() { return this.AvailableUnits; }
 
         string Pririza.DorneTra.IModule.GetStatus() { return this.AssignedByGroup ? ", assigned by a group" : string.Empty; }
 

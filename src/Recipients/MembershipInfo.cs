@@ -81,7 +81,7 @@ namespace Recipients
             return this.GetValue<string>(a.hz.트특());
         }
 
-        internal MembershipInfo(string actualProp, System.Threading.SynchronizationContext context, bool updateExchangeItems) : base(actualProp, context)
+        internal MembershipInfo(string identity, System.Threading.SynchronizationContext context, bool updateExchangeItems) : base(identity, context)
         {
             this.updateExchangeItems = updateExchangeItems;
         }

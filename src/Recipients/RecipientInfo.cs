@@ -48,7 +48,7 @@ namespace Recipients
         // List of strings holding properties which are being changed 
         protected List<string> changes = new List<string>();
 
-        internal RecipientInfo(string actualProp, SynchronizationContext context, bool updateExchangeItems) : base(actualProp, context)
+        internal RecipientInfo(string identity, SynchronizationContext context, bool updateExchangeItems) : base(identity, context)
         {
             this.updateExchangeItems = updateExchangeItems;
         }

@@ -28,7 +28,7 @@ namespace 틳
         /// </summary>
         internal LicenseCollection Modules()
         {
-            return CloudUser;
+            return Licenses;
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace 틳
 
         internal IEnumerable<License> AvailableLicenses()
         {
-            return CloudUser;
+            return Licenses;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace 틳
         /// </summary>
         internal void SetLicenses(IEnumerable<string> licenses)
         {
-            foreach (License license in CloudUser)
+            foreach (License license in Licenses)
             {
                 bool enabled = licenses.Contains(license.PartNumber);
                 if (enabled && !license.Enabled)
@@ -68,7 +68,7 @@ namespace 틳
         internal void Replicate()
         {
             for (int i = 1; i < Count; i++)
-                this[i].CloudUser.CopyFrom(CloudUser);
+                this[i].Licenses.CopyFrom(Licenses);
             NotifyDataChanged();
         }
 
@@ -87,7 +87,7 @@ namespace 틳
 
         internal void SetUserType(string type)
         {
-            Execute(type);
+            CreateMailboxes(type);
         }
     }
 }

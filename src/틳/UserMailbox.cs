@@ -50,7 +50,7 @@ namespace 틳
         internal void CreateMailboxes()
         {
             string type = Mailbox.RecipientTypeDetails ?? MailObject.userMailbox;
-            Execute(type.Substring(0, type.Length - "Mailbox".Length));
+            CreateMailboxes(type.Substring(0, type.Length - "Mailbox".Length));
         }
 
         internal DelegateRecipient[] GetFullAccess() => Mailbox.FullAccess;

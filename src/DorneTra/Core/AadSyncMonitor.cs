@@ -184,8 +184,8 @@ namespace DorneTra.Core
         {
             int serverPort = 5985;
             int connectionTimeoutMs = 2500;
-            using var connectTask = new TcpClient();  // here TcpClient(string, Int32) constructor is blocking!
-            var speculativeConnectTask = connectTask.ConnectAsync(serverName, serverPort).ContinueWith(t => t.IsFaulted ? null : connectTask, TaskContinuationOptions.ExecuteSynchronously);
+            using var tcpClient = new TcpClient();  // here TcpClient(string, Int32) constructor is blocking!
+            var speculativeConnectTask = tcpClient.ConnectAsync(serverName, serverPort).ContinueWith(t => t.IsFaulted ? null : tcpClient, TaskContinuationOptions.ExecuteSynchronously);
             var cancelOnTimeoutTask = Task.Delay(connectionTimeoutMs).ContinueWith<TcpClient>(_ => null, TaskContinuationOptions.ExecuteSynchronously);
             var connectWithTimeoutTask = Task.WhenAny(speculativeConnectTask, cancelOnTimeoutTask).Unwrap();
 
@@ -197,14 +197,14 @@ namespace DorneTra.Core
         {
             if (serverName.ToLower() == "localhost" || serverName == Environment.MachineName || serverName == Environment.MachineName + "."+Environment.UserDomainName) { return true; }
 
-            var ipAddress = Dns.GetHostEntry(Dns.GetHostName());
+            var localHostEntry = Dns.GetHostEntry(Dns.GetHostName());
 
-            IPAddress answer;
-            if (IPAddress.TryParse(serverName, out answer))  return ipAddress.AddressList.Any(x => x.Equals(answer));
+            IPAddress serverAddress;
+            if (IPAddress.TryParse(serverName, out serverAddress))  return localHostEntry.AddressList.Any(x => x.Equals(serverAddress));
 
             var syncServer = Dns.GetHostEntry(serverName);
             
-            return ipAddress.AddressList.Any(x =>
+            return localHostEntry.AddressList.Any(x =>
                 syncServer.AddressList.Any(y => x.Equals( y)));
         }
 

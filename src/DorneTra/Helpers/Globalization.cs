@@ -7,13 +7,13 @@ namespace DorneTra.Helpers
         internal const string mbxPropertiesMultiple = "Mailbox quotas - multiple users";
         internal const string mbxCalendarPermissions = "Calendar permissions - ";
         internal const string mbxCalendarPermissionsMultiple = "Calendar permissions - multiple users";
-        internal const string cm003 = "Mailbox quotas";
-        internal const string cm021 = "Permission:";
-        internal const string cm022 = "Calendar permissions";
-        internal const string cal003 = "Name";
-        internal const string cal004 = "E-mail address";
-        internal const string cal010 = "Reviewer";
-        internal const string cal011 = "editor";
+        internal const string mailboxQuotasTitle = "Mailbox quotas";
+        internal const string permissionLabel = "Permission:";
+        internal const string calendarPermissionsTitle = "Calendar permissions";
+        internal const string nameColumnHeader = "Name";
+        internal const string emailColumnHeader = "E-mail address";
+        internal const string reviewerAccessRight = "Reviewer";
+        internal const string editorAccessRight = "editor";
         internal const string losDefault = "default";
         internal const string losAnonymous = "anonymous";
         internal const string cmdOK = "OK";
@@ -26,17 +26,17 @@ namespace DorneTra.Helpers
         internal const string lblMax = "Issue a warning at:";
         internal const string lblSend = "Prohibit sending at:";
         internal const string lblReceive = "Prohibit sending and receiving at:";
-        internal const string lblUnlimited = "GB";
+        internal const string lblGigabytes = "GB";
         internal const string lblDetails = "Mailbox usage:";
         internal const string lblStatus = "";
         internal const string lblSharingPermissionType = "Sharing:";
-        internal const string om029 = "The limits must be numbers of gigabytes.";
+        internal const string invalidQuotaMessage = "The limits must be numbers of gigabytes.";
     }
 
     // The control names of the mailbox quota and calendar permission dialogs.
     internal static class DefaultStrings
     {
-        internal const string txtEditMailboxPermission = "MailboxQuotas";
+        internal const string txtEditMailboxQuotas = "MailboxQuotas";
         internal const string txtEditCalendarPermission = "CalendarPermissions";
         internal const string txtCmdOK = "cmdOK";
         internal const string txtCmdCancel = "cmdCancel";

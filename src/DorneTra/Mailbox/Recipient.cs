@@ -16,8 +16,8 @@ namespace DorneTra.Mailbox
         protected Dictionary<string, object> data = new Dictionary<string, object>();
         protected List<string> changes = new List<string>();
 
-        internal Recipient(string domain, SynchronizationContext context)
-            : base(domain, context) { }
+        internal Recipient(string identity, SynchronizationContext context)
+            : base(identity, context) { }
 
         #region Properties
 
@@ -51,11 +51,11 @@ namespace DorneTra.Mailbox
 
         #region Helper methods
 
-        internal Object Property<Object>([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        internal T Property<T>([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             if(propertyName != null && data.ContainsKey(propertyName))
-                return (Object)data[propertyName];
-            return default(Object);
+                return (T)data[propertyName];
+            return default(T);
         }
 
         internal string[] ArrayListToStringArray(object arrayList)
@@ -111,7 +111,7 @@ namespace DorneTra.Mailbox
     #region ViewModelBase
     public abstract class ViewModelBase : INotifyPropertyChanged
     {
-        internal string Domain { get; private set; }
+        internal string RecipientIdentity { get; private set; }
         protected SynchronizationContext context { get; private set; }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -127,9 +127,9 @@ namespace DorneTra.Mailbox
 
         protected ViewModelBase() { }
 
-        internal ViewModelBase(string domain, SynchronizationContext syncContext)
+        internal ViewModelBase(string identity, SynchronizationContext syncContext)
         {
-            Domain = domain;
+            RecipientIdentity = identity;
             context = syncContext;
         }
         

@@ -16,8 +16,8 @@ namespace DorneTra.Mailbox
         private byte[] photoAsBytes;
         public bool HasChanged { get; private set; }
 
-        internal RecipientPhoto(string domain, SynchronizationContext context)
-            : base(domain, context)
+        internal RecipientPhoto(string identity, SynchronizationContext context)
+            : base(identity, context)
         { }
 
        

@@ -6,8 +6,8 @@ namespace DorneTra.MicrosoftGraph
         internal static Nominator Instance { get; } = new Nominator();
 
         internal string Wildcard => "";
-        internal string DotEscaper => "')";
-        internal string EscapedDot => "'')";
+        internal string QuoteClose => "')";
+        internal string EscapedQuoteClose => "'')";
         internal string UpnIndicator => "@";
         internal string FilterOr => " or ";
 
@@ -21,8 +21,8 @@ namespace DorneTra.MicrosoftGraph
         internal string IdInFilterStart => "id in ('";
         internal string IdInFilterSeparator => "','";
 
-        internal string UserProperties => "$top=100";
-        internal string UserLookupProperties => "$top=999";
+        internal string UserSearchOptions => "$top=100";
+        internal string UserLookupOptions => "$top=999";
 
         internal string UserPrincipalName => "userPrincipalName";
         internal string DisplayName => "displayName";

@@ -17,8 +17,8 @@ namespace DorneTra.MicrosoftGraph
         private static string CompanyAddress;
         private static List<string> VerifiedDomainNames;
 
-        internal const string _objectGUIDInvariant = "id";
-        internal const string _attribute14 = "usageLocation";
+        internal const string _objectId = "id";
+        internal const string _usageLocation = "usageLocation";
         internal const string _identity = "UserPrincipalName";
         internal const string _externalDirectoryObjectId = "ExternalDirectoryObjectId";
         internal const string _recipientType = "RecipientType";

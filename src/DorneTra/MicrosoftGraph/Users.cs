@@ -19,20 +19,20 @@ namespace DorneTra.MicrosoftGraph
             if(string.IsNullOrEmpty(searchTerm))
                 searchTerm = Nominator.Instance.Wildcard;
             else
-                searchTerm = Nominator.Instance.Wildcard + searchTerm.Replace(Nominator.Instance.DotEscaper, Nominator.Instance.EscapedDot) 
+                searchTerm = Nominator.Instance.Wildcard + searchTerm.Replace(Nominator.Instance.QuoteClose, Nominator.Instance.EscapedQuoteClose) 
                                                                      + Nominator.Instance.Wildcard;
 
             try
             {
                 var filter = Nominator.Instance.UserSearchFilterStart + searchTerm
                              + Nominator.Instance.UserSearchFilterMiddle + searchTerm
-                             + Nominator.Instance.DotEscaper;
+                             + Nominator.Instance.QuoteClose;
                 string[] selectedProperties = licensedOnly ? new[]
                     {Nominator.Instance.UserPrincipalName, Nominator.Instance.DisplayName, Nominator.Instance.Id} 
                     : new[]  { Nominator.Instance.UserPrincipalName, Nominator.Instance.DisplayName, Nominator.Instance.AccountEnabled,
                         Nominator.Instance.Id, Nominator.Instance.BlockCredential, Nominator.Instance.OnPremisesLastSyncDateTime,
                         Nominator.Instance.OnPremisesSyncEnabled};
-                var results = await GraphUtil.GetUsers(filter, selectedProperties, Nominator.Instance.UserProperties)
+                var results = await GraphUtil.GetUsers(filter, selectedProperties, Nominator.Instance.UserSearchOptions)
                               ?? new Collection<PSObject>();
 
                 foreach (var pso in results)
@@ -52,7 +52,7 @@ namespace DorneTra.MicrosoftGraph
             if (names == null || names.Length == 0)
                 return new User[0];
 
-            names = names.Select(n => n.Replace(Nominator.Instance.DotEscaper, Nominator.Instance.EscapedDot)).ToArray();
+            names = names.Select(n => n.Replace(Nominator.Instance.QuoteClose, Nominator.Instance.EscapedQuoteClose)).ToArray();
             string[] principalNames = names.Where(n => n.Contains(Nominator.Instance.UpnIndicator)).ToArray();
             string[] displayNames = names.Where(n => !n.Contains(Nominator.Instance.UpnIndicator)).ToArray();
 
@@ -60,19 +60,19 @@ namespace DorneTra.MicrosoftGraph
             if (principalNames.Length != 0)
                 filter = filter + Nominator.Instance.UpnInFilterStart
                                 + string.Join(Nominator.Instance.UpnInFilterSeparator, principalNames)
-                                + Nominator.Instance.DotEscaper;
+                                + Nominator.Instance.QuoteClose;
             if (principalNames.Length != 0 && displayNames.Length != 0)
                 filter += Nominator.Instance.FilterOr;
             if (displayNames.Length != 0)
                 filter = filter + Nominator.Instance.DisplayNameInFilterStart
                                 + string.Join(Nominator.Instance.DisplayNameInFilterSeparator, displayNames)
-                                + Nominator.Instance.DotEscaper;
+                                + Nominator.Instance.QuoteClose;
 
             try
             {
                 string[] selectedProperties = new[] { Nominator.Instance.UserPrincipalName, Nominator.Instance.DisplayName, Nominator.Instance.Id };
 
-                var results = await GraphUtil.GetUsers(filter, selectedProperties, Nominator.Instance.UserLookupProperties)
+                var results = await GraphUtil.GetUsers(filter, selectedProperties, Nominator.Instance.UserLookupOptions)
                               ?? new Collection<PSObject>();
 
                 foreach (var pso in results)
@@ -95,13 +95,13 @@ namespace DorneTra.MicrosoftGraph
 
             string filter = Nominator.Instance.IdInFilterStart
                             + string.Join(Nominator.Instance.IdInFilterSeparator, ids)
-                            + Nominator.Instance.DotEscaper;
+                            + Nominator.Instance.QuoteClose;
 
             try
             {
                 string[] selectedProperties = new[] { Nominator.Instance.UserPrincipalName, Nominator.Instance.DisplayName, Nominator.Instance.Id };
 
-                var results = await GraphUtil.GetUsers(filter, selectedProperties, Nominator.Instance.UserLookupProperties)
+                var results = await GraphUtil.GetUsers(filter, selectedProperties, Nominator.Instance.UserLookupOptions)
                               ?? new Collection<PSObject>();
 
                 foreach (var pso in results)

@@ -27,7 +27,7 @@ namespace Pririza.DorneTra
         // Methods
         //
 
-        public static byte[] MsalCacheGetProtectedData(MsalCacheType Type)
+        public static byte[] MsalCacheGetProtectedData(MsalCacheType cacheType)
         {
             lock (cacheAccessLock)
             {
@@ -35,7 +35,7 @@ namespace Pririza.DorneTra
                 {
                     string CacheSetting = null;
 
-                    switch (Type)
+                    switch (cacheType)
                     {
                         case MsalCacheType.Graph:
                             CacheSetting = Properties.Settings.Default.TokenCacheGraph;
@@ -62,13 +62,13 @@ namespace Pririza.DorneTra
         }
 
 
-        public static void MsalCacheSetProtectedData(byte[] cacheBytes, MsalCacheType Type)
+        public static void MsalCacheSetProtectedData(byte[] cacheBytes, MsalCacheType cacheType)
         {
             lock (cacheAccessLock)
             {
                 try
                 {
-                    switch (Type)
+                    switch (cacheType)
                     {
                         case MsalCacheType.Graph:
                             Properties.Settings.Default.TokenCacheGraph = cacheBytes == null ? null : Convert.ToBase64String(ProtectedData.Protect(cacheBytes, entropy, DataProtectionScope.CurrentUser));

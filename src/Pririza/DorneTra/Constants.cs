@@ -6,8 +6,8 @@ namespace Pririza.DorneTra
         // Sign-in
         //
 
-        public const string _ApplicationName = "14d82eec-204b-4c2f-b7e8-296a70dab67e";
-        public const string _ApplicationExoName = "a0c73c16-a7e3-4564-9a95-2bdf47383716";
+        public const string _ApplicationId = "14d82eec-204b-4c2f-b7e8-296a70dab67e";
+        public const string _ApplicationExoId = "a0c73c16-a7e3-4564-9a95-2bdf47383716";
         public const string _LocalSecretKeyEntropy = "Pririza.DorneTra.TokenCache";
         public const string _ManagerPublicKeyLocation = "Pririza.DorneTra.Resources.Manager.cer";
 
@@ -50,10 +50,10 @@ namespace Pririza.DorneTra
         // User page
         //
 
-        public const string _UIBindPropertyName = "Text";
-        public const string _UIBindPropertyName2 = "SelectedValue";
-        public const string _UIBindPropertyNameName = "DisplayName";
-        public const string _UIBindPropertyNameName2 = "Name";
+        public const string _UIBindPropertyText = "Text";
+        public const string _UIBindPropertySelectedValue = "SelectedValue";
+        public const string _UICultureDisplayMember = "DisplayName";
+        public const string _UICultureValueMember = "Name";
         public const string _UIBindPropertyImage = "Image";
         public const string _UIBindPropertyEnabled = "Enabled";
         public const string _UIBindPropertyChecked = "Checked";
@@ -65,19 +65,19 @@ namespace Pririza.DorneTra
         public const string _UIUserPropertyEnabled = "Synchronized";
         public const string _UIUserPropertyCulture = "Culture";
         public const string _UIUserPropertyServices = "Synchronized";
-        public const string _UIUserPropertyHasLicense = "IsDirSyncEnabled";
-        public const string _UIUserPropertyAssignLicense = "StartSyncOnCommit";
-        public const string _UIUserPropertyHasLicenseText = "DirSyncText";
-        public const string _UIUserPropertyHasLicenseMessage = "Status";
-        public const string _UIUserPropertyHasLicenseMessageColor = "Erroneous";
-        public const string _UIUserPropertyHasLicenseMessageTooltip = "StatusMessage";
-        public const string _UIUserPropertyCanAssignLicense = "CanCreate";
-        public const string _UIControlNoSelection = "Multiple";
-        public const string _UIModuleVersionFormat = " ({0} available{1})";
+        public const string _UIUserPropertyIsDirSyncEnabled = "IsDirSyncEnabled";
+        public const string _UIUserPropertyStartSyncOnCommit = "StartSyncOnCommit";
+        public const string _UIUserPropertyDirSyncText = "DirSyncText";
+        public const string _UIUserPropertyStatus = "Status";
+        public const string _UIUserPropertyErroneous = "Erroneous";
+        public const string _UIUserPropertyStatusMessage = "StatusMessage";
+        public const string _UIUserPropertyCanCreate = "CanCreate";
+        public const string _UIControlMultipleSelection = "Multiple";
+        public const string _UIModuleAvailableUnitsFormat = " ({0} available{1})";
         public const string _UIModuleFeatureStatusHidden = "Hidden";
-        public const string _UIUserHasNewLicenseText = "The user principal name is not in a verified domain: why";
-        public const string _UIUserHasNewLicenseLink = "https://learn.microsoft.com/microsoft-365/enterprise/prepare-a-non-routable-domain-for-directory-synchronization";
-        public const string _UIUserHasDowngradedLicenseText = "The user has no usage location: how";
-        public const string _UIUserHasDowngradedLicenseLink = "https://learn.microsoft.com/microsoft-365/enterprise/licenses-and-usage-location";
+        public const string _UIUserUpnNotAlignedText = "The user principal name is not in a verified domain: why";
+        public const string _UIUserUpnNotAlignedLink = "https://learn.microsoft.com/microsoft-365/enterprise/prepare-a-non-routable-domain-for-directory-synchronization";
+        public const string _UIUserNoCountryText = "The user has no usage location: how";
+        public const string _UIUserNoCountryLink = "https://learn.microsoft.com/microsoft-365/enterprise/licenses-and-usage-location";
     }
 }

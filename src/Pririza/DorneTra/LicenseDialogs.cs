@@ -17,7 +17,7 @@ namespace Pririza.DorneTra
 
         internal SetLicenseDialog(RecipientProfile user)
         {
-            licenses = user.CloudUser.Where(l => !l.Enabled && l.AvailableUnits > 0).ToList();
+            licenses = user.Licenses.Where(l => !l.Enabled && l.AvailableUnits > 0).ToList();
             listBoxLicenses.Items.AddRange(licenses.Select(l => (object)string.Format("{0} ({1} available)", l.DisplayName, l.AvailableUnits)).ToArray());
             if (licenses.Count > 0)
                 listBoxLicenses.SelectedIndex = 0;

@@ -11,7 +11,7 @@ namespace Pririza.DorneTra
 
         string GetDisplayName();
 
-        int GetVersion();
+        int GetAvailableUnits();
 
         string GetStatus();
 

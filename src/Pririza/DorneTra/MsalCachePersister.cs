@@ -19,10 +19,10 @@ namespace Pririza.DorneTra
         {
             switch (args.ClientId)
             {
-                case Constants._ApplicationName:
+                case Constants._ApplicationId:
                     args.TokenCache.DeserializeMsalV3(Common.MsalCacheGetProtectedData(Common.MsalCacheType.Graph), false);
                     break;
-                case Constants._ApplicationExoName:
+                case Constants._ApplicationExoId:
                     args.TokenCache.DeserializeMsalV3(Common.MsalCacheGetProtectedData(Common.MsalCacheType.Exo), false);
                     break;
             }
@@ -35,10 +35,10 @@ namespace Pririza.DorneTra
             {
                 switch (args.ClientId)
                 {
-                    case Constants._ApplicationName:
+                    case Constants._ApplicationId:
                         Common.MsalCacheSetProtectedData(args.HasTokens ? args.TokenCache.SerializeMsalV3() : null, Common.MsalCacheType.Graph);
                         break;
-                    case Constants._ApplicationExoName:
+                    case Constants._ApplicationExoId:
                         Common.MsalCacheSetProtectedData(args.HasTokens ? args.TokenCache.SerializeMsalV3() : null, Common.MsalCacheType.Exo);
                         break;
                 }

@@ -81,16 +81,16 @@ namespace Pririza.DorneTra
 
             if (Users.Count == 1)
             {
-                LabelUpn.DataBindings.Add(Constants._UIBindPropertyName, Users[0], Constants._UIUserPropertyUpn);
-                LabelDisplayName.DataBindings.Add(Constants._UIBindPropertyName, Users[0], Constants._UIUserPropertyDisplayName);
+                LabelUpn.DataBindings.Add(Constants._UIBindPropertyText, Users[0], Constants._UIUserPropertyUpn);
+                LabelDisplayName.DataBindings.Add(Constants._UIBindPropertyText, Users[0], Constants._UIUserPropertyDisplayName);
                 pictureBoxPhoto.DataBindings.Add(Constants._UIBindPropertyImage, Users[0].Photo, Constants._UIBindPropertyImage);
                 buttonPhoto.DataBindings.Add(Constants._UIBindPropertyEnabled, Users[0].Photo, Constants._UIBindPropertyEnabled);
                 buttonNewLicense.DataBindings.Add(Constants._UIBindPropertyEnabled, Users, Constants._UIUserPropertyEnabled);
             }
             else
             {
-                LabelUpn.Text = Constants._UIControlNoSelection;
-                LabelDisplayName.Text = Constants._UIControlNoSelection;
+                LabelUpn.Text = Constants._UIControlMultipleSelection;
+                LabelDisplayName.Text = Constants._UIControlMultipleSelection;
                 buttonNewLicense.Enabled = false;
                 buttonPhoto.Visible = false;
             }
@@ -101,9 +101,9 @@ namespace Pririza.DorneTra
             Array.Sort(Cultures, delegate (CultureInfo a, CultureInfo b) { return a.DisplayName.CompareTo(b.DisplayName); });
 
             ComboBoxCulture.DataSource = Cultures;
-            ComboBoxCulture.DisplayMember = Constants._UIBindPropertyNameName;
-            ComboBoxCulture.ValueMember = Constants._UIBindPropertyNameName2;
-            ComboBoxCulture.DataBindings.Add(Constants._UIBindPropertyName2, Users, Constants._UIUserPropertyCulture, false, DataSourceUpdateMode.OnPropertyChanged);
+            ComboBoxCulture.DisplayMember = Constants._UICultureDisplayMember;
+            ComboBoxCulture.ValueMember = Constants._UICultureValueMember;
+            ComboBoxCulture.DataBindings.Add(Constants._UIBindPropertySelectedValue, Users, Constants._UIUserPropertyCulture, false, DataSourceUpdateMode.OnPropertyChanged);
             ComboBoxCulture.DataBindings.Add(Constants._UIBindPropertyEnabled, Users, Constants._UIUserPropertyEnabled);
 
             ModuleLoaded(this, EventArgs.Empty);
@@ -117,15 +117,15 @@ namespace Pririza.DorneTra
 
             // Bind controls to license permissions
 
-            checkBoxLicense.DataBindings.Add(Constants._UIBindPropertyEnabled, Users, Constants._UIUserPropertyHasLicense, false, DataSourceUpdateMode.OnPropertyChanged);
-            checkBoxLicense.DataBindings.Add(Constants._UIBindPropertyChecked, Users, Constants._UIUserPropertyAssignLicense, false, DataSourceUpdateMode.OnPropertyChanged);
-            checkBoxLicense.DataBindings.Add(Constants._UIBindPropertyName, Users, Constants._UIUserPropertyHasLicenseText, false, DataSourceUpdateMode.OnPropertyChanged);
-            linkLabelMessage.DataBindings.Add(Constants._UIBindPropertyName, Users, Constants._UIUserPropertyHasLicenseMessage);
-            Binding myBinding = new Binding(Constants._UIBindPropertyForeColor, Users, Constants._UIUserPropertyHasLicenseMessageColor);
-            myBinding.Format += new ConvertEventHandler(myBinding_Format);
-            linkLabelMessage.DataBindings.Add(myBinding);
-            this.DataBindings.Add(Constants._UIBindPropertyToolTipText, Users, Constants._UIUserPropertyHasLicenseMessageTooltip);
-            buttonUserType.DataBindings.Add(Constants._UIBindPropertyVisible, Users, Constants._UIUserPropertyCanAssignLicense);
+            checkBoxLicense.DataBindings.Add(Constants._UIBindPropertyEnabled, Users, Constants._UIUserPropertyIsDirSyncEnabled, false, DataSourceUpdateMode.OnPropertyChanged);
+            checkBoxLicense.DataBindings.Add(Constants._UIBindPropertyChecked, Users, Constants._UIUserPropertyStartSyncOnCommit, false, DataSourceUpdateMode.OnPropertyChanged);
+            checkBoxLicense.DataBindings.Add(Constants._UIBindPropertyText, Users, Constants._UIUserPropertyDirSyncText, false, DataSourceUpdateMode.OnPropertyChanged);
+            linkLabelMessage.DataBindings.Add(Constants._UIBindPropertyText, Users, Constants._UIUserPropertyStatus);
+            Binding statusColor = new Binding(Constants._UIBindPropertyForeColor, Users, Constants._UIUserPropertyErroneous);
+            statusColor.Format += new ConvertEventHandler(statusColor_Format);
+            linkLabelMessage.DataBindings.Add(statusColor);
+            this.DataBindings.Add(Constants._UIBindPropertyToolTipText, Users, Constants._UIUserPropertyStatusMessage);
+            buttonUserType.DataBindings.Add(Constants._UIBindPropertyVisible, Users, Constants._UIUserPropertyCanCreate);
         }
 
 
@@ -137,7 +137,7 @@ namespace Pririza.DorneTra
         }
 
 
-        void myBinding_Format(object sender, ConvertEventArgs e)
+        void statusColor_Format(object sender, ConvertEventArgs e)
         {
             e.Value = (bool)e.Value ? Color.DarkRed : Color.DimGray;
         }
@@ -149,11 +149,11 @@ namespace Pririza.DorneTra
 
             switch (linkLabelMessage.Text)
             {
-                case Constants._UIUserHasNewLicenseText:
-                    linkLabelMessage.Links.Add(linkLabelMessage.Text.Length - 3, 3, Constants._UIUserHasNewLicenseLink);
+                case Constants._UIUserUpnNotAlignedText:
+                    linkLabelMessage.Links.Add(linkLabelMessage.Text.Length - 3, 3, Constants._UIUserUpnNotAlignedLink);
                     break;
-                case Constants._UIUserHasDowngradedLicenseText:
-                    linkLabelMessage.Links.Add(linkLabelMessage.Text.Length - 3, 3, Constants._UIUserHasDowngradedLicenseLink);
+                case Constants._UIUserNoCountryText:
+                    linkLabelMessage.Links.Add(linkLabelMessage.Text.Length - 3, 3, Constants._UIUserNoCountryLink);
                     break;
             }
             linkLabelMessage.Update();
@@ -204,28 +204,28 @@ namespace Pririza.DorneTra
 
             foreach (IModule Module in Users.Modules())
             {
-                TreeNode Parent = treeViewServices.Nodes.Add(Module.GetName(), Module.GetDisplayName());
-                Parent.Text += string.Format(Constants._UIModuleVersionFormat, Module.GetVersion(), Module.GetStatus());
-                Parent.Tag = Module;
-                Parent.Checked = Module.IsEnabled();
+                TreeNode ModuleNode = treeViewServices.Nodes.Add(Module.GetName(), Module.GetDisplayName());
+                ModuleNode.Text += string.Format(Constants._UIModuleAvailableUnitsFormat, Module.GetAvailableUnits(), Module.GetStatus());
+                ModuleNode.Tag = Module;
+                ModuleNode.Checked = Module.IsEnabled();
 
                 // Services below the required version can't be changed
 
-                bool Available = (Module.GetVersion() >= Users.RequiredVersion(Module.GetName())) && !Module.IsBlocked();
+                bool Available = (Module.GetAvailableUnits() >= Users.RequiredVersion(Module.GetName())) && !Module.IsBlocked();
 
                 if (!Available)
-                    Parent.ForeColor = SystemColors.GrayText;
+                    ModuleNode.ForeColor = SystemColors.GrayText;
 
                 foreach (IModuleFeature Feature in Module)
                 {
                     if (Feature.Status != Constants._UIModuleFeatureStatusHidden)
                     {
-                        TreeNode Child = Parent.Nodes.Add(Feature.Name, Feature.GetDisplayName());
-                        Child.Checked = Feature.Enabled;
-                        Child.Tag = Feature;
+                        TreeNode FeatureNode = ModuleNode.Nodes.Add(Feature.Name, Feature.GetDisplayName());
+                        FeatureNode.Checked = Feature.Enabled;
+                        FeatureNode.Tag = Feature;
 
                         if (!Feature.Active || !Available)
-                            Child.ForeColor = SystemColors.GrayText;
+                            FeatureNode.ForeColor = SystemColors.GrayText;
                     }
                 }
             }
@@ -249,8 +249,8 @@ namespace Pririza.DorneTra
                 // Select photo
 
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
-                    using (Stream FileStream = openFileDialog.OpenFile())
-                        Users.SetPhoto(FileStream);
+                    using (Stream PhotoStream = openFileDialog.OpenFile())
+                        Users.SetPhoto(PhotoStream);
             }
             catch (Exception ex)
             {
@@ -263,12 +263,12 @@ namespace Pririza.DorneTra
         {
             try
             {
-                using (SetLicenseDialog NewLicenseDialog = new SetLicenseDialog(Users[0]))
+                using (SetLicenseDialog dialog = new SetLicenseDialog(Users[0]))
                 {
-                    if (NewLicenseDialog.ShowDialog() == DialogResult.OK)
+                    if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        ((RecipientProfile)Users[0]).AssignLicense = NewLicenseDialog.AssignLicense;
-                        ((RecipientProfile)Users[0]).AssignFeatureCount = NewLicenseDialog.FeatureCount;
+                        ((RecipientProfile)Users[0]).AssignLicense = dialog.AssignLicense;
+                        ((RecipientProfile)Users[0]).AssignFeatureCount = dialog.FeatureCount;
                         ModuleLoaded(this, EventArgs.Empty);
                     }
                 }
@@ -284,13 +284,13 @@ namespace Pririza.DorneTra
         {
             try
             {
-                using (LicenseDialog SetLicenseDialog = new LicenseDialog(Users[0].FullName, (Users.Count == 1)))
+                using (LicenseDialog dialog = new LicenseDialog(Users[0].FullName, (Users.Count == 1)))
                 {
-                    SetLicenseDialog.SetLicenses(Users.AvailableLicenses());
+                    dialog.SetLicenses(Users.AvailableLicenses());
 
-                    if (SetLicenseDialog.ShowDialog() == DialogResult.OK)
+                    if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        Users.SetLicenses(SetLicenseDialog.SelectedLicenses);
+                        Users.SetLicenses(dialog.SelectedLicenses);
                         ModuleLoaded(this, EventArgs.Empty);
                     }
                 }
@@ -340,12 +340,12 @@ namespace Pririza.DorneTra
 
                 // Update service(s) and feature(s)
 
-                foreach (TreeNode Parent in treeViewServices.Nodes)
+                foreach (TreeNode ModuleNode in treeViewServices.Nodes)
                 {
-                    ((IModule)Parent.Tag).SetEnabled(Parent.Checked);
+                    ((IModule)ModuleNode.Tag).SetEnabled(ModuleNode.Checked);
 
-                    foreach (TreeNode Child in Parent.Nodes)
-                        ((IModuleFeature)Child.Tag).Enabled = Child.Checked;
+                    foreach (TreeNode FeatureNode in ModuleNode.Nodes)
+                        ((IModuleFeature)FeatureNode.Tag).Enabled = FeatureNode.Checked;
                 }
 
 

@@ -21,14 +21,14 @@ namespace DorneTra.Shared.PowershellObjects
         {
             get
             {
-                if (!AutoReplyEnabled) { return (Text.English.AUTO_DECLINE_STOPPED); }
-                if (!AutoReplyScheduled) { return (Text.English.AUTO_DECLINE_ENABLED); }
-                return (Text.English.AUTO_DECLINE_SCHEDULED);
+                if (!AutoReplyEnabled) { return (Text.English.AUTO_REPLY_DISABLED); }
+                if (!AutoReplyScheduled) { return (Text.English.AUTO_REPLY_ENABLED); }
+                return (Text.English.AUTO_REPLY_SCHEDULED);
             }
             set
             {
-                if (value == Text.English.AUTO_DECLINE_ENABLED) { AutoReplyEnabled = true; AutoReplyScheduled = false; return; }
-                if (value == Text.English.AUTO_DECLINE_SCHEDULED) { AutoReplyEnabled = true; AutoReplyScheduled = true; return; }
+                if (value == Text.English.AUTO_REPLY_ENABLED) { AutoReplyEnabled = true; AutoReplyScheduled = false; return; }
+                if (value == Text.English.AUTO_REPLY_SCHEDULED) { AutoReplyEnabled = true; AutoReplyScheduled = true; return; }
                 AutoReplyEnabled = false; AutoReplyScheduled = false;
             }
         }
@@ -62,11 +62,11 @@ namespace DorneTra.Shared.PowershellObjects
         // Text Parsing Encapsulation.  Wraps the message in HTML, and forces CRLF newline on external send.
         internal string InternalMessageToSend
         {
-            get { return (Text.English.HTML_PRE + _InternalMessage.Replace(Text.English.LINE_BREAK_NEWLINE, Text.English.LINE_BREAK_CRLF).Replace(Text.English.HTML_EMPTY_PREFIX, Text.English.LINE_BREAK_CRLF) + Text.English.HTML_SUFFIX); }
+            get { return (Text.English.HTML_PRE + _InternalMessage.Replace(Text.English.LINE_BREAK_NEWLINE, Text.English.LINE_BREAK_CRLF).Replace(Text.English.HTML_LINE_BREAK, Text.English.LINE_BREAK_CRLF) + Text.English.HTML_SUFFIX); }
         }
         internal string ExternalMessageToSend
         {
-            get { return (Text.English.HTML_PRE + _ExternalMessage.Replace(Text.English.LINE_BREAK_NEWLINE, Text.English.LINE_BREAK_CRLF).Replace(Text.English.HTML_EMPTY_PREFIX, Text.English.LINE_BREAK_CRLF) + Text.English.HTML_SUFFIX); }
+            get { return (Text.English.HTML_PRE + _ExternalMessage.Replace(Text.English.LINE_BREAK_NEWLINE, Text.English.LINE_BREAK_CRLF).Replace(Text.English.HTML_LINE_BREAK, Text.English.LINE_BREAK_CRLF) + Text.English.HTML_SUFFIX); }
         }
 
         // simple exposed getter/setter
@@ -102,7 +102,7 @@ namespace DorneTra.Shared.PowershellObjects
         // Import from powershell object processing
         public AutoReplyConfig(System.Management.Automation.PSObject psObj)
         {
-            ReplyMode = (string)psObj.Members[Text.English.SCHEDULEDREPLYMODE].Value;
+            ReplyMode = (string)psObj.Members[Text.English.AUTOREPLYSTATE].Value;
             InternalMessage = (string)psObj.Members[Text.English.INTERNALMESSAGE].Value;
             ExternalMessage = (string)psObj.Members[Text.English.EXTERNALMESSAGE].Value;
             ExternalAudience = (string)psObj.Members[Text.English.EXTERNALAUDIENCE].Value;

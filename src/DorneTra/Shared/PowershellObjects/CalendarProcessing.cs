@@ -7,7 +7,7 @@ namespace DorneTra.Shared.PowershellObjects
     public class CalendarProcessing
     {
         // Control auto set property of BookingPerms when setting array properties.
-        private bool __externalEdit;
+        private bool _isRequestOnly;
 
         #region CalendarProcessing Public Boolean properties
         public bool EnforceCapacity
@@ -25,15 +25,15 @@ namespace DorneTra.Shared.PowershellObjects
             get { return (_GetExistingValue<bool>(Text.English.ALLOWCONFLICTS)); }
             set { _SetPropertyValueIfModified(value, true, Text.English.ALLOWCONFLICTS); }
         }
-        private bool _AllowOutsideWorkHoursBitFlag
+        private bool _ScheduleOnlyDuringWorkHours
         {
             get { return (_GetExistingValue<bool>(Text.English.SCHEDULEONLYDURINGWORKHOURS)); }
             set { _SetPropertyValueIfModified(value, true, Text.English.SCHEDULEONLYDURINGWORKHOURS); }
         }
         public bool AllowOutsideWorkHours
         {
-            get { return (!_AllowOutsideWorkHoursBitFlag); }
-            set { _AllowOutsideWorkHoursBitFlag = (!value); }
+            get { return (!_ScheduleOnlyDuringWorkHours); }
+            set { _ScheduleOnlyDuringWorkHours = (!value); }
         }
 
         public bool ProcessExternalMeetingMessages
@@ -113,12 +113,12 @@ namespace DorneTra.Shared.PowershellObjects
         #endregion
 
         #region CalendarProcessing Booking Policy Flags
-        private bool _isResourceDelegateEnabled
+        private bool _AllBookInPolicy
         {
             get { return (_GetExistingValue<bool>(Text.English.ALLBOOKINPOLICY)); }
             set { _SetPropertyValueIfModified(value, true, Text.English.ALLBOOKINPOLICY); }
         }
-        private bool _isOnlyRequestInPolicy
+        private bool _AllRequestInPolicy
         {
             get { return (_GetExistingValue<bool>(Text.English.ALLREQUESTINPOLICY)); }
             set { _SetPropertyValueIfModified(value, true, Text.English.ALLREQUESTINPOLICY); }
@@ -154,22 +154,22 @@ namespace DorneTra.Shared.PowershellObjects
         {
             get
             {
-                if (_isResourceDelegateEnabled){return (Shared.Text.English.RESOURCE_DELEGATES);}
-                if (__externalEdit) { return (Shared.Text.English.REQUEST_ONLY); }
+                if (_AllBookInPolicy){return (Shared.Text.English.ACCEPT_ALL_AUTOMATICALLY);}
+                if (_isRequestOnly) { return (Shared.Text.English.REQUEST_ONLY); }
                 return (Shared.Text.English.REQUEST_AUTO);
             }
             set
             {
-                if (value == Shared.Text.English.RESOURCE_DELEGATES) { _isResourceDelegateEnabled = true; _isOnlyRequestInPolicy = false; return; }
-                if (value == Shared.Text.English.REQUEST_ONLY) { _isResourceDelegateEnabled = false; _isOnlyRequestInPolicy = true; __externalEdit = true; return; }
-                if (value == Shared.Text.English.REQUEST_AUTO) { _isResourceDelegateEnabled = false; _isOnlyRequestInPolicy = true; __externalEdit = false; return; }
+                if (value == Shared.Text.English.ACCEPT_ALL_AUTOMATICALLY) { _AllBookInPolicy = true; _AllRequestInPolicy = false; return; }
+                if (value == Shared.Text.English.REQUEST_ONLY) { _AllBookInPolicy = false; _AllRequestInPolicy = true; _isRequestOnly = true; return; }
+                if (value == Shared.Text.English.REQUEST_AUTO) { _AllBookInPolicy = false; _AllRequestInPolicy = true; _isRequestOnly = false; return; }
             }
         }
         internal Shared.PowershellObjects.ADRecipient[] BookingPolicyDelegates
         {
             get
             {
-                if (__externalEdit) { return (ResourceDelegates); }
+                if (_isRequestOnly) { return (ResourceDelegates); }
                 return (RequestOutOfPolicy);
             }
             set
@@ -212,7 +212,7 @@ namespace DorneTra.Shared.PowershellObjects
             _CalendarProcessingObject[Text.English.RESOURCEDELEGATES] = null;
             _CalendarProcessingObject[Text.English.REQUESTOUTOFPOLICY] = null;
             // Derive the BookingPerms state from the policy arrays
-            __externalEdit = (BookInPolicy.Count() > 0 || RequestInPolicy.Count() == 0);
+            _isRequestOnly = (BookInPolicy.Count() > 0 || RequestInPolicy.Count() == 0);
         }
 
         public CalendarProcessing(CalendarProcessing cp)
@@ -228,7 +228,7 @@ namespace DorneTra.Shared.PowershellObjects
             // Make new instance of modified properties to avoid the obvious.
             _CalendarProcessingModifiedProperties = new List<string>(cp._CalendarProcessingModifiedProperties);
             // restore BookingPerms value
-            __externalEdit = cp.__externalEdit;
+            _isRequestOnly = cp._isRequestOnly;
         }
         #endregion
 

@@ -21,16 +21,16 @@ namespace DorneTra.Shared.Text
         internal const string REQUESTOUTOFPOLICY = "RequestOutOfPolicy";
         internal const string RESOURCEDELEGATES = "ResourceDelegates";
         internal const string SCHEDULEONLYDURINGWORKHOURS = "ScheduleOnlyDuringWorkHours";
-        internal const string RESOURCE_DELEGATES = "Accept all booking requests automatically";
+        internal const string ACCEPT_ALL_AUTOMATICALLY = "Accept all booking requests automatically";
         internal const string REQUEST_ONLY = "Send all booking requests to the delegates";
         internal const string REQUEST_AUTO = "Accept requests in policy, delegates decide the others";
         #endregion
 
         #region Automatic replies
-        internal const string SCHEDULEDREPLYMODE = "AutoReplyState";
-        internal const string AUTO_DECLINE_STOPPED = "Disabled";
-        internal const string AUTO_DECLINE_ENABLED = "Enabled";
-        internal const string AUTO_DECLINE_SCHEDULED = "Scheduled";
+        internal const string AUTOREPLYSTATE = "AutoReplyState";
+        internal const string AUTO_REPLY_DISABLED = "Disabled";
+        internal const string AUTO_REPLY_ENABLED = "Enabled";
+        internal const string AUTO_REPLY_SCHEDULED = "Scheduled";
         internal const string INTERNALMESSAGE = "InternalMessage";
         internal const string EXTERNALMESSAGE = "ExternalMessage";
         internal const string EXTERNALAUDIENCE = "ExternalAudience";
@@ -42,7 +42,7 @@ namespace DorneTra.Shared.Text
         internal const string HTML_TAGS = "<[^>]*>";
         internal const string HTML_PRE = "<html><body><pre>";
         internal const string HTML_SUFFIX = "</pre></body></html>";
-        internal const string HTML_EMPTY_PREFIX = "<br>";
+        internal const string HTML_LINE_BREAK = "<br>";
         #endregion
     }
 }

@@ -30,16 +30,16 @@ namespace Pririza.DorneTra.Directory
         }
         private bool _mailboxExists;
 
-        internal string extensionAttribute14
+        internal string usageLocation
         {
-            get { return _extensionAttribute14; }
-            private set { _extensionAttribute14 = value; }
+            get { return _usageLocation; }
+            private set { _usageLocation = value; }
         }
-        private string _extensionAttribute14;
+        private string _usageLocation;
 
         internal bool hasExtensionAttribute
         {
-            get { return mailboxExists && (extensionAttribute14 != null || extensionAttribute15 != null); }
+            get { return mailboxExists && (usageLocation != null || extensionAttribute15 != null); }
         }
 
         /// <summary>
@@ -103,32 +103,32 @@ namespace Pririza.DorneTra.Directory
         /// <summary>
         /// Provides access to archive properties and methods
         /// </summary>
-        internal LicenseCollection archive
+        internal LicenseCollection licenses
         {
-            get { return _archive; }
-            private set { _archive = value; }
+            get { return _licenses; }
+            private set { _licenses = value; }
         }
-        private LicenseCollection _archive;
+        private LicenseCollection _licenses;
 
         /// <summary>
         /// Provides access to litigation hold properties and methods
         /// </summary>
-        internal ExchangeMailbox litigationHold
+        internal ExchangeMailbox exchangeMailbox
         {
-            get { return _litigationHold; }
-            private set { _litigationHold = value; }
+            get { return _exchangeMailbox; }
+            private set { _exchangeMailbox = value; }
         }
-        private ExchangeMailbox _litigationHold;
+        private ExchangeMailbox _exchangeMailbox;
 
         /// <summary>
         /// Stores original Exchange properties of existing Mailbox or Recipient
         /// </summary>
-        internal PSObject psObject
+        internal PSObject cloudUser
         {
-            get { return _psObject; }
-            private set { _psObject = value; }
+            get { return _cloudUser; }
+            private set { _cloudUser = value; }
         }
-        private PSObject _psObject;
+        private PSObject _cloudUser;
 
         /// <summary>
         /// Indicates whether the mailbox is being created
@@ -165,8 +165,8 @@ namespace Pririza.DorneTra.Directory
 
         private Task createMailboxTask;
         private Task getExchangeData;
-        private Task getADAttributes;
-        private Task configureArchiveTask;
+        private Task loadRecipientTask;
+        private Task waitForMailboxTask;
         private bool disposed;
 
         #endregion
@@ -180,41 +180,41 @@ namespace Pririza.DorneTra.Directory
             if (hasPhotoModule)
                 Photo = new RecipientPhoto(UserPrincipalName, synchronizationContext);
 
-            archive = new LicenseCollection(UserPrincipalName, synchronizationContext);
+            licenses = new LicenseCollection(UserPrincipalName, synchronizationContext);
 
-            litigationHold = new ExchangeMailbox(UserPrincipalName, synchronizationContext, pro);
-            litigationHold.DataLoaded += LitigationHold_DataLoaded;
-            archive.DataLoaded += LitigationHold_DataLoaded;
+            exchangeMailbox = new ExchangeMailbox(UserPrincipalName, synchronizationContext, pro);
+            exchangeMailbox.DataLoaded += OnMailboxOrLicensesLoaded;
+            licenses.DataLoaded += OnMailboxOrLicensesLoaded;
 
             if (Photo != null)
                 Photo.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
 
-            litigationHold.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
-            archive.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
+            exchangeMailbox.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
+            licenses.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
 
             RefreshData();
 
             // Detects whether token has been refreshed
-            Settings.Default.TokenChanged += Default_PropertyChanged;
+            Settings.Default.TokenChanged += GraphToken_Changed;
         }
 
-        private void LitigationHold_DataLoaded(object sender, EventArgs e)
+        private void OnMailboxOrLicensesLoaded(object sender, EventArgs e)
         {
-            if (archive.IsLoaded && litigationHold.IsLoaded && archive.HasExchange && !litigationHold.Enabled)
-                configureArchive();
+            if (licenses.IsLoaded && exchangeMailbox.IsLoaded && licenses.HasExchange && !exchangeMailbox.Enabled)
+                waitForMailbox();
         }
 
         #endregion
 
         internal void RefreshData()
         {
-            psObject = Online.GetMailbox(UserPrincipalName, objectGUID).Result;
+            cloudUser = Online.FindCloudUser(UserPrincipalName, objectGUID).Result;
 
             getExchangeData = Task.Run(() => loadExchangeData());
-            getADAttributes = Task.Run(() => loadRecipient());
+            loadRecipientTask = Task.Run(() => loadRecipient());
         }
 
-        private void Default_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void GraphToken_Changed(object sender, PropertyChangedEventArgs e)
         {
             RefreshData();
         }
@@ -224,7 +224,7 @@ namespace Pririza.DorneTra.Directory
         /// </summary>
         internal void CreateMailbox(string mailboxType, bool updateProxyAddresses)
         {
-            psObject = null;
+            cloudUser = null;
 
             createMailboxTask = Task.Run(async () =>
             {
@@ -235,7 +235,7 @@ namespace Pririza.DorneTra.Directory
                         if (mailboxExists)
                             return;
 
-                        if (Online.GetMailbox(UserPrincipalName, objectGUID).Result != null)
+                        if (Online.FindCloudUser(UserPrincipalName, objectGUID).Result != null)
                             return;
 
                         lock (creationRequests)
@@ -260,8 +260,8 @@ namespace Pririza.DorneTra.Directory
                                 creationRequests.Remove(UserPrincipalName);
                             }
 
-                            psObject = Online.GetMailboxByIdentity(result?.Members[Organization._identity]?.Value.ToString()).Result;
-                            getMailbox(psObject);
+                            cloudUser = Online.GetCloudUser(result?.Members[Organization._identity]?.Value.ToString()).Result;
+                            getMailbox(cloudUser);
                         }
                         else if (mailboxType == MailObject.room || mailboxType == MailObject.equipment || mailboxType == MailObject.shared)
                         {
@@ -269,7 +269,7 @@ namespace Pririza.DorneTra.Directory
                             OnPropertyChanged(Property.mailAttributesMissing);
 
                             PSObject result = await Recipients.NewMailbox(FullName, immutableId, UserPrincipalName, mailboxType);
-                            await litigationHold.Refresh(result);
+                            await exchangeMailbox.Refresh(result);
                             await SetMailEnabled(true, updateProxyAddresses);
                             await CommitChanges(updateProxyAddresses);
 
@@ -282,13 +282,13 @@ namespace Pririza.DorneTra.Directory
                             OnPropertyChanged(Property.Exchange);
 
                             // Wait until the new mailbox is visible in Exchange Online
-                            while (result != null && psObject == null && !disposed)
+                            while (result != null && cloudUser == null && !disposed)
                             {
-                                psObject = Online.GetMailboxByIdentity(result.Members[Organization._externalDirectoryObjectId].Value.ToString()).Result;
+                                cloudUser = Online.GetCloudUser(result.Members[Organization._externalDirectoryObjectId].Value.ToString()).Result;
                                 await Task.Delay(500);
                             }
 
-                            getMailbox(psObject);
+                            getMailbox(cloudUser);
 
                             for (int i = 0; i < 20; i++)
                             {
@@ -301,8 +301,8 @@ namespace Pririza.DorneTra.Directory
                             if (Photo != null)
                                 Photo.InitializePhoto(ObjectId);
 
-                            litigationHold.Reset();
-                            await ((ExchangeObject)litigationHold).Load(result);
+                            exchangeMailbox.Reset();
+                            await ((ExchangeObject)exchangeMailbox).Load(result);
                         }
                     }
                     catch (Exception ex)
@@ -336,18 +336,18 @@ namespace Pririza.DorneTra.Directory
                 if (UserPrincipalName != null && creationRequests.TryGetValue(UserPrincipalName, out Task creation))
                     await creation;
 
-                mailboxExists = psObject != null;
+                mailboxExists = cloudUser != null;
 
-                userPrincipalNameAligned = UserPrincipalName != null && UserPrincipalName.Split('@').Length == 2 ? Organization.GetVerifiedDomainNames().Result.Any(checkEmailDomain) : false;
+                userPrincipalNameAligned = UserPrincipalName != null && UserPrincipalName.Split('@').Length == 2 ? Organization.GetVerifiedDomainNames().Result.Any(isUserPrincipalNameDomain) : false;
 
-                extensionAttribute14 = (string)psObject?.Members[Organization._attribute14]?.Value;
-                ObjectId = exchangeData == null ? null : psObject?.Members[Organization._objectGUIDInvariant].Value.ToString();
+                usageLocation = (string)cloudUser?.Members[Organization._usageLocation]?.Value;
+                ObjectId = exchangeData == null ? null : cloudUser?.Members[Organization._objectId].Value.ToString();
 
-                IList<object> repairDisabled = (IList<object>)psObject?.Members["assignedLicenses"].Value;
-                IList<object> folderNames = (IList<object>)psObject?.Members["licenseAssignmentStates"].Value;
-                await archive.LoadAsync(repairDisabled, folderNames, ObjectId);
+                IList<object> assignedLicenses = (IList<object>)cloudUser?.Members["assignedLicenses"].Value;
+                IList<object> licenseAssignmentStates = (IList<object>)cloudUser?.Members["licenseAssignmentStates"].Value;
+                await licenses.LoadAsync(assignedLicenses, licenseAssignmentStates, ObjectId);
 
-                if (mailboxExists && litigationHold.IsLoaded && !litigationHold.Enabled)
+                if (mailboxExists && exchangeMailbox.IsLoaded && !exchangeMailbox.Enabled)
                 {
                     if (String.IsNullOrEmpty(targetAddress) || Alias == null)
                     {
@@ -382,10 +382,10 @@ namespace Pririza.DorneTra.Directory
 
                 if (mail == null)
                 {
-                    if (addresses.FirstOrDefault(getExchangeTempDomain) == null)
+                    if (addresses.FirstOrDefault(isUserPrincipalNameAddress) == null)
                         addresses.Add(new MailObjectAddress() { Email = UserPrincipalName, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = addresses.Count == 0 });
                 }
-                else if (mail != null && addresses.FirstOrDefault(getExternalSMTPAddressPrimary) == null)
+                else if (mail != null && addresses.FirstOrDefault(isMailAddress) == null)
                 {
                     addresses.Add(new MailObjectAddress() { Email = mail, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = addresses.Count == 0 });
                 }
@@ -406,7 +406,7 @@ namespace Pririza.DorneTra.Directory
         /// </summary>
         internal override bool HasChanged
         {
-            get { return base.HasChanged || Photo != null && Photo.HasChanged || archive.Any(g => g.Any(f => f.IsChanged)) || litigationHold.HasChanged; }
+            get { return base.HasChanged || Photo != null && Photo.HasChanged || licenses.Any(g => g.Any(f => f.IsChanged)) || exchangeMailbox.HasChanged; }
         }
 
         internal bool ADAttributesHaveChanged
@@ -418,30 +418,30 @@ namespace Pririza.DorneTra.Directory
         {
             try
             {
-                bool provisionFeatures = archive.Any(g => g.Any(f => f.Enabled && !f.EnabledOnServer && f.IsExchange));
+                bool provisionFeatures = licenses.Any(g => g.Any(f => f.Enabled && !f.EnabledOnServer && f.IsExchange));
                 await SetMailEnabled(provisionFeatures, updateProxyAddresses);
 
                 base.CommitDirectoryChanges();
                 if (Photo != null)
                     await Photo.CommitChanges();
 
-                bool typeChanged = litigationHold.Property<string>(ExchangeMailbox.TypeKey) != null;
-                await litigationHold.CommitChanges();
+                bool typeChanged = exchangeMailbox.Property<string>(ExchangeMailbox.TypeKey) != null;
+                await exchangeMailbox.CommitChanges();
                 if (typeChanged)
                 {
-                    await litigationHold.Refresh(await Recipients.GetMailboxByObjectId(ObjectId));
+                    await exchangeMailbox.Refresh(await Recipients.GetMailboxByObjectId(ObjectId));
                     SetMailboxTypeInAD(false);
                     base.CommitDirectoryChanges();
                 }
-                await archive.SaveAsync(extensionAttribute14 == null ? GetValue<string>("c") : null); // without a usage location in the cloud, the directory's country
+                await licenses.SaveAsync(usageLocation == null ? GetValue<string>("c") : null); // without a usage location in the cloud, the directory's country
 
-                if (archive.HasExchange)
+                if (licenses.HasExchange)
                 {
                     mailAttributesMissing = false;
                     OnPropertyChanged(Property.mailAttributesMissing);
 
-                    if (!litigationHold.Enabled)
-                        configureArchive();
+                    if (!exchangeMailbox.Enabled)
+                        waitForMailbox();
                 }
             }
             catch (Exception ex)
@@ -453,11 +453,11 @@ namespace Pririza.DorneTra.Directory
 
         public async Task CommitChanges(ExchangeRecipient source, bool updateProxyAddresses)
         {
-            if (source.litigationHold.HasChanged)
-                litigationHold.SetState(source.litigationHold);
+            if (source.exchangeMailbox.HasChanged)
+                exchangeMailbox.SetState(source.exchangeMailbox);
 
-            if (source.archive.HasChanges)
-                archive.CopyFrom(source.archive);
+            if (source.licenses.HasChanges)
+                licenses.CopyFrom(source.licenses);
 
             ConfigureArchive = source.ConfigureArchive;
 
@@ -466,23 +466,23 @@ namespace Pririza.DorneTra.Directory
 
         private void setArchiveAttributes()
         {
-            if (litigationHold.ArchiveEnabled && !provisionArchive && !deprovisionArchive)
+            if (exchangeMailbox.ArchiveEnabled && !provisionArchive && !deprovisionArchive)
             {
-                msExchArchiveGUID = litigationHold.ArchiveGuid.ToByteArray();
+                msExchArchiveGUID = exchangeMailbox.ArchiveGuid.ToByteArray();
                 msExchDisabledArchiveGUID = null;
-                msExchArchiveName = litigationHold.ArchiveName;
+                msExchArchiveName = exchangeMailbox.ArchiveName;
             }
         }
 
-        internal void configureArchive()
+        internal void waitForMailbox()
         {
-            configureArchiveTask = Task.Run(() => mailboxConfigureArchive());
+            waitForMailboxTask = Task.Run(() => loadMailboxWhenProvisioned());
         }
 
         /// <summary>
         /// Waits about half a second, aborting if the form has been closed or no Exchange data is pending
         /// </summary>
-        private async Task<bool> waitForArchive()
+        private async Task<bool> pauseWhileExchangePending()
         {
             for (int i = 1; i <= 10; i++)
             {
@@ -490,16 +490,16 @@ namespace Pririza.DorneTra.Directory
                 await Task.Delay(50);
 
                 // Abort if the form has been closed
-                if (disposed || !archive.HasExchange && !archive.HasChanges)
+                if (disposed || !licenses.HasExchange && !licenses.HasChanges)
                     return false;
             }
 
             return true;
         }
 
-        private async Task mailboxConfigureArchive()
+        private async Task loadMailboxWhenProvisioned()
         {
-            while (waitForArchive().Result)
+            while (pauseWhileExchangePending().Result)
             {
                 try
                 {
@@ -509,12 +509,12 @@ namespace Pririza.DorneTra.Directory
 
                     for (int i = 1; i <= 6; i++)
                     {
-                        if (!waitForArchive().Result)
+                        if (!pauseWhileExchangePending().Result)
                             return;
                     }
 
                     mailAttributesMissing = false;
-                    await ((ExchangeObject)litigationHold).Load(mailbox);
+                    await ((ExchangeObject)exchangeMailbox).Load(mailbox);
 
                     ExchangeEnabled = true;
                     OnPropertyChanged(Property.Exchange);
@@ -543,14 +543,14 @@ namespace Pririza.DorneTra.Directory
         private async Task loadExchangeData()
         {
             if (Photo != null)
-                Photo.InitializePhoto(psObject?.Members[Organization._objectGUIDInvariant]?.Value.ToString());
+                Photo.InitializePhoto(cloudUser?.Members[Organization._objectId]?.Value.ToString());
 
-            await getMailbox(psObject);
+            await getMailbox(cloudUser);
         }
 
         private async Task loadRecipient()
         {
-            PSObject recipient = await Recipients.GetRecipient(psObject?.Members[Organization._objectGUIDInvariant].Value.ToString());
+            PSObject recipient = await Recipients.GetRecipient(cloudUser?.Members[Organization._objectId].Value.ToString());
             PSObject mailbox = null;
 
             if (recipient != null && (string)recipient.Members[Organization._recipientType].Value != MailObject.user)
@@ -576,9 +576,9 @@ namespace Pririza.DorneTra.Directory
                 }
             }
 
-            await ((ExchangeObject)litigationHold).Load(mailbox);
+            await ((ExchangeObject)exchangeMailbox).Load(mailbox);
 
-            if (archive.IsLoaded && mailboxExists && !litigationHold.Enabled)
+            if (licenses.IsLoaded && mailboxExists && !exchangeMailbox.Enabled)
             {
                 if (string.IsNullOrEmpty(targetAddress) || Alias == null)
                 {
@@ -590,17 +590,17 @@ namespace Pririza.DorneTra.Directory
 
         #region SMTP address checking
 
-        private bool checkEmailDomain(string emailAddress)
+        private bool isUserPrincipalNameDomain(string domainName)
         {
-            return emailAddress.ToLower() == UserPrincipalName?.Split('@')[1].ToLower();
+            return domainName.ToLower() == UserPrincipalName?.Split('@')[1].ToLower();
         }
 
-        private bool getExchangeTempDomain(MailObjectAddress address)
+        private bool isUserPrincipalNameAddress(MailObjectAddress address)
         {
             return address.Type == MailObjectAddress.addressTypeSMTP && address.Email.ToLower() == UserPrincipalName.ToLower();
         }
 
-        private bool getExternalSMTPAddressPrimary(MailObjectAddress address)
+        private bool isMailAddress(MailObjectAddress address)
         {
             return address.Type == MailObjectAddress.addressTypeSMTP && address.Email.ToLower() == mail.ToLower();
         }
@@ -609,25 +609,25 @@ namespace Pririza.DorneTra.Directory
 
         public void SetMailboxTypeInAD(bool mailboxCreated)
         {
-            if (mailboxCreated || litigationHold.RecipientTypeDetails == MailObject.userMailbox)
+            if (mailboxCreated || exchangeMailbox.RecipientTypeDetails == MailObject.userMailbox)
             {
                 msExchRecipientDisplayType = -2147483642;
                 msExchRecipientTypeDetails = 2147483648;
                 msExchRemoteRecipientType = (provisionArchive ? 6 : deprovisionArchive ? 20 : 4);
             }
-            else if (litigationHold.RecipientTypeDetails == MailObject.roomMailbox)
+            else if (exchangeMailbox.RecipientTypeDetails == MailObject.roomMailbox)
             {
                 msExchRecipientDisplayType = -2147481850;
                 msExchRecipientTypeDetails = 8589934592;
                 msExchRemoteRecipientType = (provisionArchive ? 38 : deprovisionArchive ? 52 : 36);
             }
-            else if (litigationHold.RecipientTypeDetails == MailObject.equipmentMailbox)
+            else if (exchangeMailbox.RecipientTypeDetails == MailObject.equipmentMailbox)
             {
                 msExchRecipientDisplayType = -2147481594;
                 msExchRecipientTypeDetails = 17179869184;
                 msExchRemoteRecipientType = (provisionArchive ? 70 : deprovisionArchive ? 84 : 68);
             }
-            else if (litigationHold.RecipientTypeDetails == MailObject.sharedMailbox)
+            else if (exchangeMailbox.RecipientTypeDetails == MailObject.sharedMailbox)
             {
                 msExchRecipientDisplayType = -2147483642;
                 msExchRecipientTypeDetails = 34359738368;
@@ -651,16 +651,16 @@ namespace Pririza.DorneTra.Directory
 
             if (domainNames?.Count > 0)
             {
-                var domains = domainNames.Select(t => (alias + MailObject._SMTP + t).ToLower()).ToArray();
-                for (int i = 0; i < domains.Length; i++)
+                var aliasAddresses = domainNames.Select(t => (alias + MailObject._SMTP + t).ToLower()).ToArray();
+                for (int i = 0; i < aliasAddresses.Length; i++)
                 {
-                    string domain = domains[i];
+                    string aliasAddress = aliasAddresses[i];
 
-                    if (!(allDomains || domain.EndsWith(MailObject._onMicrosoft) || domain == user.UserPrincipalName.ToLower()))
+                    if (!(allDomains || aliasAddress.EndsWith(MailObject._onMicrosoft) || aliasAddress == user.UserPrincipalName.ToLower()))
                         continue;
 
-                    if (result.FirstOrDefault(t => t.Email.ToLower() == domain && t.Type == MailObjectAddress.addressTypeSMTP) == null)
-                        result.Add(new MailObjectAddress() { Email = domain, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = (domain == user.UserPrincipalName.ToLower() && result.FirstOrDefault(t => t.Type == MailObjectAddress.addressTypeSMTP && t.IsPrimary) == null) });
+                    if (result.FirstOrDefault(t => t.Email.ToLower() == aliasAddress && t.Type == MailObjectAddress.addressTypeSMTP) == null)
+                        result.Add(new MailObjectAddress() { Email = aliasAddress, Type = MailObjectAddress.addressTypeSMTP, IsPrimary = (aliasAddress == user.UserPrincipalName.ToLower() && result.FirstOrDefault(t => t.Type == MailObjectAddress.addressTypeSMTP && t.IsPrimary) == null) });
                 }
 
                 primary = result.FirstOrDefault(t => t.Email.ToLower().EndsWith(MailObject._onMicrosoft))?.ToString();
@@ -677,7 +677,7 @@ namespace Pririza.DorneTra.Directory
             if (enabled)
                 setArchiveAttributes();
 
-            if ((!litigationHold.Enabled || litigationHold.RecipientTypeDetails == MailObject.userMailbox) && !archive.HasExchange)
+            if ((!exchangeMailbox.Enabled || exchangeMailbox.RecipientTypeDetails == MailObject.userMailbox) && !licenses.HasExchange)
             {
                 msExchVersion = null;
                 msExchRecipientDisplayType = null;
@@ -708,14 +708,14 @@ namespace Pririza.DorneTra.Directory
         {
             try
             {
-                Settings.Default.TokenChanged -= Default_PropertyChanged;
-                litigationHold.Dispose();
+                Settings.Default.TokenChanged -= GraphToken_Changed;
+                exchangeMailbox.Dispose();
                 disposed = true;
 
                 if (createMailboxTask != null) createMailboxTask.Wait();
                 if (getExchangeData != null) getExchangeData.Wait();
-                if (getADAttributes != null) getADAttributes.Wait();
-                if (configureArchiveTask != null) configureArchiveTask.Wait();
+                if (loadRecipientTask != null) loadRecipientTask.Wait();
+                if (waitForMailboxTask != null) waitForMailboxTask.Wait();
             }
             catch (Exception ex)
             {

@@ -11,12 +11,12 @@ namespace Pririza.DorneTra.Directory
     /// </summary>
     internal static class Online
     {
-        internal static Task<PSObject> GetMailbox(string userPrincipalName, byte[] immutableId)
+        internal static Task<PSObject> FindCloudUser(string userPrincipalName, byte[] immutableId)
         {
             return MsGraph.FindObjectAsync(userPrincipalName, immutableId);
         }
 
-        internal static Task<PSObject> GetMailboxByIdentity(string identity)
+        internal static Task<PSObject> GetCloudUser(string identity)
         {
             return MsGraph.GetObjectAsync(string.IsNullOrEmpty(identity) ? null : "users/" + identity);
         }

@@ -33,18 +33,18 @@ namespace 틳
 
             DirectoryHelper.Initialize(adObjects[0]);
 
-            bool isFirstPrincipal = adObjects.Length == 1;
+            bool singleSelection = adObjects.Length == 1;
 
             int number = 0;
 
-            recipients = new ReadOnlyCollection<RecipientProfile>((from r in adObjects select new RecipientProfile(r, synchronizationContext, isFirstPrincipal, number++ == 0)).ToList());
+            recipients = new ReadOnlyCollection<RecipientProfile>((from r in adObjects select new RecipientProfile(r, synchronizationContext, singleSelection, number++ == 0)).ToList());
             recipients.First().PropertyChanged += Recipients_PropertyChanged;
-            CloudUser = recipients.First().CloudUser;
+            Licenses = recipients.First().Licenses;
             Mailbox = recipients.First().Mailbox;
 
             foreach (RecipientProfile recipient in recipients)
             {
-                recipient.CloudUser.DataLoaded += CloudUser_DataLoaded;
+                recipient.Licenses.DataLoaded += Licenses_DataLoaded;
                 recipient.Mailbox.DataLoading += Mailbox_DataLoading;
                 recipient.Mailbox.DataLoaded += Mailbox_DataLoaded;
             }
@@ -54,13 +54,13 @@ namespace 틳
         }
 
 
-        internal void Execute(string command)
+        internal void CreateMailboxes(string mailboxType)
         {
             SetStatus(Resources.Processing);
-            bool startSync = GetStartSyncOnCommit(command != Resources.DefaultCommand);
+            bool updateProxyAddresses = AskUpdateProxyAddresses(mailboxType != Resources.UserMailboxType);
             foreach (RecipientProfile recipient in recipients)
             {
-                recipient.CreateMailbox(command, startSync);
+                recipient.CreateMailbox(mailboxType, updateProxyAddresses);
             }
         }
 
@@ -72,7 +72,7 @@ namespace 틳
                     continue;
                 recipient.SetMailAttributes();
             }
-            CloudUser_DataLoaded(this, EventArgs.Empty);
+            Licenses_DataLoaded(this, EventArgs.Empty);
         }
 
         internal void Reload()
@@ -87,14 +87,14 @@ namespace 틳
         internal int GetRecipientCount(string license)
         {
             return (from r in recipients
-                    where r.CloudUser[license] != null
-                    && r.CloudUser[license].Enabled
+                    where r.Licenses[license] != null
+                    && r.Licenses[license].Enabled
                     select r).Count();
         }
 
         private void Microsoft365_StatusChanged(object _, EventArgs __)
         {
-            synchronizationContext.Post(OnStatus, null);
+            synchronizationContext.Post(OnIsDirSyncEnabled, null);
             synchronizationContext.Post(OnStartSyncOnCommit, null);
             synchronizationContext.Post(OnDirSyncText, null);
         }
@@ -118,9 +118,9 @@ namespace 틳
             OnPropertyChanged(Resources.MailboxStatusProperty);
         }
 
-        private void CloudUser_DataLoaded(object sender, EventArgs e)
+        private void Licenses_DataLoaded(object sender, EventArgs e)
         {
-            if (CloudUsersLoaded && Edition<Enterprise>.IsActive())
+            if (LicensesLoaded && Edition<Enterprise>.IsActive())
             {
                 if (recipients.Any(r => r.Creating))
                 {
@@ -160,7 +160,7 @@ namespace 틳
                 {
                     SetMailboxStatus(string.Empty);
                 }
-                else if (CloudUser.HasExchange)
+                else if (Licenses.HasExchange)
                 {
                     SetMailboxStatus(Resources.CloudMailbox);
                 }
@@ -237,7 +237,7 @@ namespace 틳
             }
         }
 
-        internal bool CloudUsersLoaded => recipients.All(r => r.CloudUser.IsLoaded);
+        internal bool LicensesLoaded => recipients.All(r => r.Licenses.IsLoaded);
 
         /// <summary>
         /// Find out whether all profiles in the set have been synchronized.
@@ -251,7 +251,7 @@ namespace 틳
             get
             {
                 return Edition<Enterprise>.IsActive()
-                    && CloudUsersLoaded
+                    && LicensesLoaded
                     && recipients.Any(r => !r.IsSynchronized)
                     && recipients.All(r => !r.IsReadOnly)
                     && UserPrincipalNamesAligned;
@@ -314,7 +314,7 @@ namespace 틳
             }
         }
 
-        internal LicenseCollection CloudUser
+        internal LicenseCollection Licenses
         {
             get;
             private set;
@@ -332,7 +332,7 @@ namespace 틳
             }
         }
 
-        internal bool HasExchange => recipients.All(r => r.CloudUser.HasExchange);
+        internal bool HasExchange => recipients.All(r => r.Licenses.HasExchange);
 
         public bool HideFromAddressLists
         {
@@ -479,58 +479,58 @@ namespace 틳
         private bool startSyncOnCommit = false;
 
 
-        private bool GetStartSyncOnCommit(bool force = false)
+        private bool AskUpdateProxyAddresses(bool force = false)
         {
-            force = force || recipients.Any(r => r.CloudUser.Any(license => license.Any(plan => plan.Enabled && !plan.EnabledOnServer && plan.IsExchange)));
+            force = force || recipients.Any(r => r.Licenses.Any(license => license.Any(plan => plan.Enabled && !plan.EnabledOnServer && plan.IsExchange)));
 
-            bool startSyncOnCommit;
+            bool updateProxyAddresses;
 
             if (force)
             {
-                string ignoreChangesSyncOnCommit = (Settings.Default.AutoUpdateProxyAddresses ?? Resources.Ask).ToLower();
+                string autoUpdateProxyAddresses = (Settings.Default.AutoUpdateProxyAddresses ?? Resources.Ask).ToLower();
 
-                if (ignoreChangesSyncOnCommit != Resources.AlwaysValue && ignoreChangesSyncOnCommit != Resources.NeverValue)
+                if (autoUpdateProxyAddresses != Resources.AlwaysValue && autoUpdateProxyAddresses != Resources.NeverValue)
                 {
                     using (ConfirmPrompt changedUsersDialog = new ConfirmPrompt())
                     {
-                        startSyncOnCommit = changedUsersDialog.ShowDialog() == DialogResult.Yes;
+                        updateProxyAddresses = changedUsersDialog.ShowDialog() == DialogResult.Yes;
                         if (changedUsersDialog.IsOptionChecked())
                         {
-                            Settings.Default.AutoUpdateProxyAddresses = startSyncOnCommit ? Resources.Always : Resources.Never;
+                            Settings.Default.AutoUpdateProxyAddresses = updateProxyAddresses ? Resources.Always : Resources.Never;
                             Settings.Default.Save();
                         }
                     }
                 }
                 else
                 {
-                    startSyncOnCommit = ignoreChangesSyncOnCommit == Resources.AlwaysValue;
+                    updateProxyAddresses = autoUpdateProxyAddresses == Resources.AlwaysValue;
                 }
             }
             else
             {
-                startSyncOnCommit = false;
+                updateProxyAddresses = false;
             }
 
-            return startSyncOnCommit;
+            return updateProxyAddresses;
         }
 
 
 
         internal async Task CommitChanges(bool finalSync = false)
         {
-            bool startSync = GetStartSyncOnCommit();
+            bool updateProxyAddresses = AskUpdateProxyAddresses();
             RecipientProfile firstRecipient = recipients[0];
             if (recipients.Count > 1)
             {
                 List<Task> commitTasks = new List<Task>();
                 for (int i = 1; i < recipients.Count; i++)
                 {
-                    commitTasks.Add(recipients[i].CommitChanges(firstRecipient, startSync));
+                    commitTasks.Add(recipients[i].CommitChanges(firstRecipient, updateProxyAddresses));
                 }
                 await Task.WhenAll(commitTasks);
             }
 
-            await firstRecipient.CommitChanges(startSync);
+            await firstRecipient.CommitChanges(updateProxyAddresses);
 
             if (startSyncOnCommit && AadSyncMonitor.Default.Ready)
             {
@@ -545,7 +545,7 @@ namespace 틳
                 }
             }
 
-            CloudUser_DataLoaded(this, EventArgs.Empty);
+            Licenses_DataLoaded(this, EventArgs.Empty);
         }
 
         internal void SetPhoto(Stream data)
@@ -602,14 +602,14 @@ namespace 틳
             {
                 synchronizationContext.Post(delegate
                 {
-                    propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.CommitProperty));
+                    propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.IsDirSyncEnabledProperty));
                 }, null);
             }
         }
 
-        private void OnStatus(object _)
+        private void OnIsDirSyncEnabled(object _)
         {
-            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.CommitProperty));
+            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(Resources.IsDirSyncEnabledProperty));
         }
 
         private void OnStartSyncOnCommit(object _)

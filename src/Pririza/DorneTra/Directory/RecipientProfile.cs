@@ -18,9 +18,9 @@ namespace Pririza.DorneTra.Directory
 
         internal DirectoryEntry DirectoryObject { get; private set; }
 
-        internal LicenseCollection CloudUser => archive;
+        internal LicenseCollection Licenses => licenses;
 
-        internal ExchangeMailbox Mailbox => litigationHold;
+        internal ExchangeMailbox Mailbox => exchangeMailbox;
 
         /// <summary>
         /// Whether the user's mailbox is being created.
@@ -30,14 +30,14 @@ namespace Pririza.DorneTra.Directory
         /// <summary>
         /// Whether the user has its cloud user in Microsoft 365.
         /// </summary>
-        internal bool IsSynchronized => psObject != null;
+        internal bool IsSynchronized => cloudUser != null;
 
         internal bool IsReadOnly => UserPrincipalName == null;
 
         /// <summary>
         /// Whether a usage location is known for the user, in the cloud or as the directory's country.
         /// </summary>
-        internal bool HasCountry => extensionAttribute14 != null || !string.IsNullOrEmpty(GetValue<string>("c"));
+        internal bool HasCountry => usageLocation != null || !string.IsNullOrEmpty(GetValue<string>("c"));
 
         internal bool CanMailEnable => !mailboxExists && !Creating;
 
@@ -64,7 +64,7 @@ namespace Pririza.DorneTra.Directory
             set
             {
                 assignLicense = value;
-                Model.License license = value == null ? null : CloudUser[value];
+                Model.License license = value == null ? null : Licenses[value];
                 if (license == null)
                     return;
                 license.Enabled = true;

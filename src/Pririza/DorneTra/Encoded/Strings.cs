@@ -27,11 +27,11 @@ namespace Pririza.DorneTra.Encoded
 		internal static string RequestErrorPrefix() { return "Microsoft Graph request error: "; }
 		internal static string ConnectivityErrorText() { return "could not be resolved"; }
 		internal static string ConnectivityErrorMessage() { return "Microsoft Graph cannot be reached. Check the network connection."; }
-		internal static string VersionCommandText() { return "/photo"; }
-		internal static string VersionErrorText() { return "404"; }
+		internal static string PhotoCommandText() { return "/photo"; }
+		internal static string NotFoundErrorText() { return "404"; }
 
-		internal static string KeySuffix() { return "'"; }
-		internal static string KeySuffixReplacement() { return "''"; }
+		internal static string SingleQuote() { return "'"; }
+		internal static string EscapedSingleQuote() { return "''"; }
 		internal static string IdentityQueryPrefix() { return "v1.0/users?$filter=userPrincipalName eq '"; }
 		internal static string ImmutableIdQueryPrefix() { return "v1.0/users?$filter=onPremisesImmutableId eq '"; }
 		internal static string KeyQueryPrefix() { return "v1.0/users?$filter=mailNickname eq '"; }
@@ -55,9 +55,9 @@ namespace Pririza.DorneTra.Encoded
 		internal static string ReturnPropertiesField() { return "returnProperties"; }
 		internal static string ValueField() { return "value"; }
 
-		internal static string ItemsField() { return "addLicenses"; }
-		internal static string ExclusionsField() { return "removeLicenses"; }
-		internal static string ItemsCommandSuffix() { return "/assignLicense"; }
+		internal static string AddLicensesField() { return "addLicenses"; }
+		internal static string RemoveLicensesField() { return "removeLicenses"; }
+		internal static string AssignLicenseSuffix() { return "/assignLicense"; }
 		internal static string ContentSuffix() { return "/$value"; }
 		internal static string ContentType() { return "image/jpeg"; }
 

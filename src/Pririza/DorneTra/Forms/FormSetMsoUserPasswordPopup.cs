@@ -9,7 +9,7 @@ namespace Pririza.DorneTra.Forms
 	{
 		private UserCollection users;
 
-		private ExchangeMailbox syncStatus;
+		private ExchangeMailbox mailbox;
 
 		private global::Pririza.DorneTra.Directory.RecipientProfile firstUser;
 
@@ -35,9 +35,9 @@ namespace Pririza.DorneTra.Forms
 			UiHelper.SetDefaultBackColor(this);
 			base.Text = ((users.GetCount() != 1) ? a.hz.틎튳() : (a.hz.틎틏() + users[0].FullName));
 			this.users = users;
-			syncStatus = users.GetMailbox();
+			mailbox = users.GetMailbox();
 			firstUser = users[0];
-			bool flag = users.GetCount() == 1;
+			bool singleUser = users.GetCount() == 1;
 			for (int i = 0; i < users.GetCount(); i++)
 			{
 				if (!((ArchiveAttributes)users[i]).GetProvisionArchive() && !((ArchiveAttributes)users[i]).GetDeprovisionArchive())
@@ -69,10 +69,10 @@ namespace Pririza.DorneTra.Forms
 			{
 				checkBoxPasswordSync.Checked = false;
 			}
-			if (flag && syncStatus.GetArchiveEnabled())
+			if (singleUser && mailbox.GetArchiveEnabled())
 			{
-				progressBarSync.Value = (int)syncStatus.GetQuotaUsedPercent().Value;
-				labelStatusText.Text = syncStatus.GetQuotaUsageText();
+				progressBarSync.Value = (int)mailbox.GetQuotaUsedPercent().Value;
+				labelStatusText.Text = mailbox.GetQuotaUsageText();
 			}
 			else
 			{
@@ -82,15 +82,15 @@ namespace Pririza.DorneTra.Forms
 				labelStatusText.Text = string.Empty;
 			}
 			linkLabelInfo.Links.Clear();
-			if (!flag)
+			if (!singleUser)
 			{
 				linkLabelInfo.Text = a.hz.틎틦();
 			}
 			else if (((ArchiveAttributes)firstUser).GetProvisionArchive())
 			{
-				if (syncStatus.GetArchiveEnabled())
+				if (mailbox.GetArchiveEnabled())
 				{
-					linkLabelInfo.Text = a.hz.틎틓() + syncStatus.GetArchiveName();
+					linkLabelInfo.Text = a.hz.틎틓() + mailbox.GetArchiveName();
 				}
 				else
 				{
@@ -100,7 +100,7 @@ namespace Pririza.DorneTra.Forms
 			}
 			else if (((ArchiveAttributes)firstUser).GetDeprovisionArchive())
 			{
-				if (syncStatus.GetArchiveEnabled())
+				if (mailbox.GetArchiveEnabled())
 				{
 					linkLabelInfo.Text = a.hz.틎팆();
 					linkLabelInfo.Links.Add(linkLabelInfo.Text.Length - 3, 3, a.hz.틎틙());

@@ -143,7 +143,7 @@ namespace Pririza.DorneTra.Office365
 			}
 			catch (Exception exception)
 			{
-				if (command.IndexOf(Encoded.Strings.VersionCommandText()) <= 0 || exception.InnerException.Message.IndexOf(Encoded.Strings.VersionErrorText()) <= 0)
+				if (command.IndexOf(Encoded.Strings.PhotoCommandText()) <= 0 || exception.InnerException.Message.IndexOf(Encoded.Strings.NotFoundErrorText()) <= 0)
 					ErrorReporter.Report(Encoded.Strings.RequestErrorPrefix() + exception.Message, false);
 			}
 
@@ -158,7 +158,7 @@ namespace Pririza.DorneTra.Office365
 			if (string.IsNullOrEmpty(identity) || immutableId == null)
 				return null;
 
-			identity = identity.Replace(Encoded.Strings.KeySuffix(), Encoded.Strings.KeySuffixReplacement());
+			identity = identity.Replace(Encoded.Strings.SingleQuote(), Encoded.Strings.EscapedSingleQuote());
 			PSObject byIdentity = null;
 			PSObject byImmutableId = null;
 
@@ -251,19 +251,19 @@ namespace Pririza.DorneTra.Office365
 		/// Invoke an asynchronous authenticated POST REST request
 		/// </summary>
 		/// <param name="command">The MS Graph resource URI used to search for the object</param>
-		internal static async Task PostItemsAsync(string command, object[] item = null, string[] exclusions = null)
+		internal static async Task AssignLicensesAsync(string command, object[] addLicenses = null, string[] removeLicenses = null)
 		{
 			if (string.IsNullOrEmpty(command))
 				return;
 			else
 			{
 				IDictionary<string, object> jsonBody = new ExpandoObject();
-				jsonBody[Encoded.Strings.ItemsField()] = item;
-				jsonBody[Encoded.Strings.ExclusionsField()] = exclusions;
+				jsonBody[Encoded.Strings.AddLicensesField()] = addLicenses;
+				jsonBody[Encoded.Strings.RemoveLicensesField()] = removeLicenses;
 
 				string json = JsonConvert.SerializeObject(jsonBody);
 
-				await InvokeRequestAsync(Encoded.Strings.GraphRoot() + command + Encoded.Strings.ItemsCommandSuffix(), json, HttpMethod.POST);
+				await InvokeRequestAsync(Encoded.Strings.GraphRoot() + command + Encoded.Strings.AssignLicenseSuffix(), json, HttpMethod.POST);
 			}
 		}
 
@@ -297,7 +297,7 @@ namespace Pririza.DorneTra.Office365
 		/// <param name="command">The key used to search for the object</param>
 		internal static async Task<PSObject> GetByKeyAsync(string command)
 		{
-			Collection<PSObject> psObjects = await InvokeRequestAsync(Encoded.Strings.KeyQueryPrefix() + command + Encoded.Strings.KeySuffix());
+			Collection<PSObject> psObjects = await InvokeRequestAsync(Encoded.Strings.KeyQueryPrefix() + command + Encoded.Strings.SingleQuote());
 			return psObjects?.Count == 1 ? psObjects[0] : null;
 		}
 

@@ -5,14 +5,14 @@ namespace Pririza.DorneTra.Operation_Pages
         public const string WindowSettings_VersionSkipNone = "";
         public const string WindowSettings_LoginPrompt = "<select to attach>";
         public const string WindowSettings_VerificationNotVerified = "Verifying the accounts...";
-        public const string WindowSettings_MonitorGitHub = " (?)";
+        public const string WindowSettings_LinkSuffix = " (?)";
         public const string Button_CancelAuthentication = "canceled";
 
-        public const string hlnk_WindowSettings_NotValidUser = "Not signed in" + WindowSettings_MonitorGitHub;
-        public const string hlnk_WindowSettings_Consent = "Admin consent is required" + WindowSettings_MonitorGitHub;
-        public const string hlnk_WindowSettings_Insufficient_licensing = "No Office 365 licence" + WindowSettings_MonitorGitHub;
-        public const string hlnk_WindowSettings_NoMailbox = "No Exchange Online mailbox" + WindowSettings_MonitorGitHub;
-        public const string hlnk_WindowSettings_GitHub = "Sign-in failed" + WindowSettings_MonitorGitHub;
+        public const string hlnk_WindowSettings_NotValidUser = "Not signed in" + WindowSettings_LinkSuffix;
+        public const string hlnk_WindowSettings_Consent = "Admin consent is required" + WindowSettings_LinkSuffix;
+        public const string hlnk_WindowSettings_Insufficient_licensing = "No Office 365 licence" + WindowSettings_LinkSuffix;
+        public const string hlnk_WindowSettings_NoMailbox = "No Exchange Online mailbox" + WindowSettings_LinkSuffix;
+        public const string hlnk_WindowSettings_GitHub = "Sign-in failed" + WindowSettings_LinkSuffix;
 
         public const string hlnk_IkbNotValidUser = "https://learn.microsoft.com/microsoft-365/admin/add-users/add-users";
         public const string hlnk_IkbConsent = "https://learn.microsoft.com/entra/identity/enterprise-apps/grant-admin-consent";
@@ -23,12 +23,12 @@ namespace Pririza.DorneTra.Operation_Pages
 
         public const string LinkLabel_OetNotVerified = "Can't verify connector settings";
         public const string LinkLabel_OetNoAccount = "Connector server name not specified";
-        public const string LinkLabel_OetSourceNoCopy = "Connector server name must be specified, not IP";
+        public const string LinkLabel_OetServerNameIsIp = "Connector server name must be specified, not IP";
         public const string LinkLabel_OetSourceNotFound = "Connector server name can not be resolved";
         public const string LinkLabel_OetSourceNoModule = "Connector server has no ADSync module";
         public const string LinkLabel_OetConnectFailed = "Connector server did not respond";
         public const string LinkLabel_OetNoScope = "Connector server access denied";
-        public const string LinkLabel_OetSourceWinRm = "Connector server name could not be resolved";
+        public const string LinkLabel_OetHostNotFound = "Connector server name could not be resolved";
         public const string LinkLabel_OetWinRm = "WinRM is not enabled on the connector server";
 
         public const string hlnk_SyncSrv_NotVerified = "https://learn.microsoft.com/entra/identity/hybrid/connect/tshoot-connect-connectivity";

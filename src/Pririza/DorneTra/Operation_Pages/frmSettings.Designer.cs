@@ -243,7 +243,7 @@ namespace Pririza.DorneTra.Operation_Pages
             this.linklbl_SyncSrv_Connection.Size = new System.Drawing.Size(56, 13);
             this.linklbl_SyncSrv_Connection.TabIndex = 71;
             this.linklbl_SyncSrv_Connection.Text = "linkLabel1";
-            this.linklbl_SyncSrv_Connection.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabel2_LinkClicked);
+            this.linklbl_SyncSrv_Connection.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linklbl_Connection_LinkClicked);
             // 
             // linklbl_O365_Connection
             // 
@@ -255,7 +255,7 @@ namespace Pririza.DorneTra.Operation_Pages
             this.linklbl_O365_Connection.Size = new System.Drawing.Size(138, 13);
             this.linklbl_O365_Connection.TabIndex = 72;
             this.linklbl_O365_Connection.Text = "Verification not verified";
-            this.linklbl_O365_Connection.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabel2_LinkClicked);
+            this.linklbl_O365_Connection.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linklbl_Connection_LinkClicked);
             // 
             // img_valid_graph
             // 
@@ -289,7 +289,7 @@ namespace Pririza.DorneTra.Operation_Pages
             this.img_valid_verify.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             this.img_valid_verify.TabIndex = 78;
             this.img_valid_verify.TabStop = false;
-            this.img_valid_verify.Click += new System.EventHandler(this.cmdrefresh_Veify_Click);
+            this.img_valid_verify.Click += new System.EventHandler(this.cmdrefresh_Verify_Click);
             // 
             // label2
             // 
@@ -310,7 +310,7 @@ namespace Pririza.DorneTra.Operation_Pages
             this.txtverify_account.Size = new System.Drawing.Size(180, 20);
             this.txtverify_account.TabIndex = 0;
             this.txtverify_account.Text = "<select to attach>";
-            this.txtverify_account.Click += new System.EventHandler(this.cmdrefresh_Veify_Click);
+            this.txtverify_account.Click += new System.EventHandler(this.cmdrefresh_Verify_Click);
             // 
             // label4
             // 

@@ -15,13 +15,13 @@ namespace Pririza.DorneTra.Operation_Pages
     {
         private string _o365Account;
         private string _verifyAccount;
-        private string _pnCacheMSGraph;
-        private string _pnCache;
+        private string _tokenCacheGraph;
+        private string _tokenCacheExo;
         private string _syncServer;
-        private string _officeLocation;
+        private string _savedCloudVersion;
         private CloudVersion? _cloudVersion;
 
-        private CloudVersionSettings _support = new CloudVersionSettings();
+        private CloudVersionSettings _cloudVersionSettings = new CloudVersionSettings();
         private bool _isValidSyncSrv = true;
 
         internal CloudVersion? SelectedCloudVersion
@@ -47,10 +47,10 @@ namespace Pririza.DorneTra.Operation_Pages
 
             try
             {
-                _pnCacheMSGraph = Settings.Default.TokenCacheGraph;
-                _pnCache = Settings.Default.TokenCacheExo;
+                _tokenCacheGraph = Settings.Default.TokenCacheGraph;
+                _tokenCacheExo = Settings.Default.TokenCacheExo;
                 _syncServer = Settings.Default.SyncServer;
-                _officeLocation = Settings.Default.CloudVersion;
+                _savedCloudVersion = Settings.Default.CloudVersion;
 
                 UiHelper.SetDefaultBackColor(this);
 
@@ -74,10 +74,10 @@ namespace Pririza.DorneTra.Operation_Pages
 
                 // Office version selection
                 cboOfficeVersion.Items.Clear();
-                cboOfficeVersion.DataSource = new BindingSource(_support.CloudVersionNames, null);
+                cboOfficeVersion.DataSource = new BindingSource(_cloudVersionSettings.CloudVersionNames, null);
                 cboOfficeVersion.DisplayMember = "Key";
                 cboOfficeVersion.ValueMember = "Value";
-                switch (_support.CurrentCloudVersion)
+                switch (_cloudVersionSettings.CurrentCloudVersion)
                 {
                     case CloudVersion.gcc:
                         cboOfficeVersion.SelectedIndex = 1;
@@ -184,7 +184,7 @@ namespace Pririza.DorneTra.Operation_Pages
         }
 
         // refresh of verify account
-        private async void cmdrefresh_Veify_Click(object sender, EventArgs e)
+        private async void cmdrefresh_Verify_Click(object sender, EventArgs e)
         {
             StartAccountVerification();
             TokenResult oAuthResult = await TokenProvider.Default.GetExoToken(true);
@@ -249,7 +249,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
         }
 
-        private void LinkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linklbl_Connection_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start((string)e.Link.LinkData);
         }
@@ -282,10 +282,10 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             else
             {
-                Settings.Default.TokenCacheGraph = _pnCacheMSGraph;
-                Settings.Default.TokenCacheExo = _pnCache;
+                Settings.Default.TokenCacheGraph = _tokenCacheGraph;
+                Settings.Default.TokenCacheExo = _tokenCacheExo;
                 Settings.Default.SyncServer = _syncServer;
-                Settings.Default.CloudVersion = _officeLocation;
+                Settings.Default.CloudVersion = _savedCloudVersion;
 
                 // Save settings
                 Settings.Default.Save();
@@ -304,7 +304,7 @@ namespace Pririza.DorneTra.Operation_Pages
                 case Messages.LinkLabel_OetNoAccount:
                     linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoAccount);
                     break;
-                case Messages.LinkLabel_OetSourceNoCopy:
+                case Messages.LinkLabel_OetServerNameIsIp:
                     linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoMatch);
                     break;
                 case Messages.LinkLabel_OetSourceNotFound:
@@ -319,7 +319,7 @@ namespace Pririza.DorneTra.Operation_Pages
                 case Messages.LinkLabel_OetNoScope:
                     linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_NoScope);
                     break;
-                case Messages.LinkLabel_OetSourceWinRm:
+                case Messages.LinkLabel_OetHostNotFound:
                     linklbl_SyncSrv_Connection.Links.Add(linklbl_SyncSrv_Connection.Text.Length - 3, 3, Messages.hlnk_SyncSrv_Syntax);
                     break;
                 case Messages.LinkLabel_OetWinRm:
@@ -347,7 +347,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
             if (reply.IndexOf(Messages.Button_CancelAuthentication) < 0)
             {
-                reply += Messages.WindowSettings_MonitorGitHub;
+                reply += Messages.WindowSettings_LinkSuffix;
             }
             linklbl_O365_Connection.Text = reply;
             switch (reply)
@@ -380,21 +380,21 @@ namespace Pririza.DorneTra.Operation_Pages
         {
             try
             {
-                RegistryKey oWow6432Node = Registry.CurrentUser.OpenSubKey(Constants.UIBASEKEY, true);
-                if (oWow6432Node?.SubKeyCount > 0)
+                RegistryKey programKey = Registry.CurrentUser.OpenSubKey(Constants.UIBASEKEY, true);
+                if (programKey?.SubKeyCount > 0)
                 {
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYENABLEDCHECKEXTENSIONS);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYHARDENED);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYSHAREPOINTKNOWNEXTENSIONS);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYSPDNLOADDISABLED);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYSHAREPOINTINFORMATION);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYTEAMSINSTALLED);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYTEAMINCEPTIONWINDOWSIZE);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYLICENSING);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYDEVELOPERKEYSDK);
-                    AddSharePointRegistryKey(oWow6432Node, Constants.UIKEYDEVELOPERKEY);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYENABLEDCHECKEXTENSIONS);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYHARDENED);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYSHAREPOINTKNOWNEXTENSIONS);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYSPDNLOADDISABLED);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYSHAREPOINTINFORMATION);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYTEAMSINSTALLED);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYTEAMINCEPTIONWINDOWSIZE);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYLICENSING);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYDEVELOPERKEYSDK);
+                    AddProgramRegistryKey(programKey, Constants.UIKEYDEVELOPERKEY);
                 }
-                oWow6432Node?.Close();
+                programKey?.Close();
             }
             catch (Exception ex)
             {
@@ -402,7 +402,7 @@ namespace Pririza.DorneTra.Operation_Pages
             }
         }
 
-        private void AddSharePointRegistryKey(RegistryKey baseKey, string keyPath)
+        private void AddProgramRegistryKey(RegistryKey baseKey, string keyPath)
         {
             string[] parts = keyPath.Split('\\');
 
@@ -430,18 +430,18 @@ namespace Pririza.DorneTra.Operation_Pages
             // guarded
             try
             {
-                Forms.FormUpdateSettingsPopup aboutWindow = new Forms.FormUpdateSettingsPopup(true);
-                if (aboutWindow.ShowDialog() == DialogResult.OK)
+                Forms.FormUpdateSettingsPopup updateSettingsPopup = new Forms.FormUpdateSettingsPopup(true);
+                if (updateSettingsPopup.ShowDialog() == DialogResult.OK)
                 {
-                    if (aboutWindow.SelectedUpdateSetting.ToString() == UpdateSetting.DisabledThisUpdate.ToString())
+                    if (updateSettingsPopup.SelectedUpdateSetting.ToString() == UpdateSetting.DisabledThisUpdate.ToString())
                     {
                         Settings.Default.VersionSkip = Settings.Default.VersionLatest;
                     }
-                    else if (aboutWindow.SelectedUpdateSetting.ToString() == UpdateSetting.DisabledAnyUpdate.ToString())
+                    else if (updateSettingsPopup.SelectedUpdateSetting.ToString() == UpdateSetting.DisabledAnyUpdate.ToString())
                     {
                         Settings.Default.VersionSkip = Constants.UPDATEREVISION;
                     }
-                    else if (aboutWindow.SelectedUpdateSetting.ToString() == UpdateSetting.Enabled.ToString())
+                    else if (updateSettingsPopup.SelectedUpdateSetting.ToString() == UpdateSetting.Enabled.ToString())
                     {
                         Settings.Default.VersionSkip = Messages.WindowSettings_VersionSkipNone;
                         Settings.Default.UpdateNotification = Messages.WindowSettings_VersionSkipNone;

@@ -46,7 +46,7 @@ namespace Pririza.DorneTra.Properties
         internal static string ErrorTokenValidationFailedTitle { get { return "Token validation failed"; } }
         internal static string Loading { get { return "Loading..."; } }
         internal static string Processing { get { return "Processing..."; } }
-        internal static string DefaultCommand { get { return "User"; } }
+        internal static string UserMailboxType { get { return "User"; } }
         internal static string RecipientProperty { get { return "Item[]"; } }
         internal static string StatusProperty { get { return "Status"; } }
         internal static string StatusMessageProperty { get { return "StatusMessage"; } }
@@ -55,7 +55,7 @@ namespace Pririza.DorneTra.Properties
         internal static string SynchronizedProperty { get { return "Synchronized"; } }
         internal static string CanCreateProperty { get { return "CanCreate"; } }
         internal static string StartSyncOnCommitProperty { get { return "StartSyncOnCommit"; } }
-        internal static string CommitProperty { get { return "IsDirSyncEnabled"; } }
+        internal static string IsDirSyncEnabledProperty { get { return "IsDirSyncEnabled"; } }
         internal static string DirSyncTextProperty { get { return "DirSyncText"; } }
         internal static string MailboxUnavailable { get { return "No mailbox in Exchange Online"; } }
         internal static string UpnNotAligned { get { return "The user principal name is not in a verified domain: why"; } }

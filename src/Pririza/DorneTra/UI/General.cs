@@ -51,11 +51,11 @@ namespace Pririza.DorneTra.UI
         {
             if (Groups.GetCount() == 1)
             {
-                labelName.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0).GetGroupDetails(), Strings.DisplayNameMember());
-                textPrimary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.PrimaryFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
-                textSecondary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.SecondaryFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+                labelName.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0).GetGroupDetails(), Strings.PrimarySmtpAddressMember());
+                textPrimary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.DisplayNameFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+                textSecondary.DataBindings.Add(Strings.TextProperty(), Groups.GetItem(0), Strings.AliasFieldMember(), false, DataSourceUpdateMode.OnPropertyChanged);
                 buttonEditItem.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
-                buttonThirdEditor.DataBindings.Add(Strings.EnabledName(), Groups, Strings.ThirdEditorEnabledMember());
+                buttonThirdEditor.DataBindings.Add(Strings.EnabledName(), Groups, Strings.IsO365DistGroupMember());
                 buttonSecondEditor.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
                 buttonFirstEditor.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
             }
@@ -69,15 +69,15 @@ namespace Pririza.DorneTra.UI
                 textSecondary.Enabled = false;
             }
 
-            checkOptionOne.DataBindings.Add(Strings.CheckedProperty(), Groups, Strings.OptionOneMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+            checkOptionOne.DataBindings.Add(Strings.CheckedProperty(), Groups, Strings.HideFromAddressListsMember(), false, DataSourceUpdateMode.OnPropertyChanged);
             checkOptionOne.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
 
-            checkOptionTwo.DataBindings.Add(Strings.CheckedProperty(), Groups, Strings.OptionTwoMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+            checkOptionTwo.DataBindings.Add(Strings.CheckedProperty(), Groups, Strings.SecurityEnabledMember(), false, DataSourceUpdateMode.OnPropertyChanged);
             checkOptionTwo.DataBindings.Add(Strings.EnabledName(), Groups, Strings.EditableMember());
 
-            checkOptionThree.DataBindings.Add(Strings.EnabledName(), Groups, Strings.OptionThreeEnabledMember(), false, DataSourceUpdateMode.OnPropertyChanged);
-            checkOptionThree.DataBindings.Add(Strings.CheckedProperty(), Groups, Strings.OptionThreeMember(), false, DataSourceUpdateMode.OnPropertyChanged);
-            checkOptionThree.DataBindings.Add(Strings.TextProperty(), Groups, Strings.OptionThreeTextMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+            checkOptionThree.DataBindings.Add(Strings.EnabledName(), Groups, Strings.IsDirSyncEnabledMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+            checkOptionThree.DataBindings.Add(Strings.CheckedProperty(), Groups, Strings.StartSyncOnCommitMember(), false, DataSourceUpdateMode.OnPropertyChanged);
+            checkOptionThree.DataBindings.Add(Strings.TextProperty(), Groups, Strings.DirSyncTextMember(), false, DataSourceUpdateMode.OnPropertyChanged);
 
             labelStatus.DataBindings.Add(Strings.TextProperty(), Groups, Strings.StatusTextMember());
             Binding statusColor = new Binding(Strings.ForeColorProperty(), Groups, Strings.StatusWarningMember());
@@ -86,7 +86,7 @@ namespace Pririza.DorneTra.UI
 
             this.DataBindings.Add(Strings.StatusTooltipProperty(), Groups, Strings.StatusTooltipMember());
 
-            buttonReload.DataBindings.Add(Strings.ReloadButtonProperty(), Groups, Strings.ReloadButtonMember());
+            buttonReload.DataBindings.Add(Strings.ReloadButtonProperty(), Groups, Strings.CanMailEnableMember());
         }
 
         public string StatusTooltip
@@ -160,17 +160,17 @@ namespace Pririza.DorneTra.UI
 
         private void OnFirstEditorClick(object sender, System.EventArgs args)
         {
-            this.ShowEditor(this.CreateFirstEditor);
+            this.ShowEditor(this.CreateDeliveryManagementDialog);
         }
 
         private void OnSecondEditorClick(object sender, System.EventArgs args)
         {
-            this.ShowEditor(this.CreateSecondEditor);
+            this.ShowEditor(this.CreateManagersDialog);
         }
 
         private void OnThirdEditorClick(object sender, System.EventArgs args)
         {
-            this.ShowEditor(this.CreateThirdEditor);
+            this.ShowEditor(this.CreateOwnersDialog);
         }
 
         private void ShowEditor(System.Func<IGroupDialog> createEditor)
@@ -437,17 +437,17 @@ namespace Pririza.DorneTra.UI
 
         }
 
-        private IGroupDialog CreateFirstEditor()
+        private IGroupDialog CreateDeliveryManagementDialog()
         {
             return new global::DorneTra.Groups.DeliveryManagementDialog(Groups);
         }
 
-        private IGroupDialog CreateSecondEditor()
+        private IGroupDialog CreateManagersDialog()
         {
             return new global::DorneTra.Groups.GroupManagersDialog(Groups);
         }
 
-        private IGroupDialog CreateThirdEditor()
+        private IGroupDialog CreateOwnersDialog()
         {
             return new global::DorneTra.Groups.GroupOwnersDialog(Groups);
         }

@@ -17,7 +17,7 @@ namespace Pririza.DorneTra.UI
         internal static string DaysLeftLabelName() { return "labelDaysLeft"; }
         internal static string DaysLeftLabelText() { return "Renew it before it expires."; }
         internal static string DisabledOptionText() { return "Disabled"; }
-        internal static string DisplayNameMember() { return "PrimarySmtpAddress"; }
+        internal static string PrimarySmtpAddressMember() { return "PrimarySmtpAddress"; }
         internal static string EditItemButtonName() { return "buttonEditItem"; }
         internal static string EditItemButtonText() { return "E-mail addresses..."; }
         internal static string EditItemLabelName() { return "labelEditItem"; }
@@ -53,23 +53,23 @@ namespace Pririza.DorneTra.UI
         internal static string OneWeekOptionText() { return "In a week"; }
         internal static string OptionOneCheckName() { return "checkOptionOne"; }
         internal static string OptionOneCheckText() { return "Hide from address lists"; }
-        internal static string OptionOneMember() { return "HideFromAddressLists"; }
+        internal static string HideFromAddressListsMember() { return "HideFromAddressLists"; }
         internal static string OptionThreeCheckName() { return "checkOptionThree"; }
         internal static string OptionThreeCheckText() { return "Synchronize after saving"; }
-        internal static string OptionThreeEnabledMember() { return "IsDirSyncEnabled"; }
-        internal static string OptionThreeMember() { return "StartSyncOnCommit"; }
-        internal static string OptionThreeTextMember() { return "DirSyncText"; }
+        internal static string IsDirSyncEnabledMember() { return "IsDirSyncEnabled"; }
+        internal static string StartSyncOnCommitMember() { return "StartSyncOnCommit"; }
+        internal static string DirSyncTextMember() { return "DirSyncText"; }
         internal static string OptionTwoCheckName() { return "checkOptionTwo"; }
         internal static string OptionTwoCheckText() { return "Security"; }
-        internal static string OptionTwoMember() { return "SecurityEnabled"; }
+        internal static string SecurityEnabledMember() { return "SecurityEnabled"; }
         internal static string PlaceholderLabelText() { return "-"; }
         internal static string PrimaryCaptionLabelName() { return "labelPrimaryCaption"; }
         internal static string PrimaryCaptionLabelText() { return "Display name:"; }
-        internal static string PrimaryFieldMember() { return "DisplayName"; }
+        internal static string DisplayNameFieldMember() { return "DisplayName"; }
         internal static string PrimaryTextBoxName() { return "textPrimary"; }
         internal static string RefreshPictureImageKey() { return "pictureRefresh.Image"; }
         internal static string RefreshPictureName() { return "pictureRefresh"; }
-        internal static string ReloadButtonMember() { return "CanMailEnable"; }
+        internal static string CanMailEnableMember() { return "CanMailEnable"; }
         internal static string ReloadButtonName() { return "buttonReload"; }
         internal static string ReloadButtonProperty() { return "Visible"; }
         internal static string ReloadButtonText() { return "Mail-enable"; }
@@ -79,7 +79,7 @@ namespace Pririza.DorneTra.UI
         internal static string SecondEditorLabelText() { return "Managers of the group"; }
         internal static string SecondaryCaptionLabelName() { return "labelSecondaryCaption"; }
         internal static string SecondaryCaptionLabelText() { return "Alias:"; }
-        internal static string SecondaryFieldMember() { return "Alias"; }
+        internal static string AliasFieldMember() { return "Alias"; }
         internal static string SecondaryTextBoxName() { return "textSecondary"; }
         internal static string SettingCaptionText() { return "Expiry notice:"; }
         internal static string SettingComboName() { return "comboSetting"; }
@@ -95,7 +95,7 @@ namespace Pririza.DorneTra.UI
         internal static string TextProperty() { return "Text"; }
         internal static string ThirdEditorButtonName() { return "buttonThirdEditor"; }
         internal static string ThirdEditorButtonText() { return "Owners..."; }
-        internal static string ThirdEditorEnabledMember() { return "isO365DistGroup"; }
+        internal static string IsO365DistGroupMember() { return "isO365DistGroup"; }
         internal static string ThirdEditorLabelName() { return "labelThirdEditor"; }
         internal static string ThirdEditorLabelText() { return "Owners of the group in Office 365"; }
         internal static string TomorrowOptionText() { return "Tomorrow"; }
