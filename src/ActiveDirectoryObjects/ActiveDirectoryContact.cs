@@ -36,10 +36,10 @@ namespace ActiveDirectoryObjects
             } 
         }
 
-        internal ActiveDirectoryContact(DirectoryEntry entry, SynchronizationContext context, bool unusedFlag, bool dataFlag) : base(entry)
+        internal ActiveDirectoryContact(DirectoryEntry entry, SynchronizationContext context, bool single, bool extendedLoad) : base(entry)
         {
             syncContext = context;
-            MailContactData = new Recipients.RecipientInfo(base.GetPrimarySmtpAddress(), context, dataFlag);
+            MailContactData = new Recipients.RecipientInfo(base.GetPrimarySmtpAddress(), context, extendedLoad);
             MailContactData.DataLoaded += this.OnDataLoaded;
             MailContactData.PropertyChanged += OnPropertyChanged;
             Load();
@@ -78,7 +78,7 @@ namespace ActiveDirectoryObjects
         public bool ContactLoaded { get => contactLoaded; private set => contactLoaded = value; }
         private bool contactLoaded;
 
-        private async System.Threading.Tasks.Task UpdateMailSettings(bool enable = false, bool forceReissue = false)
+        private async System.Threading.Tasks.Task UpdateMailSettings(bool enable = false, bool allDomains = false)
         {
             if (enable)
             {
@@ -87,7 +87,7 @@ namespace ActiveDirectoryObjects
                 DisplayName = DisplayName ?? CN;
                 msExchVersion = 44220983382016L;
                 msExchRecipientDisplayType = 6;
-                var proxies = await BuildProxyAddresses(base.GetEmailAddresses(), forceReissue, this);
+                var proxies = await BuildProxyAddresses(base.GetEmailAddresses(), allDomains, this);
                 this.SetEmailAddresses(proxies);
             }
             else
@@ -137,20 +137,20 @@ namespace ActiveDirectoryObjects
         #endregion
         #endregion
         #region DirSync
-        private void OnTokenChanged(object e, PropertyChangedEventArgs x)
+        private void OnTokenChanged(object sender, PropertyChangedEventArgs e)
         {
             Load();
         }
         #region Mobile
         #region Grant Mobile
 
-        internal void EnableMail(bool proactive)
+        internal void EnableMail(bool allDomains)
         {
             if (!MailEnabled)
             {
                 mailEnableTask = Task.Run(async () =>
                 {
-                    await UpdateMailSettings(true, proactive);
+                    await UpdateMailSettings(true, allDomains);
                     OnPropertyChanged(nameof(Alias));
                     OnPropertyChanged(a.hz.트틃());
                     OnPropertyChanged(a.hz.트튒());
@@ -191,7 +191,7 @@ namespace ActiveDirectoryObjects
         }
         #endregion
         #region GrantMobileAccess
-        internal static async Task<DorneTraSnapIn.ProxyAddressCollection> BuildProxyAddresses(DorneTraSnapIn.ProxyAddressCollection proxies, bool forceReissue, ActiveDirectoryContact contact)
+        internal static async Task<DorneTraSnapIn.ProxyAddressCollection> BuildProxyAddresses(DorneTraSnapIn.ProxyAddressCollection proxies, bool allDomains, ActiveDirectoryContact contact)
         {
             System.Collections.Generic.List<string> verifiedDomains = global::DorneTra.MicrosoftGraph.Organization.GetVerifiedDomainNames().Result;
             contact.SetMail(contact.Alias.ToLower() + a.hz.튟튖() + global::DorneTra.MicrosoftGraph.Organization.GetDefaultDomain().Result);
@@ -201,7 +201,7 @@ namespace ActiveDirectoryObjects
                 string[] oldProxies = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
                 foreach (string proxy in oldProxies)
                 {
-                    if (forceReissue || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.ContactBase)contact).GetMail().ToLower())
+                    if (allDomains || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.ContactBase)contact).GetMail().ToLower())
                     {
                         if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new DorneTraSnapIn.MailObjectAddress() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.ContactBase)contact).GetMail().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
                     }

@@ -128,7 +128,7 @@ namespace ActiveDirectoryObjects
 
         #endregion
         #region Constructors
-        internal ActiveDirectoryGroup(DirectoryEntry entry, SynchronizationContext context, bool reserved, bool extendedLoad) : base(entry)
+        internal ActiveDirectoryGroup(DirectoryEntry entry, SynchronizationContext context, bool single, bool extendedLoad) : base(entry)
         {
             syncContext = context;
             SecurityEnabled = GetDistributionGroupFlag() == 0;

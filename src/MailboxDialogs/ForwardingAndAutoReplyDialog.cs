@@ -100,7 +100,7 @@ namespace MailboxDialogs
 			externalMessageTextBox.DataBindings.Add(a.hz.틷(), autoReplySettings, a.hz.틷틝());
 			this.AttachHelpHandlers(this);
 		}
-		private void OnOkClick(object e, EventArgs x)
+		private void OnOkClick(object sender, EventArgs e)
 		{
 			if (forwardingCheckBox.Checked && !global::틳.MailboxValidation.IsEmailAddress(forwardingAddressTextBox.Text.ToLower().Replace(a.hz.틝틺(), a.hz.틝튼()))) {
 				MessageBox.Show(a.hz.틝틧() + forwardingAddressTextBox.Text.ToLower().Replace(
@@ -143,7 +143,7 @@ namespace MailboxDialogs
 			autoReplySettings.SetEndTime(this.EndTime);
 			user.AutoReplySettings = new 틳.AutoReplySettings(autoReplySettings);
 		}
-		private void OnForwardingCheckedChanged(object e, EventArgs x)
+		private void OnForwardingCheckedChanged(object sender, EventArgs e)
 		{
 			forwardingPanel.Enabled = (forwardingCheckBox.Checked);
 		}
@@ -167,9 +167,9 @@ namespace MailboxDialogs
 		{
 			return e is TextBox || e is CheckBox || e is ComboBox || e is ComboBox || e is DateTimePicker;
 		}
-		private void OnHelpRequested(object e, HelpEventArgs x)
+		private void OnHelpRequested(object sender, HelpEventArgs e)
 		{
-			string name = ((Control) e).Name;
+			string name = ((Control) sender).Name;
 			if (name == a.hz.틷튊() || name == a.hz.틷트() || name == a.hz.틷틯()) {
 				Process.Start(a.hz.틷튩());
 			}
@@ -189,7 +189,7 @@ namespace MailboxDialogs
 				Process.Start(a.hz.틷틒());
 			}
 			
-			x.Handled = true;
+			e.Handled = true;
 		}
 		protected override void Dispose(bool disposing)
 		{

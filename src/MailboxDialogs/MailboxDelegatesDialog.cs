@@ -115,9 +115,9 @@ namespace MailboxDialogs
             return e is TextBox || e is CheckBox || e is ComboBox || e is ComboBox || e is DateTimePicker || e is RecipientListEditor;
         }
 
-        private void OnControlHelpRequested(object e, HelpEventArgs x)
+        private void OnControlHelpRequested(object sender, HelpEventArgs e)
         {
-            switch (((Control)e).Name)
+            switch (((Control)sender).Name)
             {
                 case "fullAccessSelector":
                     System.Diagnostics.Process.Start(hz.틷튘());
@@ -138,7 +138,7 @@ namespace MailboxDialogs
                     System.Diagnostics.Process.Start(hz.틷틴());
                     break;
             }
-            x.Handled = true;
+            e.Handled = true;
         }
 
         /// <summary>

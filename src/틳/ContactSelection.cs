@@ -42,7 +42,7 @@ namespace 틳
             {
                 contact.PropertyChanged += Contact_PropertyChanged;
             }
-            AadSyncMonitor.Default.StatusChanged += Microsoft365_StatusChanged;
+            AadSyncMonitor.Default.StatusChanged += SyncMonitor_StatusChanged;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -144,7 +144,7 @@ namespace 틳
 
         internal void Release()
         {
-            AadSyncMonitor.Default.StatusChanged -= Microsoft365_StatusChanged;
+            AadSyncMonitor.Default.StatusChanged -= SyncMonitor_StatusChanged;
             foreach (ActiveDirectoryContact contact in contacts)
             {
                 contact.PropertyChanged -= Contact_PropertyChanged;
@@ -161,7 +161,7 @@ namespace 틳
             PropertyChanged?.Invoke(this, e);
         }
 
-        private void Microsoft365_StatusChanged(object sender, EventArgs e)
+        private void SyncMonitor_StatusChanged(object sender, EventArgs e)
         {
             synchronizationContext.Post(delegate
             {

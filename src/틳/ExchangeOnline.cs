@@ -38,22 +38,22 @@ namespace 틳
             return true;
         }
 
-        private static Collection<PSObject> ParseOutput(string rso)
+        private static Collection<PSObject> ParseOutput(string reply)
         {
-            if (rso == null)
+            if (reply == null)
             {
                 return new Collection<PSObject>();
             }
 
-            var results = JObject.Parse(rso);
+            var results = JObject.Parse(reply);
 
             try
             {
                 var serialized = (string)results[a.hz.틝튜()][0][a.hz.틝튬()][a.hz.튟()];
                 var deserialize = typeof(PSSerializer).GetMethod(a.hz.틝틄(), new[] { typeof(string) });
-                var br = deserialize.Invoke(null, new object[] { serialized }) as PSObject;
+                var output = deserialize.Invoke(null, new object[] { serialized }) as PSObject;
 
-                var result = ((ArrayList)br.ImmediateBaseObject).Cast<PSObject>().ToArray();
+                var result = ((ArrayList)output.ImmediateBaseObject).Cast<PSObject>().ToArray();
 
                 return new Collection<PSObject>(result);
             }
@@ -64,13 +64,13 @@ namespace 틳
             }
         }
 
-        internal static async Task<PSObject> GetRecipientByObjectIdAsync(string tdi)
+        internal static async Task<PSObject> GetRecipientByObjectIdAsync(string objectId)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(objectId) && objectId != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟틨());
-                lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + tdi + a.hz.튟튭());
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟틨());
+                command.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + objectId + a.hz.튟튭());
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -78,13 +78,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetMailboxByObjectIdAsync(string tdi)
+        internal static async Task<PSObject> GetMailboxByObjectIdAsync(string objectId)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(objectId) && objectId != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튾());
-                lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + tdi + a.hz.튟튭());
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟튾());
+                command.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + objectId + a.hz.튟튭());
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -92,13 +92,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetMailboxAsync(string tdi)
+        internal static async Task<PSObject> GetMailboxAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튾());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟튾());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -106,13 +106,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetCalendarProcessingAsync(string tdi)
+        internal static async Task<PSObject> GetCalendarProcessingAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튏());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟튏());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -120,13 +120,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetAutoReplyConfigurationAsync(string tdi)
+        internal static async Task<PSObject> GetAutoReplyConfigurationAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튑());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟튑());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -134,13 +134,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetPlaceAsync(string tdi)
+        internal static async Task<PSObject> GetPlaceAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟틸());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟틸());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -148,17 +148,17 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetMailboxStatisticsAsync(string tdi, bool includeExtra = false)
+        internal static async Task<PSObject> GetMailboxStatisticsAsync(string identity, bool archive = false)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟팇());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                if (includeExtra)
+                var command = new Command(a.hz.튟팇());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                if (archive)
                 {
-                    lsc.Parameters.Add(a.hz.튟튢(), true);
+                    command.Parameters.Add(a.hz.튟튢(), true);
                 }
-                var results = await InvokeCommandAsync(lsc);
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -166,13 +166,13 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetDistributionGroupByObjectIdAsync(string tdi)
+        internal static async Task<PSObject> GetDistributionGroupByObjectIdAsync(string objectId)
         {
-            if (!string.IsNullOrEmpty(tdi))
+            if (!string.IsNullOrEmpty(objectId))
             {
-                var lsc = new Command(a.hz.튟튋());
-                lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + tdi + a.hz.튟튭());
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟튋());
+                command.Parameters.Add(a.hz.튟튵(), a.hz.튟튪() + objectId + a.hz.튟튭());
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -180,14 +180,14 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<PSObject> GetMailContactAsync(string tdi)
+        internal static async Task<PSObject> GetMailContactAsync(string address)
         {
-            if (tdi != null)
+            if (address != null)
             {
-                var lsc = new Command(a.hz.튟틜());
-                lsc.Parameters.Add(a.hz.튟튵(), a.hz.튟틂() + tdi + a.hz.튟튭());
-                lsc.Parameters.Add(a.hz.틯틲(), a.hz.튟틁());
-                var results = await InvokeCommandAsync(lsc);
+                var command = new Command(a.hz.튟틜());
+                command.Parameters.Add(a.hz.튟튵(), a.hz.튟틂() + address + a.hz.튟튭());
+                command.Parameters.Add(a.hz.틯틲(), a.hz.튟틁());
+                var results = await InvokeCommandAsync(command);
 
                 return results is { Count: 1 } ? results[0] : null;
             }
@@ -195,223 +195,223 @@ namespace 틳
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> GetRecipientPermissionsAsync(string tdi)
+        internal static async Task<Collection<PSObject>> GetRecipientPermissionsAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튫());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
+                var command = new Command(a.hz.튟튫());
+                command.Parameters.Add(a.hz.튟튺(), identity);
 
-                return await InvokeCommandAsync(lsc);
+                return await InvokeCommandAsync(command);
             }
 
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> GetMailboxPermissionsAsync(string tdi)
+        internal static async Task<Collection<PSObject>> GetMailboxPermissionsAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟팅());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
+                var command = new Command(a.hz.튟팅());
+                command.Parameters.Add(a.hz.튟튺(), identity);
 
-                return await InvokeCommandAsync(lsc);
+                return await InvokeCommandAsync(command);
             }
 
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> GetCalendarFolderStatisticsAsync(string tdi)
+        internal static async Task<Collection<PSObject>> GetCalendarFolderStatisticsAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟틗());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                lsc.Parameters.Add(a.hz.튟틅(), a.hz.튟팃());
+                var command = new Command(a.hz.튟틗());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                command.Parameters.Add(a.hz.튟틅(), a.hz.튟팃());
 
-                return await InvokeCommandAsync(lsc);
+                return await InvokeCommandAsync(command);
             }
 
             return null;
         }
 
-        internal static async Task<Collection<PSObject>> GetMailboxFolderPermissionsAsync(string tdi)
+        internal static async Task<Collection<PSObject>> GetMailboxFolderPermissionsAsync(string identity)
         {
-            if (!string.IsNullOrEmpty(tdi))
+            if (!string.IsNullOrEmpty(identity))
             {
-                var lsc = new Command(a.hz.튟틻());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
+                var command = new Command(a.hz.튟틻());
+                command.Parameters.Add(a.hz.튟튺(), identity);
 
-                return await InvokeCommandAsync(lsc);
+                return await InvokeCommandAsync(command);
             }
 
             return null;
         }
 
-        internal static async Task SetMailboxAsync(string tdi, Action<CommandParameterCollection> ap)
+        internal static async Task SetMailboxAsync(string identity, Action<CommandParameterCollection> addParameters)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튚());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                ap(lsc.Parameters);
+                var command = new Command(a.hz.튟튚());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                addParameters(command.Parameters);
 
-                await InvokeCommandAsync(lsc);
+                await InvokeCommandAsync(command);
             }
         }
 
-        internal static async Task SetCalendarProcessingAsync(string tdi, Action<CommandParameterCollection> ap)
+        internal static async Task SetCalendarProcessingAsync(string identity, Action<CommandParameterCollection> addParameters)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟틈());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                ap(lsc.Parameters);
+                var command = new Command(a.hz.튟틈());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                addParameters(command.Parameters);
 
-                await InvokeCommandAsync(lsc);
+                await InvokeCommandAsync(command);
             }
         }
 
-        internal static async Task SetPlaceAsync(string tdi, Action<CommandParameterCollection> ap)
+        internal static async Task SetPlaceAsync(string identity, Action<CommandParameterCollection> addParameters)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟틇());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                ap(lsc.Parameters);
+                var command = new Command(a.hz.튟틇());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                addParameters(command.Parameters);
 
-                await InvokeCommandAsync(lsc);
+                await InvokeCommandAsync(command);
             }
         }
 
-        internal static async Task SetAutoReplyConfigurationAsync(string emailAddress, string db, DateTime isd, DateTime ied, string raw, string rpn, string cip)
+        internal static async Task SetAutoReplyConfigurationAsync(string emailAddress, string autoReplyState, DateTime startTime, DateTime endTime, string internalMessage, string externalMessage, string externalAudience)
         {
             if (!string.IsNullOrEmpty(emailAddress) && emailAddress != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟튎());
-                lsc.Parameters.Add(a.hz.튟튺(), emailAddress);
-                lsc.Parameters.Add(a.hz.튊틫(), db);
-                lsc.Parameters.Add(a.hz.튊튿(), isd.ToString(a.hz.튟튦()));
-                lsc.Parameters.Add(a.hz.튊틑(), ied.ToString(a.hz.튟튦()));
-                lsc.Parameters.Add(a.hz.튊튠(), raw);
-                lsc.Parameters.Add(a.hz.튊틭(), rpn);
-                lsc.Parameters.Add(a.hz.튊튥(), cip);
+                var command = new Command(a.hz.튟튎());
+                command.Parameters.Add(a.hz.튟튺(), emailAddress);
+                command.Parameters.Add(a.hz.튊틫(), autoReplyState);
+                command.Parameters.Add(a.hz.튊튿(), startTime.ToString(a.hz.튟튦()));
+                command.Parameters.Add(a.hz.튊틑(), endTime.ToString(a.hz.튟튦()));
+                command.Parameters.Add(a.hz.튊튠(), internalMessage);
+                command.Parameters.Add(a.hz.튊틭(), externalMessage);
+                command.Parameters.Add(a.hz.튊튥(), externalAudience);
 
-                await InvokeCommandAsync(lsc);
+                await InvokeCommandAsync(command);
             }
         }
 
-        internal static async Task SetUserPhotoAsync(string tdi, byte[] data)
+        internal static async Task SetUserPhotoAsync(string identity, byte[] data)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString())
             {
-                var lsc = new Command(a.hz.튟티());
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                lsc.Parameters.Add(a.hz.튟틫(), data);
+                var command = new Command(a.hz.튟티());
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                command.Parameters.Add(a.hz.튟틫(), data);
 
-                await InvokeCommandAsync(lsc);
+                await InvokeCommandAsync(command);
             }
         }
 
-        internal static async Task<PSObject> CreateMailboxAsync(string displayName, string emailAddress, string geography, string switchParameter)
+        internal static async Task<PSObject> CreateMailboxAsync(string displayName, string emailAddress, string mailboxRegion, string switchParameter)
         {
-            var lsc = new Command(a.hz.튟튯());
-            lsc.Parameters.Add(a.hz.틎틊(), displayName);
-            lsc.Parameters.Add(a.hz.틯틉(), emailAddress.Split('@')[0].ToLower());
-            lsc.Parameters.Add(a.hz.튟튘(), geography);
-            lsc.Parameters.Add(a.hz.트튐(), emailAddress);
-            lsc.Parameters.Add(switchParameter);
+            var command = new Command(a.hz.튟튯());
+            command.Parameters.Add(a.hz.틎틊(), displayName);
+            command.Parameters.Add(a.hz.틯틉(), emailAddress.Split('@')[0].ToLower());
+            command.Parameters.Add(a.hz.튟튘(), mailboxRegion);
+            command.Parameters.Add(a.hz.트튐(), emailAddress);
+            command.Parameters.Add(switchParameter);
 
-            return (await InvokeCommandAsync(lsc))[0];
+            return (await InvokeCommandAsync(command))[0];
         }
 
-        internal static async Task AddSendAsPermissionAsync(string tdi, string value)
+        internal static async Task AddSendAsPermissionAsync(string identity, string trustee)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString() && !string.IsNullOrEmpty(trustee) && trustee.ToUpper() != a.hz.튟틐())
             {
-                await InvokeSendAsPermissionCommandAsync(a.hz.튟틛(), tdi, value);
+                await InvokeSendAsPermissionCommandAsync(a.hz.튟틛(), identity, trustee);
             }
         }
 
-        internal static async Task RemoveSendAsPermissionAsync(string tdi, string value)
+        internal static async Task RemoveSendAsPermissionAsync(string identity, string trustee)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString() && !string.IsNullOrEmpty(trustee) && trustee.ToUpper() != a.hz.튟틐())
             {
-                await InvokeSendAsPermissionCommandAsync(a.hz.튟틾(), tdi, value);
+                await InvokeSendAsPermissionCommandAsync(a.hz.튟틾(), identity, trustee);
             }
         }
 
-        internal static async Task AddFullAccessPermissionAsync(string tdi, string value, bool enabled)
+        internal static async Task AddFullAccessPermissionAsync(string identity, string user, bool enabled)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString() && !string.IsNullOrEmpty(user) && user.ToUpper() != a.hz.튟틐())
             {
-                await InvokeFullAccessPermissionCommandAsync(a.hz.튟튽(), tdi, value, (bool?)enabled);
+                await InvokeFullAccessPermissionCommandAsync(a.hz.튟튽(), identity, user, (bool?)enabled);
             }
         }
 
-        internal static async Task RemoveFullAccessPermissionAsync(string tdi, string value)
+        internal static async Task RemoveFullAccessPermissionAsync(string identity, string user)
         {
-            if (!string.IsNullOrEmpty(tdi) && tdi != Guid.Empty.ToString() && !string.IsNullOrEmpty(value) && value.ToUpper() != a.hz.튟틐())
+            if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString() && !string.IsNullOrEmpty(user) && user.ToUpper() != a.hz.튟틐())
             {
-                await InvokeFullAccessPermissionCommandAsync(a.hz.튟틴(), tdi, value, (bool?)null);
+                await InvokeFullAccessPermissionCommandAsync(a.hz.튟틴(), identity, user, (bool?)null);
             }
         }
 
-        private static async Task InvokeSendAsPermissionCommandAsync(string commandName, string tdi, string value)
+        private static async Task InvokeSendAsPermissionCommandAsync(string commandName, string identity, string trustee)
         {
-            var lsc = new Command(commandName);
-            lsc.Parameters.Add(a.hz.튟튺(), tdi);
-            lsc.Parameters.Add(a.hz.튟팂(), a.hz.튟틡());
-            lsc.Parameters.Add(a.hz.튟튻(), value);
-            lsc.Parameters.Add(a.hz.튟틊(), false);
+            var command = new Command(commandName);
+            command.Parameters.Add(a.hz.튟튺(), identity);
+            command.Parameters.Add(a.hz.튟팂(), a.hz.튟틡());
+            command.Parameters.Add(a.hz.튟튻(), trustee);
+            command.Parameters.Add(a.hz.튟틊(), false);
 
-            await InvokeCommandAsync(lsc);
+            await InvokeCommandAsync(command);
         }
 
-        private static async Task InvokeFullAccessPermissionCommandAsync(string commandName, string tdi, string value, bool? enabled = default)
+        private static async Task InvokeFullAccessPermissionCommandAsync(string commandName, string identity, string user, bool? enabled = default)
         {
-            var lsc = new Command(commandName);
-            lsc.Parameters.Add(a.hz.튟튺(), tdi);
-            lsc.Parameters.Add(a.hz.트틓(), value);
-            lsc.Parameters.Add(a.hz.튟팂(), a.hz.튟튨());
-            lsc.Parameters.Add(a.hz.튟틥(), a.hz.튊틘());
-            lsc.Parameters.Add(a.hz.튟틊(), false);
+            var command = new Command(commandName);
+            command.Parameters.Add(a.hz.튟튺(), identity);
+            command.Parameters.Add(a.hz.트틓(), user);
+            command.Parameters.Add(a.hz.튟팂(), a.hz.튟튨());
+            command.Parameters.Add(a.hz.튟틥(), a.hz.튊틘());
+            command.Parameters.Add(a.hz.튟틊(), false);
             if (enabled.HasValue)
             {
-                lsc.Parameters.Add(a.hz.튟틢(), enabled);
+                command.Parameters.Add(a.hz.튟틢(), enabled);
             }
 
-            await InvokeCommandAsync(lsc);
+            await InvokeCommandAsync(command);
         }
 
-        internal static async Task InvokeFolderPermissionCommandAsync(string commandName, string tdi, string value, string accessRights = null, string extra = null)
+        internal static async Task InvokeFolderPermissionCommandAsync(string commandName, string identity, string user, string accessRights = null, string sharingPermissionFlags = null)
         {
-            if (!string.IsNullOrEmpty(tdi))
+            if (!string.IsNullOrEmpty(identity))
             {
-                var lsc = new Command(commandName);
-                lsc.Parameters.Add(a.hz.튟튺(), tdi);
-                lsc.Parameters.Add(a.hz.트틓(), value);
+                var command = new Command(commandName);
+                command.Parameters.Add(a.hz.튟튺(), identity);
+                command.Parameters.Add(a.hz.트틓(), user);
                 if (accessRights != null)
                 {
-                    lsc.Parameters.Add(a.hz.튟팂(), accessRights);
-                    if (accessRights.ToLower() == a.hz.튊틽() && extra != null)
+                    command.Parameters.Add(a.hz.튟팂(), accessRights);
+                    if (accessRights.ToLower() == a.hz.튊틽() && sharingPermissionFlags != null)
                     {
-                        lsc.Parameters.Add(a.hz.튟틘(), extra);
+                        command.Parameters.Add(a.hz.튟틘(), sharingPermissionFlags);
                     }
                 }
-                lsc.Parameters.Add(a.hz.튟틊(), false);
+                command.Parameters.Add(a.hz.튟틊(), false);
 
-                await InvokeCommandAsync(lsc);
+                await InvokeCommandAsync(command);
             }
         }
 
-        internal static async Task<Collection<PSObject>> FindRecipientsAsync(string emailAddress, string[] emailAliases, string message = "unlimited")
+        internal static async Task<Collection<PSObject>> FindRecipientsAsync(string filter, string[] recipientTypeDetails, string resultSize = "unlimited")
         {
-            var lsc = new Command(a.hz.튟틜());
-            lsc.Parameters.Add(a.hz.튟튵(), emailAddress);
-            lsc.Parameters.Add(a.hz.틎틟(), emailAliases);
-            lsc.Parameters.Add(a.hz.튟틌(), message);
-            return await InvokeCommandAsync(lsc);
+            var command = new Command(a.hz.튟틜());
+            command.Parameters.Add(a.hz.튟튵(), filter);
+            command.Parameters.Add(a.hz.틎틟(), recipientTypeDetails);
+            command.Parameters.Add(a.hz.튟틌(), resultSize);
+            return await InvokeCommandAsync(command);
         }
 
     }

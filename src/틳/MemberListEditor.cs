@@ -52,14 +52,14 @@ namespace 틳
             memberListBox.DataSourceChanged += OnMemberListDataSourceChanged;
         }
 
-        private void OnMemberListDataSourceChanged(object e, EventArgs x)
+        private void OnMemberListDataSourceChanged(object sender, EventArgs e)
         {
-            DataSourceChanged?.Invoke(this, x);
+            DataSourceChanged?.Invoke(this, e);
         }
 
         #region mAdd
 
-        private void OnAddClick(object e, EventArgs x)
+        private void OnAddClick(object sender, EventArgs e)
         {
 
             if (searchDialog.ShowDialog() == DialogResult.OK)
@@ -80,7 +80,7 @@ namespace 틳
 
         #region mRemove
 
-        private void OnRemoveClick(object e, EventArgs x)
+        private void OnRemoveClick(object sender, EventArgs e)
         {
             if (memberListBox.SelectedIndex > -1)
             {

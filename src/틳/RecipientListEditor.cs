@@ -43,9 +43,9 @@ namespace 틳
             memberListBox.DataSourceChanged += OnMemberListDataSourceChanged;
         }
 
-        private void OnMemberListDataSourceChanged(object e, EventArgs x)
+        private void OnMemberListDataSourceChanged(object sender, EventArgs e)
         {
-            DataSourceChanged?.Invoke(this, x);
+            DataSourceChanged?.Invoke(this, e);
         }
 
         #region accPrperties
@@ -74,7 +74,7 @@ namespace 틳
 
         #region mAdd
 
-        private void OnAddClick(object e, EventArgs x)
+        private void OnAddClick(object sender, EventArgs e)
         {
             if (searchDialog.ShowDialog() == DialogResult.OK)
             {
@@ -99,7 +99,7 @@ namespace 틳
 
         #region mRemove
 
-        private void OnRemoveClick(object e, EventArgs x)
+        private void OnRemoveClick(object sender, EventArgs e)
         {
             if (memberListBox.SelectedIndex > -1)
             {

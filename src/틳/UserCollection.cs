@@ -34,7 +34,7 @@ namespace 틳
         /// <summary>
         /// The units of the licence that the selected users who lack it would take.
         /// </summary>
-        internal int RequiredVersion(string license)
+        internal int RequiredUnits(string license)
         {
             return Count - GetRecipientCount(license);
         }

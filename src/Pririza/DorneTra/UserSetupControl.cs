@@ -211,7 +211,7 @@ namespace Pririza.DorneTra
 
                 // Services below the required version can't be changed
 
-                bool Available = (Module.GetAvailableUnits() >= Users.RequiredVersion(Module.GetName())) && !Module.IsBlocked();
+                bool Available = (Module.GetAvailableUnits() >= Users.RequiredUnits(Module.GetName())) && !Module.IsBlocked();
 
                 if (!Available)
                     ModuleNode.ForeColor = SystemColors.GrayText;

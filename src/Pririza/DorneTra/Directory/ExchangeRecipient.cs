@@ -101,7 +101,7 @@ namespace Pririza.DorneTra.Directory
         private string _objectId;
 
         /// <summary>
-        /// Provides access to archive properties and methods
+        /// Provides access to the user's licences and their service plans
         /// </summary>
         internal LicenseCollection licenses
         {
@@ -111,7 +111,7 @@ namespace Pririza.DorneTra.Directory
         private LicenseCollection _licenses;
 
         /// <summary>
-        /// Provides access to litigation hold properties and methods
+        /// Provides access to the user's Exchange Online mailbox
         /// </summary>
         internal ExchangeMailbox exchangeMailbox
         {
@@ -121,7 +121,7 @@ namespace Pririza.DorneTra.Directory
         private ExchangeMailbox _exchangeMailbox;
 
         /// <summary>
-        /// Stores original Exchange properties of existing Mailbox or Recipient
+        /// Stores the user's Microsoft Graph object
         /// </summary>
         internal PSObject cloudUser
         {

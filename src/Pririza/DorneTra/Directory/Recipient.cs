@@ -49,7 +49,7 @@ namespace 틳
                 recipient.Mailbox.DataLoaded += Mailbox_DataLoaded;
             }
 
-            AadSyncMonitor.Default.StatusChanged += Microsoft365_StatusChanged;
+            AadSyncMonitor.Default.StatusChanged += SyncMonitor_StatusChanged;
 
         }
 
@@ -92,7 +92,7 @@ namespace 틳
                     select r).Count();
         }
 
-        private void Microsoft365_StatusChanged(object _, EventArgs __)
+        private void SyncMonitor_StatusChanged(object _, EventArgs __)
         {
             synchronizationContext.Post(OnIsDirSyncEnabled, null);
             synchronizationContext.Post(OnStartSyncOnCommit, null);
@@ -572,7 +572,7 @@ namespace 틳
         internal void Release()
         {
             Settings.Default.TokenChanged -= GraphToken_Changed;
-            AadSyncMonitor.Default.StatusChanged -= Microsoft365_StatusChanged;
+            AadSyncMonitor.Default.StatusChanged -= SyncMonitor_StatusChanged;
             foreach (RecipientProfile recipient in recipients)
             {
                 recipient.Dispose();

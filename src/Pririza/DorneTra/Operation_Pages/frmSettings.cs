@@ -427,7 +427,6 @@ namespace Pririza.DorneTra.Operation_Pages
 
         private void LinkMicrosoftAuthN_Click(object sender, EventArgs e)
         {
-            // guarded
             try
             {
                 Forms.FormUpdateSettingsPopup updateSettingsPopup = new Forms.FormUpdateSettingsPopup(true);
@@ -457,7 +456,6 @@ namespace Pririza.DorneTra.Operation_Pages
 
         private void CmdLicensingDetails_Click(object sender, EventArgs e)
         {
-            // guarded
             try
             {
                 UI.Office365ExpirationForm frmNotice = new UI.Office365ExpirationForm(true);
