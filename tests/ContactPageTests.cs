@@ -56,7 +56,7 @@ namespace DorneTra.Tests
             Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
             Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
             Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
         }
 
         public void Dispose()

@@ -42,14 +42,14 @@ namespace DorneTra.Tests
             Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
             Settings.Default.LicenseServiceUrl = cloud.BaseUrl + "licence/license";
             Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             TokenProvider.Default.GetGraphToken().Wait();
             TokenProvider.Default.GetExoToken().Wait();
         }
 
         public void Dispose()
         {
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             cloud.Dispose();
             saved.Dispose();
             File.Delete(directory);

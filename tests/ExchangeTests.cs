@@ -35,7 +35,7 @@ namespace DorneTra.Tests
             Settings.Default.GraphEndpoint = cloud.BaseUrl + "graph/";
             TokenProvider.Default.GetExoToken(true).Wait();
             TokenProvider.Default.GetGraphToken(true).Wait();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
         }
 
         public void Dispose()
@@ -43,7 +43,7 @@ namespace DorneTra.Tests
             cloud.Dispose();
             File.Delete(seed);
             saved.Dispose();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
         }
 
         private static string LogText() =>

@@ -43,7 +43,7 @@ namespace DorneTra.Tests
             Settings.Default.LoggingUrl = cloud.BaseUrl + "licence/logging";
             TokenProvider.Default.GetGraphToken(true).Wait();
             TokenProvider.Default.GetExoToken(true).Wait();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             host = Run(() => new Form());
         }
 
@@ -52,7 +52,7 @@ namespace DorneTra.Tests
             groups?.Release();
             Run(host.Dispose);
             cloud.Dispose();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             File.Delete(directory);
             File.Delete(seed);
             saved.Dispose();

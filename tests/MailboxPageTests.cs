@@ -47,7 +47,7 @@ namespace DorneTra.Tests
             Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
             Settings.Default.AutoUpdateProxyAddresses = "Never";
             Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
         }
 

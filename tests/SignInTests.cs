@@ -187,9 +187,9 @@ namespace DorneTra.Tests
                 cloud.Start();
                 Settings.Default.ExchangeGovernmentEndpoint = cloud.BaseUrl + "exo/";
                 Settings.Default.ExchangeEndpoint = "http://127.0.0.1:9/exo/";
-                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
                 Assert.Equal("Adele Vance", ExchangeOnline.GetMailboxAsync("adele@contoso.com").Result.Members["DisplayName"].Value);
-                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             }
             File.Delete(seed);
         }

@@ -57,7 +57,7 @@ namespace DorneTra.Tests
         public void Dispose()
         {
             cloud.Dispose();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             saved.Dispose();
             WSManConnectionInfo.ServerUrl = syncServerUrl;
             File.Delete(directory);
@@ -134,7 +134,7 @@ namespace DorneTra.Tests
         public void WithoutTokenCacheTheFirstTabAsksForSignInThenLoadsTheObject()
         {
             Settings.Default.TokenCacheGraph = Settings.Default.TokenCacheExo = "";
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             // The objects of earlier tests' pages stay subscribed to the token change: the sheet starts without them, as in a new console.
             typeof(Settings).GetField(nameof(Settings.TokenChanged), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Settings.Default, null);
             using (var dialogs = new Dialogs(DialogResult.OK, SignIn))

@@ -159,7 +159,7 @@ namespace DorneTra.Tests
                 Settings.Default.ExchangeEndpoint = cloud.BaseUrl + "exo/";
                 Settings.Default.AutoUpdateProxyAddresses = "Ask";
                 Task.Run(async () => { await TokenProvider.Default.GetGraphToken(true); await TokenProvider.Default.GetExoToken(true); }).Wait();
-                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
                 SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
                 var users = new UserCollection(new 틳.DsObjectNames(DsObjectNames.Of("Alex Wilber")));
                 Assert.True(SpinWait.SpinUntil(() => users[0].Licenses.IsLoaded && users[0].Mailbox.IsLoaded, 20000));

@@ -63,7 +63,7 @@ namespace DorneTra.Tests
                 users?.Release();
             Ui.Run(host.Dispose);
             cloud.Dispose();
-            ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+            ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
             for (int i = 0; i < endpoints.Length; i++)
                 Settings.Default[endpoints[i]] = saved[i];
             Settings.Default.AutoUpdateProxyAddresses = savedSync;

@@ -201,9 +201,9 @@ namespace ActiveDirectoryObjects
                 string[] oldProxies = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
                 foreach (string proxy in oldProxies)
                 {
-                    if (allDomains || proxy.EndsWith(a.hz.틷틊()) || proxy == ((틳.ContactBase)contact).GetMail().ToLower())
+                    if (allDomains || proxy.EndsWith(a.hz.틷틊()) || proxy == contact.GetMail().ToLower())
                     {
-                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new DorneTraSnapIn.MailObjectAddress() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == ((틳.ContactBase)contact).GetMail().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
+                        if (newProxies.FirstOrDefault(x2 => x2.Email.ToLower() == proxy && x2.Type == a.hz.틝튲())==null) newProxies.Add(new DorneTraSnapIn.MailObjectAddress() { Email = proxy, Type = a.hz.틝튲(), IsPrimary = (proxy == contact.GetMail().ToLower() && newProxies.FirstOrDefault(x2 => x2.Type == a.hz.틝튲() && x2.IsPrimary) == null) ? true : false }) ;
                     }
                 }
             }

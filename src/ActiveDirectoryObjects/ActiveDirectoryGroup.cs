@@ -260,8 +260,8 @@ namespace ActiveDirectoryObjects
             }
             else
             {
-                SetExchangeVersion((long?)null);
-                SetRecipientDisplayType((int?)null);
+                SetExchangeVersion(null);
+                SetRecipientDisplayType(null);
             }
             
         }

@@ -215,8 +215,7 @@ namespace DorneTraSnapIn
 
     private object GetValue(string name)
     {
-      var value = _de.Properties[name];
-      return value?.Value;
+      return _de.Properties[name]?.Value;
     }
 
     protected void SetValue(object data, [CallerMemberName]string propertyName = null)

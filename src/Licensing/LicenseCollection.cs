@@ -67,8 +67,7 @@ namespace Licensing
             try
             {
                 Monitor.Enter(obj, ref flag);
-                bool flag2 = LicenseCollection.SubscribedSkus == null || LicenseCollection.SubscribedSkus.Count == 0;
-                if (flag2)
+                if (LicenseCollection.SubscribedSkus == null || LicenseCollection.SubscribedSkus.Count == 0)
                 {
                     LicenseCollection.SubscribedSkus = OnlineService.GetSubscribedSkus().Result;
                 }
@@ -80,14 +79,12 @@ namespace Licensing
                     Monitor.Exit(obj);
                 }
             }
-            bool flag3 = LicenseCollection.SubscribedSkus != null && LicenseCollection.SubscribedSkus.Count > 0;
-            if (flag3)
+            if (LicenseCollection.SubscribedSkus != null && LicenseCollection.SubscribedSkus.Count > 0)
             {
                 this.items.Clear();
                 this.items.AddRange(LicenseCollection.SubscribedSkus.Select(new Func<PSObject, License>(this.CreateLicense)));
                 this.items.Sort((a, b) => a.DisplayName.CompareTo(b.DisplayName));
-                bool flag4 = this.AssignedLicenses != null;
-                if (flag4)
+                if (this.AssignedLicenses != null)
                 {
                     this.ApplyAssignedLicenses();
                 }
@@ -109,8 +106,7 @@ namespace Licensing
                     {
                         string assigningGroupId = this.GetValue<string>(assignmentState, Strings.AssignmentSourceMember());
                         string sku = this.GetValue<string>(assignmentState, Strings.SkuIdMember());
-                        bool flag2 = !string.IsNullOrEmpty(assigningGroupId) && sku == license.SkuId && assigningGroupId != this.UserId;
-                        if (flag2)
+                        if (!string.IsNullOrEmpty(assigningGroupId) && sku == license.SkuId && assigningGroupId != this.UserId)
                         {
                             license.AssignedByGroup = true;
                         }
@@ -124,8 +120,7 @@ namespace Licensing
         {
             foreach (object assignedLicense in this.AssignedLicenses)
             {
-                bool flag = this.GetValue<string>(assignedLicense, Strings.SkuIdMember()) == license.SkuId;
-                if (flag)
+                if (this.GetValue<string>(assignedLicense, Strings.SkuIdMember()) == license.SkuId)
                 {
                     List<string> disabledPlanIds = (from o in (object[])this.GetValue(assignedLicense, Strings.DisabledPlansMember())
                                          select o.ToString()).ToList<string>();
@@ -136,8 +131,7 @@ namespace Licensing
                         while (enumerator2.MoveNext())
                         {
                             ServicePlan plan = enumerator2.Current;
-                            bool flag2 = !disabledPlanIds.Contains(plan.Id);
-                            if (flag2)
+                            if (!disabledPlanIds.Contains(plan.Id))
                             {
                                 plan.EnabledOnServer = true;
                                 plan.Enabled = true;
@@ -151,11 +145,9 @@ namespace Licensing
 
         internal async Task SaveAsync(string usageLocation)
         {
-            bool flag = this.HasChanges;
-            if (flag)
+            if (this.HasChanges)
             {
-                bool flag2 = !string.IsNullOrEmpty(usageLocation);
-                if (flag2)
+                if (!string.IsNullOrEmpty(usageLocation))
                 {
                     await OnlineService.SetUsageLocation(this.UserId, usageLocation);
                 }
@@ -178,19 +170,15 @@ namespace Licensing
                 await OnlineService.AssignLicenses(this.UserId, addLicenses, toDisable);
                 foreach (License license in this)
                 {
-                    bool flag3 = license.Enabled && !license.EnabledOnServer;
-                    if (flag3)
+                    if (license.Enabled && !license.EnabledOnServer)
                     {
-                        int consumed = license.ConsumedUnits;
-                        license.ConsumedUnits = consumed + 1;
+                        license.ConsumedUnits++;
                     }
                     else
                     {
-                        bool flag4 = !license.Enabled && license.EnabledOnServer;
-                        if (flag4)
+                        if (!license.Enabled && license.EnabledOnServer)
                         {
-                            int consumed2 = license.ConsumedUnits;
-                            license.ConsumedUnits = consumed2 - 1;
+                            license.ConsumedUnits--;
                         }
                     }
                     license.EnabledOnServer = license.Enabled;
@@ -268,8 +256,7 @@ namespace Licensing
             while (i < servicePlans.Count)
             {
                 object servicePlan = servicePlans[i];
-                bool flag = this.GetValue<string>(servicePlan, Strings.PlanTargetMember()).ToLower() == Strings.PlanTargetValue();
-                if (flag)
+                if (this.GetValue<string>(servicePlan, Strings.PlanTargetMember()).ToLower() == Strings.PlanTargetValue())
                 {
                     string id = this.GetValue<string>(servicePlan, Strings.PlanIdMember());
                     string name = this.GetValue<string>(servicePlan, Strings.PlanNameMember());

@@ -134,7 +134,7 @@ namespace MailboxDialogs
 				user.SetDeliverToMailboxAndForward(keepCopyCheckBox.Checked);
 			}
 			else {
-				user.SetForwardingAddress((string) null);
+				user.SetForwardingAddress(null);
 				user.SetDeliverToMailboxAndForward(false);
 			}
 			autoReplySettings.SetInternalMessage(internalMessageTextBox.Text);

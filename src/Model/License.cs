@@ -14,8 +14,7 @@ namespace Model
             this.AdditionalUnits = additionalUnits;
             lock (License.consumedUnitsBySku)
             {
-                bool flag = !License.consumedUnitsBySku.ContainsKey(this.SkuId);
-                if (flag)
+                if (!License.consumedUnitsBySku.ContainsKey(this.SkuId))
                 {
                     License.consumedUnitsBySku.Add(this.SkuId, consumedUnits);
                 }

@@ -99,8 +99,7 @@ namespace Recipients
 
                 foreach (var prop in loadedProperties)
                 {
-                    var val = output.Members[prop].Value;
-                    data[prop] = val;
+                    data[prop] = output.Members[prop].Value;
                     OnPropertyChanged(prop);
                 }
 
@@ -155,7 +154,7 @@ namespace Recipients
         {
             var dn = await global::틳.ExchangeOnline.GetRecipientPermissionsAsync(PrimarySmtpAddress);
             if (dn?.Count > 0)
-                return dn.OrderBy(nl => ((object)nl.Members[a.hz.튟튻()].Value).ToString()).Select(nl => ((object)nl.Members[a.hz.튟튻()].Value).ToString()).ToArray();
+                return dn.OrderBy(nl => nl.Members[a.hz.튟튻()].Value.ToString()).Select(nl => nl.Members[a.hz.튟튻()].Value.ToString()).ToArray();
             else
                 return new string[0];
         }
@@ -225,30 +224,22 @@ namespace Recipients
                 return true;
             if (existingValue is float?)
             {
-                var existingValueFloat = (float?)existingValue;
-                var newValueFloat = (float?)newValue;
-                return existingValueFloat != newValueFloat;
+                return (float?)existingValue != (float?)newValue;
             }
 
             if (existingValue is bool)
             {
-                bool v = (bool)existingValue;
-                bool v1 = (bool)newValue;
-                return v != v1;
+                return (bool)existingValue != (bool)newValue;
             }
 
             if (existingValue is string)
             {
-                string v = (string)existingValue;
-                string v1 = (string)newValue;
-                return v != v1;
+                return (string)existingValue != (string)newValue;
             }
 
             if (existingValue is string[])
             {
-                string[] v = (string[])existingValue;
-                string[] v1 = (string[])newValue;
-                return !v.SequenceEqual(v1);
+                return !((string[])existingValue).SequenceEqual((string[])newValue);
             }
 
             return existingValue != newValue;

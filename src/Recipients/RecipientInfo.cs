@@ -65,8 +65,7 @@ namespace Recipients
                 OnDataLoading();
                 foreach (var prop in loadedProperties)
                 {
-                    var val = output.Members[prop].Value;
-                    data[prop] = val;
+                    data[prop] = output.Members[prop].Value;
                     OnPropertyChanged(prop);
                 }
 
@@ -141,30 +140,22 @@ namespace Recipients
                 return true;
             if (existingValue is float?)
             {
-                var existingValueFloat = (float?)existingValue;
-                var newValueFloat = (float?)newValue;
-                return existingValueFloat != newValueFloat;
+                return (float?)existingValue != (float?)newValue;
             }
 
             if (existingValue is bool)
             {
-                bool v = (bool)existingValue;
-                bool v1 = (bool)newValue;
-                return v != v1;
+                return (bool)existingValue != (bool)newValue;
             }
 
             if (existingValue is string)
             {
-                string v = (string)existingValue;
-                string v1 = (string)newValue;
-                return v != v1;
+                return (string)existingValue != (string)newValue;
             }
 
             if (existingValue is string[])
             {
-                string[] v = (string[])existingValue;
-                string[] v1 = (string[])newValue;
-                return !v.SequenceEqual(v1);
+                return !((string[])existingValue).SequenceEqual((string[])newValue);
             }
 
             return existingValue != newValue;

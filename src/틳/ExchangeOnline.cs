@@ -16,13 +16,13 @@ namespace 틳
         {
             if (string.IsNullOrEmpty(Settings.Default.TokenCacheExo))
             {
-                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
                 return false;
             }
             var res = await TokenProvider.Default.GetExoToken(false);
             if (res.ErrorMessage != null)
             {
-                ExchangeOnlineService<ExchangeOnline>.SetAccessToken((string)null);
+                ExchangeOnlineService<ExchangeOnline>.SetAccessToken(null);
                 return false;
             }
 
@@ -345,7 +345,7 @@ namespace 틳
         {
             if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString() && !string.IsNullOrEmpty(user) && user.ToUpper() != a.hz.튟틐())
             {
-                await InvokeFullAccessPermissionCommandAsync(a.hz.튟튽(), identity, user, (bool?)enabled);
+                await InvokeFullAccessPermissionCommandAsync(a.hz.튟튽(), identity, user, enabled);
             }
         }
 
@@ -353,7 +353,7 @@ namespace 틳
         {
             if (!string.IsNullOrEmpty(identity) && identity != Guid.Empty.ToString() && !string.IsNullOrEmpty(user) && user.ToUpper() != a.hz.튟틐())
             {
-                await InvokeFullAccessPermissionCommandAsync(a.hz.튟틴(), identity, user, (bool?)null);
+                await InvokeFullAccessPermissionCommandAsync(a.hz.튟틴(), identity, user, null);
             }
         }
 

@@ -71,9 +71,9 @@ namespace 틳
             }
         }
 
-        private bool IsNotMember(DirectoryMember e)
+        private bool IsNotMember(DirectoryMember member)
         {
-            return Members.Where(z => z.DistinguishedName == e.DistinguishedName).Count() == 0;
+            return Members.Where(z => z.DistinguishedName == member.DistinguishedName).Count() == 0;
         }
 
         #endregion
@@ -88,9 +88,9 @@ namespace 틳
             }
         }
 
-        private bool IsNotSelected(DirectoryMember e)
+        private bool IsNotSelected(DirectoryMember member)
         {
-            return e.DistinguishedName != memberListBox.SelectedValue.ToString();
+            return member.DistinguishedName != memberListBox.SelectedValue.ToString();
         }
 
         #endregion

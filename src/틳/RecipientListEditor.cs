@@ -55,9 +55,9 @@ namespace 틳
             return searchDialog.isDelegateSearch;
         }
 
-        internal void SetDelegateSearch(bool e)
+        internal void SetDelegateSearch(bool value)
         {
-            searchDialog.isDelegateSearch = e;
+            searchDialog.isDelegateSearch = value;
         }
 
         internal bool HasSelection()
@@ -65,9 +65,9 @@ namespace 틳
             return memberListBox.SelectedIndex > -1;
         }
 
-        internal void SetSelection(bool e)
+        internal void SetSelection(bool selected)
         {
-            memberListBox.SelectedIndex = e ? memberListBox.SelectedIndex = Math.Max(memberListBox.SelectedIndex, Math.Min(0, memberListBox.Items.Count - 1)) : -1;
+            memberListBox.SelectedIndex = selected ? Math.Max(memberListBox.SelectedIndex, Math.Min(0, memberListBox.Items.Count - 1)) : -1;
         }
 
         #endregion
@@ -85,9 +85,9 @@ namespace 틳
             }
         }
 
-        private bool IsNotMember(DelegateRecipient e)
+        private bool IsNotMember(DelegateRecipient member)
         {
-            return Members.Where(z => z.Id == e.Id).Count() == 0;
+            return Members.Where(z => z.Id == member.Id).Count() == 0;
         }
 
         internal void ResetSelection()
@@ -107,9 +107,9 @@ namespace 틳
             }
         }
 
-        private bool IsNotSelected(DelegateRecipient e)
+        private bool IsNotSelected(DelegateRecipient member)
         {
-            return e.PrimarySmtpAddress != memberListBox.SelectedValue.ToString() && e.Id != memberListBox.SelectedValue.ToString();
+            return member.PrimarySmtpAddress != memberListBox.SelectedValue.ToString() && member.Id != memberListBox.SelectedValue.ToString();
         }
 
         /// <summary>

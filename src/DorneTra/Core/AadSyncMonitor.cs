@@ -108,12 +108,12 @@ namespace DorneTra.Core
                 if (win32 != null)
                     switch (win32.ErrorCode)
                     {
-                        case 10061:
-                        case 10060:
+                        case (int)SocketError.ConnectionRefused:
+                        case (int)SocketError.TimedOut:
                             Error = "Connector server did not respond";
                             break;
 
-                        case 11001:
+                        case (int)SocketError.HostNotFound:
                             Error = "Connector server name could not be resolved";
                             break;
                     }
@@ -142,8 +142,7 @@ namespace DorneTra.Core
             IsSyncRunning = true;
             RaiseStatusChanged();
 
-            Task task = syncTask;
-            task?.Wait();
+            syncTask?.Wait();
 
             syncTask = Task.Run(RunSyncAsync);
         }
@@ -211,11 +210,9 @@ namespace DorneTra.Core
         ~AadSyncMonitor()
         {
             stopping = true;
-            Task task = monitorTask;
-            task?.Wait(2000);
+            monitorTask?.Wait(2000);
 
-            Task task1 = syncTask;
-            task1?.Wait(2000);
+            syncTask?.Wait(2000);
         }
 
         private async Task MonitorAsync()
@@ -227,10 +224,7 @@ namespace DorneTra.Core
 
                 if (IsVerified)
                 {
-                    var ss = await IsConnectorRunning();
-                    bool aadSyncRunning = ss;
-
-                    IsSyncRunning = aadSyncRunning;
+                    IsSyncRunning = await IsConnectorRunning();
                    
                     if (IsSyncRunning)
                     {
@@ -241,10 +235,7 @@ namespace DorneTra.Core
                     {
                         await Task.Delay(1000);
 
-                        ss = await IsConnectorRunning();
-                        aadSyncRunning = ss;
-                        
-                        IsSyncRunning = aadSyncRunning;
+                        IsSyncRunning = await IsConnectorRunning();
                         if (!IsSyncRunning)
                             RaiseStatusChanged();
                     }

@@ -135,35 +135,34 @@ namespace DorneTra.Mailbox
         
         protected void OnPropertyChanged(string propertyName)
         {
-            context.Post((SendOrPostCallback)delegate          
+            context.Post(delegate          
             {
-                PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
-                propertyChanged?.Invoke((object)this, new PropertyChangedEventArgs(propertyName));
-            }, (object)null);
+                this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            }, null);
         }
 
         protected virtual void OnDataLoading()
         {
             IsLoaded = false;
             OnPropertyChanged(Properties.IsLoaded);
-            context.Post(NotifyDataLoading, (object)null);
+            context.Post(NotifyDataLoading, null);
         }
 
         protected virtual void OnDataLoaded()
         {
             IsLoaded = true;
             OnPropertyChanged(Properties.IsLoaded);
-            context.Post(NotifyDataLoaded, (object)null);
+            context.Post(NotifyDataLoaded, null);
         }
 
         private void NotifyDataLoading(object state)
         {
-            DataLoading?.Invoke((object)this, EventArgs.Empty);
+            DataLoading?.Invoke(this, EventArgs.Empty);
         }
 
         private void NotifyDataLoaded(object state)
         {
-            DataLoaded?.Invoke((object)this, EventArgs.Empty);
+            DataLoaded?.Invoke(this, EventArgs.Empty);
         }
     }
     #endregion

@@ -93,7 +93,7 @@ namespace DorneTra.MicrosoftGraph
             if (result == null)
                 return null;
 
-            CompanyInformation info = new CompanyInformation
+            return new CompanyInformation
             {
                 DisplayName = (string)result.Members[CompanyGraphInformation.DisplayName]?.Value,
                 Street = (string)result.Members[CompanyGraphInformation.Street]?.Value,
@@ -101,8 +101,6 @@ namespace DorneTra.MicrosoftGraph
                 PostalCode = (string)result.Members[CompanyGraphInformation.PostalCode]?.Value,
                 Country = (string)result.Members[CompanyGraphInformation.Country]?.Value
             };
-
-            return info;
         }
 
         static readonly object _lock = new object();

@@ -267,8 +267,8 @@ namespace Pririza.DorneTra
                 {
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        ((RecipientProfile)Users[0]).AssignLicense = dialog.AssignLicense;
-                        ((RecipientProfile)Users[0]).AssignFeatureCount = dialog.FeatureCount;
+                        Users[0].AssignLicense = dialog.AssignLicense;
+                        Users[0].AssignFeatureCount = dialog.FeatureCount;
                         ModuleLoaded(this, EventArgs.Empty);
                     }
                 }

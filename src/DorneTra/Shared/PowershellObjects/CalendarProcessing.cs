@@ -242,7 +242,7 @@ namespace DorneTra.Shared.PowershellObjects
             {
                 return ((T)_CalendarProcessingObject[propertyName]);
             }
-            return ((T)default(T));
+            return default(T);
         }
 
         // Array: String Token Parser
@@ -275,8 +275,7 @@ namespace DorneTra.Shared.PowershellObjects
             if (v1 is float)
             {
                 // Handle nullable floats
-                var a = (float?)v1; var b = (float?)v2;
-                return (!(a == b));
+                return (!((float?)v1 == (float?)v2));
             }
 
             // Handle booleans

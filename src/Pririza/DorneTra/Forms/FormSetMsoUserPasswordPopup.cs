@@ -45,14 +45,14 @@ namespace Pririza.DorneTra.Forms
 					if (users[i].GetMailbox().GetArchiveEnabled())
 					{
 						((ArchiveAttributes)users[i]).SetArchiveGuid(users[i].GetMailbox().GetArchiveGuid().ToByteArray());
-						((ArchiveAttributes)users[i]).SetDisabledArchiveGuid((byte[])null);
+						((ArchiveAttributes)users[i]).SetDisabledArchiveGuid(null);
 						users[i].SetArchiveName(users[i].GetMailbox().GetArchiveName());
 					}
 					else if (users[i].GetMailbox().IsArchiveDisabled())
 					{
-						((ArchiveAttributes)users[i]).SetArchiveGuid((byte[])null);
+						((ArchiveAttributes)users[i]).SetArchiveGuid(null);
 						((ArchiveAttributes)users[i]).SetDisabledArchiveGuid(users[i].GetMailbox().GetDisabledArchiveGuid().ToByteArray());
-						users[i].SetArchiveName((string)null);
+						users[i].SetArchiveName(null);
 					}
 				}
 			}
@@ -147,7 +147,7 @@ namespace Pririza.DorneTra.Forms
 					{
 						users[i].SetArchiveName(a.hz.틎틛() + users[i].FullName);
 					}
-					((ArchiveAttributes)users[i]).SetDisabledArchiveGuid((byte[])null);
+					((ArchiveAttributes)users[i]).SetDisabledArchiveGuid(null);
 				}
 			}
 			else if (users.AnyArchiveEnabled() && MessageBox.Show(a.hz.틎튏(), a.hz.틎튺(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
@@ -166,8 +166,8 @@ namespace Pririza.DorneTra.Forms
 					{
 						((ArchiveAttributes)users[j]).SetDisabledArchiveGuid(((ArchiveAttributes)users[j]).GetDisabledArchiveGuid());
 					}
-					((ArchiveAttributes)users[j]).SetArchiveGuid((byte[])null);
-					users[j].SetArchiveName((string)null);
+					((ArchiveAttributes)users[j]).SetArchiveGuid(null);
+					users[j].SetArchiveName(null);
 				}
 			}
 		}
