@@ -101,7 +101,7 @@ namespace ActiveDirectoryObjects
             try
             {
                 base.CommitChanges();
-                await MailContactData.CommitAsync(); //Commit Mobile Changes
+                await MailContactData.CommitAsync(); //Commit the Exchange Online changes
             }
             catch (Exception x)
             {
@@ -141,8 +141,8 @@ namespace ActiveDirectoryObjects
         {
             Load();
         }
-        #region Mobile
-        #region Grant Mobile
+        #region Mail
+        #region Enable Mail
 
         internal void EnableMail(bool allDomains)
         {
@@ -190,7 +190,7 @@ namespace ActiveDirectoryObjects
             }
         }
         #endregion
-        #region GrantMobileAccess
+        #region Proxy Addresses
         internal static async Task<DorneTraSnapIn.ProxyAddressCollection> BuildProxyAddresses(DorneTraSnapIn.ProxyAddressCollection proxies, bool allDomains, ActiveDirectoryContact contact)
         {
             System.Collections.Generic.List<string> verifiedDomains = global::DorneTra.MicrosoftGraph.Organization.GetVerifiedDomainNames().Result;

@@ -11,7 +11,7 @@ namespace MailboxDialogs
 {
 	public class ForwardingAndAutoReplyDialog: Form, 틳.ICustomFormActions
 	{
-		private ExchangeMailbox user;
+		private ExchangeMailbox mailbox;
 		private 틳.AutoReplySettings autoReplySettings;
 		private bool isMultiple;
 		private System.ComponentModel.IContainer components;
@@ -74,13 +74,13 @@ namespace MailboxDialogs
 		{
 			this.InitializeComponent();
 			global::틳.UiHelper.SetDefaultBackColor(this);
-			user = users.GetMailbox();
+			mailbox = users.GetMailbox();
 			autoReplySettings = new 틳.AutoReplySettings(users.GetMailbox().AutoReplySettings);
 			Text = (users.GetCount() == 1 ? a.hz.틃틖() + users[0].FullName : a.hz.틃틲());
 			isMultiple = !(users.GetCount() == 1);
-			forwardingAddressTextBox.Text = (user.GetForwardingAddress());
-			forwardingCheckBox.Checked = (user.GetForwardingAddress() != null);
-			keepCopyCheckBox.Checked = (user.GetDeliverToMailboxAndForward());
+			forwardingAddressTextBox.Text = (mailbox.GetForwardingAddress());
+			forwardingCheckBox.Checked = (mailbox.GetForwardingAddress() != null);
+			keepCopyCheckBox.Checked = (mailbox.GetDeliverToMailboxAndForward());
 			this.autoReplyEnabledCheckBox.DataBindings.Add(a.hz.틯튖(), autoReplySettings, a.hz.틃튖(), false, DataSourceUpdateMode.OnPropertyChanged);
 			this.autoReplyPanel.DataBindings.Add(a.hz.틷(), autoReplySettings, a.hz.틃튖(), false, DataSourceUpdateMode.OnPropertyChanged);
 			this.scheduledCheckBox.DataBindings.Add(a.hz.틯튖(), autoReplySettings, a.hz.틃튴(), false, DataSourceUpdateMode.OnPropertyChanged);
@@ -130,18 +130,18 @@ namespace MailboxDialogs
 		public void UpdateDataSource()
 		{
 			if (forwardingCheckBox.Checked) {
-				user.SetForwardingAddress(forwardingAddressTextBox.Text);
-				user.SetDeliverToMailboxAndForward(keepCopyCheckBox.Checked);
+				mailbox.SetForwardingAddress(forwardingAddressTextBox.Text);
+				mailbox.SetDeliverToMailboxAndForward(keepCopyCheckBox.Checked);
 			}
 			else {
-				user.SetForwardingAddress(null);
-				user.SetDeliverToMailboxAndForward(false);
+				mailbox.SetForwardingAddress(null);
+				mailbox.SetDeliverToMailboxAndForward(false);
 			}
 			autoReplySettings.SetInternalMessage(internalMessageTextBox.Text);
 			autoReplySettings.SetExternalMessage(externalMessageTextBox.Text);
 			autoReplySettings.SetStartTime(this.StartTime);
 			autoReplySettings.SetEndTime(this.EndTime);
-			user.AutoReplySettings = new 틳.AutoReplySettings(autoReplySettings);
+			mailbox.AutoReplySettings = new 틳.AutoReplySettings(autoReplySettings);
 		}
 		private void OnForwardingCheckedChanged(object sender, EventArgs e)
 		{

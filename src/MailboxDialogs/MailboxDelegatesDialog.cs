@@ -7,15 +7,15 @@ namespace MailboxDialogs
 {
     public class MailboxDelegatesDialog : Form, ICustomFormActions
     {
-        #region mConfig
+        #region Mailbox
 
-        private ExchangeMailbox mailboxConfig;
+        private ExchangeMailbox mailbox;
 
         #endregion
 
-        #region mMailboxList
+        #region Users
 
-        private UserCollection mailboxList;
+        private UserCollection users;
 
         #endregion
 
@@ -42,8 +42,8 @@ namespace MailboxDialogs
 
             Text = userList.GetCount() == 1 ? hz.틷튢() + userList[0].FullName : hz.틷팇();
 
-            mailboxList = userList;
-            mailboxConfig = userList.GetMailbox();
+            users = userList;
+            mailbox = userList.GetMailbox();
 
             fullAccessSelector.Members = userList.GetFullAccess();
             fullAccessSelector.SetDelegateSearch(true);
@@ -56,31 +56,31 @@ namespace MailboxDialogs
                 UpdateIndividualSendAsOption(userList.GetSendAs().Select(e => e.PrimarySmtpAddress).ToArray(), sendAsSelector.Members.Select(e => e.PrimarySmtpAddress).ToArray());
             };
 
-            individualFullAccessCheckBox.Checked = mailboxConfig.GetIndividualFullAccess();
-            individualSendOnBehalfCheckBox.Checked = mailboxConfig.GetIndividualSendOnBehalf();
+            individualFullAccessCheckBox.Checked = mailbox.GetIndividualFullAccess();
+            individualSendOnBehalfCheckBox.Checked = mailbox.GetIndividualSendOnBehalf();
 
             RegisterHelpHandlers(this);
         }
 
         public void UpdateDataSource()
         {
-            if (mailboxList.GetFullAccess() != fullAccessSelector.Members)
+            if (users.GetFullAccess() != fullAccessSelector.Members)
             {
-                mailboxList.SetFullAccess(fullAccessSelector.Members);
+                users.SetFullAccess(fullAccessSelector.Members);
             }
-            if (mailboxList.GetSendOnBehalf() != sendOnBehalfSelector.Members)
+            if (users.GetSendOnBehalf() != sendOnBehalfSelector.Members)
             {
-                mailboxList.SetSendOnBehalf(sendOnBehalfSelector.Members);
+                users.SetSendOnBehalf(sendOnBehalfSelector.Members);
             }
-            if (mailboxList.GetSendAs() != sendAsSelector.Members)
+            if (users.GetSendAs() != sendAsSelector.Members)
             {
-                mailboxList.SetSendAs(sendAsSelector.Members);
+                users.SetSendAs(sendAsSelector.Members);
             }
 
-            mailboxList.SetSendAs(sendAsSelector.Members);
-            mailboxConfig.SetIndividualFullAccess(individualFullAccessCheckBox.Checked);
-            mailboxConfig.SetIndividualSendOnBehalf(individualSendOnBehalfCheckBox.Checked);
-            mailboxConfig.SetIndividualSendAs(individualSendAsCheckBox.Checked);
+            users.SetSendAs(sendAsSelector.Members);
+            mailbox.SetIndividualFullAccess(individualFullAccessCheckBox.Checked);
+            mailbox.SetIndividualSendOnBehalf(individualSendOnBehalfCheckBox.Checked);
+            mailbox.SetIndividualSendAs(individualSendAsCheckBox.Checked);
         }
 
         private void UpdateIndividualSendAsOption(string[] originalAddresses, string[] currentAddresses)

@@ -166,9 +166,9 @@ namespace 틳 {
 			checkBoxSync.DataBindings.Add(a.hz.틯튖(), Contacts, a.hz.트트(), false, DataSourceUpdateMode.OnPropertyChanged);
 			checkBoxSync.DataBindings.Add(a.hz.트튙(), Contacts, a.hz.트틪(), false, DataSourceUpdateMode.OnPropertyChanged);
 			labelStatus.DataBindings.Add(a.hz.트튙(), Contacts, a.hz.트틷());
-			Binding bd = new Binding(a.hz.틯튴(), Contacts, a.hz.트튉());
-			bd.Format += delegate(object sender, ConvertEventArgs e) { e.Value = ((bool)e.Value) ? Color.DarkRed : Color.DimGray; };
-			labelStatus.DataBindings.Add(bd);
+			Binding statusColor = new Binding(a.hz.틯튴(), Contacts, a.hz.트튉());
+			statusColor.Format += delegate(object sender, ConvertEventArgs e) { e.Value = ((bool)e.Value) ? Color.DarkRed : Color.DimGray; };
+			labelStatus.DataBindings.Add(statusColor);
 			buttonApply.DataBindings.Add(a.hz.트틄(), Contacts, a.hz.트튒());
 		}
 

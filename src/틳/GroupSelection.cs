@@ -152,19 +152,19 @@ namespace 틳
 
         public string DirSyncText => AadSyncMonitor.Default.IsSyncRunning ? "Synchronizing with Office 365..." : "Synchronize with Office 365 after saving";
 
-        internal string[] GetEntries()
+        internal string[] GetCustomAttributes()
         {
             string[] first = groups[0].CustomAttributes;
             return groups.All(g => g.CustomAttributes.SequenceEqual(first, StringComparer.Ordinal)) ? first : new string[15];
         }
 
-        internal void SetEntries(string[] entries)
+        internal void SetCustomAttributes(string[] customAttributes)
         {
-            SetValues(g => g.CustomAttributes = entries);
+            SetValues(g => g.CustomAttributes = customAttributes);
         }
 
         // Mail-enables the groups that are not mail-enabled yet.
-        internal void Reload()
+        internal void EnableMail()
         {
             SetValues(g => g.EnableMail(false));
             OnPropertyChanged(nameof(CanMailEnable));

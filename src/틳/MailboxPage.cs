@@ -124,27 +124,27 @@ namespace 틳
 
         private void ViewMailboxSettingsButton_Click(object sender, EventArgs e)
         {
-            ShowDialogAndUpdate(CreateMailboxSettingsDialog);
+            ShowDialogAndUpdate(CreateForwardingDialog);
         }
 
         private void ViewMaxRecipientsPerMessageButton_Click(object sender, EventArgs e)
         {
-            ShowDialogAndUpdate(CreateMaxRecipientsPerMessageDialog);
+            ShowDialogAndUpdate(CreateQuotaDialog);
         }
 
         private void ToggleHideFromAddressListsButton_Click(object sender, EventArgs e)
         {
-            ShowDialogAndUpdate(CreateHideFromAddressListsDialog);
+            ShowDialogAndUpdate(CreateDelegatesDialog);
         }
 
         private void ViewMoveMailboxButton_Click(object sender, EventArgs e)
         {
-            ShowDialogAndUpdate(CreateMoveMailboxDialog);
+            ShowDialogAndUpdate(CreateRoomSettingsDialog);
         }
 
         private void ViewAutoExpandMailboxButton_Click(object sender, EventArgs e)
         {
-            ShowDialogAndUpdate(CreateAutoExpandMailboxDialog);
+            ShowDialogAndUpdate(CreateCalendarPermissionsDialog);
         }
 
         private void ToggleEnableArchiveButton_Click(object sender, EventArgs e)
@@ -508,27 +508,27 @@ namespace 틳
             }
         }
 
-        private ICustomFormActions CreateMailboxSettingsDialog()
+        private ICustomFormActions CreateForwardingDialog()
         {
             return new global::MailboxDialogs.ForwardingAndAutoReplyDialog(Users);
         }
 
-        private ICustomFormActions CreateMaxRecipientsPerMessageDialog()
+        private ICustomFormActions CreateQuotaDialog()
         {
             return new global::DorneTra.MailboxPermissionProperties(Users);
         }
 
-        private ICustomFormActions CreateHideFromAddressListsDialog()
+        private ICustomFormActions CreateDelegatesDialog()
         {
             return new global::MailboxDialogs.MailboxDelegatesDialog(Users);
         }
 
-        private ICustomFormActions CreateMoveMailboxDialog()
+        private ICustomFormActions CreateRoomSettingsDialog()
         {
             return new RoomSettingsDialog(Users);
         }
 
-        private ICustomFormActions CreateAutoExpandMailboxDialog()
+        private ICustomFormActions CreateCalendarPermissionsDialog()
         {
             return new global::DorneTra.CalendarPermissionProperties(Users);
         }

@@ -6,7 +6,7 @@ namespace 틳
 {
     public class MemberListEditor : UserControl
     {
-        #region mtSenseItem
+        #region DataSourceChanged
 
         public event EventHandler DataSourceChanged;
 
@@ -57,7 +57,7 @@ namespace 틳
             DataSourceChanged?.Invoke(this, e);
         }
 
-        #region mAdd
+        #region Add
 
         private void OnAddClick(object sender, EventArgs e)
         {
@@ -78,7 +78,7 @@ namespace 틳
 
         #endregion
 
-        #region mRemove
+        #region Remove
 
         private void OnRemoveClick(object sender, EventArgs e)
         {

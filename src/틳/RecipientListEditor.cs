@@ -6,13 +6,13 @@ namespace 틳
 {
     public class RecipientListEditor : UserControl
     {
-        #region mtSearch
+        #region Search
 
         private MailRecipientSearchDialog searchDialog = new MailRecipientSearchDialog(true);
 
         #endregion
 
-        #region mtSenseItem
+        #region DataSourceChanged
 
         public event EventHandler DataSourceChanged;
 
@@ -48,7 +48,7 @@ namespace 틳
             DataSourceChanged?.Invoke(this, e);
         }
 
-        #region accPrperties
+        #region Properties
 
         internal bool IsDelegateSearch()
         {
@@ -72,7 +72,7 @@ namespace 틳
 
         #endregion
 
-        #region mAdd
+        #region Add
 
         private void OnAddClick(object sender, EventArgs e)
         {
@@ -97,7 +97,7 @@ namespace 틳
 
         #endregion
 
-        #region mRemove
+        #region Remove
 
         private void OnRemoveClick(object sender, EventArgs e)
         {

@@ -113,10 +113,10 @@ namespace Pririza.DorneTra.UI
             {
                 using (CustomAttributesDialog dialog = new CustomAttributesDialog(Groups.GetItem(0).DisplayName, Groups.GetCount() == 1))
                 {
-                    dialog.SetCustomAttributes(Groups.GetEntries());
+                    dialog.SetCustomAttributes(Groups.GetCustomAttributes());
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        Groups.SetEntries(dialog.GetCustomAttributes());
+                        Groups.SetCustomAttributes(dialog.GetCustomAttributes());
                     }
                 }
             }
@@ -150,7 +150,7 @@ namespace Pririza.DorneTra.UI
             buttonReload.Enabled = false;
             try
             {
-                Groups.Reload();
+                Groups.EnableMail();
             }
             finally
             {
