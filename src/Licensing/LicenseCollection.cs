@@ -62,11 +62,11 @@ namespace Licensing
             this.UserId = userId;
             this.AssignedLicenses = licenses;
             this.AssignmentStates = states;
-            object obj = LicenseCollection.skuLock;
-            bool flag = false;
+            object lockObject = LicenseCollection.skuLock;
+            bool lockTaken = false;
             try
             {
-                Monitor.Enter(obj, ref flag);
+                Monitor.Enter(lockObject, ref lockTaken);
                 if (LicenseCollection.SubscribedSkus == null || LicenseCollection.SubscribedSkus.Count == 0)
                 {
                     LicenseCollection.SubscribedSkus = OnlineService.GetSubscribedSkus().Result;
@@ -74,9 +74,9 @@ namespace Licensing
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(lockObject);
                 }
             }
             if (LicenseCollection.SubscribedSkus != null && LicenseCollection.SubscribedSkus.Count > 0)
@@ -124,13 +124,13 @@ namespace Licensing
                 {
                     List<string> disabledPlanIds = (from o in (object[])this.GetValue(assignedLicense, Strings.DisabledPlansMember())
                                          select o.ToString()).ToList<string>();
-                    IEnumerable<ServicePlan> enumerable = from p in this[license.PartNumber]
+                    IEnumerable<ServicePlan> plans = from p in this[license.PartNumber]
                                                           select p;
-                    using (IEnumerator<ServicePlan> enumerator2 = enumerable.GetEnumerator())
+                    using (IEnumerator<ServicePlan> enumerator = plans.GetEnumerator())
                     {
-                        while (enumerator2.MoveNext())
+                        while (enumerator.MoveNext())
                         {
-                            ServicePlan plan = enumerator2.Current;
+                            ServicePlan plan = enumerator.Current;
                             if (!disabledPlanIds.Contains(plan.Id))
                             {
                                 plan.EnabledOnServer = true;
@@ -233,9 +233,9 @@ namespace Licensing
 
         private object GetValue(object item, string memberName)
         {
-            bool flag = item.GetType().Name == Strings.PSObjectTypeName();
+            bool isPSObject = item.GetType().Name == Strings.PSObjectTypeName();
             object result;
-            if (flag)
+            if (isPSObject)
             {
                 result = ((PSObject)item).Members[memberName].Value;
             }

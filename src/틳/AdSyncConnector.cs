@@ -44,15 +44,15 @@ namespace 틳
             {
                 return await Run(new Command(a.hz.튒틧()), false) != null;
             }
-            catch (Exception verbose)
+            catch (Exception ex)
             {
-                ErrorReporter.Report(a.hz.튒튣() + verbose.Message, false);
+                ErrorReporter.Report(a.hz.튒튣() + ex.Message, false);
             }
 
             return false;
         }
 
-        public static async Task<string> Available()
+        public static async Task<string> GetUnavailableReason()
         {
             try
             {
@@ -61,13 +61,13 @@ namespace 틳
                 // If sync server exists, return null
                 return result != null ? null : a.hz.튒튈();
             }
-            catch (RemoteException verbose)
+            catch (RemoteException ex)
             {
-                return verbose.Message?.IndexOf(a.hz.튒틧()) >= 0 ? a.hz.튒틔() : a.hz.튒틞();
+                return ex.Message?.IndexOf(a.hz.튒틧()) >= 0 ? a.hz.튒틔() : a.hz.튒틞();
             }
-            catch (Exception verbose)
+            catch (Exception ex)
             {
-                return verbose.Message.Trim('.');
+                return ex.Message.Trim('.');
             }
         }
 

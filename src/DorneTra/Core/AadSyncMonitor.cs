@@ -91,7 +91,7 @@ namespace DorneTra.Core
                     return false;
                 }
 
-                var error = await AdSyncConnector.Available();
+                var error = await AdSyncConnector.GetUnavailableReason();
                 if (error != null)
                 {
                     Error = error + " for " + Settings.Default.SyncServer;
