@@ -117,17 +117,17 @@ namespace ActiveDirectoryObjects
         #region O365 Overrides
         private async System.Threading.Tasks.Task LoadAsync()
         {
-            PSObject u365 = null;
+            PSObject onlineContact = null;
             if (!string.IsNullOrEmpty(base.GetPrimarySmtpAddress()))
             {
-                u365 = await global::틳.ExchangeOnline.GetMailContactAsync(base.GetPrimarySmtpAddress());
-                if (u365 != null)
+                onlineContact = await global::틳.ExchangeOnline.GetMailContactAsync(base.GetPrimarySmtpAddress());
+                if (onlineContact != null)
                 {
                     isO365Contact = true;
                     OnPropertyChanged(a.hz.틷틘());
                 }
             }
-            await MailContactData.LoadAsync(u365);
+            await MailContactData.LoadAsync(onlineContact);
             OnPropertyChanged(a.hz.트틃());
             OnPropertyChanged(a.hz.트튒());
 
@@ -198,8 +198,8 @@ namespace ActiveDirectoryObjects
             DorneTraSnapIn.ProxyAddressCollection newProxies = proxies;
             if (verifiedDomains?.Count > 0)
             {
-                string[] oldProxies = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
-                foreach (string proxy in oldProxies)
+                string[] addresses = (from domain in verifiedDomains select (contact.Alias + a.hz.튟튖() + domain).ToLower()).ToArray();
+                foreach (string proxy in addresses)
                 {
                     if (allDomains || proxy.EndsWith(a.hz.틷틊()) || proxy == contact.GetMail().ToLower())
                     {

@@ -147,25 +147,25 @@ namespace MailboxDialogs
 		{
 			forwardingPanel.Enabled = (forwardingCheckBox.Checked);
 		}
-		private DateTime CombineDateAndTime(DateTime e, DateTime x)
+		private DateTime CombineDateAndTime(DateTime date, DateTime time)
 		{
-			return e.Date.Add(x.TimeOfDay);
+			return date.Date.Add(time.TimeOfDay);
 
 		}
-		private void AttachHelpHandlers(Control e)
+		private void AttachHelpHandlers(Control parent)
 		{
-			foreach (Control y in e.Controls) {
-				if (this.SupportsHelp(y)) {
-					y.HelpRequested += new HelpEventHandler(this.OnHelpRequested);
+			foreach (Control child in parent.Controls) {
+				if (this.SupportsHelp(child)) {
+					child.HelpRequested += new HelpEventHandler(this.OnHelpRequested);
 				}
-				if (y.HasChildren) {
-					this.AttachHelpHandlers(y);
+				if (child.HasChildren) {
+					this.AttachHelpHandlers(child);
 				}
 			}
 		}
-		private bool SupportsHelp(Control e)
+		private bool SupportsHelp(Control control)
 		{
-			return e is TextBox || e is CheckBox || e is ComboBox || e is ComboBox || e is DateTimePicker;
+			return control is TextBox || control is CheckBox || control is ComboBox || control is ComboBox || control is DateTimePicker;
 		}
 		private void OnHelpRequested(object sender, HelpEventArgs e)
 		{

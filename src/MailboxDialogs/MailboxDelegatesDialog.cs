@@ -95,9 +95,9 @@ namespace MailboxDialogs
             }
         }
 
-        private void RegisterHelpHandlers(Control e)
+        private void RegisterHelpHandlers(Control parent)
         {
-            foreach (Control child in e.Controls)
+            foreach (Control child in parent.Controls)
             {
                 if (SupportsHelp(child))
                 {
@@ -110,9 +110,9 @@ namespace MailboxDialogs
             }
         }
 
-        private bool SupportsHelp(Control e)
+        private bool SupportsHelp(Control control)
         {
-            return e is TextBox || e is CheckBox || e is ComboBox || e is ComboBox || e is DateTimePicker || e is RecipientListEditor;
+            return control is TextBox || control is CheckBox || control is ComboBox || control is ComboBox || control is DateTimePicker || control is RecipientListEditor;
         }
 
         private void OnControlHelpRequested(object sender, HelpEventArgs e)

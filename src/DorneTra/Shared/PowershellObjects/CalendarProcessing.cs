@@ -246,9 +246,9 @@ namespace DorneTra.Shared.PowershellObjects
         }
 
         // Array: String Token Parser
-        private string[] _ConvertToTokenArray(object e)
+        private string[] _ConvertToTokenArray(object value)
         {
-            return (((System.Collections.ArrayList)((System.Management.Automation.PSObject)e).BaseObject).ToArray().Select(x => x.ToString()).ToArray());
+            return (((System.Collections.ArrayList)((System.Management.Automation.PSObject)value).BaseObject).ToArray().Select(x => x.ToString()).ToArray());
         }
         #endregion
         #endregion
